@@ -1,0 +1,516 @@
+using System;
+using System.Drawing;
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.IO;
+using System.Threading;
+using System.Runtime.Remoting;
+using System.Diagnostics;
+
+using ActiproSoftware.DockableWindow;
+using ActiproSoftware.SyntaxEditor;
+using CodeSmith.Gui;
+using CodeSmith.Engine;
+using SchemaExplorer;
+
+namespace CodeSmith.Studio
+{
+    public partial class MainForm : Form, IMessageFilter
+    {
+        /// <summary>
+        /// Win32 keyboard message ids, 0x100, 0x101 and 0x104.
+        /// </summary>
+        public const int WM_KEYDOWN = 256;
+        public const int WM_KEYUP = 257;
+        public const int WM_SYSKEYDOWN = 260;
+
+        private DWToolWindow PropertyGridWindow;
+        private DWToolWindow FolderWindow;
+        private DWToolWindow ErrorListWindow;
+        private DWToolWindow OutputToolWindow;
+        private ResultsPanel explorerPanel;
+        private EnhancedPropertyGridControl propertyGrid;
+        private CodeTemplateExplorerPanel explorerPanel2;
+        private DataSourceExplorerPanel resultsPanel;
+        private StatusBarPanel StatusMessagePanel;
+        private StatusBarPanel StatusInfoPanel;
+        private StatusBarPanel StatusModePanel;
+        private StatusBarPanel StatusExtraPanel;
+        private ProgressStatusPanel progressPanel;
+        private CountStatusPanel CompilerSite;
+        private IContainer components;
+        private ImageList toolImageList;
+        private OpenFileDialog openDialog;
+        private MainMenu mainMenu;
+        private MenuItem fileMenu;
+        private MenuItem fileNewMenuItem;
+        private MenuItem fileOpenMenuItem;
+        private MenuItem fileSaveMenuItem;
+        private MenuItem fileSaveAsMenuItem;
+        private MenuItem fileCloseMenuItem;
+        private MenuItem fileRecentMenuItem;
+        private MenuItem fileExitMenuItem;
+        private MenuItem editMenu;
+        private MenuItem editUndoMenuItem;
+        private MenuItem editRedoMenuItem;
+        private MenuItem editCutMenuItem;
+        private MenuItem editCopyMenuItem;
+        private MenuItem editPasteMenuItem;
+        private MenuItem editSelectAllMenuItem;
+        private MenuItem editFindMenuItem;
+        private MenuItem editReplaceMenuItem;
+        private MenuItem editGoToMenuItem;
+        private ContextMenu editorContextMenu;
+        private ContextMenu explorerContextMenu;
+        private MenuItem RedoEntry1;
+        private MenuItem RedoEntry2;
+        private MenuItem RedoEntry3;
+        private MenuItem RedoEntry4;
+        private MenuItem RedoEntry5;
+        private MenuItem UndoEntry1;
+        private MenuItem UndoEntry2;
+        private MenuItem UndoEntry3;
+        private MenuItem UndoEntry4;
+        private MenuItem UndoEntry5;
+        private SaveFileDialog saveFileDialog;
+        private MenuItem toolsOptionsMenuItem;
+        private MenuItem toolsCustomizeMenuItem;
+        private MenuItem toolsMacrosMenuItem;
+        private MenuItem toolsPluginsMenuItem;
+        private MenuItem toolsTemplateMenuItem;
+        private MenuItem IncrementalSearchItem;
+        private MenuItem helpContentsMenuItem;
+        private MenuItem helpIndexMenuItem;
+        private MenuItem helpSearchMenuItem;
+        private MenuItem helpTipOfTheDayMenuItem;
+        private MenuItem helpCheckUpdatesMenuItem;
+        private MenuItem helpRegisterMenuItem;
+        private MenuItem helpAboutMenuItem;
+        private MenuItem projectMenu;
+        private MenuItem projectNewMenuItem;
+        private MenuItem projectAddMenuItem;
+        private MenuItem projectBuildMenuItem;
+        private MenuItem projectRunMenuItem;
+        private MenuItem projectSettingsMenuItem;
+        private MenuItem projectRemoveMenuItem;
+        private ContextMenu editorContextMenu2;
+        private MenuItem tabCloseMenuItem;
+        private MenuItem tabCloseAllMenuItem;
+        private MenuItem tabCloseOthersMenuItem;
+        private MenuItem tabPinMenuItem;
+        private MenuItem tabCopyPathMenuItem;
+        private ToolBar mainToolBar;
+        private ToolBarButton toolBarNewButton;
+        private ToolBarButton toolBarOpenButton;
+        private ToolBarButton toolBarSaveButton;
+        private ToolBarButton toolBarSaveAllButton;
+        private ToolBarButton toolBarCutButton;
+        private ToolBarButton toolBarCopyButton;
+        private ToolBarButton toolBarPasteButton;
+        private ToolBarButton toolBarUndoButton;
+        private ToolBarButton toolBarRedoButton;
+        private ToolBarButton toolBarFindButton;
+        private ToolBarButton toolBarReplaceButton;
+        private ToolBarButton toolBarBuildButton;
+        private ToolBarButton toolBarRunButton;
+        private ToolBarButton toolBarStopButton;
+        private ToolBarButton toolBarHelpButton;
+        private ToolBarButton toolBarExplorerButton;
+        private ToolBarButton toolBarToolboxButton;
+        private ToolBarButton toolBarPropertiesButton;
+        private Panel contentPanel;
+        private OwnerDrawStatusBar documentTabs;
+        private StatusBarPanel statusProgressPanel;
+        private Panel leftSidePanel;
+        private Panel rightSidePanel;
+        private DWManager dockManager;
+        private ToolBarButton toolBarTipButton;
+        private MenuItem helpTipMenuItem;
+        private MenuItem helpSplashMenuItem;
+        private ToolBarButton toolBarRefreshButton;
+        private ToolBarButton toolBarFilterButton;
+        private ToolBarButton toolBarSettingsButton;
+        private MenuItem copyXmlMenuItem;
+        private MenuItem viewWindowsMenuItem;
+        private MenuItem viewLayoutMenuItem;
+        private ToolBarButton toolBarLayoutButton;
+        private ImageList menuImageList;
+        private MenuItem windowMenu;
+        private MenuItem windowNewMenuItem;
+        private MenuItem windowCascadeMenuItem;
+        private MenuItem windowTileMenuItem;
+        private MenuItem windowCloseAllMenuItem;
+        private MenuItem windowNextMenuItem;
+        private MenuItem windowPreviousMenuItem;
+        private MenuItem windowListMenuItem;
+        private MenuItem windowSplitMenuItem;
+        private MenuItem windowResetLayoutMenuItem;
+        private MenuItem windowPinAllMenuItem;
+        private ToolBarButton toolBarWindowButton;
+        private ToolBarButton toolBarCloseButton;
+        private MenuItem debugMenu;
+        private MenuItem debugStartMenuItem;
+        private MenuItem debugStepMenuItem;
+        private MenuItem debugBreakMenuItem;
+        private MenuItem debugStopMenuItem;
+        private MenuItem debugAttachMenuItem;
+        private MenuItem ViewWhiteSpaceItem;
+        private MenuItem WordWrapItem;
+        private MenuItem debugClearBreakpointsMenuItem;
+        private MenuItem debugWatchMenuItem;
+        private MenuItem debugLocalsMenuItem;
+        private MenuItem debugCallStackMenuItem;
+        private MenuItem debugOptionsMenuItem;
+        private MenuItem templateMenu;
+        private MenuItem templateNewMenuItem;
+        private MenuItem templateOpenMenuItem;
+        private MenuItem templateSaveMenuItem;
+        private MenuItem templateRenameMenuItem;
+        private MenuItem templateDeleteMenuItem;
+        private MenuItem templateRunMenuItem;
+        private MenuItem templateCompileMenuItem;
+        private MenuItem templatePreviewMenuItem;
+        private MenuItem templateExportMenuItem;
+        private MenuItem templateImportMenuItem;
+        private MenuItem templateCopyMenuItem;
+        private MenuItem templatePasteMenuItem;
+        private MenuItem templateDuplicateMenuItem;
+        private MenuItem templateMoveUpMenuItem;
+        private MenuItem templateMoveDownMenuItem;
+        private MenuItem templateSortMenuItem;
+        private MenuItem editorSplitMenuItem;
+        private MenuItem nextDocumentMenuItem;
+        private MenuItem previousDocumentMenuItem;
+        private MenuItem templateUnlockMenuItem;
+        private MenuItem dockToolWindowMenuItem;
+        private MenuItem hideToolWindowMenuItem;
+        private MenuItem templateFavoriteMenuItem;
+        private MenuItem templateHistoryMenuItem;
+        private RecentFileMenuItem2 recentFileMenuItem1;
+        private RecentFileMenuItem2 recentFileMenuItem2;
+        private RecentFileMenuItem2 recentFileItem;
+        private RecentFileMenuItem2 pinnedTemplateItem;
+        private RecentFileMenuItem2 pinnedFileItem;
+        private MenuItem explorerNewMenuItem;
+        private MenuItem explorerOpenMenuItem;
+        private MenuItem RecentFilesMenu;
+        private MenuItem explorerDeleteMenuItem;
+        private MenuItem explorerCopyMenuItem;
+        private MenuItem explorerPasteMenuItem;
+        private MenuItem explorerRefreshMenuItem;
+        private ContextMenu treeContextMenu;
+        private MenuItem treeExpandMenuItem;
+        private MenuItem treeCollapseMenuItem;
+        private MenuItem treeShowHiddenMenuItem;
+        private MenuItem treeSortMenuItem;
+        private MenuItem treeFilterMenuItem;
+        private RecentFileMenuItem2 lastOpenedItem;
+        private RecentFileMenuItem2 lastSavedItem;
+        private RecentFileMenuItem2 lastBuiltItem;
+        private MenuItem outputClearMenuItem;
+        private MenuItem outputCopyMenuItem;
+        private MenuItem outputSaveMenuItem;
+        private MenuItem outputWrapMenuItem;
+        private ToolBarButton toolBarClearButton;
+        private ToolBarButton toolBarScrollButton;
+        private ContextMenu outputContextMenu;
+        private MenuItem scriptMenuItem1;
+        private MenuItem scriptMenuItem2;
+        private MenuItem scriptMenuItem3;
+        private MenuItem scriptMenuItem4;
+        private MenuItem scriptMenuItem5;
+        private MenuItem scriptMenuItem6;
+        private MenuItem scriptMenuItem7;
+        private MenuItem scriptMenuItem8;
+        private MenuItem scriptMenuItem9;
+        private MenuItem scriptMenuItem10;
+        private MenuItem scriptMenuItem11;
+        private MenuItem scriptMenuItem12;
+        private MenuItem scriptMenuItem13;
+        private MenuItem scriptMenuItem14;
+        private MenuItem scriptMenuItem15;
+        private MenuItem scriptMenuItem16;
+        private MenuItem scriptMenuItem17;
+        private MenuItem scriptMenuItem18;
+        private MenuItem scriptMenuItem19;
+        private MenuItem scriptMenuItem20;
+        private MenuItem scriptMenuItem21;
+        private MenuItem scriptMenuItem22;
+        private MenuItem scriptMenuItem23;
+        private MenuItem scriptMenuItem24;
+        private MenuItem scriptMenuItem25;
+        private MenuItem scriptMenuItem26;
+        private MenuItem scriptMenuItem27;
+        private MenuItem scriptMenuItem28;
+        private MenuItem scriptMenuItem29;
+        private MenuItem scriptMenuItem30;
+        private MenuItem scriptMenuItem31;
+        private MenuItem scriptMenuItem32;
+        private MenuItem scriptMenuItem33;
+        private MenuItem scriptMenuItem34;
+        private MenuItem scriptMenuItem35;
+        private MenuItem scriptMenuItem36;
+        private MenuItem scriptMenuItem37;
+        private MenuItem scriptMenuItem38;
+        private MenuItem pasteXmlMenuItem;
+        private MenuItem saveXmlMenuItem;
+        private MenuItem loadXmlMenuItem;
+        private MenuItem scriptMenuItem42;
+        private MenuItem scriptMenuItem43;
+        private MenuItem scriptMenuItem44;
+        private System.Windows.Forms.Timer tipOfTheDayTimer;
+
+        private bool ctrlPressed = false;
+        private bool isClosing = false;
+        private FindReplaceOptions FindOptions = new FindReplaceOptions();
+        private Control activeDocumentControl = null;
+        private bool isInitialized = false;
+
+        /// <summary>
+        /// Calls to this method are compiled only when the BETA symbol is defined; in other builds
+        /// they are dropped.
+        /// </summary>
+        [Conditional("BETA")]
+        protected void CheckBetaExpiration()
+        {
+            if(DateTime.Now > new DateTime(2004, 3, 16))
+            {
+                MessageBox.Show(null, "This is a Beta version of CodeSmith Studio and has expired", "CodeSmith Studio 3.0", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // Exit is requested only after the user has closed the message box.
+                Application.Exit();
+            }
+        }
+
+        /// <summary>
+        /// License is checked before anything else, so an unlicensed start throws before any splash
+        /// or window is created.
+        /// </summary>
+        internal MainForm()
+        {
+            if(!CodeSmithLicense.AllowProfessionalFeature)
+                throw new FeatureNotAllowedException("CodeSmith Studio 3.0", "Requires Professional CodeSmith License");
+
+            //Display Splash
+            if((!CodeSmith.Engine.CodeSmithLicense.IsTrial) && (Configuration.GetConfiguration().DisplaySplashScreenOnStartup))
+            {
+                SplashScreen.LaunchSplash();
+            }  
+
+            InitializeComponent();
+
+            // Runs after InitializeComponent, because the workspace uses the controls and the dock
+            // manager created there.
+            InitializeWorkspace();
+
+            // From here on this form sees every message of the thread's loop in PreFilterMessage
+            // before it is dispatched.
+            Application.AddMessageFilter(this);
+
+            if(Configuration.GetConfiguration().ShowStartPageOnStartup)
+                RefreshWelcomeDocument();
+        }
+
+        /// <summary>
+        /// Startup with a file: same order as the parameterless constructor, but it opens the given
+        /// file instead of the start page.
+        /// </summary>
+        internal MainForm(FileInfo info)
+        {
+            if(!CodeSmithLicense.AllowProfessionalFeature)
+                throw new FeatureNotAllowedException("CodeSmith Studio 3.0", "Requires Professional CodeSmith License");
+
+            //Display Splash
+            if((!CodeSmith.Engine.CodeSmithLicense.IsTrial) && (Configuration.GetConfiguration().DisplaySplashScreenOnStartup))
+            {
+                SplashScreen.LaunchSplash();
+            }
+
+            // A file opened at startup suppresses the tip of the day; the flag is set before
+            // initialization runs.
+            _showTipOfTheDay = false;
+
+            InitializeComponent();
+
+            InitializeWorkspace();
+
+            Application.AddMessageFilter(this);
+
+            // Opened last, once the workspace and tool windows exist.
+            OpenFile(info);
+        }
+
+        #region Configuration, Load, Save
+        private Configuration configuration = null;
+        private ArrayList pendingFiles = new ArrayList();
+        private bool _showTipOfTheDay = true;
+
+        /// <summary>
+        /// Configuration is saved before the layout file, so a failed layout write never loses
+        /// configuration changes.
+        /// </summary>
+        private void SaveLayout()
+        {
+            this.CurrentConfiguration().Save();
+
+            // The same path is read in LoadLayoutOrDefault; the two must stay in step.
+            string fileName = CodeSmith.Engine.Configuration.GetUserConfigurationDirectory() + "CodeSmith.Studio.Layout";			
+
+            int retries = 0;
+
+            // Retries only on IOException; any other exception leaves this method.
+            while(true)
+            {
+                try										
+                {						
+                    dockManager.SaveLayoutToFile(fileName);
+                    break;						
+                }					
+                catch(IOException)						
+                {							
+                    // Counts failures: the write is tried at most 6 times with 5 pauses of 500 ms,
+                    // so up to about 2.5 s of waiting. After the sixth failure the layout is not
+                    // saved and no error is raised.
+                    retries++;
+                    if(retries > 5)								break;
+                    Thread.Sleep(500);				
+                }			
+            }
+        }			
+
+        /// <summary>
+        /// Restores the saved docking layout, or builds the default tool windows when there is none
+        /// or it cannot be read.
+        /// </summary>
+        private void LoadLayoutOrDefault()
+        {
+            // Registered before the prompt and the layout load, so the form takes part in the
+            // configuration from the start.
+            this.CurrentConfiguration().RegisterForm("MainForm", this);
+
+            // Prompts only while the option is on and the associations are not yet set.
+            if(CodeSmith.Gui.Configuration.GetConfiguration().CheckFileAssociations && !CodeSmith.Gui.FileAssociationManager.IsAssociated)
+            {   
+                DontAskAgainDialogResult res
+                    = DontAskAgainMessageBox.Show(
+                    this,
+                    "It is highly recommended that you associate\n" +
+                    ".cst .cse .cs .cpp .htm .html .aspx .ascx\n" +
+                    "files with CodeSmith Studio, would you like\n" +
+                    "to do this now?\n\n" + 
+                    "You may change this setting from within the Options Dialog",
+                    StringDecoder.Decode("ᒭᓘᓗᒐᓝᒉᓊᓜᓔᒉᓊᓐᓊᓒᓗ"),
+                    "CodeSmith Studio",
+                    MessageBoxButtons.YesNo,
+                    MessageBoxIcon.Question);
+
+                if(res.DialogResult == DialogResult.Yes)
+                    CodeSmith.Gui.FileAssociationManager.AddFileAssociation();
+
+                // Don't-ask-again turns the check off whether the user answered Yes or No.
+                if(res.DontAskAgain)
+                    CodeSmith.Gui.Configuration.GetConfiguration().CheckFileAssociations = false;
+            }
+
+            // Settings are applied before the layout is loaded or built.
+            ApplyConfigurationSettings();
+
+            string fileName = CodeSmith.Engine.Configuration.GetUserConfigurationDirectory() + "CodeSmith.Studio.Layout";
+
+            if(File.Exists(fileName))
+            {
+                // Any failure while reading the layout, not just I/O errors, falls back to the
+                // default windows.
+                try
+                {
+                    dockManager.LoadLayoutFromFile(fileName);
+                }
+                catch
+                {
+                    CreateToolWindows();
+                }
+            }
+            else
+            {
+                CreateToolWindows();
+            }
+        }
+
+        /// <summary>
+        /// Builds the default layout. Sizes come from the form's size at the time of the call. For
+        /// a 1000 x 800 form, Navigator is 250 x 320, Properties 250 x 480, Object Explorer 1000 x
+        /// 200 and Output 250 x 800.
+        /// </summary>
+        internal void CreateToolWindows()
+        {
+            // Clears whatever layout exists first, so repeated calls do not add a second set of
+            // tool windows.
+            dockManager.ClearLayout();
+
+            explorerPanel = new ResultsPanel(this);
+            propertyGrid = new EnhancedPropertyGridControl();
+            explorerPanel2 = new CodeTemplateExplorerPanel(this);
+            resultsPanel = new DataSourceExplorerPanel();
+
+            FolderWindow            = dockManager.CreateToolWindow("Navigator",        "Navigator",        20, explorerPanel2);
+            ErrorListWindow            = dockManager.CreateToolWindow("Output",            "Output",            27, resultsPanel);
+            PropertyGridWindow        = dockManager.CreateToolWindow("Properties",        "Properties",        22, propertyGrid);
+            OutputToolWindow    = dockManager.CreateToolWindow("Object Explorer",  "Object Explorer",    21, explorerPanel);
+
+            // Must be docked before the next line, which docks Properties into FolderWindow's
+            // parent container.
+            FolderWindow.DockTo(dockManager, DockStyle.Right, new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.4)));
+            // 0.4 and 0.6 of the height together fill the right side, Navigator above Properties.
+            PropertyGridWindow.DockTo(FolderWindow.Parent, DockStyle.Bottom, new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.6)));
+
+            // Convert.ToInt32 rounds to the nearest even integer on a tie. A width of 1002 gives
+            // 250.5, which becomes 250.
+            FolderWindow.AutoHideSize        = new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.4));
+            PropertyGridWindow.AutoHideSize        = new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.6));
+            // Docked to the workspace rather than the manager, so it sits below the document area
+            // only.
+            OutputToolWindow.DockTo(dockManager.Workspace, DockStyle.Bottom, new Size(this.Width, Convert.ToInt32(this.Height * 0.25)));
+            OutputToolWindow.AutoHideSize    = new Size(this.Width, Convert.ToInt32(this.Height * 0.25));
+
+            ErrorListWindow.DockTo(dockManager, DockStyle.Left, new Size(Convert.ToInt32(this.Width * 0.25), this.Height));
+            // Set after docking, so the window keeps its docked place and shows as an auto-hide
+            // tab on the left.
+            ErrorListWindow.State = DWToolWindowState.AutoHide;
+            ErrorListWindow.AutoHideSize = new Size(Convert.ToInt32(this.Width * 0.25), this.Height);
+        }		
+        #endregion
+
+        #region Dispose
+        /// <summary>
+        /// Disposes the designer components when called with disposing true; base cleanup always
+        /// runs.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (components != null) 
+                { 
+                    components.Dispose(); 
+                }
+            }
+
+            base.Dispose(disposing);
+        }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// The first result is cached for the form's lifetime, and later calls return that same
+        /// instance.
+        /// </summary>
+        internal Configuration CurrentConfiguration()
+        {
+            if(configuration == null)
+                configuration = Configuration.GetConfiguration();
+
+            return configuration;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,79 @@
+using SchemaExplorer;
+using System.Windows.Forms;
+
+/// <summary>
+/// Tree node for a database command.
+/// </summary>
+internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
+{
+	private CommandSchema _command;
+	/// <summary>
+	/// HasChildren lets the node show as expandable before PopulateNodes has loaded its parameters
+	/// and columns.
+	/// </summary>
+	public SchemaTreeNodeCommand(CommandSchema command)
+	{
+		Text = command.ToString();
+		ImageIndex = 13;
+		SelectedImageIndex = 13;
+		_command = command;
+		HasChildren = true;
+		SetupContextMenu();
+	}
+
+	/// <summary>
+	/// Gets the command behind this node.
+	/// </summary>
+	public new CommandSchema Database
+	{
+		get
+		{
+			return _command;
+		}
+	}
+
+	/// <summary>
+	/// Gets the schema object for this node.
+	/// </summary>
+	public override SchemaObjectBase SchemaObject
+	{
+		get
+		{
+			return Database;
+		}
+	}
+
+	/// <summary>
+	/// Populates the child <see cref="TreeNode"/>s in this node.
+	/// </summary>
+	public override void PopulateNodes()
+	{
+		// Clears first so that repeated expansion does not duplicate children.
+		Nodes.Clear();
+
+		// The return-value parameter is left out; only the remaining parameters become child
+		// nodes.
+		ParameterSchemaCollection params1 = new ParameterSchemaCollection(Database.NonReturnValueParameters);
+
+		for (int i = 0; i < params1.Count; i++)
+		{
+			Nodes.Add(new ParameterTreeNode(params1[i]));
+		}
+
+    // Only the first result set's columns are shown. Any error while reading results is swallowed,
+    // so the parameter nodes remain.
+    try
+    {
+      if (Database.CommandResults.Count > 0)
+      {
+        CommandResultColumnSchemaCollection cols = new CommandResultColumnSchemaCollection(Database.CommandResults[0].Columns);
+
+        for (int i = 0; i < cols.Count; i++)
+        {
+          Nodes.Add(new ResultColumnNode(cols[i]));
+        }
+      }
+    }
+    catch { }
+	}
+}

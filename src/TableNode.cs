@@ -1,0 +1,44 @@
+using CodeSmith.Engine;
+using SchemaExplorer;
+using System.Drawing.Design;
+using System.Windows.Forms;
+
+/// <summary>
+/// Shows one table; its column children are built lazily behind a placeholder node until expansion.
+/// </summary>
+internal class TableNode : SchemaTreeNodeBase {
+    private TableSchema table;
+
+    public TableNode(TableSchema table) {
+        base.Text = table.ToString();
+        base.ImageIndex = 8;
+        base.SelectedImageIndex = 8;
+        this.table = table;
+        this.SetExpandable(true);
+        this.AddPlaceholderNode();
+    }
+
+    public TableSchema Database {
+        get {
+            return this.table;
+        }
+    }
+
+    public override SchemaObjectBase SchemaObject {
+        get {
+            return this.Database;
+        }
+    }
+
+    /// <summary>
+    /// Clears first, so the placeholder and any earlier columns are replaced rather than
+    /// duplicated.
+    /// </summary>
+    public override void PopulateNodes() {
+        base.Nodes.Clear();
+        ColumnSchemaCollection ba = new ColumnSchemaCollection(this.Database.Columns);
+        for(int bb = 0; bb < ba.Count; bb++) {
+            base.Nodes.Add(new ColumnTreeNode(ba[bb]));
+        }
+    }
+}

@@ -191,6 +191,134 @@ namespace CodeSmith.Studio
 		}
 	}
 
+	public class DWebBrowserEvents2_UpdatePageStatusEvent 
+	{
+		public object pDisp;
+		public object nPage;
+		public object fDone;
+		public DWebBrowserEvents2_UpdatePageStatusEvent(object pDisp, object nPage, object fDone)
+		{
+			this.pDisp = pDisp;
+			this.nPage = nPage;
+			this.fDone = fDone;
+		}
+	}
+
+	public class DWebBrowserEvents2_NavigateErrorEvent 
+	{
+		public object pDisp;
+		public object uRL;
+		public object frame;
+		public object statusCode;
+		public bool cancel;
+		public DWebBrowserEvents2_NavigateErrorEvent(object pDisp, object uRL, object frame, object statusCode, bool cancel)
+		{
+			this.pDisp = pDisp;
+			this.uRL = uRL;
+			this.frame = frame;
+			this.statusCode = statusCode;
+			this.cancel = cancel;
+		}
+	}
+
+	public class DWebBrowserEvents2_ClientToHostWindowEvent 
+	{
+		public int cX;
+		public int cY;
+		public DWebBrowserEvents2_ClientToHostWindowEvent(int cX, int cY)
+		{
+			this.cX = cX;
+			this.cY = cY;
+		}
+	}
+
+	public class DWebBrowserEvents2_WindowClosingEvent 
+	{
+		public bool isChildWindow;
+		public bool cancel;
+		public DWebBrowserEvents2_WindowClosingEvent(bool isChildWindow, bool cancel)
+		{
+			this.isChildWindow = isChildWindow;
+			this.cancel = cancel;
+		}
+	}
+
+	public class DWebBrowserEvents2_DocumentCompleteEvent 
+	{
+		public object pDisp;
+		public object uRL;
+		public DWebBrowserEvents2_DocumentCompleteEvent(object pDisp, object uRL)
+		{
+			this.pDisp = pDisp;
+			this.uRL = uRL;
+		}
+	}
+
+	public class DWebBrowserEvents2_NavigateComplete2Event 
+	{
+		public object pDisp;
+		public object uRL;
+		public DWebBrowserEvents2_NavigateComplete2Event(object pDisp, object uRL)
+		{
+			this.pDisp = pDisp;
+			this.uRL = uRL;
+		}
+	}
+
+	public class DWebBrowserEvents2_NewWindow2Event 
+	{
+		public object ppDisp;
+		public bool cancel;
+		public DWebBrowserEvents2_NewWindow2Event(object ppDisp, bool cancel)
+		{
+			this.ppDisp = ppDisp;
+			this.cancel = cancel;
+		}
+	}
+
+	public class DWebBrowserEvents2_BeforeNavigate2Event 
+	{
+		public object pDisp;
+		public object uRL;
+		public object flags;
+		public object targetFrameName;
+		public object postData;
+		public object headers;
+		public bool cancel;
+		public DWebBrowserEvents2_BeforeNavigate2Event(object pDisp, object uRL, object flags, object targetFrameName, object postData, object headers, bool cancel)
+		{
+			this.pDisp = pDisp;
+			this.uRL = uRL;
+			this.flags = flags;
+			this.targetFrameName = targetFrameName;
+			this.postData = postData;
+			this.headers = headers;
+			this.cancel = cancel;
+		}
+	}
+
+	public class DWebBrowserEvents2_CommandStateChangeEvent 
+	{
+		public int command;
+		public bool enable;
+		public DWebBrowserEvents2_CommandStateChangeEvent(int command, bool enable)
+		{
+			this.command = command;
+			this.enable = enable;
+		}
+	}
+
+	public class DWebBrowserEvents2_ProgressChangeEvent 
+	{
+		public int progress;
+		public int progressMax;
+		public DWebBrowserEvents2_ProgressChangeEvent(int progress, int progressMax)
+		{
+			this.progress = progress;
+			this.progressMax = progressMax;
+		}
+	}
+
 	#endregion
 	
 	/// <summary>

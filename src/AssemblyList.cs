@@ -17,6 +17,13 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	private int version;
 
 	/// <summary>
+	/// Marks the constructor that only the wrapper classes use.
+	/// </summary>
+	private struct ConstructorTag
+	{
+	}
+
+	/// <summary>
 	/// Used only by the wrapper classes. It leaves items null, so every wrapper must override each
 	/// member that would otherwise touch the base array.
 	/// </summary>

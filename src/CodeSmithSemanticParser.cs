@@ -437,7 +437,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					value = document.GetSubstring(startOffset2, endOffset2 - startOffset2 + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
 					if (memberName.Length > 0 && value.Length > 0 && attributeOffset >= 0)
 					{
-						Context.AddVariable(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
+						Context.Add(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
 					}
 				}
 				else
@@ -486,7 +486,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 							memberName = document.GetTokenText(token);
 							if (memberName.Length > 0 && value.Length > 0 && attributeOffset >= 0)
 							{
-								Context.AddVariable(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
+								Context.Add(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
 							}
 							tokenStream.ReadReverse();
 							token = tokenStream.Peek();

@@ -39,7 +39,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 		{
 			this.Cursor = Cursors.WaitCursor;
 
-			this.StudioForm.OpenDocument(((CodeTemplateInfoTreeNode)this.CodeTemplateExplorerTreeView.SelectedNode).CodeTemplateInfo);
+			this.StudioForm.OpenTemplate(((CodeTemplateInfoTreeNode)this.CodeTemplateExplorerTreeView.SelectedNode).CodeTemplateInfo);
 
 			this.Cursor = Cursors.Default;
 		}
@@ -54,12 +54,12 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 			// editor; the comparison is lowercased so case differences still match.
 			if (file.Extension.ToLower() == StringDecoder.Decode("ᒗᓑᓝᓖᓕ") || file.Extension.ToLower() == StringDecoder.Decode("ᒗᓑᓝᓖ"))
 			{
-				BrowserPane editor = this.StudioForm.OpenTemplateEditor();
+				BrowserPane editor = this.StudioForm.CreateNewDocument();
 				editor.Navigate(file.FullName);
 			}
 			else
 			{
-				this.StudioForm.OpenDocument(file);
+				this.StudioForm.OpenFile(file);
 			}
 
 			this.Cursor = Cursors.Default;
@@ -72,7 +72,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 		{
 			this.Cursor = Cursors.WaitCursor;
 
-			this.StudioForm.OpenDocument(((CodeTemplateInfoTreeNode)this.CodeTemplateExplorerTreeView.SelectedNode).CodeTemplateInfo);
+			this.StudioForm.OpenTemplate(((CodeTemplateInfoTreeNode)this.CodeTemplateExplorerTreeView.SelectedNode).CodeTemplateInfo);
 
 			this.Cursor = Cursors.Default;
 		}
@@ -81,7 +81,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 		{
 			this.Cursor = Cursors.WaitCursor;
 
-			this.StudioForm.OpenDocument(((FileInfoTreeNode)this.CodeTemplateExplorerTreeView.SelectedNode).FileInfo);
+			this.StudioForm.OpenFile(((FileInfoTreeNode)this.CodeTemplateExplorerTreeView.SelectedNode).FileInfo);
 
 			this.Cursor = Cursors.Default;
 		}
@@ -97,7 +97,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 
 			// DirectoryName is joined to CodeBehind by plain concatenation, so the path is only
 			// valid if DirectoryName already ends with a separator.
-			this.StudioForm.OpenCodeBehindFile(info.DirectoryName + info.CodeBehind);
+			this.StudioForm.OpenFileByPath(Path.Combine(info.DirectoryName, info.CodeBehind));
 
 			this.Cursor = Cursors.Default;
 		}
@@ -119,7 +119,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 		{
 			if (this.StudioForm != null)
 			{
-				this.StudioForm.PropertyGridControl.SelectedObject = node.CodeTemplateInfo;
+				this.StudioForm.GetPropertyGrid().SelectedObject = node.CodeTemplateInfo;
 			}
 		}
 		else
@@ -129,7 +129,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 			{
 				if (this.StudioForm != null)
 				{
-					this.StudioForm.PropertyGridControl.SelectedObject = folderNode.CodeTemplateFolderInfo;
+					this.StudioForm.GetPropertyGrid().SelectedObject = folderNode.CodeTemplateFolderInfo;
 				}
 			}
 		}
@@ -142,7 +142,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 		{
 			if (this.StudioForm != null)
 			{
-				this.StudioForm.PropertyGridControl.SelectedObject = node.CodeTemplateInfo;
+				this.StudioForm.GetPropertyGrid().SelectedObject = node.CodeTemplateInfo;
 			}
 		}
 		else
@@ -152,7 +152,7 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 			{
 				if (this.StudioForm != null)
 				{
-					this.StudioForm.PropertyGridControl.SelectedObject = folderNode.CodeTemplateFolderInfo;
+					this.StudioForm.GetPropertyGrid().SelectedObject = folderNode.CodeTemplateFolderInfo;
 				}
 			}
 		}

@@ -506,7 +506,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 						if (variableText.Length > 0)
 						{
 							System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadWithPartialName(variableText);
-							if (assembly != null && !base.Context.Variables.Contains(assembly))
+							if (assembly != null && !base.Context.Assemblies.Contains(assembly))
 							{
 								base.Context.Add(assembly);
 							}
@@ -514,7 +514,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 					}
 					else if (String.Compare(variableType, "Import", true) == 0 && String.Compare(variableName, "Namespace", true) == 0)
 					{
-						if (variableText.Length > 0 && !base.Context.Variables.Contains(variableText))
+						if (variableText.Length > 0 && !base.Context.Namespaces.Contains(variableText))
 						{
 							base.Context.Add(variableText);
 						}

@@ -161,7 +161,7 @@ internal class DataSourceExplorerPanel : UserControl {
 			try {
 				// Children are fetched lazily on expand; a failure is shown and the expand still
 				// goes ahead.
-				node.PopulateChildNodes();
+				node.EnsurePopulated();
 			} catch(Exception err) {
 				ErrorDialog.Show(this, string.Format("Could not get data source information : {0} ({1})", err.Message.Trim(), err.GetType().Name.Trim()), err.ToString());
 			}
@@ -177,7 +177,7 @@ internal class DataSourceExplorerPanel : UserControl {
 	void treeView_AfterSelect(object sender, TreeViewEventArgs e) {
 		SchemaTreeNodeBase node = e.Node as SchemaTreeNodeBase;
 		if(node != null && this.MainForm != null)
-			this.MainForm.PropertyGrid.SelectedObject = node.SchemaObject;
+			this.MainForm.GetPropertyGrid().SelectedObject = node.SchemaObject;
 	}
 
 	public void ForceRedraw() {

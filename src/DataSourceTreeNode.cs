@@ -19,7 +19,7 @@ internal class DataSourceTreeNode : SchemaTreeNodeBase
 		// The schema is created once and shared by all three child nodes.
 		_dataLibrary = dataSource.CreateInstance();
 
-		ShowPlusMinus = true;
+		SetChildrenPopulated(true);
 		PopulateNodes();
 	}
 
@@ -43,7 +43,7 @@ internal class DataSourceTreeNode : SchemaTreeNodeBase
 		// Cleared first so that repeated calls do not add duplicate children.
 		Nodes.Clear();
 		Nodes.Add(new DatabaseNode(GetDatabaseSchema()));
-		Nodes.Add(new ViewFolderNode(GetDatabaseSchema()));
+		Nodes.Add(new ViewsNode(GetDatabaseSchema()));
 		Nodes.Add(new StoredProcedureFolderNode(GetDatabaseSchema()));
 	}
 }

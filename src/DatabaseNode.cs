@@ -17,9 +17,9 @@ internal class DatabaseNode : ExplorerTreeNode
                 this.SelectedImageIndex = 7;
                 this.database = database;
 
-                base.LazyLoad = true;
+                base.AddPlaceholderNode();
 
-                this.InitContextMenu();
+                this.SetupContextMenu();
         }
 
         

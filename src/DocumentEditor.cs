@@ -76,19 +76,19 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
 	public void ApplyConfigurationSettings()
 	{
-        editor.UnicodeEnabled = MainForm.MainFormInstance.UnicodeEnabled;
-		editor.WhitespaceSpacesVisible = MainForm.MainFormInstance.ViewWhiteSpace;
-		editor.WhitespaceTabsVisible = MainForm.MainFormInstance.ViewWhiteSpace;
-		editor.BracketHighlightingVisible = MainForm.MainFormInstance.BracketMatching;
-		editor.WordWrap = MainForm.MainFormInstance.WordWrap ? WordWrapType.Word : WordWrapType.None;
-		editor.ConvertTabsToSpaces = MainForm.MainFormInstance.ConvertTabsToSpaces;
-		editor.Document.SpacesInTab = (int)MainForm.MainFormInstance.CharsInTab;
-		editor.LineNumberMarginVisible = MainForm.MainFormInstance.ShowLineNumbers;
-		editor.Font = new Font(MainForm.MainFormInstance.EditorFontName, MainForm.MainFormInstance.EditorFontSize);
+        editor.UnicodeEnabled = MainForm.CurrentConfiguration().UnicodeEnabled;
+		editor.WhitespaceSpacesVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
+		editor.WhitespaceTabsVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
+		editor.BracketHighlightingVisible = MainForm.CurrentConfiguration().BracketMatching;
+		editor.WordWrap = MainForm.CurrentConfiguration().WordWrap ? WordWrapType.Word : WordWrapType.None;
+		editor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
+		editor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
+		editor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
+		editor.Font = new Font(MainForm.CurrentConfiguration().EditorFontName, MainForm.CurrentConfiguration().EditorFontSize);
 		editor.MinimumDisplayLineHeight = editor.Font.Height;
-        editor.IndentationGuidesVisible = MainForm.MainFormInstance.IndentationGuides;
-        editor.Document.LineModificationMarkingEnabled = MainForm.MainFormInstance.LineModificationMarkers;
-        editor.CurrentLineHighlightingVisible = MainForm.MainFormInstance.HighlightCurrentLine;
+        editor.IndentationGuidesVisible = MainForm.CurrentConfiguration().IndentationGuides;
+        editor.Document.LineModificationMarkingEnabled = MainForm.CurrentConfiguration().LineModificationMarkers;
+        editor.CurrentLineHighlightingVisible = MainForm.CurrentConfiguration().HighlightCurrentLine;
 	}
 
 	private void SetLanguage()
@@ -147,14 +147,14 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 	private void SetTextForMainStatusStrip(string text)
 	{
 		if(MainForm != null)
-			MainForm.SetTextForMainStatusStrip(text);
+			MainForm.SetStatusText(text);
 	}
 
 	private void SetCaretDescription(ActiproSoftware.SyntaxEditor.SyntaxEditor editor)
 	{
 		if (MainForm !=null && editor != null)
 		{
-			MainForm.SetCaretDescription( editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
+			MainForm.SetProgress( editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
 		}
 	}
 
@@ -235,9 +235,9 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		SetCaretDescription(editor);
 
 		if (editor != null)
-			MainForm.UpdateMenuState(editor.Document.ReadOnly);
+			MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 
-		if (editor != null && MainForm.MainFormInstance.DisplaySemanticInformation)
+		if (editor != null && MainForm.CurrentConfiguration().DisplaySemanticInformation)
 		{
 			Token token = editor.Document.Tokens.GetTokenAtOffset(editor.Caret.Offset);
 
@@ -255,7 +255,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
             else
                 level = token.NestingDepth.ToString();
 
-			MainForm.SetTokenDescription(token.Language.Key, token.LexicalState.Key, token.Key + (editor.Caret.Offset == token.StartOffset ? "*" : string.Empty), level);
+			MainForm.SetStatusText(token.Language.Key, token.LexicalState.Key, token.Key + (editor.Caret.Offset == token.StartOffset ? "*" : string.Empty), level);
 		}
     }
 
@@ -265,7 +265,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		SetCaretDescription(editor);
 
 		if (editor != null)
-			MainForm.UpdateMenuState(editor.Document.ReadOnly);
+			MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 		
 	}
 
@@ -275,19 +275,19 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		SetCaretDescription(editor);
 
 		if (editor != null)
-			MainForm.UpdateMenuState(editor.Document.ReadOnly);
+			MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 
 		if (editor != null)
-			MainForm.SetActiveDocument();
+			MainForm.UpdateDocumentCommandState();
 
 		if (MainForm != null)
-			MainForm.PropertyGrid.SelectedObject = PropertyObject;
+			MainForm.GetPropertyGrid().SelectedObject = PropertyObject;
 	}
 
 	private void editor_Leave(object sender, System.EventArgs e)
 	{
-		MainForm.SetActiveDocument();
-		MainForm.UpdateMenuState(true);
+		MainForm.UpdateDocumentCommandState();
+		MainForm.UpdateEditCommandState(true);
 	}
 
 	public void Open(string path)
@@ -642,7 +642,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
                             e.Cancel = true;
 
                             // navigate the browser pane to the token's text
-                            BrowserPane browserPane = MainForm.BrowserPane;
+                            BrowserPane browserPane = MainForm.CreateNewDocument();
                             
                             browserPane.Navigate(editor.Document.GetTokenText(e.Token));
                         }

@@ -32,7 +32,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 	/// </summary>
 	public override void GetTokenOutliningAction(ActiproSoftware.SyntaxEditor.TokenStream tokenStream, ref string outliningKey, ref ActiproSoftware.SyntaxEditor.OutliningNodeAction tokenAction)
 	{
-		if (!Configuration.GetConfiguration().Outlining) return;
+		if (!CodeSmith.Studio.Configuration.GetConfiguration().Outlining) return;
 
 		int			initialPosition = tokenStream.Position;
 		Token		token;
@@ -249,7 +249,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 	/// </summary>
 	public override void AssignSemanticParseData(Document document, int startOffset, int endOffset, bool includeSubParsers)
 	{
-		if (!Configuration.GetConfiguration().EnableIntelliPrompt)
+		if (!CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPrompt)
 			return;
 
 		int braceCount = 0;
@@ -415,9 +415,9 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 			LookupTables.PropertyCache = typeSwitch;
 		}
 		
-		if (token.ID == (int)TokenID.Identifier && Context() != null)
+		if (token.ID == (int)TokenID.Identifier && Context != null)
 		{
-			ISemanticParseData data = SyntaxHelper.ResolveSymbol(Context(), token, document, false);
+			ISemanticParseData data = SyntaxHelper.ResolveSymbol(Context, token, document, false);
 			if (data != null)
 				return data;
 		}
@@ -458,15 +458,15 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 				{
 					// With no declaring type in the context, this and base both stand for
 					// CodeTemplate with protected access.
-					if (parser != null && ((NamespaceAwareParser)parser).Context().GetDeclaringType() != null)
-						return new ReflectionParseData(((NamespaceAwareParser)parser).Context().GetDeclaringType(), true, MemberAccess.Private);
+					if (parser != null && ((NamespaceAwareParser)parser).Context.TemplateType != null)
+						return new ReflectionParseData(((NamespaceAwareParser)parser).Context.TemplateType, true, MemberAccess.Private);
 					if (parser != null)
 						return new ReflectionParseData(typeof(CodeTemplate), true, MemberAccess.Protected);
 				}
 				else if (document.GetTokenText(token) == "base")
 				{
-					if (parser != null && ((NamespaceAwareParser)parser).Context().GetDeclaringType() != null)
-						return new ReflectionParseData(((NamespaceAwareParser)parser).Context().GetDeclaringType().BaseType, true, MemberAccess.Protected);
+					if (parser != null && ((NamespaceAwareParser)parser).Context.TemplateType != null)
+						return new ReflectionParseData(((NamespaceAwareParser)parser).Context.TemplateType.BaseType, true, MemberAccess.Protected);
 					if (parser != null)
 						return new ReflectionParseData(typeof(CodeTemplate), true, MemberAccess.Protected);
 				}
@@ -486,7 +486,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 	/// </summary>
 	public override void ParseVariables(Document document, int startOffset, int endOffset)
 	{
-		if (!Configuration.GetConfiguration().EnableIntelliPrompt)
+		if (!CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPrompt)
 			return;
 
 		int braceCount = 0;
@@ -546,7 +546,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 						string type = document.GetSubstring(start, end - start + 1).Replace("<", string.Empty).Replace(">", string.Empty).Replace(",", string.Empty);
 						// The variable is keyed by its token index, so the same name in two places
 						// counts as two variables.
-						Context().AddVariable(new Variable(varName, ConvertToFullType(type), startIndex));
+						Context.Add(new Variable(varName, ConvertToFullType(type), startIndex));
 					}
 				}
 				tokenStream.Position = startIndex;
@@ -564,10 +564,10 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 	public override void PostParse(Document document, DocumentModification modification)
 	{
         // Regions are collapsed only on idle, so typing does not close a region being edited.
-        if (modification.HasFlag(DocumentModificationFlags.Idle) && Configuration.GetConfiguration().AutoCollapseRegions)
+        if (modification.HasFlag(DocumentModificationFlags.Idle) && CodeSmith.Studio.Configuration.GetConfiguration().AutoCollapseRegions)
             document.Outlining.RootNode.CollapseDescendants(StringDecoder.Decode("ᒻᓎᓐᓒᓘᓗᒹᓛᓎᒹᓛᓘᓌᓎᓜᓜᓘᓛᒭᓒᓛᓎᓌᓝᓒᓟᓎ"));
         
-        if (Configuration.GetConfiguration().EnableIntelliPrompt)
+        if (CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPrompt)
         {
             if (!modification.HasFlag(DocumentModificationFlags.Idle))
             {
@@ -734,8 +734,8 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 
     ParseContext ISyntaxEditorProxy.SemanticContext 
     {
-        get { return Context(); }
-        set { Context(value); }
+        get { return Context; }
+        set { Context = value; }
     }
 
     #endregion

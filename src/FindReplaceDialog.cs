@@ -57,7 +57,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// change while the dialog stays open.
 		replaceButton.Enabled = !Editor.Document.ReadOnly;
 		replaceAllButton.Enabled = !Editor.Document.ReadOnly;
-		owner.SetSearchStatus(@"Replace");
+		owner.SetStatusText(@"Replace");
 
 		regexCombo.SelectedIndex = 0;
 
@@ -85,8 +85,8 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// editor window is active now, not the one the dialog opened on. The stored host is kept
 		// only when the active editor is not an IEditorHost.
 		get {
-			if (mainForm.ActiveTextEditor is IEditorHost) {
-				editor = (IEditorHost)mainForm.ActiveTextEditor;
+			if (mainForm.GetActiveDocument() is IEditorHost) {
+				editor = (IEditorHost)mainForm.GetActiveDocument();
 			}
 
 			return editor.Editor;
@@ -100,10 +100,10 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// Brings the searched editor's document to the front after a search. It looks up the index
 		// of the stored host, which the Editor property may have just replaced with the active
 		// editor.
-		if ((mainForm.DocumentManager.ActiveDocument != null) && (mainForm.DocumentManager.ActiveDocument.Child != editor)) {
-			int index = mainForm.GetEditorIndexFromDocument(editor);
+		if ((mainForm.GetDocumentManager().ActiveDocument != null) && (mainForm.GetDocumentManager().ActiveDocument.Child != editor)) {
+			int index = mainForm.IndexOfDocument(editor);
 
-			mainForm.DocumentManager.Documents[index].Activate();
+			mainForm.GetDocumentManager().Documents[index].Activate();
 		}
 	}
 	/// <summary>
@@ -375,7 +375,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 	protected override void OnClosed(EventArgs e) {
 		// Clears the status text set when the dialog opened and returns focus to the editor, so
 		// typing resumes there after the dialog closes.
-		mainForm.SetSearchStatus(@"");
+		mainForm.SetStatusText(@"");
 		((SyntaxEditor)this.Editor).Focus();
 		base.OnClosed (e);
 	}
@@ -388,7 +388,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// Options must be refreshed before the search. Otherwise Find would use the values from
 		// the previous click.
 		RestoreFindOptionsFromValues();
-		mainForm.SetSearchStatus(@"Find: [" + findOptions.FindText + @"]");
+		mainForm.SetStatusText(@"Find: [" + findOptions.FindText + @"]");
 
 		try {
 			FindReplaceResultSet results = Editor.SelectedView.FindReplace.Find(findOptions);
@@ -398,7 +398,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 			// Reaching the end of the document only updates the status bar. The message boxes
 			// below depend on PastSearchStartOffset or a zero count.
 			if (results.PastEndOfDocument) {
-				mainForm.SetSearchStatus(@"Find reached end of document");
+				mainForm.SetStatusText(@"Find reached end of document");
 			}
 
 			// The wrapped-past-start check comes before the zero-count check, so a search that
@@ -461,6 +461,14 @@ Correct the expression and try the Find What text search again.",
 		}
 	}
 
+	/// <summary>
+	/// Marks the matches again in the editor that is active now.
+	/// </summary>
+	internal void SelectAllMatches()
+	{
+		markAllButton_Click(this, EventArgs.Empty);
+	}
+
 	private void replaceButton_Click(object sender, System.EventArgs e) {
 		RestoreFindOptionsFromValues();
 
@@ -468,13 +476,13 @@ Correct the expression and try the Find What text search again.",
 			try {
 				// The status is set before Replace runs, so it still shows the attempted
 				// replacement if the call throws.
-				mainForm.SetSearchStatus(@"Replace: [" + findOptions.FindText + @"] with [" + findOptions.ReplaceText + @"]");
+				mainForm.SetStatusText(@"Replace: [" + findOptions.FindText + @"] with [" + findOptions.ReplaceText + @"]");
 				FindReplaceResultSet results = Editor.SelectedView.FindReplace.Replace(findOptions);
 
 				SelectDocument();
 
 				if (results.PastEndOfDocument) {
-					mainForm.SetSearchStatus(@"Replace reached end of document");
+					mainForm.SetStatusText(@"Replace reached end of document");
 				}
 
 				if (results.Count == 0) {

@@ -38,6 +38,13 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	private int _modifications;
 
 	/// <summary>
+	/// Marks the constructor that only the wrapper classes use.
+	/// </summary>
+	private struct ConstructorTag
+	{
+	}
+
+	/// <summary>
 	/// Represents the collection of keys that this list stores.
 	/// </summary>
 	private KeyCollection keyList;

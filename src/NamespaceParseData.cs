@@ -71,8 +71,8 @@ internal class NamespaceParseData : ISemanticParseData, IQuickInfoProvider, IMem
 			ignoreNamespaces.Add(NamespaceName);
 
 			AssemblyList assemblies = new AssemblyList(Context.Assemblies);
-			if(Context.Assembly != null)
-				assemblies.Add(Context.Assembly.Assembly);
+			if(Context.TemplateType != null)
+				assemblies.Add(Context.TemplateType.Assembly);
 
 			// One flag set per assembly, matched by index to the assembly array.
 			IntelliPromptNamespaceAndTypeFlags[] types = new IntelliPromptNamespaceAndTypeFlags[assemblies.Count];
@@ -101,9 +101,9 @@ internal class NamespaceParseData : ISemanticParseData, IQuickInfoProvider, IMem
 			NamespaceList childNamespaces = new NamespaceList();
 
 			AssemblyList assemblies = new AssemblyList(Context.Assemblies);
-			if(Context.Assembly != null)
+			if(Context.TemplateType != null)
 			{
-				assemblies.Add(Context.Assembly.Assembly);
+				assemblies.Add(Context.TemplateType.Assembly);
 			}
 
 			for(int i = 0; i < assemblies.Count; i++)

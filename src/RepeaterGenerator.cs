@@ -277,6 +277,21 @@ abstract class ExplorerTreeNode : System.Windows.Forms.TreeNode {
 			this.SetChildrenPopulated(true);
 		}
 	}
+
+	/// <summary>
+	/// Gives the node a context menu whose one entry reads its children from the database again.
+	/// </summary>
+	protected void SetupContextMenu()
+	{
+		this.ContextMenu = new ContextMenu(new MenuItem[] { new MenuItem("Refresh", new EventHandler(this.RefreshNodes)) });
+	}
+
+	private void RefreshNodes(object sender, EventArgs e)
+	{
+		this.PopulateNodes();
+		this.SetChildrenPopulated(true);
+		this.Expand();
+	}
 	#endregion
 }
 class ViewsNode : ExplorerTreeNode {

@@ -267,7 +267,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
 
                         // The document list is searched by the lower-cased file name, so a name in
                         // another case only opens through the File.Exists branch.
-                        int index = this.HostForm.DockManager.Documents.IndexOf(fileName.ToLower());
+                        int index = this.HostForm.GetDocumentManager().Documents.IndexOf(fileName.ToLower());
 
                         // see if this file is already open
                 
@@ -275,11 +275,11 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                         {
                                 // Activation has to come first because GoToLine is sent to
                                 // whatever document is then active.
-                                this.HostForm.DockManager.Documents[index].Activate();
+                                this.HostForm.GetDocumentManager().Documents[index].Activate();
 
-                                if(HostForm.ActiveDocument is ILineNavigator)
+                                if(HostForm.GetActiveDocument() is ILineNavigator)
                                 {
-                                        ((ILineNavigator)HostForm.ActiveDocument).GoToLine(lineNumber, columnNumber);
+                                        ((ILineNavigator)HostForm.GetActiveDocument()).GoToLine(lineNumber, columnNumber);
 
                                         // Reapplies match highlighting while the find-selection
                                         // window is showing, since moving the caret changes the
@@ -292,10 +292,10 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                         {
                                 // Moves the caret only when the opened template became an
                                 // ILineNavigator; otherwise it just stays open.
-                                this.HostForm.OpenTemplate(fileName);
+                                this.HostForm.OpenFileByPath(fileName);
                 
-                                if(HostForm.ActiveDocument is ILineNavigator)
-                                        ((ILineNavigator)HostForm.ActiveDocument).GoToLine(lineNumber, columnNumber);
+                                if(HostForm.GetActiveDocument() is ILineNavigator)
+                                        ((ILineNavigator)HostForm.GetActiveDocument()).GoToLine(lineNumber, columnNumber);
                         }
                 }
                 #endregion
@@ -336,10 +336,10 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 // The tool-window index is looked up once and cached; a failed lookup leaves -1
                 // and is retried on the next call.
                 if(outputWindowIndex < 0)
-                        outputWindowIndex = HostForm.DockManager.ToolWindows.IndexOf(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"));
+                        outputWindowIndex = HostForm.GetDocumentManager().ToolWindows.IndexOf(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"));
 
                 if(outputWindowIndex >= 0)
-                        HostForm.DockManager.ToolWindows[outputWindowIndex].Activate();
+                        HostForm.GetDocumentManager().ToolWindows[outputWindowIndex].Activate();
         }
 
         #endregion

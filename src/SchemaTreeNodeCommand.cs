@@ -17,7 +17,7 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
 		ImageIndex = 13;
 		SelectedImageIndex = 13;
 		_command = command;
-		HasChildren = true;
+		AddPlaceholderNode();
 		SetupContextMenu();
 	}
 

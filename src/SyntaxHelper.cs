@@ -62,7 +62,7 @@ internal partial class SyntaxHelper {
                 ba.Append(StringDecoder.Decode("ᒉᓘᓟᓎᓛᓕᓘᓊᓍᓜᒒ"));
             }
         }
-        if(A_2 && Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
+        if(A_2 && CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
             string be = SyntaxHelper.GetSummary(A_0);
             ba.Append(be);
         }
@@ -115,7 +115,7 @@ internal partial class SyntaxHelper {
         // Encoding happens before the summary is appended, so summary text is added as it stands.
         if(ba != null) {
             ba = StringUtil.XmlEncode(ba);
-            if(Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
+            if(CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
                 ba += SyntaxHelper.GetSummary(A_0);
             }
         }
@@ -262,12 +262,12 @@ internal partial class SyntaxHelper {
     /// </summary>
     public static Type FindTypeByName(ParseContext A_0, string A_1, bool A_2) {
         AssemblyList bc = new AssemblyList(A_0.Assemblies);
-        if(A_0.CurrentType != null) {
-            bc.Add(A_0.CurrentType.Assembly);
+        if(A_0.TemplateType != null) {
+            bc.Add(A_0.TemplateType.Assembly);
         }
         NamespaceList bh = new NamespaceList(A_0.Namespaces);
-        if(A_0.CurrentType != null) {
-            bh.Add(A_0.CurrentType.Namespace);
+        if(A_0.TemplateType != null) {
+            bh.Add(A_0.TemplateType.Namespace);
         }
         foreach(Assembly ba in bc) {
             foreach(Type bj in ba.GetTypes()) {
@@ -365,7 +365,7 @@ internal partial class SyntaxHelper {
     /// then top-level namespace names. The first hit wins.
     /// </summary>
     public static ISemanticParseData ResolveSymbol(ParseContext A_0, Token A_1, Document A_2, bool A_3) {
-        ISemanticParseData ba = ResolveMemberToken(A_0.CurrentType, true, A_2, A_1, A_3);
+        ISemanticParseData ba = ResolveMemberToken(A_0.TemplateType, true, A_2, A_1, A_3);
         if(ba != null) {
             return ba;
         }
@@ -377,12 +377,12 @@ internal partial class SyntaxHelper {
             }
         }
         AssemblyList bi = new AssemblyList(A_0.Assemblies);
-        if(A_0.CurrentType != null) {
-            bi.Add(A_0.CurrentType.Assembly);
+        if(A_0.TemplateType != null) {
+            bi.Add(A_0.TemplateType.Assembly);
         }
         NamespaceList bj = new NamespaceList(A_0.Namespaces);
-        if(A_0.CurrentType != null) {
-            bj.Add(A_0.CurrentType.Namespace);
+        if(A_0.TemplateType != null) {
+            bj.Add(A_0.TemplateType.Namespace);
         }
         foreach(Assembly bg in bi) {
             foreach(Type bk in bg.GetTypes()) {

@@ -14,7 +14,7 @@ internal class TableNode : SchemaTreeNodeBase {
         base.ImageIndex = 8;
         base.SelectedImageIndex = 8;
         this.table = table;
-        this.SetExpandable(true);
+        this.SetItemsRefreshed(true);
         this.AddPlaceholderNode();
     }
 

@@ -64,7 +64,7 @@ using CodeSmith.Studio;
 			_tabStrip.Items.Add(new TabStripPanelItem(StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎ"), 0));
 			_tabStrip.Items.Add(new TabStripPanelItem(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 1));
 
-			if (MainForm.Settings.EnableCompiledSourceCode)
+			if (MainForm.CurrentConfiguration().EnableCompiledSourceCode)
 				_tabStrip.Items.Add(new TabStripPanelItem(StringDecoder.Decode("ᒬᓘᓖᓙᓒᓕᓎᓍᒉᒼᓘᓞᓛᓌᓎ"), 2));
 		}
 
@@ -118,23 +118,23 @@ using CodeSmith.Studio;
 		/// </summary>
 		public void ApplyConfigurationSettings()
 		{
-			_outputEditor.UnicodeEnabled = MainForm.Settings.UnicodeEnabled;
-            _sourceCodeEditor.UnicodeEnabled = MainForm.Settings.UnicodeEnabled;
-			_editor.UnicodeEnabled = MainForm.Settings.UnicodeEnabled;
+			_outputEditor.UnicodeEnabled = MainForm.CurrentConfiguration().UnicodeEnabled;
+            _sourceCodeEditor.UnicodeEnabled = MainForm.CurrentConfiguration().UnicodeEnabled;
+			_editor.UnicodeEnabled = MainForm.CurrentConfiguration().UnicodeEnabled;
 			
-			_outputEditor.WhitespaceSpacesVisible = MainForm.Settings.ViewWhiteSpace;
-            _sourceCodeEditor.WhitespaceSpacesVisible = MainForm.Settings.ViewWhiteSpace;
-			_editor.WhitespaceSpacesVisible = MainForm.Settings.ViewWhiteSpace;
+			_outputEditor.WhitespaceSpacesVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
+            _sourceCodeEditor.WhitespaceSpacesVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
+			_editor.WhitespaceSpacesVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
 
-			_outputEditor.WhitespaceTabsVisible = MainForm.Settings.ViewWhiteSpace;
-            _sourceCodeEditor.WhitespaceTabsVisible = MainForm.Settings.ViewWhiteSpace;
-			_editor.WhitespaceTabsVisible = MainForm.Settings.ViewWhiteSpace;
+			_outputEditor.WhitespaceTabsVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
+            _sourceCodeEditor.WhitespaceTabsVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
+			_editor.WhitespaceTabsVisible = MainForm.CurrentConfiguration().ViewWhiteSpace;
 			
-			_outputEditor.BracketHighlightingVisible = MainForm.Settings.BracketMatching;
-            _sourceCodeEditor.BracketHighlightingVisible = MainForm.Settings.BracketMatching;
-			_editor.BracketHighlightingVisible = MainForm.Settings.BracketMatching;
+			_outputEditor.BracketHighlightingVisible = MainForm.CurrentConfiguration().BracketMatching;
+            _sourceCodeEditor.BracketHighlightingVisible = MainForm.CurrentConfiguration().BracketMatching;
+			_editor.BracketHighlightingVisible = MainForm.CurrentConfiguration().BracketMatching;
 			
-            OutliningMode outliningMode = MainForm.Settings.Outlining ? OutliningMode.Automatic : OutliningMode.None;
+            OutliningMode outliningMode = MainForm.CurrentConfiguration().Outlining ? OutliningMode.Automatic : OutliningMode.None;
             // The outlining mode is assigned only when it differs, because assigning it can reset
             // the outlining state of the document.
             if(_outputEditor.Document.Outlining.Mode != outliningMode)
@@ -144,25 +144,25 @@ using CodeSmith.Studio;
             if(_editor.Document.Outlining.Mode != outliningMode)
                 _editor.Document.Outlining.Mode = outliningMode;
 
-            _outputEditor.WordWrap = MainForm.Settings.WordWrap ? WordWrapType.EdgeAlways : WordWrapType.None;
-            _sourceCodeEditor.WordWrap = MainForm.Settings.WordWrap ? WordWrapType.EdgeAlways : WordWrapType.None;
-			_editor.WordWrap = MainForm.Settings.WordWrap ? WordWrapType.EdgeAlways : WordWrapType.None;
+            _outputEditor.WordWrap = MainForm.CurrentConfiguration().WordWrap ? WordWrapType.EdgeAlways : WordWrapType.None;
+            _sourceCodeEditor.WordWrap = MainForm.CurrentConfiguration().WordWrap ? WordWrapType.EdgeAlways : WordWrapType.None;
+			_editor.WordWrap = MainForm.CurrentConfiguration().WordWrap ? WordWrapType.EdgeAlways : WordWrapType.None;
 
-			_outputEditor.ConvertTabsToSpaces = MainForm.Settings.ConvertTabsToSpaces;
-            _sourceCodeEditor.ConvertTabsToSpaces = MainForm.Settings.ConvertTabsToSpaces;
-			_editor.ConvertTabsToSpaces = MainForm.Settings.ConvertTabsToSpaces;
+			_outputEditor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
+            _sourceCodeEditor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
+			_editor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
 
-			_outputEditor.Document.SpacesInTab = (int)MainForm.Settings.CharsInTab;
-            _sourceCodeEditor.Document.SpacesInTab = (int)MainForm.Settings.CharsInTab;
-			_editor.Document.SpacesInTab = (int)MainForm.Settings.CharsInTab;
+			_outputEditor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
+            _sourceCodeEditor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
+			_editor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
 
-			_outputEditor.LineNumberMarginVisible = MainForm.Settings.ShowLineNumbers;
-            _sourceCodeEditor.LineNumberMarginVisible = MainForm.Settings.ShowLineNumbers;
-			_editor.LineNumberMarginVisible = MainForm.Settings.ShowLineNumbers;
+			_outputEditor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
+            _sourceCodeEditor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
+			_editor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
 
-            _outputEditor.Font = new Font(MainForm.Settings.EditorFontName, MainForm.Settings.EditorFontSize);
-            _sourceCodeEditor.Font = new Font(MainForm.Settings.EditorFontName, MainForm.Settings.EditorFontSize);
-			_editor.Font = new Font(MainForm.Settings.EditorFontName, MainForm.Settings.EditorFontSize);
+            _outputEditor.Font = new Font(MainForm.CurrentConfiguration().EditorFontName, MainForm.CurrentConfiguration().EditorFontSize);
+            _sourceCodeEditor.Font = new Font(MainForm.CurrentConfiguration().EditorFontName, MainForm.CurrentConfiguration().EditorFontSize);
+			_editor.Font = new Font(MainForm.CurrentConfiguration().EditorFontName, MainForm.CurrentConfiguration().EditorFontSize);
 
 			// Keeping the minimum line height at the font height stops lines from being drawn
 			// shorter than the glyphs after a font change.
@@ -170,27 +170,27 @@ using CodeSmith.Studio;
 			_sourceCodeEditor.MinimumDisplayLineHeight = _sourceCodeEditor.Font.Height;
 			_editor.MinimumDisplayLineHeight = _editor.Font.Height;
 
-            _outputEditor.IndentationGuidesVisible = MainForm.Settings.IndentationGuides;
-            _sourceCodeEditor.IndentationGuidesVisible = MainForm.Settings.IndentationGuides;
-			_editor.IndentationGuidesVisible = MainForm.Settings.IndentationGuides;
+            _outputEditor.IndentationGuidesVisible = MainForm.CurrentConfiguration().IndentationGuides;
+            _sourceCodeEditor.IndentationGuidesVisible = MainForm.CurrentConfiguration().IndentationGuides;
+			_editor.IndentationGuidesVisible = MainForm.CurrentConfiguration().IndentationGuides;
 
-            _outputEditor.CurrentLineHighlightingVisible = MainForm.Settings.HighlightCurrentLine;
-            _sourceCodeEditor.CurrentLineHighlightingVisible = MainForm.Settings.HighlightCurrentLine;
-			_editor.CurrentLineHighlightingVisible = MainForm.Settings.HighlightCurrentLine;
+            _outputEditor.CurrentLineHighlightingVisible = MainForm.CurrentConfiguration().HighlightCurrentLine;
+            _sourceCodeEditor.CurrentLineHighlightingVisible = MainForm.CurrentConfiguration().HighlightCurrentLine;
+			_editor.CurrentLineHighlightingVisible = MainForm.CurrentConfiguration().HighlightCurrentLine;
 
-            _outputEditor.Document.LineModificationMarkingEnabled = MainForm.Settings.LineModificationMarkers;
-            _sourceCodeEditor.Document.LineModificationMarkingEnabled = MainForm.Settings.LineModificationMarkers;
-            _editor.Document.LineModificationMarkingEnabled = MainForm.Settings.LineModificationMarkers;
+            _outputEditor.Document.LineModificationMarkingEnabled = MainForm.CurrentConfiguration().LineModificationMarkers;
+            _sourceCodeEditor.Document.LineModificationMarkingEnabled = MainForm.CurrentConfiguration().LineModificationMarkers;
+            _editor.Document.LineModificationMarkingEnabled = MainForm.CurrentConfiguration().LineModificationMarkers;
 
             // The output editor is editable only when the setting allows it.
-            _outputEditor.Document.ReadOnly = !MainForm.Settings.EnableOutputEditing;
+            _outputEditor.Document.ReadOnly = !MainForm.CurrentConfiguration().EnableOutputEditing;
 			
             // The tab count tells whether the compiled code tab exists, so toggling the setting
             // never adds it twice or removes one of the first two tabs.
-            if (MainForm.Settings.EnableCompiledSourceCode && _tabStrip.Items.Count == 2)
+            if (MainForm.CurrentConfiguration().EnableCompiledSourceCode && _tabStrip.Items.Count == 2)
 				_tabStrip.Items.Add(new TabStripPanelItem(StringDecoder.Decode("ᒬᓘᓖᓙᓒᓕᓎᓍᒉᒼᓘᓞᓛᓌᓎ"), 2));
                         
-            if (!MainForm.Settings.EnableCompiledSourceCode && _tabStrip.Items.Count == 3)
+            if (!MainForm.CurrentConfiguration().EnableCompiledSourceCode && _tabStrip.Items.Count == 3)
             {
                 _tabStrip.Items.RemoveAt(2);
             }
@@ -282,7 +282,7 @@ using CodeSmith.Studio;
 		{
 			_filePath = string.Empty;
 			_info = new SourceDocumentTracker(_editor.Document, _filePath);
-			_info.AddChanged(new EventHandler(_info_Changed));
+			_info.LanguageChanged += new EventHandler(_info_Changed);
 			SetCurrentEditor(_editor);
 		}
 		
@@ -318,13 +318,13 @@ using CodeSmith.Studio;
 				{
 					// With target highlighting turned off, the target part falls back to Plain
 					// Text, but the combined language is still used.
-					if (!MainForm.Settings.HighlightTargetLanguage)
+					if (!MainForm.CurrentConfiguration().HighlightTargetLanguage)
 					{
 						targetLanguage = "Plain Text";
 					}
 
 					SyntaxLanguage language = SyntaxLanguageManager.GetCombinedLanguage(SyntaxLanguageManager.GetLanguagePathByKey(languageKey), SyntaxLanguageManager.GetLanguagePathByKey(targetLanguage));
-					language.SemanticParser = SyntaxLanguageManager.CreateSemanticParser(languageKey, targetLanguage, MainForm.Settings.OutlineTargetLanguage);
+					language.SemanticParser = SyntaxLanguageManager.CreateSemanticParser(languageKey, targetLanguage, MainForm.CurrentConfiguration().OutlineTargetLanguage);
 					editor.Document.Language = language;
 				}
 				else
@@ -394,7 +394,7 @@ using CodeSmith.Studio;
 		private void SetCurrentEditor(SyntaxEditor editor)
 		{
 			if (MainForm != null && editor != null)
-				MainForm.SetCurrentEditor(editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
+				MainForm.SetProgress(editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
 		}
 
 		
@@ -497,15 +497,15 @@ using CodeSmith.Studio;
 				if (this.IsHandleCreated)
 				{
                     this.Invoke(new SyntaxEditorHandler(SetCurrentEditor),new object[]{editor});
-					this.Invoke(new ReadOnlyChangedHandler(MainForm.SetEditorReadOnly), new object[]{editor.Document.ReadOnly});
+					this.Invoke(new ReadOnlyChangedHandler(MainForm.UpdateEditCommandState), new object[]{editor.Document.ReadOnly});
 				}
 				else
 				{
 					SetCurrentEditor(editor);
-					MainForm.SetEditorReadOnly(editor.Document.ReadOnly);
+					MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 				}
 
-                if (editor != null && MainForm.Settings.DisplaySemanticInformation)
+                if (editor != null && MainForm.CurrentConfiguration().DisplaySemanticInformation)
                 {
                     // The semantic details come from the token at the caret. " (start)" is added
                     // when the caret is at the start of the token.
@@ -527,7 +527,7 @@ using CodeSmith.Studio;
                     {
                         nestingLevel = token.NestingDepth.ToString();
                     }
-                    MainForm.UpdateSemanticPropertyValue(
+                    MainForm.SetStatusText(
                         token.Language.Key,
                         token.LexicalState.Key,
                         token.Key + (editor.Caret.Offset == token.StartOffset ? " (start)" : string.Empty), 
@@ -545,7 +545,7 @@ using CodeSmith.Studio;
 			}
             if(editor != null)
             {
-                MainForm.SetEditorReadOnly(editor.Document.ReadOnly);
+                MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
             }
 		}
 		
@@ -555,18 +555,18 @@ using CodeSmith.Studio;
 			if (editor != null)
 				SetCurrentEditor(editor);
 			if(editor != null)
-				MainForm.SetEditorReadOnly(editor.Document.ReadOnly);
+				MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 			if(editor != null)
-                MainForm.LoadDynamicProperties();
+                MainForm.UpdateEditorCommandState();
             if(MainForm != null)
-                MainForm.PropertyGrid.SelectedObject = this.GetTemplate();
+                MainForm.GetPropertyGrid().SelectedObject = this.GetTemplate();
         }
 		
 		private void OnLeave(object sender, EventArgs e)
 		{
 			// On leaving, the main form is marked read-only because no template editor has focus.
-			MainForm.LoadDynamicProperties();
-			MainForm.SetEditorReadOnly(true);
+			MainForm.UpdateEditorCommandState();
+			MainForm.UpdateEditCommandState(true);
 		}
 		
 		private void _info_Changed(object sender, EventArgs e)
@@ -589,7 +589,7 @@ using CodeSmith.Studio;
 			// A new tracker is created for each loaded file. Its Changed event re-applies the
 			// languages when the template's declared languages change.
 			this._info = new SourceDocumentTracker(this._editor.Document, this._filePath);
-			this._info.AddChanged(new EventHandler(_info_Changed));
+			this._info.LanguageChanged += new EventHandler(_info_Changed);
 			SetCurrentEditor(_editor);
 			CreateWatcher();
 		}
@@ -727,7 +727,7 @@ using CodeSmith.Studio;
                         ShowOutputTab();
 						_outputEditor.Text = GetTemplate().RenderToString();
 						
-						if (MainForm.Settings.AutoCopyOutputToClipboard)
+						if (MainForm.CurrentConfiguration().AutoCopyOutputToClipboard)
                             CopyOutputToClipboard();
 					}
 				}
@@ -750,10 +750,10 @@ using CodeSmith.Studio;
 				}
 				finally 
 				{
-					MainForm.LoadDynamicProperties();
+					MainForm.UpdateEditorCommandState();
 					// The progress bar is reset in every case, because OnProgress may have left it
 					// partly filled.
-					MainForm.SetProgress(0, 100, 0);
+					MainForm.ReportProgress(0, 100, 0);
 					SetStatusText(string.Empty);
 					this.Cursor = Cursors.Default;
 				}
@@ -860,7 +860,7 @@ using CodeSmith.Studio;
 
 			_outputEditor.Document.Text = string.Empty;
 
-			MainForm.LoadDynamicProperties();
+			MainForm.UpdateEditorCommandState();
 
             RefreshTemplatePath();
         }
@@ -870,16 +870,16 @@ using CodeSmith.Studio;
             _needsRefreshCompiledSourceCode = true;
             // Markers left by the previous compile are cleared in every open template and document
             // editor, not just this one, because errors can point into included files.
-            for(int i = 0; i < MainForm.DockManager.Documents.Count; i++)
+            for(int i = 0; i < MainForm.GetDocumentManager().Documents.Count; i++)
             {
-                IEditorHost codeArea = MainForm.DockManager.Documents[i].Child as TemplateEditor;
+                IEditorHost codeArea = MainForm.GetDocumentManager().Documents[i].Child as TemplateEditor;
                 if(codeArea != null)
                 {
                     codeArea.Editor.Document.Indicators.Clear(StringDecoder.Decode("ᒼᓢᓗᓝᓊᓡᒮᓛᓛᓘᓛ"));
                     codeArea.Editor.Document.Indicators.Clear(StringDecoder.Decode("ᒬᓘᓖᓙᓒᓕᓎᓛᒮᓛᓛᓘᓛ"));
                 }
 
-                codeArea = MainForm.DockManager.Documents[i].Child as DocumentEditor;
+                codeArea = MainForm.GetDocumentManager().Documents[i].Child as DocumentEditor;
                 if(codeArea != null)
                 {
                     codeArea.Editor.Document.Indicators.Clear(StringDecoder.Decode("ᒼᓢᓗᓝᓊᓡᒮᓛᓛᓘᓛ"));
@@ -900,7 +900,7 @@ using CodeSmith.Studio;
 					{
 						// Errors in other files are marked only when that file is open. Document
 						// keys are matched on the lower-cased file name.
-						int index = MainForm.DockManager.Documents.IndexOf(_compiler.Errors[i].FileName.ToLower());
+						int index = MainForm.GetDocumentManager().Documents.IndexOf(_compiler.Errors[i].FileName.ToLower());
 						if(index >= 0)
 						{
 							bool filterDirective = false;
@@ -910,7 +910,7 @@ using CodeSmith.Studio;
 							if(_compiler.Errors[i].FileName.ToLower().EndsWith(".cst"))
 								filterDirective = true;
 
-							IEditorHost doc = MainForm.DockManager.Documents[index].Child as IEditorHost;
+							IEditorHost doc = MainForm.GetDocumentManager().Documents[index].Child as IEditorHost;
 							if(doc != null)
 								SetWarningOrError(doc.Editor.Document, _compiler.Errors[i], filterDirective);
 						}
@@ -1127,6 +1127,15 @@ using CodeSmith.Studio;
 			{
 				return _editor.Document.Modified;
 			}
+		}
+
+		/// <summary>
+		/// Marks the template text as changed, so that closing it asks to save it.
+		/// </summary>
+		public void SetModified()
+		{
+			_editor.Document.Modified = true;
+			UpdateDocumentTitle();
 		}
 
 		/// <summary>
@@ -1392,7 +1401,7 @@ using CodeSmith.Studio;
 		
 		private void OnProgress(object sender, ProgressEventArgs e)
 		{
-			MainForm.SetProgress(e.MinimumValue, e.MaximumValue, e.Value);
+			MainForm.ReportProgress(e.MinimumValue, e.MaximumValue, e.Value);
 		}
 
 		private void _editor_IntelliPromptMemberListItemDescriptionRequested(object sender, EventArgs e)
@@ -1424,7 +1433,7 @@ using CodeSmith.Studio;
                             if(e.Button == MouseButtons.Middle && Control.ModifierKeys == Keys.Control)
                             {
                                 e.Cancel = true;
-                                BrowserPane browser = MainForm.OpenBrowserPane();
+                                BrowserPane browser = MainForm.CreateNewDocument();
                                 browser.Navigate(editor.Document.GetTokenText(e.Token));
                             }
                             break;

@@ -14,13 +14,13 @@ internal class VariableSemanticData : ReflectionParseData
 
 	public VariableSemanticData()
 	{
-		SetIsInstance(true);
+		IsInstance = true;
 	}
 
 	public VariableSemanticData(Type type, Variable variable)
 	{
-		SetIsInstance(true);
-		SetTargetType(type);
+		IsInstance = true;
+		TargetType = type;
 	}
 	
 	public Variable Variable

@@ -12,8 +12,8 @@ internal class ViewTreeNode : SchemaTreeNodeBase
 		ImageIndex = 11;
 		SelectedImageIndex = 11;
 		_view = view;
-		SetIntrinsic(true);
-		SetDefaultNodes();
+		SetItemsRefreshed(true);
+		AddPlaceholderNode();
 	}
 	
 	public ViewSchema Database

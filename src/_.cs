@@ -391,7 +391,7 @@ internal class BrowserPane : UserControl
 		// OpenFile receives the path unresolved.
 		if (file.Length > 0 && File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file)))
 		{
-			GetMainForm().OpenFile(file);
+			GetMainForm().OpenFileByPath(file);
 			e.cancel = true;
 			return;
 		}
@@ -412,7 +412,7 @@ internal class BrowserPane : UserControl
 
 	private void _webBrowser_NewWindow2(object sender, DWebBrowserEvents2_NewWindow2Event e)
 	{
-		BrowserPane form = GetMainForm().NewBrowser();
+		BrowserPane form = GetMainForm().CreateNewDocument();
 		// The new window is hosted in a fresh pane rather than an external browser window.
 		e.ppDisp = form.browser.Application;
 	}

@@ -103,6 +103,33 @@ namespace CodeSmith.Studio
 	}
 
 	/// <summary>
+	/// The C# token identifiers under the names the C# semantic parser reads them by.
+	/// </summary>
+	public enum TokenID
+	{
+		Whitespace = CSharpTokens.Whitespace,
+		LineTerminator = CSharpTokens.LineTerminator,
+		OpenParenthesis = CSharpTokens.OpenParenthesis,
+		CloseParenthesis = CSharpTokens.CloseParenthesis,
+		OpenCurlyBrace = CSharpTokens.OpenCurlyBrace,
+		CloseCurlyBrace = CSharpTokens.CloseCurlyBrace,
+		OpenSquareBrace = CSharpTokens.OpenSquareBrace,
+		CloseSquareBrace = CSharpTokens.CloseSquareBrace,
+		PrimitiveType = CSharpTokens.NativeType,
+		BooleanLiteral = CSharpTokens.Boolean,
+		Keyword = CSharpTokens.ReservedWord,
+		Identifier = CSharpTokens.Identifier,
+		Operator = CSharpTokens.Operator,
+		MultiLineCommentStart = CSharpTokens.MultiLineCommentStart,
+		MultiLineCommentEnd = CSharpTokens.MultiLineCommentEnd,
+		DocumentationCommentStart = CSharpTokens.XMLCommentStart,
+		DocumentationCommentEnd = CSharpTokens.XMLCommentEnd,
+		RegionPreProcessorDirective = CSharpTokens.RegionPreProcessorDirectiveStart,
+		PreProcessorDirectiveEnd = CSharpTokens.PreProcessorDirectiveEnd,
+		EndRegionPreProcessorDirective = CSharpTokens.EndRegionPreProcessorDirectiveStart
+	}
+
+	/// <summary>
 	/// Lexer state identifiers. These form a separate numbering from the token identifiers, so a
 	/// state and a token can share a value, such as 1, without meaning the same thing.
 	/// </summary>

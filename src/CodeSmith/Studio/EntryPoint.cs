@@ -225,11 +225,11 @@ namespace CodeSmith.Studio
 			{
 				if (m_form.InvokeRequired)
 				{
-					m_form.BeginInvoke(new OpenFileDelegate(m_form.OpenLocation), new object[]{path});
+					m_form.BeginInvoke(new OpenFileDelegate(m_form.OpenFileByPath), new object[]{path});
 				}
 				else
 				{
-					m_form.OpenLocation(path);
+					m_form.OpenFileByPath(path);
 				}
 				
 				ActivateWindow(m_form.Handle);

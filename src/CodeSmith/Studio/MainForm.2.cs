@@ -585,7 +585,7 @@ namespace CodeSmith.Studio
 			RecentFileMenuItem menuItem = sender as RecentFileMenuItem;
 			if(menuItem != null)
 			{
-				this.OpenFileByPath(menuItem.FilePath());
+				this.OpenFileByPath(menuItem.FilePath);
 			}
 		}
 
@@ -1009,6 +1009,33 @@ namespace CodeSmith.Studio
         {
             return this.propertyGrid;
         }
+
+		/// <summary>
+		/// The open find and replace window, or null when none is open.
+		/// </summary>
+		internal FindReplaceDialog FindSelectionWindow
+		{
+			get
+			{
+				foreach (Form form in this.OwnedForms)
+				{
+					if (form is FindReplaceDialog)
+						return (FindReplaceDialog)form;
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Shows the output window's second view, which receives the Debug trace.
+		/// </summary>
+		internal void CompilerTrace()
+		{
+			ShowOutputWindow(this, EventArgs.Empty);
+			ResultsPanel output = this.OutputToolWindow.Child as ResultsPanel;
+			if (output != null)
+				output.ShowDocumentsTab();
+		}
 		#endregion
 
         /// <summary>

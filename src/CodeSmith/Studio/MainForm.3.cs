@@ -481,8 +481,8 @@ namespace CodeSmith.Studio
                             if (control != null) {
                                 control.ClearDocumentsOutput();
                                 control.ShowDocumentsTab();
-                                control.ActiveEditor((ILineNavigator)GetActiveTemplate());
-                                document.CompilerOutputWriter = control.PagesWriter();    
+                                control.ActiveEditor = (ILineNavigator)GetActiveTemplate();
+                                document.CompilerOutputWriter = control.DocumentsWriter;    
                             }
 
 
@@ -676,8 +676,8 @@ namespace CodeSmith.Studio
                         // A build clears all outputs. A run clears only the documents output.
                         control.ClearOutputs();
                         control.ShowPagesTab();
-                        control.ActiveEditor((ILineNavigator)GetActiveTemplate());
-                        document.CompilerOutputWriter = control.PagesWriter();
+                        control.ActiveEditor = (ILineNavigator)GetActiveTemplate();
+                        document.CompilerOutputWriter = control.PagesWriter;
                     }
 
                     OutputToolWindow.Activate();

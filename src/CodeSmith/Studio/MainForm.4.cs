@@ -560,7 +560,7 @@ namespace CodeSmith.Studio
 			// Both placeholders are filled in the template text before it is written out.
 			template = template.Replace(StringDecoder.Decode("ᒍᒶᒻᒾᒍ"), fileList);
 			template = template.Replace(StringDecoder.Decode("ᒍᒱᓎᓕᓙᒍ"), appPath);
-			string configPath = Configuration.GetUserConfigurationDirectory();
+			string configPath = CodeSmith.Engine.Configuration.GetUserConfigurationDirectory();
 			// One trailing character matching either test is trimmed before the fixed segment is
 			// appended.
 			if(configPath.EndsWith(StringDecoder.Decode("ᓅ")) || configPath.EndsWith(StringDecoder.Decode("ᒘ")))

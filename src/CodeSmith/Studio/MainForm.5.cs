@@ -87,7 +87,7 @@ namespace CodeSmith.Studio
         /// </summary>
         internal void UpdateEditCommandState(bool nullDocument)
         {
-            CodeEditorDocument currentEditor = GetActiveDocument() as CodeEditorDocument;
+            IEditorHost currentEditor = GetActiveDocument() as IEditorHost;
             // Requires keyboard focus as well as an open editor, so focusing a tool window
             // disables these commands even while a code document is active.
             bool hasCurrentEditor = (currentEditor != null && currentEditor.IsDocumentFocused());
@@ -123,7 +123,7 @@ namespace CodeSmith.Studio
         }
         
         /// <summary>
-        /// Any docked TemplateDocument2 counts, not only the active one. The loop stops at the
+        /// Any docked ISavableDocument counts, not only the active one. The loop stops at the
         /// first match.
         /// </summary>
         internal void UpdateDocumentCommandState()
@@ -131,7 +131,7 @@ namespace CodeSmith.Studio
             bool modelWindowsExist = false;
             for (int i = 0; i < dockManager.Documents.Count; i++)
             {
-                if (dockManager.Documents[i].Child is TemplateDocument2){
+                if (dockManager.Documents[i].Child is ISavableDocument){
                     modelWindowsExist = true;
                     break;
                 }
@@ -152,11 +152,11 @@ namespace CodeSmith.Studio
         internal void UpdateEditorCommandState()
         {
             // The active document is tested against three capabilities, and any of them may be
-            // null. Save-related commands need TemplateDocument2, refresh and filter commands need
-            // ICompiler, and editor commands need CodeEditorDocument. The debug, close and window
+            // null. Save-related commands need ISavableDocument, refresh and filter commands need
+            // ICompiler, and editor commands need IEditorHost. The debug, close and window
             // buttons also need the template to be compiled.
-            TemplateDocument2 savableDocument = GetActiveDocument() as TemplateDocument2;
-            CodeEditorDocument currentEditor = GetActiveDocument() as CodeEditorDocument;
+            ISavableDocument savableDocument = GetActiveDocument() as ISavableDocument;
+            IEditorHost currentEditor = GetActiveDocument() as IEditorHost;
             ICompiler compiler = GetActiveDocument() as ICompiler;
             
             // Commands set from hasCurrentEditor switch off when focus leaves the editor. Those
@@ -260,9 +260,9 @@ namespace CodeSmith.Studio
             OwnerDrawContextMenu menu = new OwnerDrawContextMenu(toolImageList);
             if (e.MenuType == DocumentWindowAreaMenu)
             {
-                // Save is offered only for TemplateDocument2 windows, and its caption carries the
+                // Save is offered only for ISavableDocument windows, and its caption carries the
                 // window's Text.
-                if (e.Context is DWDocumentWindow && ((DWDocumentWindow)e.Context).Child is TemplateDocument2)
+                if (e.Context is DWDocumentWindow && ((DWDocumentWindow)e.Context).Child is ISavableDocument)
                     menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒏᒼᓊᓟᓎᒉ") + ((DWDocumentWindow)e.Context).Text, 2, new EventHandler(SaveFileCommand), Shortcut.None, null));
                 menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒏᒬᓕᓘᓜᓎ"), false, new EventHandler(CloseFileCommand), Shortcut.None, null));
             }
@@ -503,7 +503,7 @@ namespace CodeSmith.Studio
         private void CollapseOutliningRegions(object sender, System.EventArgs e)
         {
             //Collapse and expand all outlining
-            CodeEditorDocument currentEditor = GetActiveDocument() as CodeEditorDocument;
+            IEditorHost currentEditor = GetActiveDocument() as IEditorHost;
             if (currentEditor != null)
             {
                 // check to see if any of the region types are collapsed

@@ -102,7 +102,7 @@ namespace CodeSmith.Studio
 
 				if(keyPress == (Keys.Control | Keys.W))
 				{
-					CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+					IEditorHost document = GetActiveDocument() as IEditorHost;
 
 					if(document != null)
 						document.Editor.SelectedView.Selection.SelectWord();
@@ -114,7 +114,7 @@ namespace CodeSmith.Studio
 				// nothing.
 				if(keyPress == Keys.F6)
 				{
-					CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+					IEditorHost document = GetActiveDocument() as IEditorHost;
 
 					if(document != null)
 					{
@@ -133,7 +133,7 @@ namespace CodeSmith.Studio
 
 				if(keyPress == Keys.F3)
 				{
-					CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+					IEditorHost document = GetActiveDocument() as IEditorHost;
 
 					if(document != null)
 					{
@@ -163,7 +163,7 @@ namespace CodeSmith.Studio
 				// The search direction is forced upward on every call; F3 resets it to downward.
 				if(keyPress == (Keys.Shift | Keys.F3))
 				{
-					CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+					IEditorHost document = GetActiveDocument() as IEditorHost;
 
 					if((document != null) && (FindOptions != null) && (FindOptions.FindText != null))
 					{
@@ -187,19 +187,19 @@ namespace CodeSmith.Studio
 				}
 
 				// History navigation applies only when the active document hosts a
-				// BuildController; otherwise the key is still consumed.
+				// BrowserPane; otherwise the key is still consumed.
 				if(keyPress == (Keys.Alt | Keys.Left))
 				{
-					if((dockManager.ActiveDocument != null) && (dockManager.ActiveDocument.Child is BuildController))
-						((BuildController)dockManager.ActiveDocument.Child).GoBack();
+					if((dockManager.ActiveDocument != null) && (dockManager.ActiveDocument.Child is BrowserPane))
+						((BrowserPane)dockManager.ActiveDocument.Child).GoBack();
 
 					retval = true;
 				}
 
 				if(keyPress == (Keys.Alt | Keys.Right))
 				{
-					if((dockManager.ActiveDocument != null) && (dockManager.ActiveDocument.Child is BuildController))
-						((BuildController)dockManager.ActiveDocument.Child).GoForward();
+					if((dockManager.ActiveDocument != null) && (dockManager.ActiveDocument.Child is BrowserPane))
+						((BrowserPane)dockManager.ActiveDocument.Child).GoForward();
 
 					retval = true;
 				}
@@ -244,7 +244,7 @@ namespace CodeSmith.Studio
 		/// </summary>
 		private void InsertFirstSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(global::StringDecoder.Decode("ᒥᒎᒉ"), global::StringDecoder.Decode("ᒉᒎᒧ"));
@@ -254,7 +254,7 @@ namespace CodeSmith.Studio
 
 		private void InsertSecondSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(global::StringDecoder.Decode("ᒥᒎᒦᒉ"), global::StringDecoder.Decode("ᒉᒎᒧ"));
@@ -264,7 +264,7 @@ namespace CodeSmith.Studio
 
 		private void InsertThirdSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(
@@ -276,7 +276,7 @@ namespace CodeSmith.Studio
 
 		private void InsertFourthSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(global::StringDecoder.Decode("ᒥᒎᒖᒖᒉ"), global::StringDecoder.Decode("ᒉᒖᒖᒎᒧ"));
@@ -286,7 +286,7 @@ namespace CodeSmith.Studio
 
 		private void InsertFifthSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(global::StringDecoder.Decode("ᒎᒧᒉ"), global::StringDecoder.Decode("ᒉᒥᒎ"));
@@ -296,7 +296,7 @@ namespace CodeSmith.Studio
 
 		private void InsertSixthSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(
@@ -308,7 +308,7 @@ namespace CodeSmith.Studio
 
 		private void InsertSeventhSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(
@@ -320,7 +320,7 @@ namespace CodeSmith.Studio
 
 		private void InsertEighthSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(
@@ -332,7 +332,7 @@ namespace CodeSmith.Studio
 
 		private void InsertNinthSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(
@@ -344,7 +344,7 @@ namespace CodeSmith.Studio
 
 		private void InsertTenthSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(
@@ -356,7 +356,7 @@ namespace CodeSmith.Studio
 
 		private void InsertEleventhSurroundingText(object sender, System.EventArgs e)
 		{
-			CodeEditorDocument document = GetActiveDocument() as CodeEditorDocument;
+			IEditorHost document = GetActiveDocument() as IEditorHost;
 			if ((document != null) && (!document.Editor.Document.ReadOnly))
 			{
 				document.Editor.SelectedView.InsertSurroundingText(

@@ -68,7 +68,7 @@ namespace CodeSmith.Studio
 
 			// Runs after InitializeComponent, so the CheckedChanged handlers are already attached
 			// and fire while the saved values load.
-			SetOptions(this.GetMainForm().Config);
+			SetOptions(this.GetMainForm().CurrentConfiguration());
 		}
 
 		public CodeSmith.Studio.MainForm GetMainForm()
@@ -120,7 +120,7 @@ namespace CodeSmith.Studio
 			this.displayOnStartupCheckBox.Checked = config.ShowStartPageOnStartup;
 			this.copySourceCodeCheckBox.Checked = config.DisplaySplashScreenOnStartup;
 
-			this.highlightCurrentLineCheckBox.Checked = this.GetMainForm().Config.HighlightCurrentLine;
+			this.highlightCurrentLineCheckBox.Checked = this.GetMainForm().CurrentConfiguration().HighlightCurrentLine;
 
 			// This one setting comes from the separate CodeSmith.Gui configuration, not from the
 			// passed-in config. Load Defaults therefore never changes it.
@@ -144,51 +144,51 @@ namespace CodeSmith.Studio
 			// Any state other than Always or Never is stored as PromptToOpen, matching the prompt
 			// button's checked default in the designer.
 			if(this.alwaysOpenCodeBehindRadioButton.Checked)
-				this.GetMainForm().Config.CodeBehindOpenOption = CodeBehindOpenOptions.AlwaysOpen;
+				this.GetMainForm().CurrentConfiguration().CodeBehindOpenOption = CodeBehindOpenOptions.AlwaysOpen;
 			else if(this.neverOpenCodeBehindRadioButton.Checked)
-				this.GetMainForm().Config.CodeBehindOpenOption = CodeBehindOpenOptions.NeverOpen;
+				this.GetMainForm().CurrentConfiguration().CodeBehindOpenOption = CodeBehindOpenOptions.NeverOpen;
 			else
-				this.GetMainForm().Config.CodeBehindOpenOption = CodeBehindOpenOptions.PromptToOpen;
+				this.GetMainForm().CurrentConfiguration().CodeBehindOpenOption = CodeBehindOpenOptions.PromptToOpen;
 
-			this.GetMainForm().Config.CloseStartPageOnFileOpen = this.closeStartPageCheckBox.Checked;
-			this.GetMainForm().Config.BracketMatching = bracketMatchingCheckBox.Checked;
-			this.GetMainForm().Config.Outlining = this.outliningCheckBox.Checked;
-			this.GetMainForm().Config.HighlightTargetLanguage = this.highlightTargetLanguageCheckBox.Checked;
-			this.GetMainForm().Config.OutlineTargetLanguage = this.outlineTargetLanguageCheckBox.Checked;
-			this.GetMainForm().Config.ShowLineNumbers = showLineNumbersCheckBox.Checked;
-			this.GetMainForm().Config.AutoSaveOnCompile = autoSaveOnCompileCheckBox.Checked;
-			this.GetMainForm().Config.ConvertTabsToSpaces = convertTabsCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().CloseStartPageOnFileOpen = this.closeStartPageCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().BracketMatching = bracketMatchingCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().Outlining = this.outliningCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().HighlightTargetLanguage = this.highlightTargetLanguageCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().OutlineTargetLanguage = this.outlineTargetLanguageCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().ShowLineNumbers = showLineNumbersCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().AutoSaveOnCompile = autoSaveOnCompileCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().ConvertTabsToSpaces = convertTabsCheckBox.Checked;
 			// The spinner range of 1 to 10 keeps Convert.ToByte well inside 0 to 255.
-			this.GetMainForm().Config.CharsInTab = Convert.ToByte(charsInTabNumericUpDown.Value);
-			this.GetMainForm().Config.EditorFontName = (string)fontComboBox.SelectedItem;
+			this.GetMainForm().CurrentConfiguration().CharsInTab = Convert.ToByte(charsInTabNumericUpDown.Value);
+			this.GetMainForm().CurrentConfiguration().EditorFontName = (string)fontComboBox.SelectedItem;
 			// float.Parse uses the current culture. A list entry always parses, because the list
 			// is a drop-down with no free text.
-			this.GetMainForm().Config.EditorFontSize = float.Parse((string)fontSizeComboBox.SelectedItem);
-			this.GetMainForm().Config.AutoCopyOutputToClipboard = this.autoCopyOutputToClipboardCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().EditorFontSize = float.Parse((string)fontSizeComboBox.SelectedItem);
+			this.GetMainForm().CurrentConfiguration().AutoCopyOutputToClipboard = this.autoCopyOutputToClipboardCheckBox.Checked;
 
-			this.GetMainForm().Config.DisplaySemanticInformation = this.semanticInformationCheckBox.Checked;
-			this.GetMainForm().Config.IndentationGuides = this.indentationGuidesCheckBox.Checked;
-			this.GetMainForm().Config.LineModificationMarkers = this.modificationMarkersCheckBox.Checked;
-			this.GetMainForm().Config.AutoCollapseRegions = this.autoCollapseRegionStartsCheckBox.Checked;
-			this.GetMainForm().Config.EnableIntelliPrompt = this.autoListCheckBox.Checked;
-			this.GetMainForm().Config.EnableIntelliPromptSummaries = this.autoListSummariesCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().DisplaySemanticInformation = this.semanticInformationCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().IndentationGuides = this.indentationGuidesCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().LineModificationMarkers = this.modificationMarkersCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().AutoCollapseRegions = this.autoCollapseRegionStartsCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().EnableIntelliPrompt = this.autoListCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().EnableIntelliPromptSummaries = this.autoListSummariesCheckBox.Checked;
 
-			this.GetMainForm().Config.EnableOutputEditing = this.editStandardOutputCheckBox.Checked;
-			this.GetMainForm().Config.EnableCompiledSourceCode = this.editCompiledTempOutputCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().EnableOutputEditing = this.editStandardOutputCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().EnableCompiledSourceCode = this.editCompiledTempOutputCheckBox.Checked;
 
-			this.GetMainForm().Config.ShowStartPageOnStartup = this.displayOnStartupCheckBox.Checked;
-			this.GetMainForm().Config.DisplaySplashScreenOnStartup = this.copySourceCodeCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().ShowStartPageOnStartup = this.displayOnStartupCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().DisplaySplashScreenOnStartup = this.copySourceCodeCheckBox.Checked;
 
-			this.GetMainForm().Config.HighlightCurrentLine = this.highlightCurrentLineCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().HighlightCurrentLine = this.highlightCurrentLineCheckBox.Checked;
 
-			this.GetMainForm().Config.UnicodeEnabled = this.unicodeCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().UnicodeEnabled = this.unicodeCheckBox.Checked;
 
 			// Written to the GUI configuration, which is saved separately below.
 			CodeSmith.Gui.Configuration.GetConfiguration().CheckFileAssociations = this.checkFileAssociationsCheckBox.Checked;
 
 			// Both configurations are saved before ApplyConfigurationSettings, so the main window
 			// is applied from the stored values just written.
-			this.GetMainForm().Config.Save();
+			this.GetMainForm().CurrentConfiguration().Save();
 
 			CodeSmith.Gui.Configuration.GetConfiguration().Save();
 			this.GetMainForm().ApplyConfigurationSettings();

@@ -46,7 +46,7 @@ namespace CodeSmith.Studio
 			// the same cached entry. Swapping the order of the two names gives a different entry.
 			if (SyntaxLanguageManager.Languages.ContainsKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage))
 			{
-				_baseLanguage = SyntaxLanguageManager.Languages.GetByKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage).DefinitionPath;
+				_baseLanguage = SyntaxLanguageManager.Languages.GetByKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage).Language;
 				// Settings are applied again on every cache hit, so colour changes made since the
 				// language was built are picked up.
 				SyntaxLanguageManager.ApplyConfiguration(_baseLanguage);
@@ -143,7 +143,7 @@ namespace CodeSmith.Studio
 			{
 				if (SyntaxLanguageManager.Languages.ContainsKey(language) && cache != false)
 				{
-					_language = SyntaxLanguageManager.Languages.GetByKey(language).DefinitionPath;
+					_language = SyntaxLanguageManager.Languages.GetByKey(language).Language;
 					SyntaxLanguageManager.ApplyConfiguration(_language);
 				}
 				else

@@ -23,6 +23,13 @@ namespace CodeSmith.Studio
 		private int _version;
 
 		/// <summary>
+		/// Marks the constructor that only the wrapper classes use.
+		/// </summary>
+		private struct ConstructorTag
+		{
+		}
+
+		/// <summary>
 		/// Builds an instance with no array and a count of zero. Only the wrapper classes use it;
 		/// they override every member that would touch _array, so the base storage is never read.
 		/// </summary>

@@ -448,7 +448,6 @@ namespace CodeSmith.Studio
             dockManager.ClearLayout();
 
             explorerPanel = new ResultsPanel(this);
-            propertyGrid = new EnhancedPropertyGridControl();
             explorerPanel2 = new CodeTemplateExplorerPanel(this);
             resultsPanel = new DataSourceExplorerPanel();
 

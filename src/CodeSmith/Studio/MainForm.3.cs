@@ -473,8 +473,9 @@ namespace CodeSmith.Studio
 
                         Cursor = Cursors.WaitCursor;
 
-                        // The output pane is reset and wired to receive run output only when the
-                        // active template has a compiled template.
+                        // The output pane's debug view, where the run's trace goes, is reset only when
+                        // the active template has a compiled template; compiler text stays with the
+                        // build view, whose error lines can be double-clicked.
                         if (OutputToolWindow != null && GetActiveTemplate().GetTemplate() != null) {
                             ResultsPanel control = OutputToolWindow.Child as ResultsPanel;
                             
@@ -482,7 +483,7 @@ namespace CodeSmith.Studio
                                 control.ClearDocumentsOutput();
                                 control.ShowDocumentsTab();
                                 control.ActiveEditor = (ILineNavigator)GetActiveTemplate();
-                                document.CompilerOutputWriter = control.DocumentsWriter;    
+                                document.CompilerOutputWriter = control.PagesWriter;    
                             }
 
 

@@ -95,8 +95,6 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 
 			ICodeTemplateInfo info = ((CodeTemplateInfoTreeNode)this.CodeTemplateExplorerTreeView.SelectedNode).CodeTemplateInfo;
 
-			// DirectoryName is joined to CodeBehind by plain concatenation, so the path is only
-			// valid if DirectoryName already ends with a separator.
 			this.StudioForm.OpenFileByPath(Path.Combine(info.DirectoryName, info.CodeBehind));
 
 			this.Cursor = Cursors.Default;

@@ -438,8 +438,8 @@ namespace CodeSmith.Studio
 
         /// <summary>
         /// Builds the default layout. Sizes come from the form's size at the time of the call. For
-        /// a 1000 x 800 form, Navigator is 250 x 320, Properties 250 x 480, Object Explorer 1000 x
-        /// 200 and Output 250 x 800.
+        /// a 1000 x 800 form, the template explorer is 250 x 320, Properties 250 x 480, Output 1000
+        /// x 200 and the data-source explorer 250 x 800.
         /// </summary>
         internal void CreateToolWindows()
         {
@@ -452,10 +452,12 @@ namespace CodeSmith.Studio
             explorerPanel2 = new CodeTemplateExplorerPanel(this);
             resultsPanel = new DataSourceExplorerPanel();
 
-            FolderWindow            = dockManager.CreateToolWindow("Navigator",        "Navigator",        20, explorerPanel2);
-            ErrorListWindow            = dockManager.CreateToolWindow("Output",            "Output",            27, resultsPanel);
-            PropertyGridWindow        = dockManager.CreateToolWindow("Properties",        "Properties",        22, propertyGrid);
-            OutputToolWindow    = dockManager.CreateToolWindow("Object Explorer",  "Object Explorer",    21, explorerPanel);
+            // The keys and titles of the View menu's handlers, which ResolveDockChild and
+            // CacheToolWindows look up when a saved layout is loaded.
+            FolderWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, explorerPanel2);
+            ErrorListWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 27, resultsPanel);
+            PropertyGridWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"), StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜ"), 22, propertyGrid);
+            OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, explorerPanel);
 
             // Must be docked before the next line, which docks Properties into FolderWindow's
             // parent container.

@@ -18,13 +18,14 @@ namespace CodeSmith.Studio
     	{
     	}
     	
+    	/// <summary>
+    	/// Nothing is stored yet, so attaching takes the form's placement as it is; a form that is
+    	/// only moved afterwards then keeps its size too.
+    	/// </summary>
     	public FormSaver(string key, Form form)
     	{
     		_key = key;
-    		_form = form;
-    		
-    		_form.Move += new EventHandler(OnMove);
-    		_form.Resize += new EventHandler(OnResize);
+    		AttachForm(form);
     	}
     	
     	[XmlAttribute("key")]

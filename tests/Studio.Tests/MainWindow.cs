@@ -25,8 +25,6 @@ namespace Studio.Tests
 		public static MainForm Create()
 		{
 			UseTemporaryUserFolder();
-			// A window made earlier in this process left a saved placement of size zero, which would close the next one.
-			CodeSmith.Studio.Configuration.GetConfiguration().SavedForms.Clear();
 			MainForm form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
 			typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
 
@@ -38,7 +36,9 @@ namespace Studio.Tests
 			SetField(form, "isInitialized", false);
 			SetField(form, "configuration", null);
 			SetField(form, "pendingFiles", new ArrayList());
-			SetField(form, "_showTipOfTheDay", true);
+			// As the constructor that opens a file sets it: no tip of the day, whose timer would
+			// otherwise open a modal dialog in a later test.
+			SetField(form, "_showTipOfTheDay", false);
 
 			Invoke(form, "InitializeComponent");
 			Invoke(form, "InitializeWorkspace");

@@ -130,7 +130,7 @@ namespace CodeSmith.Studio
 				RemoteAppControl remote			= (RemoteAppControl)RemotingServices.Connect( typeof (RemoteAppControl), m_runningChannelUri);
 				if(args.Length > 0 && File.Exists(Path.Combine(Environment.CurrentDirectory, args[0])))
 				{
-					remote.OpenFile(args[0]);
+					remote.OpenFile(Path.Combine(Environment.CurrentDirectory, args[0]));
 				}
 				else
 				{

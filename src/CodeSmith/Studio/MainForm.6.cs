@@ -42,7 +42,8 @@ namespace CodeSmith.Studio
 		{
 			bool retval = false;
 
-			if(msg.Msg == WM_KEYDOWN)
+			// Keys held with Alt arrive as WM_SYSKEYDOWN.
+			if(msg.Msg == WM_KEYDOWN || msg.Msg == WM_SYSKEYDOWN)
 			{
 				// WParam carries only the virtual key, so the current modifier state is ORed in.
 				// The exact equality tests below then fail when an extra modifier is held;

@@ -120,7 +120,7 @@ namespace CodeSmith.Studio
 			this.displayOnStartupCheckBox.Checked = config.ShowStartPageOnStartup;
 			this.copySourceCodeCheckBox.Checked = config.DisplaySplashScreenOnStartup;
 
-			this.highlightCurrentLineCheckBox.Checked = this.GetMainForm().CurrentConfiguration().HighlightCurrentLine;
+			this.highlightCurrentLineCheckBox.Checked = config.HighlightCurrentLine;
 
 			// This one setting comes from the separate CodeSmith.Gui configuration, not from the
 			// passed-in config. Load Defaults therefore never changes it.

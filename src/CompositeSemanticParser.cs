@@ -28,6 +28,11 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 	private const int TokenCodeBlockBegin   = 453453;
 	private const int TokenCodeBlockEnd     = 345345435;
 
+	// The keys of the template's regions, as the main window's collapse command names them.
+	private static readonly string DirectiveGroupKey = StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒭᓒᓛᓎᓌᓝᓒᓟᓎᒰᓛᓘᓞᓙ");
+	private static readonly string CodeBlockKey = StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒬᓘᓍᓎᒫᓕᓘᓌᓔ");
+	private static readonly string ScriptKey = StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒼᓌᓛᓒᓙᓝ");
+
 	private ISyntaxEditorProxy m_templateLangaugeSemanticParser = null;
 	private ISyntaxEditorProxy m_targetLangaugeSemanticParser   = null;
     private bool m_outlineTargetLanguage = true;
@@ -163,7 +168,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				{
 					if (commentStartLine == commentStartTokenLine) 
 					{
-						outliningKey = "CodeStudio_UserDefinedOutliningNode";
+						outliningKey = DirectiveGroupKey;
 						tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 					}
 				}
@@ -200,7 +205,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				
 				if (endLine - startLine > 0 && endLine <= startTokenLine)
 				{
-					outliningKey = "CodeStudio_UserDefinedOutliningNode";
+					outliningKey = DirectiveGroupKey;
 					tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;					
 				}				
 
@@ -257,12 +262,12 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				break;
 			
 			case TokenExpressionBegin:
-				outliningKey = "CodeStudio_UserDefinedOutliningNodeHtmlTag";
+				outliningKey = ScriptKey;
 				tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 				break;
 			
 			case TokenExpressionEnd:
-				outliningKey = "CodeStudio_UserDefinedOutliningNodeHtmlTag";
+				outliningKey = ScriptKey;
 				tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 				break;
 			
@@ -281,7 +286,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				
 				if (tokenStream.Document.OffsetToPosition(offset5).Line != tokenStream.Document.OffsetToPosition(offset6).Line)
 				{
-					outliningKey = "CodeStudio_UserDefinedOutliningNodeScript";
+					outliningKey = CodeBlockKey;
 					tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 				}
 				else
@@ -308,7 +313,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				
 				if (tokenStream.Document.OffsetToPosition(offset7).Line != tokenStream.Document.OffsetToPosition(offset8).Line)
 				{
-					outliningKey = "CodeStudio_UserDefinedOutliningNodeScript";
+					outliningKey = CodeBlockKey;
 					tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 				}
 				else
@@ -547,24 +552,11 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 
 	public override void SetOutliningNodeCollapsedText(ActiproSoftware.SyntaxEditor.OutliningNode node)
 	{
-		switch (node.ParseData.Key)
-		{
-			case "CodeStudio_UserDefinedOutliningNode":
-				node.CollapsedText = "[...]";
-				break;
-			
-			case "CodeStudio_UserDefinedOutliningNodeScript":
-				node.CollapsedText = "[...]";
-				break;
-			
-			case "CodeStudio_UserDefinedOutliningNodeStyle":
-				node.CollapsedText = "[...]";
-				break;
-			
-			case "CodeStudio_UserDefinedOutliningNodeHtmlTag":
-				node.CollapsedText = "<" + node.ParseData.Name + ">...</" + node.ParseData.Name + ">";
-				break;
-		}
+		string key = node.ParseData.Key;
+		if (key == DirectiveGroupKey || key == CodeBlockKey || key == "CodeStudio_UserDefinedOutliningNodeStyle")
+			node.CollapsedText = "[...]";
+		else if (key == ScriptKey)
+			node.CollapsedText = "<" + node.ParseData.Name + ">...</" + node.ParseData.Name + ">";
 
 		if (m_templateLangaugeSemanticParser != null)
             m_templateLangaugeSemanticParser.SetOutliningNodeCollapsedTextProxy(node);

@@ -36,6 +36,11 @@ internal class OwnerDrawStatusBar : StatusBar {
 	}
 
 	protected override void OnPaint(PaintEventArgs e) {
+		// Mono's own painting has already drawn the owner-draw panels and the grip.
+		if(Type.GetType("Mono.Runtime") != null) {
+			base.OnPaint(e);
+			return;
+		}
 		int left = 0;
 		for (int i=0;i<Panels.Count;i++){
 			// Panels are laid out left to right from their widths, 2 pixels narrower and starting

@@ -144,7 +144,14 @@ namespace ActiproSoftware.DockableWindow
 			List<DWDocumentContainer> list = Workspace.DocumentContainers.List;
 			DWDocumentContainer container = new DWDocumentContainer(this);
 			list.Insert(Math.Max(0, Math.Min(index, list.Count)), container);
+			// The new group gets its place (and handle) first, or Mono leaves the page moved into it undrawn.
+			Workspace.PerformAllLayout();
+			Form form = FindForm();
+			bool focused = form != null && window.Contains(form.ActiveControl);
 			IgnoreSelection = true;
+			// The focus leaves the window while it moves: Mono's tab control fails when a removed page holds it.
+			if (old != null && focused)
+				old.Select();
 			if (old != null)
 				old.TabPages.Remove(window);
 			container.TabPages.Add(window);
@@ -159,6 +166,8 @@ namespace ActiproSoftware.DockableWindow
 			}
 			Workspace.PerformAllLayout();
 			window.Activate();
+			if (focused)
+				window.Child.Focus();
 		}
 
 		/// <summary>Removes every tool window; their child controls are kept (not disposed) for reuse.</summary>
@@ -461,9 +470,13 @@ namespace ActiproSoftware.DockableWindow
 				ordered.Add(splitter);
 				ordered.Add(container);
 			}
+			// The groups are reordered, not removed and added again, so the focus stays where it is.
 			DocumentArea.SuspendLayout();
-			DocumentArea.Controls.Clear();
-			DocumentArea.Controls.AddRange(ordered.ToArray());
+			for (int i = 0; i < ordered.Count; i++)
+			{
+				DocumentArea.Controls.Add(ordered[i]);
+				DocumentArea.Controls.SetChildIndex(ordered[i], i);
+			}
 			DocumentArea.ResumeLayout(true);
 		}
 	}

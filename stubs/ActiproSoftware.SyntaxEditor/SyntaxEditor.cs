@@ -606,9 +606,14 @@ namespace ActiproSoftware.SyntaxEditor
 			hbar.Value = Math.Min(firstColumn, hbar.Maximum);
 		}
 
-		/// <summary>Moves this view's selection with the text after a change; the view that changed it puts its caret itself.</summary>
+		/// <summary>Moves this view's selection with the text after a change (a loaded file puts the caret at its start); the view that changed it puts its caret itself.</summary>
 		internal void OnTextChanged(DocumentModification m, bool selected)
 		{
+			if (m.HasFlag(DocumentModificationFlags.Load))
+			{
+				selection.Set(0, 0);
+				return;
+			}
 			if (selected && (m.HasFlag(DocumentModificationFlags.Undo) || m.HasFlag(DocumentModificationFlags.Redo)))
 			{
 				selection.Set(m.InsertionEndOffset, m.InsertionEndOffset);
@@ -1310,20 +1315,20 @@ namespace ActiproSoftware.SyntaxEditor
 
 		public Position Position { get { return view.Editor.Document.OffsetToPosition(Offset); } }
 
-		/// <summary>The display line and the character index in it.</summary>
+		/// <summary>The display line and the character in it, counted from 1 as shown to the user.</summary>
 		public Position DisplayPosition
 		{
 			get
 			{
 				int index = view.Editor.DisplayLineIndex(Offset);
-				return new Position(index, Offset - view.Editor.DisplayLines[index].Start);
+				return new Position(index + 1, Offset - view.Editor.DisplayLines[index].Start + 1);
 			}
 		}
 
-		/// <summary>The column with tabs expanded.</summary>
+		/// <summary>The column with tabs expanded, counted from 1.</summary>
 		public int DisplayCharacterColumn
 		{
-			get { return view.ColumnOf(view.Editor.DisplayLines[view.Editor.DisplayLineIndex(Offset)], Offset); }
+			get { return view.ColumnOf(view.Editor.DisplayLines[view.Editor.DisplayLineIndex(Offset)], Offset) + 1; }
 		}
 	}
 

@@ -200,7 +200,7 @@ namespace CodeSmith.Studio
                         }
                         else {
                             // Add a bookmark indicator
-                            editor.Editor.Document.Indicators.Add(new BookmarkIndicator(), editor.Editor.SelectedView.Selection.FirstPosition.Line);
+                            editor.Editor.Document.Indicators.Add(new BookmarkIndicator(), editor.Editor.SelectedView.Selection.EndPosition.Line);
                         }
                         break;
                     }
@@ -837,6 +837,7 @@ namespace CodeSmith.Studio
             // Both branches above give a TemplateEditor child, which the casts below depend on.
             documentWindow.Child.Tag = documentWindow;
             ((TemplateEditor) documentWindow.Child).EditorContextMenu = editorContextMenu2;
+            ((TemplateEditor) documentWindow.Child).Editor.IncrementalSearch += IncrementalSearchChanged;
             ((TemplateEditor) documentWindow.Child).ApplyConfigurationSettings();
             documentWindow.Activate();
 
@@ -895,6 +896,7 @@ namespace CodeSmith.Studio
             
             documentWindow.Child.Tag = documentWindow;
             ((DocumentEditor) documentWindow.Child).EditorContextMenu = editorContextMenu2;
+            ((DocumentEditor) documentWindow.Child).Editor.IncrementalSearch += IncrementalSearchChanged;
             ((DocumentEditor) documentWindow.Child).ApplyConfigurationSettings();
             documentWindow.Activate();
 

@@ -49,9 +49,8 @@ namespace CodeSmith.Studio
 				// Ctrl+Alt+N does not open a document.
 				Keys keyPress = (Keys)msg.WParam | Control.ModifierKeys;
 
-				// Set on any key-down with ControlKey bits and cleared only by the Ctrl key-up
-				// branch below.
-				if(((keyPress & Keys.ControlKey) == Keys.ControlKey) && !ctrlPressed)
+				// Set when Ctrl goes down and cleared only by the Ctrl key-up branch below.
+				if(((Keys)msg.WParam == Keys.ControlKey) && !ctrlPressed)
 					ctrlPressed = true;
 
 				if(keyPress == (Keys.Control | Keys.Tab))

@@ -876,12 +876,15 @@ namespace CodeSmith.Studio
 			this.lastOpenedItem.Index = 16;
 			this.lastOpenedItem.Text = StringDecoder.Decode("ᒏᒟᒉᓀᓒᓗᓍᓘᓠᒉᒟ");
 			this.lastOpenedItem.Visible = false;
+			this.lastOpenedItem.Click += new EventHandler(this.ActivateToolWindow);
 			this.lastSavedItem.Index = 17;
 			this.lastSavedItem.Text = StringDecoder.Decode("ᒏᒠᒉᓀᓒᓗᓍᓘᓠᒉᒠ");
 			this.lastSavedItem.Visible = false;
+			this.lastSavedItem.Click += new EventHandler(this.ActivateToolWindow);
 			this.lastBuiltItem.Index = 18;
 			this.lastBuiltItem.Text = StringDecoder.Decode("ᒏᒡᒉᓀᓒᓗᓍᓘᓠᒉᒡ");
 			this.lastBuiltItem.Visible = false;
+			this.lastBuiltItem.Click += new EventHandler(this.ActivateToolWindow);
 			this.explorerNewMenuItem.Index = 19;
 			this.explorerNewMenuItem.Text = StringDecoder.Decode("ᒏᓀᓒᓗᓍᓘᓠᓜᒗᒗᒗ");
 			this.explorerNewMenuItem.Visible = false;

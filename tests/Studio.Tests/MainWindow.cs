@@ -25,8 +25,6 @@ namespace Studio.Tests
 		public static MainForm Create()
 		{
 			UseTemporaryUserFolder();
-			// A window made earlier in this process left a saved placement of size zero, which would close the next one.
-			CodeSmith.Studio.Configuration.GetConfiguration().SavedForms.Clear();
 			MainForm form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
 			typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
 

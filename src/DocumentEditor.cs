@@ -167,6 +167,8 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
         // watched. The filter is the bare file name, so only that one file in the directory raises
         // events.
         watcher = new FileSystemWatcher(this.GetFileInfo().DirectoryName, this.GetFileInfo().Name);
+        // Events are raised on this control's thread, where the prompt and the reload belong.
+        watcher.SynchronizingObject = this;
         watcher.Changed += new FileSystemEventHandler(this.watcher_Changed);
         watcher.EnableRaisingEvents = true;
 	}
@@ -196,14 +198,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
 	Would you like to reload the file?", "File Changed" , MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
-			{
-                // FileSystemWatcher raises events on a thread-pool thread, so the reload is
-                // marshalled to the UI thread when required before the editor document is touched.
-                if (InvokeRequired)
-					Invoke(new MethodInvoker(CheckFileState));
-                else
-                    CheckFileState();
-			}
+				CheckFileState();
 		}
 		watcher.EnableRaisingEvents = true;
 	}
@@ -487,13 +482,13 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
         // The new path must be stored before GetContents(true) rereads it and before the watcher
         // is restarted on it.
         this.filePath = filePath;
+        this.fileInfo = new FileInfo(filePath);
         editor.Document.Modified = false;
         editor.Document.ChangeLineModificationMarkColor(Color.Yellow, Color.LightGreen);
         GetContents(true);
         UpdateDocumentTitle();
-        // The window key follows only the file name, so two open files with the same name in
-        // different folders end up with the same key.
-        GetDocumentWindow().Key = GetFileInfo().Name;
+        // Keyed like a window that MainForm opens, so opening the new path finds this window.
+        GetDocumentWindow().Key = GetFileInfo().FullName.ToLower();
         StartFileWatcher();
 
         this.Cursor = Cursors.Default;

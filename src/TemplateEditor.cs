@@ -406,6 +406,8 @@ using CodeSmith.Studio;
 			// The watcher covers only this file name in its directory. Any previous watcher is
 			// disposed first so events are not raised twice.
 			_watcher = new FileSystemWatcher(GetSourceDocument().DirectoryName, GetSourceDocument().FileName);
+			// Events are raised on this control's thread, where the prompt and the reload belong.
+			_watcher.SynchronizingObject = this;
 			_watcher.Changed += new FileSystemEventHandler(OnChanged);
 			_watcher.EnableRaisingEvents = true;
 		}
@@ -436,14 +438,7 @@ using CodeSmith.Studio;
 				DialogResult result = MessageBox.Show(this, GetSourceDocument().FullPath + "\r\n\r\nThe file has been modified by an outside source. Would you like to reload the file?", "Reload Template", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
 				if (result == DialogResult.Yes)
-				{
-					// FileSystemWatcher raises its events on a thread pool thread. The reload
-					// touches the editor, so it has to be marshalled to the UI thread.
-					if (InvokeRequired)
-						Invoke(new MethodInvoker(ReloadTemplate));
-					else
-						ReloadTemplate();
-				}
+					ReloadTemplate();
 			}
 			// Events are re-enabled whether or not the user reloaded, so later outside changes are
 			// still detected.

@@ -19,6 +19,7 @@ namespace ActiproSoftware.SyntaxEditor
 		private int horizontalSplit, verticalSplit, paintSuspended;
 		private List<DisplayLine> displayLines;
 		private Dictionary<FontStyle, Font> fonts = new Dictionary<FontStyle, Font>();
+		private Font textFont;
 		private ToolTip toolTip = new ToolTip();
 		private Token hoverToken;
 		private Point hoverPoint;
@@ -200,7 +201,7 @@ namespace ActiproSoftware.SyntaxEditor
 			FontStyle fs = style == null ? FontStyle.Regular : (style.Bold ? FontStyle.Bold : 0) | (style.Italic ? FontStyle.Italic : 0) | (style.Underline ? FontStyle.Underline : 0);
 			Font font;
 			if (!fonts.TryGetValue(fs, out font))
-				fonts[fs] = font = new Font(Font, fs);
+				fonts[fs] = font = new Font(textFont, fs);
 			return font;
 		}
 
@@ -216,7 +217,12 @@ namespace ActiproSoftware.SyntaxEditor
 		private void Measure()
 		{
 			fonts.Clear();
-			Size size = TextRenderer.MeasureText("MMMMMMMMMM", Font, Size.Empty, TextFormatFlags.NoPadding);
+			// The text is laid out in equal columns, so a proportional font is drawn as a
+			// fixed-pitch one of its size.
+			textFont = Font;
+			if (TextRenderer.MeasureText("iiiii", Font).Width != TextRenderer.MeasureText("MMMMM", Font).Width)
+				textFont = new Font(FontFamily.GenericMonospace, Font.Size, Font.Style);
+			Size size = TextRenderer.MeasureText("MMMMMMMMMM", textFont, Size.Empty, TextFormatFlags.NoPadding);
 			CharWidth = Math.Max(1f, size.Width / 10f);
 			LineHeight = Math.Max(size.Height, MinimumDisplayLineHeight);
 			Changed();

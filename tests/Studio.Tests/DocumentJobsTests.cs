@@ -46,7 +46,7 @@ namespace Studio.Tests
 			{
 				// Changes a test leaves are dropped, so closing asks nothing.
 				for (int i = 0; i < dock.Documents.Count; i++)
-					((SyntaxEditor)Property(dock.Documents[i].Child, "Editor")).Document.Modified = false;
+					((SyntaxEditor)MainWindow.Property(dock.Documents[i].Child, "Editor")).Document.Modified = false;
 				form.Close();
 				Application.DoEvents();
 			}
@@ -58,7 +58,7 @@ namespace Studio.Tests
 			Handler("RefreshEditorState");
 			Control first = Active();
 			Assert.Equal("TemplateEditor", first.GetType().Name);
-			Assert.Equal(string.Empty, Property(first, "FilePath"));
+			Assert.Equal(string.Empty, MainWindow.Property(first, "FilePath"));
 			WaitForCompile();
 
 			Key(Keys.Control | Keys.N);
@@ -83,7 +83,7 @@ namespace Studio.Tests
 			Answer(FileName(template));
 			Handler("OpenFileCommand");
 			Assert.Equal("TemplateEditor", Active().GetType().Name);
-			Assert.Equal(template, Property(Active(), "FilePath"));
+			Assert.Equal(template, MainWindow.Property(Active(), "FilePath"));
 			WaitForCompile();
 			Answer(FileName(text));
 			Handler("OpenFileCommand");
@@ -98,7 +98,7 @@ namespace Studio.Tests
 			Assert.Contains("a.cst", recent.MenuItems[1].Text);
 			recent.MenuItems[1].PerformClick();
 			Assert.Equal("TemplateEditor", Active().GetType().Name);
-			Assert.Equal(template, Property(Active(), "FilePath"));
+			Assert.Equal(template, MainWindow.Property(Active(), "FilePath"));
 			WaitForCompile();
 		}
 
@@ -144,7 +144,7 @@ namespace Studio.Tests
 			Handler("SaveFileAsCommand");
 			Assert.Equal("<b> & more\r\n", File.ReadAllText(copy));
 			Assert.Equal("copy.txt", dock.ActiveDocument.Text);
-			Assert.Equal(copy, Property(Active(), "FilePath"));
+			Assert.Equal(copy, MainWindow.Property(Active(), "FilePath"));
 			Open(copy);
 			Assert.Equal(1, dock.Documents.Count);
 
@@ -300,7 +300,7 @@ namespace Studio.Tests
 			List<Form> prompts = Answer(Reply(yes), Reply(yes), Reply(yes), Reply(yes));
 			File.WriteAllText(text, "second\n");
 			File.WriteAllText(template, "<%@ CodeTemplate Language=\"C#\" %>\nsecond\n");
-			WaitFor(() => Editor().Text == "second\n" && ((SyntaxEditor)Property(templateEditor, "Editor")).Text.EndsWith("second\n"));
+			WaitFor(() => Editor().Text == "second\n" && ((SyntaxEditor)MainWindow.Property(templateEditor, "Editor")).Text.EndsWith("second\n"));
 			Assert.Contains(prompts, prompt => prompt.Text == "File Changed");
 			Assert.Contains(prompts, prompt => prompt.Text == "Reload Template");
 		}
@@ -338,12 +338,7 @@ namespace Studio.Tests
 
 		private SyntaxEditor Editor()
 		{
-			return (SyntaxEditor)Property(Active(), "Editor");
-		}
-
-		private static object Property(object target, string name)
-		{
-			return target.GetType().GetProperty(name).GetValue(target, null);
+			return (SyntaxEditor)MainWindow.Property(Active(), "Editor");
 		}
 
 		/// <summary>

@@ -38,7 +38,7 @@ namespace Studio.Tests
 			foreach (Form owned in form.OwnedForms)
 				owned.Close();
 			for (int i = 0; i < Dock().Documents.Count; i++)
-				((SyntaxEditor)Property(Dock().Documents[i].Child, "Editor")).Document.Modified = false;
+				((SyntaxEditor)MainWindow.Property(Dock().Documents[i].Child, "Editor")).Document.Modified = false;
 			form.Close();
 			Application.DoEvents();
 			Directory.Delete(folder, true);
@@ -85,7 +85,7 @@ namespace Studio.Tests
 			Assert.Equal("cow dog cat\ncatalog cat\n", editor.Text);
 
 			string message = null;
-			WhenDialogShows(box => { message = (string)MainWindow.GetField(box, "msgbox_text"); box.Close(); });
+			MainWindow.WhenDialogShows(box => { message = (string)MainWindow.GetField(box, "msgbox_text"); box.Close(); });
 			((Button)MainWindow.GetField(dialog, "replaceAllButton")).PerformClick();
 			Assert.Equal("cow dog cow\ncatalog cow\n", editor.Text);
 			Assert.StartsWith("2 ", message);
@@ -119,7 +119,7 @@ namespace Studio.Tests
 		public void GoToLinePutsTheCaretOnTheLineChosenInTheDialog()
 		{
 			SyntaxEditor editor = Open("lines.txt", "a\nb\nc\nd\ne\n");
-			WhenDialogShows(dialog =>
+			MainWindow.WhenDialogShows(dialog =>
 			{
 				PropertyInfo line = dialog.GetType().GetProperty("LineNumber");
 				Assert.Equal(1, line.GetValue(dialog, null));
@@ -253,7 +253,7 @@ namespace Studio.Tests
 			string ready = StatusText();
 			editor.Caret.Offset = 5;
 			object counts = MainWindow.GetField(form, "CompilerSite");
-			Assert.Equal(new[] { 2, 6, 3 }, new[] { "FirstCount", "SecondCount", "ThirdCount" }.Select(name => (int)Property(counts, name)));
+			Assert.Equal(new[] { 2, 6, 3 }, new[] { "FirstCount", "SecondCount", "ThirdCount" }.Select(name => (int)MainWindow.Property(counts, name)));
 
 			Menu("ShowFindReplaceWindow");
 			Assert.NotEqual(ready, StatusText());
@@ -267,7 +267,7 @@ namespace Studio.Tests
 			File.WriteAllText(file, text);
 			MainWindow.Invoke(form, "OpenFileByPath", file);
 			Application.DoEvents();
-			return (SyntaxEditor)Property(Dock().ActiveDocument.Child, "Editor");
+			return (SyntaxEditor)MainWindow.Property(Dock().ActiveDocument.Child, "Editor");
 		}
 
 		/// <summary>
@@ -278,12 +278,12 @@ namespace Studio.Tests
 			SyntaxEditor editor = Open(name + ".cst", Template);
 			object grid = MainWindow.GetField(form, "propertyGrid");
 			DateTime end = DateTime.Now.AddSeconds(60);
-			while (!(Property(grid, "SelectedObject") is CodeSmith.Engine.CodeTemplate) && DateTime.Now < end)
+			while (!(MainWindow.Property(grid, "SelectedObject") is CodeSmith.Engine.CodeTemplate) && DateTime.Now < end)
 			{
 				Application.DoEvents();
 				System.Threading.Thread.Sleep(20);
 			}
-			Assert.IsAssignableFrom<CodeSmith.Engine.CodeTemplate>(Property(grid, "SelectedObject"));
+			Assert.IsAssignableFrom<CodeSmith.Engine.CodeTemplate>(MainWindow.Property(grid, "SelectedObject"));
 			return editor;
 		}
 
@@ -325,11 +325,6 @@ namespace Studio.Tests
 			return root.Cast<OutliningNode>().Select(node => node.Expanded).ToArray();
 		}
 
-		private static object Property(object target, string name)
-		{
-			return target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target, null);
-		}
-
 		private static void Invoke(object target, string name, params object[] arguments)
 		{
 			MethodInfo method = target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, arguments.Select(a => a.GetType()).ToArray(), null);
@@ -339,19 +334,5 @@ namespace Studio.Tests
 		/// <summary>
 		/// Acts once on the next modal window, from a timer that runs inside its message loop.
 		/// </summary>
-		private static void WhenDialogShows(Action<Form> act)
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible);
-				if (dialog == null)
-					return;
-				timer.Dispose();
-				act(dialog);
-			};
-			timer.Start();
-		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -57,6 +58,29 @@ namespace Studio.Tests
 		public static object Invoke(object target, string name, params object[] arguments)
 		{
 			return target.GetType().GetMethod(name, Members).Invoke(target, arguments);
+		}
+
+		public static object Property(object target, string name)
+		{
+			return target.GetType().GetProperty(name, Members).GetValue(target, null);
+		}
+
+		/// <summary>
+		/// Hands the next modal dialog other than the main window to the action, once it shows.
+		/// </summary>
+		public static void WhenDialogShows(Action<Form> act)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is MainForm) && f.Visible && f.Modal);
+				if (dialog == null)
+					return;
+				timer.Dispose();
+				act(dialog);
+			};
+			timer.Start();
 		}
 
 		private static void SetField(object target, string name, object value)

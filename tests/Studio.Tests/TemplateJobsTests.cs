@@ -65,7 +65,7 @@ namespace Studio.Tests
 				object template = Open(form, "Greeting", Header + NameProperty
 					+ "<% Progress.MaximumValue = 3; for (int i = 1; i <= 3; i++) { Progress.Value = i; System.Threading.Thread.Sleep(50); %>Hi <%= Name %> <%= i %>\n<% } %>");
 				string message = null;
-				WhenDialogShows(dialog => { message = dialog.Text + ": " + MainWindow.GetField(dialog, "msgbox_text"); dialog.Close(); });
+				MainWindow.WhenDialogShows(dialog => { message = dialog.Text + ": " + MainWindow.GetField(dialog, "msgbox_text"); dialog.Close(); });
 				MainWindow.Invoke(form, "RunOrRefreshFolders", null, EventArgs.Empty);
 				Assert.Equal("Template Validation Error(s): Required property \"Name\" is not set.\r\n", message);
 				Assert.Equal(string.Empty, MainWindow.Invoke(template, "GetOutputText"));
@@ -75,7 +75,7 @@ namespace Studio.Tests
 				HashSet<string> seen = new HashSet<string>();
 				Timer sampler = new Timer();
 				sampler.Interval = 10;
-				sampler.Tick += delegate { seen.Add(Property(progress, "Value") + "/" + Property(progress, "Maximum")); };
+				sampler.Tick += delegate { seen.Add(MainWindow.Property(progress, "Value") + "/" + MainWindow.Property(progress, "Maximum")); };
 				sampler.Start();
 				TypeDescriptor.GetProperties(Grid(form).SelectedObject)["Name"].SetValue(Grid(form).SelectedObject, "World");
 				MainWindow.Invoke(form, "RunOrRefreshFolders", null, EventArgs.Empty);
@@ -83,9 +83,9 @@ namespace Studio.Tests
 
 				Assert.Contains("2/3", seen);
 				Assert.Contains("3/3", seen);
-				Assert.Equal(0, Property(progress, "Value"));
+				Assert.Equal(0, MainWindow.Property(progress, "Value"));
 				Assert.Equal("Hi World 1\nHi World 2\nHi World 3", ((string)MainWindow.Invoke(template, "GetOutputText")).Replace("\r", string.Empty).Trim());
-				Assert.Equal(1, Property(MainWindow.GetField(template, "_tabStrip"), "SelectedIndex"));
+				Assert.Equal(1, MainWindow.Property(MainWindow.GetField(template, "_tabStrip"), "SelectedIndex"));
 			}
 			finally
 			{
@@ -107,29 +107,29 @@ namespace Studio.Tests
 				MainWindow.Invoke(form, "CopyOutput2", null, EventArgs.Empty);
 				Assert.Equal(output, Clipboard.GetText());
 
-				string folder = Path.GetDirectoryName((string)Property(template, "FilePath"));
+				string folder = Path.GetDirectoryName((string)MainWindow.Property(template, "FilePath"));
 				string suggested = null;
-				WhenDialogShows(dialog => suggested = AnswerFileDialog(dialog, folder, null));
+				MainWindow.WhenDialogShows(dialog => suggested = AnswerFileDialog(dialog, folder, null));
 				MainWindow.Invoke(form, "SaveOutputCommand", null, EventArgs.Empty);
 				Assert.Equal("Hello.txt", suggested);
 				Assert.Equal(output, File.ReadAllText(Path.Combine(folder, suggested)));
 
 				object tabs = MainWindow.GetField(template, "_tabStrip");
 				MainWindow.Invoke(form, "RunTertiaryAction", null, EventArgs.Empty);
-				Assert.Equal(2, Property(tabs, "SelectedIndex"));
+				Assert.Equal(2, MainWindow.Property(tabs, "SelectedIndex"));
 				Assert.Contains("class Hello", ((SyntaxEditor)MainWindow.GetField(template, "_sourceCodeEditor")).Text);
 				MainWindow.Invoke(form, "RunPrimaryAction", null, EventArgs.Empty);
-				Assert.Equal(0, Property(tabs, "SelectedIndex"));
+				Assert.Equal(0, MainWindow.Property(tabs, "SelectedIndex"));
 				MainWindow.Invoke(form, "RunSecondaryAction", null, EventArgs.Empty);
-				Assert.Equal(1, Property(tabs, "SelectedIndex"));
+				Assert.Equal(1, MainWindow.Property(tabs, "SelectedIndex"));
 
 				// Ctrl+PgDn and Ctrl+PgUp reach the key filter; the Ctrl state rides in the key, as no key is really held.
 				PressKey(form, Keys.Control | Keys.PageDown);
-				Assert.Equal(2, Property(tabs, "SelectedIndex"));
+				Assert.Equal(2, MainWindow.Property(tabs, "SelectedIndex"));
 				PressKey(form, Keys.Control | Keys.PageDown);
-				Assert.Equal(0, Property(tabs, "SelectedIndex"));
+				Assert.Equal(0, MainWindow.Property(tabs, "SelectedIndex"));
 				PressKey(form, Keys.Control | Keys.PageUp);
-				Assert.Equal(2, Property(tabs, "SelectedIndex"));
+				Assert.Equal(2, MainWindow.Property(tabs, "SelectedIndex"));
 			}
 			finally
 			{
@@ -144,7 +144,7 @@ namespace Studio.Tests
 			try
 			{
 				object template = Open(form, "Hello", Header + NameProperty + "Hi <%= Name %>");
-				WhenDialogShows(dialog =>
+				MainWindow.WhenDialogShows(dialog =>
 				{
 					((TextBox)MainWindow.GetField(dialog, "AssemblyNameTextBox")).Text = "Greeting";
 					((TextBox)MainWindow.GetField(dialog, "NamespaceTextBox")).Text = "Acme.Generated";
@@ -153,7 +153,7 @@ namespace Studio.Tests
 				});
 				MainWindow.Invoke(form, "CompileToAssemblyCommand", null, EventArgs.Empty);
 
-				string assembly = Path.Combine(Path.GetDirectoryName((string)Property(template, "FilePath")), "Greeting.dll");
+				string assembly = Path.Combine(Path.GetDirectoryName((string)MainWindow.Property(template, "FilePath")), "Greeting.dll");
 				Type type = Assembly.LoadFile(assembly).GetType("Acme.Generated.Greeter");
 				Assert.True(typeof(CodeTemplate).IsAssignableFrom(type));
 				Assert.NotNull(type.GetProperty("Name"));
@@ -183,12 +183,12 @@ namespace Studio.Tests
 				MainWindow.Invoke(form, "PastePropertySetXml", null, EventArgs.Empty);
 				Assert.Equal("World", properties["Name"].GetValue(values));
 
-				string folder = Path.GetDirectoryName((string)Property(template, "FilePath"));
-				WhenDialogShows(dialog => AnswerFileDialog(dialog, folder, "Set.xml"));
+				string folder = Path.GetDirectoryName((string)MainWindow.Property(template, "FilePath"));
+				MainWindow.WhenDialogShows(dialog => AnswerFileDialog(dialog, folder, "Set.xml"));
 				MainWindow.Invoke(form, "SavePropertySetXml", null, EventArgs.Empty);
 				properties["Name"].SetValue(values, "Other");
 				properties["Count"].SetValue(values, 5);
-				WhenDialogShows(dialog => AnswerFileDialog(dialog, folder, "Set.xml"));
+				MainWindow.WhenDialogShows(dialog => AnswerFileDialog(dialog, folder, "Set.xml"));
 				MainWindow.Invoke(form, "LoadPropertySetXml", null, EventArgs.Empty);
 				Assert.Equal("World", properties["Name"].GetValue(values));
 				Assert.Equal(2, properties["Count"].GetValue(values));
@@ -249,11 +249,6 @@ namespace Studio.Tests
 			return (EnhancedPropertyGridControl)MainWindow.GetField(form, "propertyGrid");
 		}
 
-		private static object Property(object target, string name)
-		{
-			return target.GetType().GetProperty(name).GetValue(target, null);
-		}
-
 		private static void PressKey(MainForm form, Keys keys)
 		{
 			Message message = Message.Create(form.Handle, 0x100, (IntPtr)(int)keys, IntPtr.Zero);
@@ -263,21 +258,6 @@ namespace Studio.Tests
 		/// <summary>
 		/// Acts once on the next modal window that opens over the main window.
 		/// </summary>
-		private static void WhenDialogShows(Action<Form> act)
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is MainForm) && f.Visible && f.Modal);
-				if (dialog == null)
-					return;
-				timer.Dispose();
-				act(dialog);
-			};
-			timer.Start();
-		}
-
 		/// <summary>
 		/// Answers a file dialog with a file in the folder: the given name, or the one the dialog suggests, which is returned.
 		/// </summary>

@@ -37,14 +37,14 @@ namespace Studio.Tests
 				DWDocumentWindow window = ((DWManager)MainWindow.GetField(form, "dockManager")).ActiveDocument;
 				Control pane = window.Child;
 				TypeAddress(pane, first);
-				Until(() => window.Text == "First");
+				MainWindow.WaitFor(() => window.Text == "First");
 				TypeAddress(pane, second);
-				Until(() => window.Text == "Second");
+				MainWindow.WaitFor(() => window.Text == "Second");
 
 				MainWindow.Invoke(form, "RunTemplate", null, EventArgs.Empty);
-				Until(() => window.Text == "First");
+				MainWindow.WaitFor(() => window.Text == "First");
 				MainWindow.Invoke(form, "StopTemplate", null, EventArgs.Empty);
-				Until(() => window.Text == "Second");
+				MainWindow.WaitFor(() => window.Text == "Second");
 				Assert.Equal("file://" + second, MainWindow.Invoke(pane, "GetLocationUrl"));
 
 				Page(folder, "second.html", "Second, changed", "");
@@ -53,7 +53,7 @@ namespace Studio.Tests
 				Assert.Equal("Second, changed", window.Text);
 
 				MainWindow.Invoke(pane, "GoBack");
-				Until(() => window.Text == "First");
+				MainWindow.WaitFor(() => window.Text == "First");
 				Control browser = (Control)MainWindow.GetField(pane, "browser");
 				((ListBox)MainWindow.GetField(browser, "links")).SelectedIndex = 1;
 				MainWindow.Invoke(browser, "links_Click", null, EventArgs.Empty);
@@ -65,7 +65,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 			}
 		}
 
@@ -80,12 +80,12 @@ namespace Studio.Tests
 			try
 			{
 				string shown = null;
-				WhenShown("MessageBoxForm", delegate(Form box) { shown = box.Text; box.Close(); });
+				MainWindow.WhenShown(f => f.GetType().Name == "MessageBoxForm", delegate(Form box) { shown = box.Text; box.Close(); });
 				MainWindow.Invoke(form, "OpenHelpDocument", null, EventArgs.Empty);
 				Assert.NotNull(shown);
 
 				string[] tips = new string[2];
-				WhenShown("TipOfTheDayForm", delegate(Form tip)
+				MainWindow.WhenShown(f => f.GetType().Name == "TipOfTheDayForm", delegate(Form tip)
 				{
 					Label text = (Label)MainWindow.GetField(tip, "tipLabel");
 					tips[0] = text.Text;
@@ -102,15 +102,15 @@ namespace Studio.Tests
 				report.Close();
 
 				bool about = false;
-				WhenShown("About", delegate(Form dialog) { about = true; dialog.Close(); });
+				MainWindow.WhenShown(f => f.GetType().Name == "About", delegate(Form dialog) { about = true; dialog.Close(); });
 				MainWindow.Invoke(form, "ShowAboutDialog", null, EventArgs.Empty);
 				Assert.True(about);
 
 				string refusal = null;
-				WhenShown("Form", delegate(Form registration)
+				MainWindow.WhenShown(f => f.GetType().Name == "Form", delegate(Form registration)
 				{
 					registration.Controls[1].Text = "1234-5678-9012";
-					WhenShown("MessageBoxForm", delegate(Form box) { refusal = box.Text; box.Close(); });
+					MainWindow.WhenShown(f => f.GetType().Name == "MessageBoxForm", delegate(Form box) { refusal = box.Text; box.Close(); });
 					((Button)registration.AcceptButton).PerformClick();
 					registration.Close();
 				});
@@ -119,7 +119,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 			}
 		}
 
@@ -148,7 +148,7 @@ namespace Studio.Tests
 				SyntaxEditor editor = (SyntaxEditor)MainWindow.Invoke(((DWManager)MainWindow.GetField(form, "dockManager")).ActiveDocument.Child, "get_Editor");
 				Assert.True(editor.CurrentLineHighlightingVisible);
 				bool[] shown = new bool[2];
-				WhenShown("OptionsForm", delegate(Form options)
+				MainWindow.WhenShown(f => f.GetType().Name == "OptionsForm", delegate(Form options)
 				{
 					CheckBox highlight = (CheckBox)MainWindow.GetField(options, "highlightCurrentLineCheckBox");
 					shown[0] = highlight.Checked;
@@ -166,7 +166,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 				classesKey.SetValue(null, classes);
 				Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(root, false);
 			}
@@ -188,7 +188,7 @@ namespace Studio.Tests
 				WaitForCompile(form);
 				SyntaxEditor editor = (SyntaxEditor)MainWindow.Invoke(((DWManager)MainWindow.GetField(form, "dockManager")).ActiveDocument.Child, "get_Editor");
 				HighlightingStyle edited = null;
-				WhenShown("SyntaxStyleEditorForm", delegate(Form styles)
+				MainWindow.WhenShown(f => f.GetType().Name == "SyntaxStyleEditorForm", delegate(Form styles)
 				{
 					ListBox list = (ListBox)MainWindow.GetField(styles, "styleListBox");
 					edited = (HighlightingStyle)list.SelectedItem;
@@ -209,7 +209,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 			}
 		}
 
@@ -226,7 +226,7 @@ namespace Studio.Tests
 			{
 				form.KeyDown += delegate { throw new InvalidOperationException("The handler failed."); };
 				string details = null;
-				WhenShown("ErrorDialog", delegate(Form dialog)
+				MainWindow.WhenShown(f => f.GetType().Name == "ErrorDialog", delegate(Form dialog)
 				{
 					details = ((TextBox)MainWindow.GetField(dialog, "detailsTextBox")).Text;
 					dialog.Close();
@@ -236,7 +236,7 @@ namespace Studio.Tests
 				Type message = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
 				xplatUI.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), message, typeof(IntPtr), typeof(IntPtr) }, null)
 					.Invoke(null, new object[] { form.Handle, Enum.ToObject(message, 0x100), (IntPtr)Keys.F12, IntPtr.Zero });
-				Until(() => details != null);
+				MainWindow.WaitFor(() => details != null);
 				Assert.Contains("The handler failed.", details);
 			}
 			finally
@@ -245,7 +245,7 @@ namespace Studio.Tests
 				Application.ThreadException -= (System.Threading.ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(System.Threading.ThreadExceptionEventHandler), report);
 				report = typeof(BugReport).GetMethod("OnUnhandledException", BindingFlags.Static | BindingFlags.NonPublic);
 				AppDomain.CurrentDomain.UnhandledException -= (UnhandledExceptionEventHandler)Delegate.CreateDelegate(typeof(UnhandledExceptionEventHandler), report);
-				Close(form);
+				MainWindow.Close(form);
 			}
 		}
 
@@ -275,7 +275,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 			}
 		}
 
@@ -309,56 +309,14 @@ namespace Studio.Tests
 		}
 
 		/// <summary>
-		/// Lets the message loop run until the condition holds, for at most ten seconds.
-		/// </summary>
-		private static void Until(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!condition())
-			{
-				Assert.True(DateTime.Now < end, "timed out");
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(10);
-			}
-		}
-
-		/// <summary>
-		/// Once a form whose type has the given name is shown, for instance by a modal dialog's
-		/// loop, hands it to act.
-		/// </summary>
-		private static void WhenShown(string typeName, Action<Form> act)
-		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-				{
-					if (open.GetType().Name == typeName && open.Visible)
-					{
-						timer.Dispose();
-						act(open);
-						return;
-					}
-				}
-			};
-			timer.Start();
-		}
-
-		/// <summary>
 		/// An opened template compiles on a pool thread, which then hands its template to the
 		/// property grid; the window must stay open until then.
 		/// </summary>
 		private static void WaitForCompile(MainForm form)
 		{
 			EnhancedPropertyGridControl grid = (EnhancedPropertyGridControl)MainWindow.GetField(form, "propertyGrid");
-			Until(() => grid.SelectedObject is CodeSmith.Engine.CodeTemplate);
+			MainWindow.WaitFor(() => grid.SelectedObject is CodeSmith.Engine.CodeTemplate);
 		}
 
-		private static void Close(MainForm form)
-		{
-			form.Close();
-			Application.DoEvents();
-		}
 	}
 }

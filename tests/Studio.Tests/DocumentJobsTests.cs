@@ -33,7 +33,7 @@ namespace Studio.Tests
 		public void Dispose()
 		{
 			// A template still compiling on a pool thread calls back into the window: it ends first.
-			WaitFor(delegate
+			MainWindow.WaitFor(delegate
 			{
 				int idle, all, ports;
 				ThreadPool.GetAvailableThreads(out idle, out ports);
@@ -300,7 +300,7 @@ namespace Studio.Tests
 			List<Form> prompts = Answer(Reply(yes), Reply(yes), Reply(yes), Reply(yes));
 			File.WriteAllText(text, "second\n");
 			File.WriteAllText(template, "<%@ CodeTemplate Language=\"C#\" %>\nsecond\n");
-			WaitFor(() => Editor().Text == "second\n" && ((SyntaxEditor)MainWindow.Property(templateEditor, "Editor")).Text.EndsWith("second\n"));
+			MainWindow.WaitFor(() => Editor().Text == "second\n" && ((SyntaxEditor)MainWindow.Property(templateEditor, "Editor")).Text.EndsWith("second\n"));
 			Assert.Contains(prompts, prompt => prompt.Text == "File Changed");
 			Assert.Contains(prompts, prompt => prompt.Text == "Reload Template");
 		}
@@ -348,17 +348,7 @@ namespace Studio.Tests
 		private void WaitForCompile()
 		{
 			CodeSmith.Gui.EnhancedPropertyGridControl grid = (CodeSmith.Gui.EnhancedPropertyGridControl)MainWindow.GetField(form, "propertyGrid");
-			WaitFor(() => grid.SelectedObject is CodeSmith.Engine.CodeTemplate);
-		}
-
-		private static void WaitFor(Func<bool> condition)
-		{
-			for (int i = 0; i < 400 && !condition(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(25);
-			}
-			Assert.True(condition());
+			MainWindow.WaitFor(() => grid.SelectedObject is CodeSmith.Engine.CodeTemplate);
 		}
 
 		/// <summary>

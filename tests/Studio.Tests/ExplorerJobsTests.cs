@@ -32,21 +32,7 @@ namespace Studio.Tests
 		/// </summary>
 		private static void WhenShown<T>(Action<T> action) where T : Form
 		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-				{
-					if (open is T && open.Visible)
-					{
-						timer.Dispose();
-						action((T)open);
-						return;
-					}
-				}
-			};
-			timer.Start();
+			MainWindow.WhenShown(f => f is T, f => action((T)f));
 		}
 
 		private static string TextOf(Control control)
@@ -70,12 +56,6 @@ namespace Studio.Tests
 			node.Expand();
 			Application.DoEvents();
 			return node;
-		}
-
-		private static void Close(MainForm form)
-		{
-			form.Close();
-			Application.DoEvents();
 		}
 
 		/// <summary>
@@ -130,7 +110,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 				CodeSmith.Gui.Configuration.GetConfiguration().TemplateFolders = new List<string>();
 				Directory.Delete(folder, true);
 			}
@@ -207,7 +187,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 				DataSourceManager.DataSources.Clear();
 				DataSourceManager.Save();
 			}
@@ -237,7 +217,7 @@ namespace Studio.Tests
 					Assert.Equal(DWToolWindowState.Docked, ((DWToolWindow)MainWindow.GetField(form, name)).State);
 				MainWindow.Invoke(form, "ShowOutputWindow", null, EventArgs.Empty);
 				MainWindow.Invoke(form, "ToggleAutoHide", null, EventArgs.Empty);
-				Close(form);
+				MainWindow.Close(form);
 
 				// The next window comes back with the layout saved on exit and its own panels.
 				form = MainWindow.Create();
@@ -251,7 +231,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 				File.Delete(UserFile("CodeSmith.Studio.Layout"));
 			}
 		}
@@ -270,7 +250,7 @@ namespace Studio.Tests
 				form.Location = bounds.Location;
 				MainWindow.Invoke(form, "ToggleWordWrap", null, EventArgs.Empty);
 				MainWindow.Invoke(form, "OpenFileByPath", file);
-				Close(form);
+				MainWindow.Close(form);
 
 				ForgetSettings();
 				form = MainWindow.Create();
@@ -279,7 +259,7 @@ namespace Studio.Tests
 				MenuItem recent = (MenuItem)MainWindow.GetField(form, "RecentFilesMenu");
 				MainWindow.Invoke(form, "UpdateRecentFilesMenu", recent, EventArgs.Empty);
 				Assert.Equal(file, recent.MenuItems[0].GetType().GetProperty("FilePath").GetValue(recent.MenuItems[0], null));
-				Close(form);
+				MainWindow.Close(form);
 
 				// A damaged file: the error dialog, then the default settings.
 				File.WriteAllText(settingsFile, "<gardeVan><wordWrap>");
@@ -296,7 +276,7 @@ namespace Studio.Tests
 			}
 			finally
 			{
-				Close(form);
+				MainWindow.Close(form);
 				File.WriteAllText(settingsFile, settings);
 				ForgetSettings();
 				File.Delete(file);

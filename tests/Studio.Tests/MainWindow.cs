@@ -7,6 +7,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using ActiproSoftware.SyntaxEditor;
 using CodeSmith.Studio;
+using Xunit;
 
 namespace Studio.Tests
 {
@@ -65,22 +66,50 @@ namespace Studio.Tests
 			return target.GetType().GetProperty(name, Members).GetValue(target, null);
 		}
 
+		public static void Close(MainForm form)
+		{
+			form.Close();
+			Application.DoEvents();
+		}
+
 		/// <summary>
-		/// Hands the next modal dialog other than the main window to the action, once it shows.
+		/// Runs the message loop until the condition holds, for at most ten seconds.
 		/// </summary>
-		public static void WhenDialogShows(Action<Form> act)
+		public static void WaitFor(Func<bool> condition)
+		{
+			for (int i = 0; i < 400 && !condition(); i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(25);
+			}
+			Assert.True(condition());
+		}
+
+		/// <summary>
+		/// Hands the next shown form that matches to the action, from a timer that also runs inside
+		/// a modal dialog's message loop.
+		/// </summary>
+		public static void WhenShown(Func<Form, bool> match, Action<Form> act)
 		{
 			Timer timer = new Timer();
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is MainForm) && f.Visible && f.Modal);
-				if (dialog == null)
+				Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+				if (shown == null)
 					return;
 				timer.Dispose();
-				act(dialog);
+				act(shown);
 			};
 			timer.Start();
+		}
+
+		/// <summary>
+		/// Hands the next modal dialog other than the main window to the action, once it shows.
+		/// </summary>
+		public static void WhenDialogShows(Action<Form> act)
+		{
+			WhenShown(f => !(f is MainForm) && f.Modal, act);
 		}
 
 		private static void SetField(object target, string name, object value)

@@ -211,8 +211,7 @@ namespace Studio.Tests
 
 		private static void Close(MainForm form)
 		{
-			form.Close();
-			Application.DoEvents();
+			MainWindow.Close(form);
 			ForgetLayout();
 		}
 

@@ -972,6 +972,7 @@ using CodeSmith.Studio;
                 // Compilation can be started from a worker thread. UI setup and error marking are
                 // therefore invoked onto the control's thread, while the compile itself runs on
                 // the calling thread.
+                _isCompiled = false;
                 if(this.InvokeRequired)
                     this.Invoke(new MethodInvoker(SetupForCompile));
                 else
@@ -995,6 +996,7 @@ using CodeSmith.Studio;
                 // compile are restored instead.
                 if(!_compiler.Errors.HasErrors)
                 {
+                    _isCompiled = true;
                     if(_template != null)
                     {
                         _props = _template.SavePropertiesToHashtable();

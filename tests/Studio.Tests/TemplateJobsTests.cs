@@ -103,6 +103,9 @@ namespace Studio.Tests
 				MainWindow.Invoke(form, "RunOrRefreshFolders", null, EventArgs.Empty);
 				string output = (string)MainWindow.Invoke(template, "GetOutputText");
 				Assert.Contains("Hi World", output);
+				MenuItem copyOutput = (MenuItem)MainWindow.GetField(form, "debugMenu");
+				MenuItem saveOutput = (MenuItem)MainWindow.GetField(form, "debugStartMenuItem");
+				Assert.True(copyOutput.Enabled && saveOutput.Enabled);
 
 				MainWindow.Invoke(form, "CopyOutput2", null, EventArgs.Empty);
 				Assert.Equal(output, Clipboard.GetText());
@@ -130,6 +133,11 @@ namespace Studio.Tests
 				Assert.Equal(0, MainWindow.Property(tabs, "SelectedIndex"));
 				PressKey(form, Keys.Control | Keys.PageUp);
 				Assert.Equal(2, MainWindow.Property(tabs, "SelectedIndex"));
+
+				SyntaxEditor source = (SyntaxEditor)MainWindow.GetField(template, "_editor");
+				source.Document.Text = source.Document.Text.Replace("<%= Name %>", "<%= Missing %>");
+				MainWindow.Invoke(form, "BuildTemplate", null, EventArgs.Empty);
+				Assert.False(copyOutput.Enabled || saveOutput.Enabled);
 			}
 			finally
 			{

@@ -280,6 +280,10 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	{
 		if (collection == null)
 			throw new ArgumentNullException(StringDecoder.Decode("ᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗ"));
+		// A synchronized wrapper holds no arrays of its own, so its entries are copied from a
+		// plain copy taken under its lock.
+		if (collection is SynchronizedList)
+			collection = (KeyedList)collection.Clone();
 		// An empty source leaves the list and its modification count untouched, so open
 		// enumerators stay valid.
 		if (collection.Count == 0)
@@ -403,6 +407,9 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	/// </summary>
 	public virtual bool Equals(KeyedList collection)
 	{
+		// A synchronized wrapper is compared through a plain copy of the list it wraps.
+		if (collection is SynchronizedList)
+			collection = (KeyedList)collection.Clone();
 		// Lists of different Count are unequal without comparing any entry.
 		if (collection == null || _count != collection._count)
 			return false;
@@ -614,6 +621,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 		int i = IndexOfKey(key);
 		if (i >= 0)
 		{
+			_modifications++;
 			_values[i] = value;
 			return i;
 		}
@@ -1196,6 +1204,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 		public override int Capacity
 		{
 			get { lock (_syncRoot) { return _list.Capacity; } }
+			set { lock (_syncRoot) { _list.Capacity = value; } }
 		}
 
 		public override int Count
@@ -1349,6 +1358,11 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 		public override void Remove(LanguageMapEntry entry)
 		{
 			lock (_syncRoot) { _list.Remove(entry); }
+		}
+
+		public override void RemoveByKey(string key)
+		{
+			lock (_syncRoot) { _list.RemoveByKey(key); }
 		}
 
 		public override void RemoveAt(int index)

@@ -16,7 +16,7 @@ internal abstract class StatusPanelBase : StatusBarPanel
 	/// </summary>
 	protected void RefreshParent()
 	{
-		System.Drawing.Rectangle rect = new System.Drawing.Rectangle(Parent.Top, Parent.Left, Parent.Width, Parent.Height);
+		System.Drawing.Rectangle rect = new System.Drawing.Rectangle(0, 0, Parent.Width, Parent.Height);
 		Parent.Invalidate(rect);
 		Parent.Refresh();
 	}

@@ -132,7 +132,8 @@ internal class ColorPickerControl : Button
 		Rectangle colorRect = ClientRectangle;
 		colorRect.Inflate(-4, -4);
 		colorRect.Width = colorRect.Height;
-		g.FillRectangle(new SolidBrush(_color), colorRect);
+		using (SolidBrush brush = new SolidBrush(_color))
+			g.FillRectangle(brush, colorRect);
 		g.DrawRectangle(SystemPens.ControlText, colorRect.Left, colorRect.Top, colorRect.Width - 1, colorRect.Height - 1);
 
 		// Defaults to "R,G,B"; Color.Empty shows "(None)" and named colours show their name.
@@ -158,6 +159,7 @@ internal class ColorPickerControl : Button
 			Focused ? SystemBrushes.HighlightText : SystemBrushes.ControlText,
 			colorRect,
 			format);
+		format.Dispose();
 	}
 
 	protected override void OnResize(EventArgs e)

@@ -79,5 +79,6 @@ internal class CountStatusPanel : StatusPanelBase
 		g.DrawString(string.Format("Col: {0}",SecondCount), Parent.Font, SystemBrushes.ControlText, r, format);
 		r.X+=width;
 		g.DrawString(string.Format("Ch: {0}",ThirdCount), Parent.Font, SystemBrushes.ControlText, r, format);
+		format.Dispose();
 	}
 }

@@ -148,6 +148,7 @@ internal class DataSourceExplorerPanel : UserControl {
 		else if(e.Button.Tag.ToString() == "EditDataSources"){
 			SchemaExplorer.Design.DataSourceManagerUI ui = new SchemaExplorer.Design.DataSourceManagerUI();
 			ui.ShowDialog(this);
+			ui.Dispose();
 			// Reloads after the dialog closes, whether or not it was cancelled, so edits appear
 			// without a manual refresh.
 			LoadDataSources();

@@ -32,6 +32,7 @@ internal class OwnerDrawStatusBar : StatusBar {
 			Graphics g = e.Graphics;
 			g.DrawRectangle(SystemPens.ControlDark, rect);
 			g.DrawString(panel.Text, this.Font, SystemBrushes.ControlText, e.Bounds, format);
+			format.Dispose();
 		}
 	}
 

@@ -151,7 +151,8 @@ internal class ProgressStatusPanel : StatusPanelBase
 			rect.Width = diff > 0 ? Convert.ToInt32(width * (progress / diff)) : 0;
 			rect.Height -= 7;
 
-			e.Graphics.FillRegion(br, new System.Drawing.Region(rect));
+			using (System.Drawing.Region region = new System.Drawing.Region(rect))
+				e.Graphics.FillRegion(br, region);
 		}
 
 	}

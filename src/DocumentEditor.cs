@@ -187,7 +187,17 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		watcher.EnableRaisingEvents = false;
 
 		int hashcode = editor.Text.GetHashCode();
-		string text = CodeSmith.Engine.StringUtil.GetFileContent(this.GetFileInfo().FullName);
+		string text;
+		try
+		{
+			text = CodeSmith.Engine.StringUtil.GetFileContent(this.GetFileInfo().FullName);
+		}
+		catch (IOException)
+		{
+			// The writer still holds the file; its next change raises the event again.
+			watcher.EnableRaisingEvents = true;
+			return;
+		}
 		// The disk text is normalized to "\n" before hashing because the editor text is compared
 		// in that form; a file that differs only in CRLF line ends therefore does not prompt a
 		// reload.

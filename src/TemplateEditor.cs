@@ -429,7 +429,17 @@ using CodeSmith.Studio;
 			// outside change. Equal hashes are taken as equal content, so a hash collision would
 			// hide a real change.
 			int editorContentHashCode = _editor.Text.GetHashCode();
-			CodeTemplateInfo info = new CodeTemplateInfo(GetSourceDocument().FullPath);
+			CodeTemplateInfo info;
+			try
+			{
+				info = new CodeTemplateInfo(GetSourceDocument().FullPath);
+			}
+			catch (IOException)
+			{
+				// The writer still holds the file; its next change raises the event again.
+				_watcher.EnableRaisingEvents = true;
+				return;
+			}
 
 			if (e.ChangeType == WatcherChangeTypes.Changed
 				&& string.Compare(GetSourceDocument().FullPath, e.FullPath, true) == 0 

@@ -303,6 +303,18 @@ namespace Studio.Tests
 			MainWindow.WaitFor(() => Editor().Text == "second\n" && ((SyntaxEditor)MainWindow.Property(templateEditor, "Editor")).Text.EndsWith("second\n"));
 			Assert.Contains(prompts, prompt => prompt.Text == "File Changed");
 			Assert.Contains(prompts, prompt => prompt.Text == "Reload Template");
+
+			// A change seen while the writer still holds the file asks nothing, and later changes are still seen.
+			using (new FileStream(text, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			using (new FileStream(template, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			{
+				MainWindow.Invoke(Active(), "watcher_Changed", null, new FileSystemEventArgs(WatcherChangeTypes.Changed, folder, "watched.txt"));
+				MainWindow.Invoke(templateEditor, "OnChanged", null, new FileSystemEventArgs(WatcherChangeTypes.Changed, folder, "watched.cst"));
+			}
+			Answer(Reply(yes), Reply(yes), Reply(yes), Reply(yes));
+			File.WriteAllText(text, "third\n");
+			File.WriteAllText(template, "<%@ CodeTemplate Language=\"C#\" %>\nthird\n");
+			MainWindow.WaitFor(() => Editor().Text == "third\n" && ((SyntaxEditor)MainWindow.Property(templateEditor, "Editor")).Text.EndsWith("third\n"));
 		}
 
 		private string Write(string name, string content)

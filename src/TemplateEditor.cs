@@ -1256,6 +1256,9 @@ using CodeSmith.Studio;
 					_outputEditor.Dispose();
 
                 DisableWatcher();
+
+				if (_mainForm != null)
+					_mainForm.KeyDown -= new KeyEventHandler(mainForm_KeyDown);
 			}
 		}
 		#endregion

@@ -192,8 +192,14 @@ namespace Studio.Tests
 
 			Open(file);
 			Open(Write("other.txt", "other\n"));
+			Open(Write("other.cst", "<%@ CodeTemplate Language=\"C#\" %>\nother\n"));
+			WaitForCompile();
 			Handler("CloseAllFilesCommand");
 			Assert.Equal(0, dock.Documents.Count);
+			// A closed template takes no more of the main window's keys.
+			KeyEventArgs key = new KeyEventArgs(Keys.Alt | Keys.PageDown);
+			MainWindow.Invoke(form, "OnKeyDown", key);
+			Assert.False(key.Handled);
 
 			string settings = CodeSmith.Engine.Configuration.GetUserConfigurationDirectory();
 			File.Delete(settings + "CodeSmith.Studio.config");

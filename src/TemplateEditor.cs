@@ -1157,8 +1157,8 @@ using CodeSmith.Studio;
 			DisableWatcher();
 			RefreshTemplatePath();
 			
-			// When no encoding is declared, Save falls back to UTF-8 while SaveAs falls back to
-			// ASCII. Both write with the document's own line end style.
+			// When no encoding is declared, Save and SaveAs fall back to UTF-8, as templates are
+			// loaded. Both write with the document's own line end style.
 			Encoding encoding = CodeSmith.Engine.Util.GetEncoding(GetSourceDocument().ResponseEncoding, Encoding.UTF8);
 			_editor.Document.SaveFile(FilePath, encoding , LineEndStyle.NewLine);
             _editor.Document.Modified = false;
@@ -1184,7 +1184,7 @@ using CodeSmith.Studio;
 			DisableWatcher();
             RefreshTemplatePath();
 
-			Encoding encoding = CodeSmith.Engine.Util.GetEncoding(GetSourceDocument().ResponseEncoding, Encoding.ASCII);
+			Encoding encoding = CodeSmith.Engine.Util.GetEncoding(GetSourceDocument().ResponseEncoding, Encoding.UTF8);
 			_editor.Document.SaveFile(filePath, encoding, LineEndStyle.NewLine);
 
             // The new path is assigned only after the save succeeds. RefreshTemplatePath then

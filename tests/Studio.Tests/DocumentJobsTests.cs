@@ -158,6 +158,13 @@ namespace Studio.Tests
 			Handler("SaveAsRtfCommand");
 			Assert.StartsWith(@"{\rtf1", File.ReadAllText(rtf));
 			Assert.Contains(@"<b> & more\par", File.ReadAllText(rtf));
+
+			// A template with no declared encoding keeps its non-ASCII text under the new name.
+			Open(Write("accent.cst", "<%@ CodeTemplate Language=\"C#\" %>\ncafé\n"));
+			string accent = Path.Combine(folder, "accent copy.cst");
+			Answer(FileName(accent));
+			Handler("SaveFileAsCommand");
+			Assert.EndsWith("café\n", File.ReadAllText(accent));
 		}
 
 		[Fact]

@@ -589,9 +589,9 @@ Correct the expression and try the Find What text search again.",
 			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Tagged Expression End", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, "\\"));
 			menu.MenuItems.Add(new OwnerDrawMenuItem("-"));
 			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Single Character Repetition", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, "*"));
-			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Single or No Repetition", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, "+"));
+			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Single or No Repetition", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, "?"));
 			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Bracketed Repetition", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, "{}"));
-			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Escape Character", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, @"|"));
+			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Escape Character", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, @"\"));
 		} else {
 			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Any Single Character", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, "?"));
 			menu.MenuItems.Add(new OwnerDrawMenuItem(@"Zero or More Characters", -1, new System.EventHandler(this.AddMenuClick), System.Windows.Forms.Shortcut.None, "*"));

@@ -111,7 +111,6 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
             editor.Document.Language = lang;
 
-            // The cursor is reset only on success; the catch path leaves the wait cursor showing.
             this.Cursor = Cursors.Default;
             
             SetTextForMainStatusStrip(string.Empty);
@@ -123,6 +122,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
             Console.WriteLine(ex.Message);
 
             editor.Document.Language = ActiproSoftware.SyntaxEditor.SyntaxLanguage.PlainText;
+            this.Cursor = Cursors.Default;
         }
 	}
 
@@ -217,15 +217,16 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 	{
         try
         {
-            // Any error during reload is swallowed, so a file that is locked or was deleted leaves
-            // the current text in place with no message.
+            // An error during reload, such as a locked or deleted file, is shown and leaves the
+            // current text in place.
             editor.Document.LoadFile(GetFileInfo().FullName, System.Text.Encoding.UTF8);
             GetFileInfo().Refresh();
             SetLanguage();
             SetCaretDescription(editor);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(this, ex.Message, "File Changed", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 	}
     
@@ -471,7 +472,17 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
         // The watcher is stopped around the write so the application's own save is not reported as
         // an outside change and does not raise the reload prompt.
         StopFileWatcher();
-        editor.Document.SaveFile(FilePath, LineEndStyle.CarriageReturnNewline);
+        try
+        {
+            editor.Document.SaveFile(FilePath, LineEndStyle.CarriageReturnNewline);
+        }
+        catch
+        {
+            // A failed write still watches the file again and drops the wait cursor.
+            StartFileWatcher();
+            this.Cursor = Cursors.Default;
+            throw;
+        }
         editor.Document.Modified = false;
         editor.Document.ChangeLineModificationMarkColor(Color.Yellow, Color.LightGreen);
         GetContents(true);
@@ -539,8 +550,8 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
     protected override void Dispose( bool disposing )
 	{
-        // The watcher is stopped after the base and editor disposal; stopping it keeps a later
-        // disk change from reaching a disposed editor.
+        // The watcher is stopped and disposed after the base and editor disposal; stopping it
+        // keeps a later disk change from reaching a disposed editor.
         base.Dispose(disposing);
         
         if( disposing )
@@ -555,6 +566,8 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 				editor.Dispose();
 			}
             StopFileWatcher();
+            if (watcher != null)
+                watcher.Dispose();
 		}
 	}
 

@@ -459,13 +459,16 @@ using CodeSmith.Studio;
 		{
 			try
 			{
-                // Template files are always loaded as UTF-8 here. Any failure during reload is
-                // ignored and the current text is kept.
+                // Template files are always loaded as UTF-8 here. A failure during reload is
+                // shown and the current text is kept.
                 _editor.Document.LoadFile(GetSourceDocument().FullPath, Encoding.UTF8);
 				RefreshTemplatePath();
 				SetCurrentEditor(_editor);
 			}
-			catch(Exception){}
+			catch(Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, "Reload Template", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 		}
 
 		private void _tabStrip_AfterSelect(object sender, EventArgs e)
@@ -1160,7 +1163,17 @@ using CodeSmith.Studio;
 			// When no encoding is declared, Save and SaveAs fall back to UTF-8, as templates are
 			// loaded. Both write with the document's own line end style.
 			Encoding encoding = CodeSmith.Engine.Util.GetEncoding(GetSourceDocument().ResponseEncoding, Encoding.UTF8);
-			_editor.Document.SaveFile(FilePath, encoding , LineEndStyle.NewLine);
+			try
+			{
+				_editor.Document.SaveFile(FilePath, encoding , LineEndStyle.NewLine);
+			}
+			catch
+			{
+				// A failed write still watches the file again and drops the wait cursor.
+				CreateWatcher();
+				this.Cursor = Cursors.Default;
+				throw;
+			}
             _editor.Document.Modified = false;
             _editor.Document.ChangeLineModificationMarkColor(Color.Yellow, Color.LightGreen);
 
@@ -1236,7 +1249,8 @@ using CodeSmith.Studio;
 
 		#region Disposing
 		/// <summary>
-		/// The watcher is disabled so no change events arrive once the control is disposed.
+		/// The watcher is disabled and disposed so no change events arrive once the control is
+		/// disposed.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
@@ -1256,6 +1270,8 @@ using CodeSmith.Studio;
 					_outputEditor.Dispose();
 
                 DisableWatcher();
+				if (_watcher != null)
+					_watcher.Dispose();
 
 				if (_mainForm != null)
 					_mainForm.KeyDown -= new KeyEventHandler(mainForm_KeyDown);

@@ -111,7 +111,6 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
             editor.Document.Language = lang;
 
-            // The cursor is reset only on success; the catch path leaves the wait cursor showing.
             this.Cursor = Cursors.Default;
             
             SetTextForMainStatusStrip(string.Empty);
@@ -123,6 +122,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
             Console.WriteLine(ex.Message);
 
             editor.Document.Language = ActiproSoftware.SyntaxEditor.SyntaxLanguage.PlainText;
+            this.Cursor = Cursors.Default;
         }
 	}
 
@@ -187,7 +187,17 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		watcher.EnableRaisingEvents = false;
 
 		int hashcode = editor.Text.GetHashCode();
-		string text = CodeSmith.Engine.StringUtil.GetFileContent(this.GetFileInfo().FullName);
+		string text;
+		try
+		{
+			text = CodeSmith.Engine.StringUtil.GetFileContent(this.GetFileInfo().FullName);
+		}
+		catch (IOException)
+		{
+			// The writer still holds the file; its next change raises the event again.
+			watcher.EnableRaisingEvents = true;
+			return;
+		}
 		// The disk text is normalized to "\n" before hashing because the editor text is compared
 		// in that form; a file that differs only in CRLF line ends therefore does not prompt a
 		// reload.
@@ -207,15 +217,16 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 	{
         try
         {
-            // Any error during reload is swallowed, so a file that is locked or was deleted leaves
-            // the current text in place with no message.
+            // An error during reload, such as a locked or deleted file, is shown and leaves the
+            // current text in place.
             editor.Document.LoadFile(GetFileInfo().FullName, System.Text.Encoding.UTF8);
             GetFileInfo().Refresh();
             SetLanguage();
             SetCaretDescription(editor);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            MessageBox.Show(this, ex.Message, "File Changed", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 	}
     
@@ -461,7 +472,17 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
         // The watcher is stopped around the write so the application's own save is not reported as
         // an outside change and does not raise the reload prompt.
         StopFileWatcher();
-        editor.Document.SaveFile(FilePath, LineEndStyle.CarriageReturnNewline);
+        try
+        {
+            editor.Document.SaveFile(FilePath, LineEndStyle.CarriageReturnNewline);
+        }
+        catch
+        {
+            // A failed write still watches the file again and drops the wait cursor.
+            StartFileWatcher();
+            this.Cursor = Cursors.Default;
+            throw;
+        }
         editor.Document.Modified = false;
         editor.Document.ChangeLineModificationMarkColor(Color.Yellow, Color.LightGreen);
         GetContents(true);
@@ -529,8 +550,8 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
     protected override void Dispose( bool disposing )
 	{
-        // The watcher is stopped after the base and editor disposal; stopping it keeps a later
-        // disk change from reaching a disposed editor.
+        // The watcher is stopped and disposed after the base and editor disposal; stopping it
+        // keeps a later disk change from reaching a disposed editor.
         base.Dispose(disposing);
         
         if( disposing )
@@ -545,6 +566,8 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 				editor.Dispose();
 			}
             StopFileWatcher();
+            if (watcher != null)
+                watcher.Dispose();
 		}
 	}
 

@@ -158,6 +158,13 @@ namespace Studio.Tests
 			Handler("SaveAsRtfCommand");
 			Assert.StartsWith(@"{\rtf1", File.ReadAllText(rtf));
 			Assert.Contains(@"<b> & more\par", File.ReadAllText(rtf));
+
+			// A template with no declared encoding keeps its non-ASCII text under the new name.
+			Open(Write("accent.cst", "<%@ CodeTemplate Language=\"C#\" %>\ncafé\n"));
+			string accent = Path.Combine(folder, "accent copy.cst");
+			Answer(FileName(accent));
+			Handler("SaveFileAsCommand");
+			Assert.EndsWith("café\n", File.ReadAllText(accent));
 		}
 
 		[Fact]
@@ -192,8 +199,14 @@ namespace Studio.Tests
 
 			Open(file);
 			Open(Write("other.txt", "other\n"));
+			Open(Write("other.cst", "<%@ CodeTemplate Language=\"C#\" %>\nother\n"));
+			WaitForCompile();
 			Handler("CloseAllFilesCommand");
 			Assert.Equal(0, dock.Documents.Count);
+			// A closed template takes no more of the main window's keys.
+			KeyEventArgs key = new KeyEventArgs(Keys.Alt | Keys.PageDown);
+			MainWindow.Invoke(form, "OnKeyDown", key);
+			Assert.False(key.Handled);
 
 			string settings = CodeSmith.Engine.Configuration.GetUserConfigurationDirectory();
 			File.Delete(settings + "CodeSmith.Studio.config");
@@ -303,6 +316,18 @@ namespace Studio.Tests
 			MainWindow.WaitFor(() => Editor().Text == "second\n" && ((SyntaxEditor)MainWindow.Property(templateEditor, "Editor")).Text.EndsWith("second\n"));
 			Assert.Contains(prompts, prompt => prompt.Text == "File Changed");
 			Assert.Contains(prompts, prompt => prompt.Text == "Reload Template");
+
+			// A change seen while the writer still holds the file asks nothing, and later changes are still seen.
+			using (new FileStream(text, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			using (new FileStream(template, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+			{
+				MainWindow.Invoke(Active(), "watcher_Changed", null, new FileSystemEventArgs(WatcherChangeTypes.Changed, folder, "watched.txt"));
+				MainWindow.Invoke(templateEditor, "OnChanged", null, new FileSystemEventArgs(WatcherChangeTypes.Changed, folder, "watched.cst"));
+			}
+			Answer(Reply(yes), Reply(yes), Reply(yes), Reply(yes));
+			File.WriteAllText(text, "third\n");
+			File.WriteAllText(template, "<%@ CodeTemplate Language=\"C#\" %>\nthird\n");
+			MainWindow.WaitFor(() => Editor().Text == "third\n" && ((SyntaxEditor)MainWindow.Property(templateEditor, "Editor")).Text.EndsWith("third\n"));
 		}
 
 		private string Write(string name, string content)

@@ -173,8 +173,9 @@ namespace Studio.Tests
 		}
 
 		/// <summary>
-		/// The style editor changes a style's colour and font of the active template's language;
-		/// OK saves it in the settings and the editor's language takes it.
+		/// The style editor changes a style's colour and font of the active template's language
+		/// and clears the language's background; OK saves them in the settings and the editor's
+		/// language takes them, unset background colours staying unset.
 		/// </summary>
 		[Fact]
 		public void StyleEditorChangesColourAndFontSavesAndAppliesThem()
@@ -196,6 +197,8 @@ namespace Studio.Tests
 					picker.GetType().GetProperty("Color").SetValue(picker, Color.FromArgb(18, 52, 86), null);
 					CheckBox bold = (CheckBox)MainWindow.GetField(styles, "boldCheckBox");
 					bold.Checked = !bold.Checked;
+					picker = MainWindow.GetField(styles, "designTimeExpressionPicker");
+					picker.GetType().GetProperty("Color").SetValue(picker, Color.Empty, null);
 					((Button)styles.AcceptButton).PerformClick();
 				});
 				MainWindow.Invoke(form, "ToolsHighlightingStyleEditorCommand", null, EventArgs.Empty);
@@ -204,6 +207,8 @@ namespace Studio.Tests
 				HighlightingStyle applied = editor.Document.Language.HighlightingStyles[edited.Key];
 				Assert.Equal(Color.FromArgb(18, 52, 86).ToArgb(), applied.ForeColor.ToArgb());
 				Assert.Equal(edited.Bold, applied.Bold);
+				Assert.True(applied.BackColor.IsEmpty);
+				Assert.True(editor.Document.Language.BackColor.IsEmpty);
 				Assert.Equal("#123456", CodeSmith.Studio.Configuration.GetConfiguration().GetLanguageStyle(editor.Document.Language.Key, edited.Key).ForeColor);
 				Assert.Contains("\"#123456\"", File.ReadAllText(SettingsFile()));
 			}

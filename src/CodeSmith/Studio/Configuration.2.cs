@@ -17,8 +17,8 @@ namespace CodeSmith.Studio
 		}
 
 		/// <summary>
-		/// Copies a live highlighting style into serializable form; an empty color is stored as
-		/// "#000000".
+		/// Copies a live highlighting style into serializable form; an empty fore color is stored
+		/// as "#000000", an empty back color as "None" so it stays unset.
 		/// </summary>
 		public LanguageStyle(string languageKey, HighlightingStyle highlightingStyle)
 		{
@@ -31,7 +31,7 @@ namespace CodeSmith.Studio
 			ForeColor = color.IsEmpty ? "#000000" : String.Format("#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B);
 
 			color = highlightingStyle.BackColor;
-			BackColor = color.IsEmpty ? "#000000" : String.Format("#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B);
+			BackColor = color.IsEmpty ? "None" : String.Format("#{0:X2}{1:X2}{2:X2}", color.R, color.G, color.B);
 
 			Bold = highlightingStyle.Bold;
 			Italic = highlightingStyle.Italic;
@@ -121,9 +121,9 @@ namespace CodeSmith.Studio
 		{
 			this.LanguageKey = languageKey;
 			
-			// An empty color is saved as "#000000"; other colors become "#RRGGBB", e.g. R=16,
+			// An empty color is saved as "None"; other colors become "#RRGGBB", e.g. R=16,
 			// G=32, B=48 gives "#102030".
-			this.BackColor = backColor.IsEmpty ? "#000000" : String.Format("#{0:X2}{1:X2}{2:X2}", backColor.R, backColor.G, backColor.B);
+			this.BackColor = backColor.IsEmpty ? "None" : String.Format("#{0:X2}{1:X2}{2:X2}", backColor.R, backColor.G, backColor.B);
 		}
 
 		public void ApplyValues(SyntaxLanguage language)

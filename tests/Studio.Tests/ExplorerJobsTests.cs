@@ -228,6 +228,22 @@ namespace Studio.Tests
 					Assert.Equal(i == 2 ? DWToolWindowState.AutoHide : DWToolWindowState.Docked, window.State);
 					Assert.Equal(panels[i], window.Child.GetType().Name);
 				}
+				MainWindow.Close(form);
+
+				// From a layout that lacks them, the explorer, Properties and Output windows are
+				// made when first shown, each holding the panel the main window works with.
+				System.Xml.XmlDocument layout = new System.Xml.XmlDocument();
+				layout.Load(UserFile("CodeSmith.Studio.Layout"));
+				foreach (System.Xml.XmlNode node in layout.SelectNodes("//ToolWindow[@ImageIndex!='27']"))
+					node.ParentNode.RemoveChild(node);
+				layout.Save(UserFile("CodeSmith.Studio.Layout"));
+				form = MainWindow.Create();
+				string[] fields = { "explorerPanel2", "propertyGrid", "explorerPanel" };
+				for (int i = 0; i < fields.Length; i++)
+				{
+					MainWindow.Invoke(form, shows[i], null, EventArgs.Empty);
+					Assert.Same(MainWindow.GetField(form, fields[i]), ((DWToolWindow)MainWindow.GetField(form, windows[i])).Child);
+				}
 			}
 			finally
 			{

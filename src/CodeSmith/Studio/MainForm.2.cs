@@ -515,10 +515,10 @@ namespace CodeSmith.Studio
 		/// <param name="e">Event arguments</param>
 		private void ShowFolderWindow(object sender, System.EventArgs e)
 		{
-			// The tool window is created on first use and kept in the field. Later calls only
-			// activate the existing window, so the panel is built once per session.
+			// The tool window is created on first use around the main window's panel and kept in
+			// the field. Later calls only activate the existing window.
 			if(this.FolderWindow == null)
-				this.FolderWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, new CodeTemplateExplorerPanel(this));
+				this.FolderWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, explorerPanel2);
 
 			// Activate the folder window
 			this.FolderWindow.Activate();
@@ -534,7 +534,7 @@ namespace CodeSmith.Studio
 			// Created lazily once, like the folder window. After activation the grid moves to its
 			// first property.
 			if(this.PropertyGridWindow == null)
-				this.PropertyGridWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"), StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜ"), 22, new CodeSmith.Gui.EnhancedPropertyGridControl());
+				this.PropertyGridWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"), StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜ"), 22, propertyGrid);
 
 			// Activate the properties window
 			this.PropertyGridWindow.Activate();
@@ -550,7 +550,7 @@ namespace CodeSmith.Studio
 		{
 			// Output window, created lazily once and reused afterwards.
 			if(this.OutputToolWindow == null)
-				this.OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, new ResultsPanel(this));
+				this.OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, explorerPanel);
 
 			// Activate the output window
 			this.OutputToolWindow.Activate();

@@ -98,13 +98,13 @@ namespace CodeSmith.Studio
 			if (Left < Screen.GetWorkingArea(Form).Left)
 				Left = Screen.GetWorkingArea(Form).Left;
 
-			// If the window is wider than the working area the difference is negative, so Left
-			// falls back to zero rather than going off the left edge.
-			if (Left > (Screen.GetWorkingArea(Form).Width - Width))
-				Left = ((Screen.GetWorkingArea(Form).Width - Width) < 0) ? 0 : Screen.GetWorkingArea(Form).Width - Width;
+			// If the window is wider than the working area, Left falls back to the area's left
+			// edge rather than going off it.
+			if (Left > (Screen.GetWorkingArea(Form).Right - Width))
+				Left = ((Screen.GetWorkingArea(Form).Right - Width) < Screen.GetWorkingArea(Form).Left) ? Screen.GetWorkingArea(Form).Left : Screen.GetWorkingArea(Form).Right - Width;
 
-			if (Top > (Screen.GetWorkingArea(Form).Height - Height))
-				Top = ((Screen.GetWorkingArea(Form).Height - Height) < 0) ? 0 : Screen.GetWorkingArea(Form).Height - Height;
+			if (Top > (Screen.GetWorkingArea(Form).Bottom - Height))
+				Top = ((Screen.GetWorkingArea(Form).Bottom - Height) < Screen.GetWorkingArea(Form).Top) ? Screen.GetWorkingArea(Form).Top : Screen.GetWorkingArea(Form).Bottom - Height;
 			
 			// Top and Left are set before Height and Width, and WindowState last, so a maximized
 			// state takes over the normal bounds just applied.

@@ -87,14 +87,14 @@ namespace CodeSmith.Studio
 	
 			this.closeStartPageCheckBox.Checked = config.CloseStartPageOnFileOpen;
 			
-			// Loading a config runs the CheckedChanged handlers for outlining and target-language
-			// highlighting. If either ends up unchecked, they clear and disable the
-			// outline-target-language box. That box is set on a later line, so it can still come
-			// out checked while disabled.
+			// The outline-target-language box is set after the two boxes it depends on, then the
+			// outlining handler runs once, so the box is cleared and disabled unless outlining and
+			// target-language highlighting are both on.
 			this.bracketMatchingCheckBox.Checked = config.BracketMatching;
 			this.outliningCheckBox.Checked = config.Outlining;
 			this.highlightTargetLanguageCheckBox.Checked = config.HighlightTargetLanguage;
 			this.outlineTargetLanguageCheckBox.Checked = config.OutlineTargetLanguage;
+			this.outliningCheckBox_CheckedChanged(this, System.EventArgs.Empty);
 			this.showLineNumbersCheckBox.Checked = config.ShowLineNumbers;
 			this.autoSaveOnCompileCheckBox.Checked = config.AutoSaveOnCompile;
 			this.autoCopyOutputToClipboardCheckBox.Checked = config.AutoCopyOutputToClipboard;

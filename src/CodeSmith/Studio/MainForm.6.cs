@@ -236,6 +236,7 @@ namespace CodeSmith.Studio
 		{
 			TipOfTheDayForm form = new TipOfTheDayForm(this);
 			form.ShowDialog();
+			form.Dispose();
 		}
 
 		/// <summary>

@@ -143,7 +143,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					bool flag = false;
 					// Walks backwards across a dotted chain (identifiers, separators and bracketed
 					// groups) until a token is found that already has semantic data, or the chain
-					// ends.
+					// or the document begins.
 					while (tokenStream.Position >= 0 && token.SemanticParseData == null)
 					{
 						bool flag2 = token.ID == 32 || token.ID == 2 || token.ID == 26 || token.ID == 27 || (token.ID == 5 && flag) || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ")) || (token.ID == 31 && document.GetTokenText(token) == StringDecoder.Decode("ᓝᓑᓒᓜ"));
@@ -171,6 +171,10 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 						if (token.ID == 5)
 						{
 							SyntaxHelper.FindMatchingId(tokenStream, 4, 5, false);
+						}
+						if (tokenStream.Position == 0)
+						{
+							break;
 						}
 						tokenStream.ReadReverse();
 						token = tokenStream.Peek();
@@ -208,11 +212,10 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 								token2.SemanticParseData = CreateSemanticData(token2, document);
 							}
 							ISemanticMemberResolver resolver = token2.SemanticParseData as ISemanticMemberResolver;
-							// A link that cannot resolve members stops the whole pass, not only
-							// this chain.
+							// A link that cannot resolve members ends this chain only.
 							if (resolver == null)
 							{
-								return;
+								break;
 							}
 							token.SemanticParseData = resolver.ResolveMember(document, symbolToken, true);
 							// An unresolved member ends the chain; later links have nothing to be

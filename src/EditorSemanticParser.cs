@@ -278,7 +278,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 					bool lastDot = false;
 					// Walks backward over the dotted chain that ends at this identifier, skipping
 					// bracketed indexers and call arguments, and stops at two names with no dot
-					// between them.
+					// between them or at the first token of the document.
 					while (tokenStream.Position >= 0
 						&& token.SemanticParseData == null
 						&& !(token.ID == (int)TokenID.Operator && document.GetTokenText(token) == "}")
@@ -311,6 +311,8 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 						{
 							SyntaxHelper.FindMatchingId(tokenStream, (int)TokenID.OpenParenthesis, (int)TokenID.CloseParenthesis, false);
 						}
+						if (tokenStream.Position == 0)
+							break;
 						tokenStream.ReadReverse();
 						token = tokenStream.Peek();
 					}
@@ -324,8 +326,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 					if (tokenStream.Position < startIndex)
 					{
 						// Each member is resolved from the data of the one before it; a failed
-						// step ends the chain, and a first token with no member resolver ends the
-						// whole pass.
+						// step or a first token with no member resolver ends the chain.
 						while (tokenStream.Position <= startIndex)
 						{
 							// token token will be all but last token
@@ -363,7 +364,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 									break;
 							}
 							else
-								return;
+								break;
 
 							tokenStream.Read();
 						}

@@ -95,7 +95,7 @@ internal class MethodSemanticData : ISemanticParseData, IQuickInfoProvider, IInf
 
 	public void PopulateIndexerMemberList(IntelliPromptMemberList memberList)
 	{
-		if(this.Method != null)
+		if(this.IndexerReturnType != null)
 		{
 			memberList.Clear();
 			memberList.AddReflectionForTypeMembers(this.IndexerReturnType, IntelliPromptTypeMemberFlags.All);
@@ -110,7 +110,7 @@ internal class MethodSemanticData : ISemanticParseData, IQuickInfoProvider, IInf
 	
 	public ISemanticParseData ResolveIndexerMember(Document document, Token token, bool ignoreCase)
 	{
-		if(this.Method != null)
+		if(this.IndexerReturnType != null)
 		{
 			MemberFilter filter = new MemberFilter(SyntaxHelper.MatchesName);
 			if(ignoreCase)

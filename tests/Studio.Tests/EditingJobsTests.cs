@@ -261,6 +261,21 @@ namespace Studio.Tests
 			Assert.Equal(ready, StatusText());
 		}
 
+		[Fact]
+		public void IntelliPromptGivesTypeDataAtTheDocumentStartAfterAnUnknownChainAndAnIndexedCall()
+		{
+			// C#: a name first in the document, a chain with an unknown root, and the indexed
+			// result of a method with no indexer come before names that resolve.
+			Token[] names = SemanticPass("EditorSemanticParser", "Uri;nope.Host;Uri;Uri.IsWellFormedUriString(a,b)[0].x;Uri", "Uri",
+				"[A-Za-z]+", CSharpTokens.Identifier, "[.]", CSharpTokens.Operator, "[;,]", CSharpTokens.Punctuation, "[0-9]+", CSharpTokens.IntegerNumber,
+				"[(]", CSharpTokens.OpenParenthesis, "[)]", CSharpTokens.CloseParenthesis, "\\[", CSharpTokens.OpenSquareBrace, "\\]", CSharpTokens.CloseSquareBrace);
+			Assert.Equal(4, names.Count(name => name.SemanticParseData != null));
+			// VB: the same, with a chain of two names and statements ended by line ends.
+			names = SemanticPass("CodeSmithSemanticParser", "Uri\nnope x\nUri", "Uri",
+				"[A-Za-z]+", VBTokens.Identifier, "[ ]+", VBTokens.Whitespace, "\\n", VBTokens.LineTerminator);
+			Assert.Equal(2, names.Count(name => name.SemanticParseData != null));
+		}
+
 		private SyntaxEditor Open(string name, string text)
 		{
 			string file = Path.Combine(folder, name);
@@ -318,6 +333,24 @@ namespace Studio.Tests
 		private static int[] Selected(SyntaxEditor editor)
 		{
 			return new[] { editor.SelectedView.Selection.FirstOffset, editor.SelectedView.Selection.LastOffset };
+		}
+
+		/// <summary>
+		/// Runs a semantic parser's pass over text lexed by the given pattern and token ID pairs,
+		/// and returns the tokens with the given text; a pass that does not end fails.
+		/// </summary>
+		private static Token[] SemanticPass(string parserName, string text, string name, params object[] groups)
+		{
+			SyntaxLanguage language = SyntaxLanguage.PlainText;
+			for (int i = 0; i < groups.Length; i += 2)
+				language.LexicalStates[0].LexicalPatternGroups.Add(new LexicalPatternGroup(LexicalPatternType.Regex, "Token" + groups[i + 1], null, (string)groups[i]) { TokenID = (int)groups[i + 1] });
+			Document document = new Document();
+			document.Language = language;
+			document.Text = text;
+			object parser = Activator.CreateInstance(typeof(MainForm).Assembly.GetType(parserName), true);
+			System.Threading.Tasks.Task pass = System.Threading.Tasks.Task.Run(() => Invoke(parser, "AssignSemanticParseData", document, 0, text.Length, false));
+			Assert.True(pass.Wait(10000));
+			return document.Tokens.Cast<Token>().Where(token => document.GetTokenText(token) == name).ToArray();
 		}
 
 		private static bool[] Expanded(OutliningNode root)

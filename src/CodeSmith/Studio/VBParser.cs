@@ -145,10 +145,11 @@ internal class VBSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 			// Token text is compared case-insensitively, as VB keywords are.
 			if (string.Compare(tokenStream.Document.GetTokenText(currentToken), StringDecoder.Decode("ᒫᒮᒰᒲᒷ"), true) == 0)
 			{
-				// This moves the stream past whitespace to the next token, so the position differs
-				// from the one read at entry.
+				// This moves the stream past whitespace to the next token; the position read at
+				// entry is put back once that token has been read.
 				tokenStream.FindNonWhitespace(true);
 				Token nextToken = tokenStream.Peek();
+				tokenStream.Position = position;
 				// A start is recorded only when the following token matches neither of the two
 				// texts; otherwise the ref arguments stay unchanged.
 				if (string.Compare(tokenStream.Document.GetTokenText(nextToken), StringDecoder.Decode("ᒽᒻᒪᒷᒼᒪᒬᒽᒲᒸᒷ"), true) != 0 && string.Compare(tokenStream.Document.GetTokenText(nextToken), StringDecoder.Decode("ᒽᒻᒪᒷ"), true) != 0)

@@ -21,6 +21,7 @@ internal class VariableSemanticData : ReflectionParseData
 	{
 		IsInstance = true;
 		TargetType = type;
+		_variable = variable;
 	}
 	
 	public Variable Variable

@@ -154,7 +154,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 					while (commentLine >= 0 && IsBetweenCodeTags(tokenStream.Document, commentLine))
 						commentLine--;
 
-					commentStartLine = (commentLine == 0) ? 0 : commentLine + 1;     
+					commentStartLine = commentLine + 1;     
 				}
 				// Find last line in the current block	
 				commentLine = commentStartTokenLine + 1;
@@ -193,7 +193,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 					while (line >= 0 && IsBetweenCodeTags(tokenStream.Document, line))
 						line--;
 
-					startLine = (line == 0) ? 0 : line + 1;     
+					startLine = line + 1;     
 				}
 				// Find last line in the current block	
 				line = startTokenLine + 1;

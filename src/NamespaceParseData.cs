@@ -134,7 +134,7 @@ internal class NamespaceParseData : ISemanticParseData, IQuickInfoProvider, IMem
 				// Example: with NamespaceName "System" and candidate "System.Xml.Schema", the next
 				// dot comes after "Xml", giving childNamespaceName "System.Xml" and path "Xml".
 				// StartsWith here is case-sensitive even when ignoreCase is set.
-				if ((strNamespace.StartsWith(NamespaceName)) && (strNamespace.Length > NamespaceName.Length))
+				if ((strNamespace.StartsWith(NamespaceName + ".")) && (strNamespace.Length > NamespaceName.Length))
 				{
 					int childIndex = strNamespace.IndexOf('.', NamespaceName.Length +1);
 					string childNamespaceName = string.Empty;

@@ -14,7 +14,8 @@ internal partial class SyntaxHelper {
     }
 
     /// <summary>
-    /// Shorthand that lists overload counts but omits the XML summary.
+    /// Shorthand that omits the overload count but appends the XML summary, for lists that show
+    /// each overload on its own.
     /// </summary>
     public static string BuildMethodSignature(MethodInfo A_0) {
         return BuildMethodSignature(A_0, false, true);

@@ -413,7 +413,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 
 				int originalPosition = stream.Position;
 	
-				while (stream.Position >= 0 && token.ID != TokenAttributeName)
+				while (stream.Position > 0 && token.ID != TokenAttributeName)
 				{
 					stream.ReadReverse();
 					token = stream.Peek();	
@@ -421,7 +421,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				
 				variableName = document.GetTokenText(token).Trim();
 					
-				while (stream.Position >= 0 && token.ID != TokenDirectiveName)
+				while (stream.Position > 0 && token.ID != TokenDirectiveName)
 				{
 					stream.ReadReverse();
 					token = stream.Peek();	

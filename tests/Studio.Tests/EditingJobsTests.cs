@@ -274,6 +274,13 @@ namespace Studio.Tests
 			names = SemanticPass("CodeSmithSemanticParser", "Uri\nnope x\nUri", "Uri",
 				"[A-Za-z]+", VBTokens.Identifier, "[ ]+", VBTokens.Whitespace, "\\n", VBTokens.LineTerminator);
 			Assert.Equal(2, names.Count(name => name.SemanticParseData != null));
+			// A template whose first directive has a value with no attribute name before it.
+			BindingFlags manager = BindingFlags.Static | BindingFlags.NonPublic;
+			Document template = new Document();
+			template.Language = (SyntaxLanguage)typeof(SyntaxLanguageManager).GetMethod("GetCombinedLanguage", manager).Invoke(null, new object[] { SyntaxLanguageManager.GetLanguagePathByKey("C#"), SyntaxLanguageManager.GetLanguagePathByKey("Text") });
+			template.Text = "<%@ CodeTemplate =\"C#\" %>\n";
+			object parser = typeof(SyntaxLanguageManager).GetMethod("CreateSemanticParser", manager).Invoke(null, new object[] { "C#", "Text", true });
+			Assert.True(System.Threading.Tasks.Task.Run(() => Invoke(parser, "AssignSemanticParseData", template, 0, template.Length, true)).Wait(10000));
 		}
 
 		private SyntaxEditor Open(string name, string text)

@@ -17,62 +17,62 @@ internal partial class SyntaxHelper {
     /// Shorthand that omits the overload count but appends the XML summary, for lists that show
     /// each overload on its own.
     /// </summary>
-    public static string BuildMethodSignature(MethodInfo A_0) {
-        return BuildMethodSignature(A_0, false, true);
+    public static string BuildMethodSignature(MethodInfo method) {
+        return BuildMethodSignature(method, false, true);
     }
 
     /// <summary>
-    /// A_1 appends the number of same-named public methods on the declaring type (static or
-    /// instance to match A_0); A_2 appends the XML summary when summaries are enabled in
-    /// configuration.
+    /// showOverloadCount appends the number of same-named public methods on the declaring type
+    /// (static or instance to match the method); appendSummary appends the XML summary when
+    /// summaries are enabled in configuration.
     /// </summary>
-    public static string BuildMethodSignature(MethodInfo A_0, bool A_1, bool A_2) {
-        StringBuilder ba = new StringBuilder();
-        ba.Append(StringUtil.XmlEncode(A_0.ReturnType.FullName));
-        ba.Append(StringDecoder.Decode("ᒉ"));
-        ba.Append(StringUtil.XmlEncode(A_0.DeclaringType.Name));
-        ba.Append(StringDecoder.Decode("ᒗ"));
-        ba.Append(A_0.Name);
-        ba.Append(StringDecoder.Decode("ᒑ"));
-        ParameterInfo[] bb = A_0.GetParameters();
+    public static string BuildMethodSignature(MethodInfo method, bool showOverloadCount, bool appendSummary) {
+        StringBuilder signature = new StringBuilder();
+        signature.Append(StringUtil.XmlEncode(method.ReturnType.FullName));
+        signature.Append(StringDecoder.Decode("ᒉ"));
+        signature.Append(StringUtil.XmlEncode(method.DeclaringType.Name));
+        signature.Append(StringDecoder.Decode("ᒗ"));
+        signature.Append(method.Name);
+        signature.Append(StringDecoder.Decode("ᒑ"));
+        ParameterInfo[] parameters = method.GetParameters();
         // Separators go only between parameters, so a method with no parameters gets nothing
         // between the brackets.
-        for (int bc = 0; bc < bb.Length; bc++) {
-            ba.Append(StringUtil.XmlEncode(bb[bc].ParameterType.FullName));
-            ba.Append(StringDecoder.Decode("ᒉ"));
-            ba.Append(StringUtil.XmlEncode(bb[bc].Name));
-            if(bc < (bb.Length - 1)) {
-                ba.Append(StringDecoder.Decode("ᒕᒉ"));
+        for (int i = 0; i < parameters.Length; i++) {
+            signature.Append(StringUtil.XmlEncode(parameters[i].ParameterType.FullName));
+            signature.Append(StringDecoder.Decode("ᒉ"));
+            signature.Append(StringUtil.XmlEncode(parameters[i].Name));
+            if(i < (parameters.Length - 1)) {
+                signature.Append(StringDecoder.Decode("ᒕᒉ"));
             }
         }
-        ba.Append(StringDecoder.Decode("ᒒ"));
-        if(A_1) {
-            MemberInfo[] bd = null;
+        signature.Append(StringDecoder.Decode("ᒒ"));
+        if(showOverloadCount) {
+            MemberInfo[] overloads = null;
             // Overloads are counted among members of the same staticness only, including public
             // ones inherited through FlattenHierarchy.
-            if(A_0.IsStatic) {
-                bd = A_0.DeclaringType.FindMembers(MemberTypes.Method, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy, new System.Reflection.MemberFilter(SyntaxHelper.MatchesName), A_0.Name);
+            if(method.IsStatic) {
+                overloads = method.DeclaringType.FindMembers(MemberTypes.Method, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy, new System.Reflection.MemberFilter(SyntaxHelper.MatchesName), method.Name);
             } else {
-                bd = A_0.DeclaringType.FindMembers(MemberTypes.Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.FlattenHierarchy, new System.Reflection.MemberFilter(SyntaxHelper.MatchesName), A_0.Name);
+                overloads = method.DeclaringType.FindMembers(MemberTypes.Method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.FlattenHierarchy, new System.Reflection.MemberFilter(SyntaxHelper.MatchesName), method.Name);
             }
             // A count of one is the method itself, so the overload note appears only when there
             // are at least two.
-            if(bd.Length > 1) {
-                ba.Append(StringDecoder.Decode("ᒉᒑᒔ"));
-                ba.Append(bd.Length);
-                ba.Append(StringDecoder.Decode("ᒉᓘᓟᓎᓛᓕᓘᓊᓍᓜᒒ"));
+            if(overloads.Length > 1) {
+                signature.Append(StringDecoder.Decode("ᒉᒑᒔ"));
+                signature.Append(overloads.Length);
+                signature.Append(StringDecoder.Decode("ᒉᓘᓟᓎᓛᓕᓘᓊᓍᓜᒒ"));
             }
         }
-        if(A_2 && CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
-            string be = SyntaxHelper.GetSummary(A_0);
-            ba.Append(be);
+        if(appendSummary && CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
+            string summary = SyntaxHelper.GetSummary(method);
+            signature.Append(summary);
         }
-        return ba.ToString();
+        return signature.ToString();
     }
 
-    public static void AssignDescriptions(IntelliPromptMemberList A_0) {
-        foreach(IntelliPromptMemberListItem ba in A_0) {
-            ba.Description = SyntaxHelper.BuildDescription(ba.Tag);
+    public static void AssignDescriptions(IntelliPromptMemberList memberList) {
+        foreach(IntelliPromptMemberListItem item in memberList) {
+            item.Description = SyntaxHelper.BuildDescription(item.Tag);
         }
     }
 
@@ -80,58 +80,58 @@ internal partial class SyntaxHelper {
     /// Returns null for any tag that is not a string, Type, property, method, field or event; in
     /// that case no summary is appended either.
     /// </summary>
-    public static string BuildDescription(object A_0) {
-        string ba = null;
-        if(A_0 is string) {
-            ba = string.Format(StringDecoder.Decode("ᓗᓊᓖᓎᓜᓙᓊᓌᓎᒉᓤᒙᓦ"), A_0.ToString());
-        }else if(A_0 is Type) {
-            Type bb = (Type)A_0;
+    public static string BuildDescription(object tag) {
+        string description = null;
+        if(tag is string) {
+            description = string.Format(StringDecoder.Decode("ᓗᓊᓖᓎᓜᓙᓊᓌᓎᒉᓤᒙᓦ"), tag.ToString());
+        }else if(tag is Type) {
+            Type type = (Type)tag;
             // Order matters: enums and structs are value types, so the enum test has to run before
             // the value-type test.
-            if(bb.IsEnum) {
-                ba = string.Format(StringDecoder.Decode("ᓎᓗᓞᓖᒉᓤᒙᓦ"), bb.FullName);
-            }else if(bb.IsInterface) {
-                ba = string.Format(StringDecoder.Decode("ᓒᓗᓝᓎᓛᓏᓊᓌᓎᒉᓤᒙᓦ"), bb.FullName);
-            }else if(bb.IsValueType) {
-                ba = string.Format(StringDecoder.Decode("ᓜᓝᓛᓞᓌᓝᒉᓤᒙᓦ"), bb.FullName);
-            }else if(bb.IsSubclassOf(typeof(Delegate))) {
-                ba = string.Format(StringDecoder.Decode("ᓍᓎᓕᓎᓐᓊᓝᓎᒉᓤᒙᓦ"), bb.FullName);
+            if(type.IsEnum) {
+                description = string.Format(StringDecoder.Decode("ᓎᓗᓞᓖᒉᓤᒙᓦ"), type.FullName);
+            }else if(type.IsInterface) {
+                description = string.Format(StringDecoder.Decode("ᓒᓗᓝᓎᓛᓏᓊᓌᓎᒉᓤᒙᓦ"), type.FullName);
+            }else if(type.IsValueType) {
+                description = string.Format(StringDecoder.Decode("ᓜᓝᓛᓞᓌᓝᒉᓤᒙᓦ"), type.FullName);
+            }else if(type.IsSubclassOf(typeof(Delegate))) {
+                description = string.Format(StringDecoder.Decode("ᓍᓎᓕᓎᓐᓊᓝᓎᒉᓤᒙᓦ"), type.FullName);
             }else {
-                ba = string.Format(StringDecoder.Decode("ᓌᓕᓊᓜᓜᒉᓤᒙᓦ"), bb.FullName);
+                description = string.Format(StringDecoder.Decode("ᓌᓕᓊᓜᓜᒉᓤᒙᓦ"), type.FullName);
             }
-        }else if(A_0 is MemberInfo) {
-            MemberInfo bc = (MemberInfo)A_0;
-            if(bc is PropertyInfo) {
-                ba = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((PropertyInfo)bc).PropertyType, ((PropertyInfo)bc).DeclaringType.Name, ((PropertyInfo)bc).Name);
-            }else if(bc is MethodInfo) {
+        }else if(tag is MemberInfo) {
+            MemberInfo member = (MemberInfo)tag;
+            if(member is PropertyInfo) {
+                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((PropertyInfo)member).PropertyType, ((PropertyInfo)member).DeclaringType.Name, ((PropertyInfo)member).Name);
+            }else if(member is MethodInfo) {
                 // Method signatures are already XML-encoded piecewise, yet the whole result is
                 // encoded again below.
-                ba = SyntaxHelper.BuildMethodSignature((MethodInfo)bc, true, false);
-            }else if(bc is FieldInfo) {
-                ba = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((FieldInfo)bc).FieldType, ((FieldInfo)bc).DeclaringType.Name, ((FieldInfo)bc).Name);
-            }else if(bc is EventInfo) {
-                ba = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((EventInfo)bc).EventHandlerType, ((EventInfo)bc).DeclaringType.Name, ((EventInfo)bc).Name);
+                description = SyntaxHelper.BuildMethodSignature((MethodInfo)member, true, false);
+            }else if(member is FieldInfo) {
+                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((FieldInfo)member).FieldType, ((FieldInfo)member).DeclaringType.Name, ((FieldInfo)member).Name);
+            }else if(member is EventInfo) {
+                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((EventInfo)member).EventHandlerType, ((EventInfo)member).DeclaringType.Name, ((EventInfo)member).Name);
             }
         }
         // Encoding happens before the summary is appended, so summary text is added as it stands.
-        if(ba != null) {
-            ba = StringUtil.XmlEncode(ba);
+        if(description != null) {
+            description = StringUtil.XmlEncode(description);
             if(CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
-                ba += SyntaxHelper.GetSummary(A_0);
+                description += SyntaxHelper.GetSummary(tag);
             }
         }
-        return ba;
+        return description;
     }
 
-    public static bool MatchesName(MemberInfo A_0, object A_1) {
-        if(A_0.Name == ((string)A_1)) {
+    public static bool MatchesName(MemberInfo member, object name) {
+        if(member.Name == ((string)name)) {
             return true;
         }
         return false;
     }
 
-    public static bool MatchesNameIgnoreCase(MemberInfo A_0, object A_1) {
-        if(string.Compare(A_0.Name, ((string)A_1), true) == 0) {
+    public static bool MatchesNameIgnoreCase(MemberInfo member, object name) {
+        if(string.Compare(member.Name, ((string)name), true) == 0) {
             return true;
         }
         return false;

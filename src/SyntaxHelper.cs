@@ -138,39 +138,40 @@ internal partial class SyntaxHelper {
     }
 
     /// <summary>
-    /// A_1 picks instance members, otherwise static ones; A_4 switches to case-insensitive name
-    /// matching. Only the first match counts, and events or nested types found there yield null.
+    /// isInstance picks instance members, otherwise static ones; ignoreCase switches to
+    /// case-insensitive name matching. Only the first match counts, and events or nested types
+    /// found there yield null.
     /// </summary>
-    public static ISemanticParseData ResolveMemberToken(Type A_0, bool A_1, Document A_2, Token A_3, bool A_4) {
-        if(A_0 != null) {
-            System.Reflection.MemberFilter ba = new System.Reflection.MemberFilter(SyntaxHelper.MatchesName);
-            if(A_4) {
-                ba = new System.Reflection.MemberFilter(SyntaxHelper.MatchesNameIgnoreCase);
+    public static ISemanticParseData ResolveMemberToken(Type type, bool isInstance, Document document, Token token, bool ignoreCase) {
+        if(type != null) {
+            System.Reflection.MemberFilter filter = new System.Reflection.MemberFilter(SyntaxHelper.MatchesName);
+            if(ignoreCase) {
+                filter = new System.Reflection.MemberFilter(SyntaxHelper.MatchesNameIgnoreCase);
             }
-            MemberInfo[] bb;
-            if(A_1) {
-                bb = A_0.FindMembers(MemberTypes.All, BindingFlags.Instance | BindingFlags.Public | BindingFlags.FlattenHierarchy, ba, A_2.GetTokenText(A_3));
-                if(bb.Length > 0) {
-                    if(bb[0] is PropertyInfo) {
-                        return new ReflectionParseData(bb[0], true);
-                    }else if(bb[0] is MethodInfo) {
-                        return new MethodSemanticData((MethodInfo)bb[0]);
-                    }else if(bb[0] is FieldInfo) {
+            MemberInfo[] members;
+            if(isInstance) {
+                members = type.FindMembers(MemberTypes.All, BindingFlags.Instance | BindingFlags.Public | BindingFlags.FlattenHierarchy, filter, document.GetTokenText(token));
+                if(members.Length > 0) {
+                    if(members[0] is PropertyInfo) {
+                        return new ReflectionParseData(members[0], true);
+                    }else if(members[0] is MethodInfo) {
+                        return new MethodSemanticData((MethodInfo)members[0]);
+                    }else if(members[0] is FieldInfo) {
                         // A field is treated as instance-accessible only when it is not static;
                         // properties are always passed true.
-                        return new ReflectionParseData(bb[0], !((FieldInfo)bb[0]).IsStatic);
+                        return new ReflectionParseData(members[0], !((FieldInfo)members[0]).IsStatic);
                     }
                 }
                 return null;
             }
-            bb = A_0.FindMembers(MemberTypes.All, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy, ba, A_2.GetTokenText(A_3));
-            if(bb.Length > 0) {
-                if(bb[0] is PropertyInfo) {
-                    return new ReflectionParseData(bb[0], true);
-                }else if(bb[0] is MethodInfo) {
-                    return new MethodSemanticData((MethodInfo)bb[0]);
-                }else if(bb[0] is FieldInfo) {
-                    return new ReflectionParseData(bb[0], !((FieldInfo)bb[0]).IsStatic);
+            members = type.FindMembers(MemberTypes.All, BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy, filter, document.GetTokenText(token));
+            if(members.Length > 0) {
+                if(members[0] is PropertyInfo) {
+                    return new ReflectionParseData(members[0], true);
+                }else if(members[0] is MethodInfo) {
+                    return new MethodSemanticData((MethodInfo)members[0]);
+                }else if(members[0] is FieldInfo) {
+                    return new ReflectionParseData(members[0], !((FieldInfo)members[0]).IsStatic);
                 }
             }
             return null;
@@ -180,41 +181,41 @@ internal partial class SyntaxHelper {
 
     /// <summary>
     /// Scans from the current position for the partner of a bracket pair by key, counting nesting.
-    /// Forward looks for closer A_2, backward for opener A_1; the stream is left on the match or at
-    /// the end.
+    /// Forward looks for the closer closeKey, backward for the opener openKey; the stream is left on
+    /// the match or at the end.
     /// </summary>
-    public static bool FindMatchingKey(TokenStream A_0, string A_1, string A_2, bool A_3) {
-        if(A_3) {
-            int ba = 0;
-            while(!A_0.IsPastEnd) {
-                A_0.Read();
+    public static bool FindMatchingKey(TokenStream stream, string openKey, string closeKey, bool forward) {
+        if(forward) {
+            int forwardDepth = 0;
+            while(!stream.IsPastEnd) {
+                stream.Read();
                 // The match test comes before the depth update, so a closer at depth zero is
                 // accepted before it would decrement the count.
-                if(A_0.Peek().Key == A_2 && ba == 0) {
+                if(stream.Peek().Key == closeKey && forwardDepth == 0) {
                     return true;
                 }
-                if(A_0.Peek().Key == A_1) {
-                    ba++;
+                if(stream.Peek().Key == openKey) {
+                    forwardDepth++;
                 }
-                if(A_0.Peek().Key == A_2) {
-                    ba--;
+                if(stream.Peek().Key == closeKey) {
+                    forwardDepth--;
                 }
             }
             return false;
         }
-        int bb = 0;
+        int backwardDepth = 0;
         // Position 0 is never re-read in reverse, so the loop stops once the first token has been
         // read.
-        while(A_0.Position > 0) {
-            A_0.ReadReverse();
-            if((A_0.Peek().Key == A_1) && (bb == 0)) {
+        while(stream.Position > 0) {
+            stream.ReadReverse();
+            if((stream.Peek().Key == openKey) && (backwardDepth == 0)) {
                 return true;
             }
-            if(A_0.Peek().Key == A_2) {
-                bb++;
+            if(stream.Peek().Key == closeKey) {
+                backwardDepth++;
             }
-            if(A_0.Peek().Key == A_1) {
-                bb--;
+            if(stream.Peek().Key == openKey) {
+                backwardDepth--;
             }
         }
         return false;
@@ -223,34 +224,34 @@ internal partial class SyntaxHelper {
     /// <summary>
     /// Same nesting walk as FindMatchingKey, but compares token IDs instead of keys.
     /// </summary>
-    public static bool FindMatchingId(TokenStream A_0, int A_1, int A_2, bool A_3) {
-        if(A_3) {
-            int ba = 0;
-            while(!A_0.IsPastEnd) {
-                A_0.Read();
-                if((A_0.Peek().ID == A_2) && ba == 0) {
+    public static bool FindMatchingId(TokenStream stream, int openId, int closeId, bool forward) {
+        if(forward) {
+            int forwardDepth = 0;
+            while(!stream.IsPastEnd) {
+                stream.Read();
+                if((stream.Peek().ID == closeId) && forwardDepth == 0) {
                     return true;
                 }
-                if(A_0.Peek().ID == A_1) {
-                    ba++;
+                if(stream.Peek().ID == openId) {
+                    forwardDepth++;
                 }
-                if(A_0.Peek().ID == A_2) {
-                    ba--;
+                if(stream.Peek().ID == closeId) {
+                    forwardDepth--;
                 }
             }
             return false;
         }
-        int bb = 0;
-        while(A_0.Position > 0) {
-            A_0.ReadReverse();
-            if(A_0.Peek().ID == A_1 && bb == 0) {
+        int backwardDepth = 0;
+        while(stream.Position > 0) {
+            stream.ReadReverse();
+            if(stream.Peek().ID == openId && backwardDepth == 0) {
                 return true;
             }
-            if(A_0.Peek().ID == A_2) {
-                bb++;
+            if(stream.Peek().ID == closeId) {
+                backwardDepth++;
             }
-            if(A_0.Peek().ID == A_1) {
-                bb--;
+            if(stream.Peek().ID == openId) {
+                backwardDepth--;
             }
         }
         return false;
@@ -261,21 +262,21 @@ internal partial class SyntaxHelper {
     /// when the type's namespace is imported or is the current type's namespace. The first hit in
     /// assembly order wins.
     /// </summary>
-    public static Type FindTypeByName(ParseContext A_0, string A_1, bool A_2) {
-        AssemblyList bc = new AssemblyList(A_0.Assemblies);
-        if(A_0.TemplateType != null) {
-            bc.Add(A_0.TemplateType.Assembly);
+    public static Type FindTypeByName(ParseContext context, string typeName, bool ignoreCase) {
+        AssemblyList assemblies = new AssemblyList(context.Assemblies);
+        if(context.TemplateType != null) {
+            assemblies.Add(context.TemplateType.Assembly);
         }
-        NamespaceList bh = new NamespaceList(A_0.Namespaces);
-        if(A_0.TemplateType != null) {
-            bh.Add(A_0.TemplateType.Namespace);
+        NamespaceList namespaces = new NamespaceList(context.Namespaces);
+        if(context.TemplateType != null) {
+            namespaces.Add(context.TemplateType.Namespace);
         }
-        foreach(Assembly ba in bc) {
-            foreach(Type bj in ba.GetTypes()) {
+        foreach(Assembly assembly in assemblies) {
+            foreach(Type type in assembly.GetTypes()) {
                 // && binds tighter than ||, so the namespace check applies only to the short-name
                 // comparison.
-                if(string.Compare(bj.FullName, A_1, A_2) == 0 || string.Compare(bj.Name, A_1, A_2) == 0 && bh.Contains(bj.Namespace)) {
-                    return bj;
+                if(string.Compare(type.FullName, typeName, ignoreCase) == 0 || string.Compare(type.Name, typeName, ignoreCase) == 0 && namespaces.Contains(type.Namespace)) {
+                    return type;
                 }
             }
         }
@@ -283,127 +284,127 @@ internal partial class SyntaxHelper {
     }
 
     /// <summary>
-    /// Also prunes A_0 as a side effect: any variable whose recorded token is out of range or no
-    /// longer reads its own name is marked invalid and removed.
+    /// Also prunes variables as a side effect: any variable whose recorded token is out of range or
+    /// no longer reads its own name is marked invalid and removed.
     /// </summary>
-    private static Variable FindVariable(VariableCollection A_0, Token A_1, Document A_2, bool A_3) {
-        Variable ba = null;
-        VariableCollection bb = new VariableCollection();
-        int bc;
-        for(bc = 0; bc < A_0.Count; bc++) {
+    private static Variable FindVariable(VariableCollection variables, Token token, Document document, bool ignoreCase) {
+        Variable match = null;
+        VariableCollection matches = new VariableCollection();
+        int i;
+        for(i = 0; i < variables.Count; i++) {
             // A negative TokenIndex means no recorded position, so such entries are kept without
             // the check.
-            if(A_0[bc].TokenIndex >= 0) {
-                if(A_2.Tokens.Count > A_0[bc].TokenIndex) {
-                    Token bh = A_2.Tokens[A_0[bc].TokenIndex];
-                    if(A_2.GetTokenText(bh) != A_0[bc].Name) {
-                        A_0[bc].IsValid = false;
+            if(variables[i].TokenIndex >= 0) {
+                if(document.Tokens.Count > variables[i].TokenIndex) {
+                    Token declarationToken = document.Tokens[variables[i].TokenIndex];
+                    if(document.GetTokenText(declarationToken) != variables[i].Name) {
+                        variables[i].IsValid = false;
                         continue;
                     }
                 }else {
-                    A_0[bc].IsValid = false;
+                    variables[i].IsValid = false;
                     continue;
                 }
             }
-            if(string.Compare(A_0[bc].Name, A_2.GetTokenText(A_1), A_3) == 0) {
-                bb.Add(A_0[bc]);
+            if(string.Compare(variables[i].Name, document.GetTokenText(token), ignoreCase) == 0) {
+                matches.Add(variables[i]);
             }
         }
-        for(int bd = 0; bd < A_0.Count; ) {
-            if(!A_0[bd].IsValid) {
-                A_0.RemoveAt(bd);
+        for(int j = 0; j < variables.Count; ) {
+            if(!variables[j].IsValid) {
+                variables.RemoveAt(j);
             }else {
-                bd++;
+                j++;
             }
         }
         // With several matches, prefer the nearest declaration that ends before the token under
         // the cursor. For example, declarations ending at offsets 10 and 40 with the cursor at 50
         // give distances 40 and 10, so the second one wins.
-        if(bb.Count == 1) {
-            ba = bb[0];
-        }else if(bb.Count > 0) {
-            int be = int.MaxValue;
-            for(int bf = 0; bf < bb.Count; bf++) {
-                if(bb[bf].TokenIndex >= 0 && A_2.Tokens.Count > bb[bf].TokenIndex) {
-                    Token bg = A_2.Tokens[bb[bf].TokenIndex];
-                    if(bg != null && bg.EndOffset < A_1.StartOffset) {
-                        int bh = A_1.StartOffset - bg.EndOffset;
-                        if(bh < be) {
-                            be = bh;
-                            ba = bb[bf];
+        if(matches.Count == 1) {
+            match = matches[0];
+        }else if(matches.Count > 0) {
+            int nearestDistance = int.MaxValue;
+            for(int matchIndex = 0; matchIndex < matches.Count; matchIndex++) {
+                if(matches[matchIndex].TokenIndex >= 0 && document.Tokens.Count > matches[matchIndex].TokenIndex) {
+                    Token declarationToken = document.Tokens[matches[matchIndex].TokenIndex];
+                    if(declarationToken != null && declarationToken.EndOffset < token.StartOffset) {
+                        int distance = token.StartOffset - declarationToken.EndOffset;
+                        if(distance < nearestDistance) {
+                            nearestDistance = distance;
+                            match = matches[matchIndex];
                         }
                     }
-                }else if(ba == null) {
-                    be = int.MaxValue;
-                    ba = bb[bf];
+                }else if(match == null) {
+                    nearestDistance = int.MaxValue;
+                    match = matches[matchIndex];
                 }
             }
             // If nothing lies before the cursor, take the nearest match in either direction.
-            if(ba == null) {
-                be = int.MaxValue;
-                for(int bi = 0; bi < bb.Count; bi++) {
-                    if(bb[bi].TokenIndex >= 0 && A_2.Tokens.Count > bb[bi].TokenIndex) {
-                        Token bj = A_2.Tokens[bb[bi].TokenIndex];
-                        if(bj != null) {
-                            int bk = Math.Abs(A_1.StartOffset - bj.EndOffset);
-                            if(bk < be) {
-                                be = bk;
-                                ba = bb[bi];
+            if(match == null) {
+                nearestDistance = int.MaxValue;
+                for(int matchIndex = 0; matchIndex < matches.Count; matchIndex++) {
+                    if(matches[matchIndex].TokenIndex >= 0 && document.Tokens.Count > matches[matchIndex].TokenIndex) {
+                        Token declarationToken = document.Tokens[matches[matchIndex].TokenIndex];
+                        if(declarationToken != null) {
+                            int distance = Math.Abs(token.StartOffset - declarationToken.EndOffset);
+                            if(distance < nearestDistance) {
+                                nearestDistance = distance;
+                                match = matches[matchIndex];
                             }
                         }
-                    }else if(ba == null) {
-                        be = int.MaxValue;
-                        ba = bb[bi];
+                    }else if(match == null) {
+                        nearestDistance = int.MaxValue;
+                        match = matches[matchIndex];
                     }
                 }
             }
         }
-        return ba;
+        return match;
     }
 
     /// <summary>
     /// Resolution order: members of the current type, then local variables, then imported types,
     /// then top-level namespace names. The first hit wins.
     /// </summary>
-    public static ISemanticParseData ResolveSymbol(ParseContext A_0, Token A_1, Document A_2, bool A_3) {
-        ISemanticParseData ba = ResolveMemberToken(A_0.TemplateType, true, A_2, A_1, A_3);
-        if(ba != null) {
-            return ba;
+    public static ISemanticParseData ResolveSymbol(ParseContext context, Token token, Document document, bool ignoreCase) {
+        ISemanticParseData memberData = ResolveMemberToken(context.TemplateType, true, document, token, ignoreCase);
+        if(memberData != null) {
+            return memberData;
         }
-        Variable bb = FindVariable(A_0.Variables, A_1, A_2, A_3);
-        if(bb != null) {
-            Type bc = SyntaxHelper.FindTypeByName(A_0, bb.VariableTypeName, A_3);
-            if(bc != null) {
-                return new VariableSemanticData(bc, bb);
+        Variable variable = FindVariable(context.Variables, token, document, ignoreCase);
+        if(variable != null) {
+            Type variableType = SyntaxHelper.FindTypeByName(context, variable.VariableTypeName, ignoreCase);
+            if(variableType != null) {
+                return new VariableSemanticData(variableType, variable);
             }
         }
-        AssemblyList bi = new AssemblyList(A_0.Assemblies);
-        if(A_0.TemplateType != null) {
-            bi.Add(A_0.TemplateType.Assembly);
+        AssemblyList assemblies = new AssemblyList(context.Assemblies);
+        if(context.TemplateType != null) {
+            assemblies.Add(context.TemplateType.Assembly);
         }
-        NamespaceList bj = new NamespaceList(A_0.Namespaces);
-        if(A_0.TemplateType != null) {
-            bj.Add(A_0.TemplateType.Namespace);
+        NamespaceList namespaces = new NamespaceList(context.Namespaces);
+        if(context.TemplateType != null) {
+            namespaces.Add(context.TemplateType.Namespace);
         }
-        foreach(Assembly bg in bi) {
-            foreach(Type bk in bg.GetTypes()) {
-                if(string.Compare(bk.Name, A_2.GetTokenText(A_1), A_3) == 0 && bj.Contains(bk.Namespace, A_3)) {
-                    ReflectionParseData bh = new ReflectionParseData(bk, false);
-                    return bh;
+        foreach(Assembly assembly in assemblies) {
+            foreach(Type type in assembly.GetTypes()) {
+                if(string.Compare(type.Name, document.GetTokenText(token), ignoreCase) == 0 && namespaces.Contains(type.Namespace, ignoreCase)) {
+                    ReflectionParseData typeData = new ReflectionParseData(type, false);
+                    return typeData;
                 }
                 // Only the first segment of a namespace is compared, so typing a root name such as
                 // "System" resolves to that namespace.
-                if(bk.Namespace != null) {
-                    string bh = string.Empty;
-                    int bl = bk.Namespace.IndexOf('.');
-                    if(bl >= 0) {
-                        bh = bk.Namespace.Substring(0, bl);
+                if(type.Namespace != null) {
+                    string rootNamespace = string.Empty;
+                    int dotIndex = type.Namespace.IndexOf('.');
+                    if(dotIndex >= 0) {
+                        rootNamespace = type.Namespace.Substring(0, dotIndex);
                     }else {
-                        bh = bk.Namespace;
+                        rootNamespace = type.Namespace;
                     }
-                    if(string.Compare(A_2.GetTokenText(A_1), bh, A_3) == 0) {
-                        NamespaceParseData bm = new NamespaceParseData(bh, A_0);
-                        return bm;
+                    if(string.Compare(document.GetTokenText(token), rootNamespace, ignoreCase) == 0) {
+                        NamespaceParseData namespaceData = new NamespaceParseData(rootNamespace, context);
+                        return namespaceData;
                     }
                 }
             }

@@ -11,17 +11,17 @@ internal partial class SyntaxHelper
 	/// The summary of a type or member, read from the XML documentation file beside its assembly,
 	/// as a further description line; empty when there is none (namespace names have none).
 	/// </summary>
-	public static string GetSummary(object A_0)
+	public static string GetSummary(object target)
 	{
-		return GetDocumentation(A_0 as MemberInfo, "summary");
+		return GetDocumentation(target as MemberInfo, "summary");
 	}
 
 	/// <summary>
 	/// The remarks of a property from the same documentation file, shown with indexer tips.
 	/// </summary>
-	public static string GetRemarks(PropertyInfo A_0)
+	public static string GetRemarks(PropertyInfo property)
 	{
-		return GetDocumentation(A_0, "remarks");
+		return GetDocumentation(property, "remarks");
 	}
 
 	private static string GetDocumentation(MemberInfo member, string tag)

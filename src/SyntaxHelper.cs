@@ -412,9 +412,9 @@ internal partial class SyntaxHelper {
         return null;
     }
 
-    private static Hashtable summaryCache = new Hashtable();
+    private static Hashtable documentationCache = new Hashtable();
 
-    private static Hashtable documentCache = new Hashtable();
+    private static Hashtable documentationFileCache = new Hashtable();
 
     private static readonly Regex tagRegex = new Regex(StringDecoder.Decode("ᒥᓜᓎᓎᓅᓜᒔᓌᓛᓎᓏᓅᓜᒓᒦᓅᓜᒓᒋᒑᒨᒥᓛᓎᓏᒧᓄᓇᒋᓆᒔᒒᒋᓅᓜᒓᒘᒧ"), (RegexOptions.Multiline | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace));
 }

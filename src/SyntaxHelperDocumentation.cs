@@ -33,16 +33,16 @@ internal partial class SyntaxHelper
 			type = member.DeclaringType;
 		string id = GetMemberId(member);
 		string key = tag + ":" + id + ":" + type.Assembly.FullName;
-		lock (summaryCache)
+		lock (documentationCache)
 		{
-			if (summaryCache.Contains(key))
-				return (string)summaryCache[key];
+			if (documentationCache.Contains(key))
+				return (string)documentationCache[key];
 			string text = string.Empty;
 			XmlDocument document = GetDocumentationFile(type.Assembly);
 			XmlNode node = document == null ? null : document.SelectSingleNode("/doc/members/member[@name='" + id + "']/" + tag);
 			if (node != null && node.InnerText.Trim().Length > 0)
 				text = "<br/>" + StringUtil.XmlEncode(Regex.Replace(node.InnerText.Trim(), @"\s+", " "));
-			summaryCache[key] = text;
+			documentationCache[key] = text;
 			return text;
 		}
 	}
@@ -76,7 +76,7 @@ internal partial class SyntaxHelper
 
 	private static XmlDocument GetDocumentationFile(Assembly assembly)
 	{
-		if (!documentCache.Contains(assembly.FullName))
+		if (!documentationFileCache.Contains(assembly.FullName))
 		{
 			XmlDocument document = null;
 			try
@@ -93,8 +93,8 @@ internal partial class SyntaxHelper
 			{
 				document = null;
 			}
-			documentCache[assembly.FullName] = document;
+			documentationFileCache[assembly.FullName] = document;
 		}
-		return (XmlDocument)documentCache[assembly.FullName];
+		return (XmlDocument)documentationFileCache[assembly.FullName];
 	}
 }

@@ -38,28 +38,28 @@ internal struct LanguageMapEntry {
         }
     }
 
-    public static LanguageMapEntry FromDictionaryEntry(DictionaryEntry A_0) {
-        LanguageMapEntry ba;
+    public static LanguageMapEntry FromDictionaryEntry(DictionaryEntry entry) {
+        LanguageMapEntry mapEntry;
         // Keys and values that are null are skipped, so the entry keeps its default null key
         // rather than having the setter throw. A non-string key or non-LanguageEntry value throws
         // InvalidCastException.
-        ba = new LanguageMapEntry();
-        if(A_0.Key != null) {
-            ba.Key = (string)A_0.Key;
+        mapEntry = new LanguageMapEntry();
+        if(entry.Key != null) {
+            mapEntry.Key = (string)entry.Key;
         }
-        if(A_0.Value != null) {
-            ba.Value = (LanguageEntry)A_0.Value;
+        if(entry.Value != null) {
+            mapEntry.Value = (LanguageEntry)entry.Value;
         }
-        return ba;
+        return mapEntry;
     }
 
-    public static DictionaryEntry ToDictionaryEntry(LanguageMapEntry A_0) {
-        DictionaryEntry ba;
-        ba = new DictionaryEntry();
-        if(A_0.Key != null) {
-            ba.Key = A_0.Key;
+    public static DictionaryEntry ToDictionaryEntry(LanguageMapEntry mapEntry) {
+        DictionaryEntry entry;
+        entry = new DictionaryEntry();
+        if(mapEntry.Key != null) {
+            entry.Key = mapEntry.Key;
         }
-        ba.Value = A_0.Value;
-        return ba;
+        entry.Value = mapEntry.Value;
+        return entry;
     }
 }

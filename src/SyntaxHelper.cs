@@ -64,8 +64,7 @@ internal partial class SyntaxHelper {
             }
         }
         if(appendSummary && CodeSmith.Studio.Configuration.GetConfiguration().EnableIntelliPromptSummaries) {
-            string summary = SyntaxHelper.GetSummary(method);
-            signature.Append(summary);
+            signature.Append(SyntaxHelper.GetSummary(method));
         }
         return signature.ToString();
     }
@@ -389,8 +388,7 @@ internal partial class SyntaxHelper {
         foreach(Assembly assembly in assemblies) {
             foreach(Type type in assembly.GetTypes()) {
                 if(string.Compare(type.Name, document.GetTokenText(token), ignoreCase) == 0 && namespaces.Contains(type.Namespace, ignoreCase)) {
-                    ReflectionParseData typeData = new ReflectionParseData(type, false);
-                    return typeData;
+                    return new ReflectionParseData(type, false);
                 }
                 // Only the first segment of a namespace is compared, so typing a root name such as
                 // "System" resolves to that namespace.
@@ -403,8 +401,7 @@ internal partial class SyntaxHelper {
                         rootNamespace = type.Namespace;
                     }
                     if(string.Compare(document.GetTokenText(token), rootNamespace, ignoreCase) == 0) {
-                        NamespaceParseData namespaceData = new NamespaceParseData(rootNamespace, context);
-                        return namespaceData;
+                        return new NamespaceParseData(rootNamespace, context);
                     }
                 }
             }

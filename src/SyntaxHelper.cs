@@ -101,15 +101,15 @@ internal partial class SyntaxHelper {
         }else if(tag is MemberInfo) {
             MemberInfo member = (MemberInfo)tag;
             if(member is PropertyInfo) {
-                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((PropertyInfo)member).PropertyType, ((PropertyInfo)member).DeclaringType.Name, ((PropertyInfo)member).Name);
+                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((PropertyInfo)member).PropertyType, member.DeclaringType.Name, member.Name);
             }else if(member is MethodInfo) {
                 // Method signatures are already XML-encoded piecewise, yet the whole result is
                 // encoded again below.
                 description = SyntaxHelper.BuildMethodSignature((MethodInfo)member, true, false);
             }else if(member is FieldInfo) {
-                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((FieldInfo)member).FieldType, ((FieldInfo)member).DeclaringType.Name, ((FieldInfo)member).Name);
+                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((FieldInfo)member).FieldType, member.DeclaringType.Name, member.Name);
             }else if(member is EventInfo) {
-                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((EventInfo)member).EventHandlerType, ((EventInfo)member).DeclaringType.Name, ((EventInfo)member).Name);
+                description = string.Format(StringDecoder.Decode("ᓤᒙᓦᒉᓤᒚᓦᒗᓤᒛᓦ"), ((EventInfo)member).EventHandlerType, member.DeclaringType.Name, member.Name);
             }
         }
         // Encoding happens before the summary is appended, so summary text is added as it stands.

@@ -33,16 +33,16 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 	private static readonly string CodeBlockKey = StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒬᓘᓍᓎᒫᓕᓘᓌᓔ");
 	private static readonly string ScriptKey = StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒼᓌᓛᓒᓙᓝ");
 
-	private ISyntaxEditorProxy m_templateLangaugeSemanticParser = null;
-	private ISyntaxEditorProxy m_targetLangaugeSemanticParser   = null;
+	private ISyntaxEditorProxy m_templateLanguageSemanticParser = null;
+	private ISyntaxEditorProxy m_targetLanguageSemanticParser   = null;
     private bool m_outlineTargetLanguage = true;
-	public CompositeSemanticParser(ISyntaxEditorProxy templateLangaugeSemanticParser, ISyntaxEditorProxy targetLangaugeSemanticParser, bool outlineTargetLanguage)
+	public CompositeSemanticParser(ISyntaxEditorProxy templateLanguageSemanticParser, ISyntaxEditorProxy targetLanguageSemanticParser, bool outlineTargetLanguage)
 	{
-        m_templateLangaugeSemanticParser = templateLangaugeSemanticParser;
-        m_templateLangaugeSemanticParser.ParentSemanticParser = this;
-        m_templateLangaugeSemanticParser.SemanticContext = base.Context;
-		m_targetLangaugeSemanticParser   = targetLangaugeSemanticParser;
-		m_targetLangaugeSemanticParser.ParentSemanticParser = this;
+        m_templateLanguageSemanticParser = templateLanguageSemanticParser;
+        m_templateLanguageSemanticParser.ParentSemanticParser = this;
+        m_templateLanguageSemanticParser.SemanticContext = base.Context;
+		m_targetLanguageSemanticParser   = targetLanguageSemanticParser;
+		m_targetLanguageSemanticParser.ParentSemanticParser = this;
 	    m_outlineTargetLanguage          = outlineTargetLanguage;
 
 		base.Context.Add(System.Reflection.Assembly.LoadWithPartialName("CodeSmith.Engine"));
@@ -62,7 +62,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 		base.Context.Add("SchemaExplorer");
 	}
 
-    public new bool Context()
+    public bool GetOutlineTarget()
     {
         return m_outlineTargetLanguage;
     }
@@ -82,20 +82,20 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 
 	public override void TriggerActivated(ActiproSoftware.SyntaxEditor.SyntaxEditor syntaxEditor, Trigger trigger)
 	{
-		if (m_templateLangaugeSemanticParser != null)
-		    m_templateLangaugeSemanticParser.TriggerActivatedProxy(syntaxEditor, trigger);
+		if (m_templateLanguageSemanticParser != null)
+		    m_templateLanguageSemanticParser.TriggerActivatedProxy(syntaxEditor, trigger);
 		
-		if (m_targetLangaugeSemanticParser != null)
-			m_targetLangaugeSemanticParser.TriggerActivatedProxy(syntaxEditor, trigger);
+		if (m_targetLanguageSemanticParser != null)
+			m_targetLanguageSemanticParser.TriggerActivatedProxy(syntaxEditor, trigger);
 	}
 	
 	public override void PreParse(Document document, DocumentModification modification)
 	{
-	    if (m_templateLangaugeSemanticParser != null)
-            m_templateLangaugeSemanticParser.PreParseProxy(document, modification);
+	    if (m_templateLanguageSemanticParser != null)
+            m_templateLanguageSemanticParser.PreParseProxy(document, modification);
 		
-		if (m_targetLangaugeSemanticParser != null)
-			m_targetLangaugeSemanticParser.PreParseProxy(document, modification);
+		if (m_targetLanguageSemanticParser != null)
+			m_targetLanguageSemanticParser.PreParseProxy(document, modification);
 	}
 	
 	private bool IsBetweenCodeTags(Document document, int lineIndex)
@@ -212,19 +212,19 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				break;
 			
 			case TokenCodeBlockBegin:
-				int offset = tokenStream.Peek().StartOffset;
-				int offset2 = 0;
+				int codeBlockStart = tokenStream.Peek().StartOffset;
+				int codeBlockEnd = 0;
 					
 				tokenStream.Position = startOffset + 1;
 					
 				while (!tokenStream.IsPastEnd && tokenStream.Peek().ID != TokenText)
 					tokenStream.Read();
 					
-				offset2 = tokenStream.Peek().EndOffset;
+				codeBlockEnd = tokenStream.Peek().EndOffset;
 					
 				tokenStream.Position = startOffset;
 				
-				if (tokenStream.Document.OffsetToPosition(offset).Line != tokenStream.Document.OffsetToPosition(offset2).Line)
+				if (tokenStream.Document.OffsetToPosition(codeBlockStart).Line != tokenStream.Document.OffsetToPosition(codeBlockEnd).Line)
 				{
 					outliningKey = "CodeStudio_UserDefinedOutliningNodeStyle";
 					tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
@@ -237,19 +237,19 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				break;
 			
 			case TokenCodeBlockEnd:
-				int offset3 = 0;
-				int offset4 = tokenStream.Peek().EndOffset;
+				int closedCodeBlockStart = 0;
+				int closedCodeBlockEnd = tokenStream.Peek().EndOffset;
 					
 				tokenStream.Position = startOffset - 1;
 					
 				while (tokenStream.Position > 1 && tokenStream.Peek().ID != TokenComment)
 					tokenStream.ReadReverse();
 					
-				offset3 = tokenStream.Peek().StartOffset;
+				closedCodeBlockStart = tokenStream.Peek().StartOffset;
 					
 				tokenStream.Position = startOffset;
 				
-				if (tokenStream.Document.OffsetToPosition(offset3).Line != tokenStream.Document.OffsetToPosition(offset4).Line)
+				if (tokenStream.Document.OffsetToPosition(closedCodeBlockStart).Line != tokenStream.Document.OffsetToPosition(closedCodeBlockEnd).Line)
 				{
 					outliningKey = "CodeStudio_UserDefinedOutliningNodeStyle";
 					tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
@@ -272,19 +272,19 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				break;
 			
 			case TokenStreamBegin:
-				int offset5 = tokenStream.Peek().StartOffset;
-				int offset6 = 0;
+				int streamStart = tokenStream.Peek().StartOffset;
+				int streamEnd = 0;
 									
 				tokenStream.Position = startOffset + 1;
 
 				while (!tokenStream.IsPastEnd && tokenStream.Peek().LexicalState.ID != LexicalStateDefault)
 					tokenStream.Read();
 					
-				offset6 = tokenStream.Peek().EndOffset;
+				streamEnd = tokenStream.Peek().EndOffset;
 					
 				tokenStream.Position = startOffset;
 				
-				if (tokenStream.Document.OffsetToPosition(offset5).Line != tokenStream.Document.OffsetToPosition(offset6).Line)
+				if (tokenStream.Document.OffsetToPosition(streamStart).Line != tokenStream.Document.OffsetToPosition(streamEnd).Line)
 				{
 					outliningKey = CodeBlockKey;
 					tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
@@ -297,8 +297,8 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				break;
 				
 			case TokenStreamEnd:
-				int offset7 = 0;
-				int offset8 = tokenStream.Peek().EndOffset;
+				int closedStreamStart = 0;
+				int closedStreamEnd = tokenStream.Peek().EndOffset;
 				
 				tokenStream.Position = startOffset - 1;
 
@@ -307,11 +307,11 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 					tokenStream.ReadReverse();
 				}
 					
-				offset7 = tokenStream.Peek().StartOffset;
+				closedStreamStart = tokenStream.Peek().StartOffset;
 					
 				tokenStream.Position = startOffset;
 				
-				if (tokenStream.Document.OffsetToPosition(offset7).Line != tokenStream.Document.OffsetToPosition(offset8).Line)
+				if (tokenStream.Document.OffsetToPosition(closedStreamStart).Line != tokenStream.Document.OffsetToPosition(closedStreamEnd).Line)
 				{
 					outliningKey = CodeBlockKey;
 					tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
@@ -331,18 +331,18 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 					{
 						if (tokenStream.Position > 0)
 						{
-							Token token2 = tokenStream.ReadReverse();
-							if (token2.LexicalState.ID == LexicalStateTemplate)
+							Token adjacentToken = tokenStream.ReadReverse();
+							if (adjacentToken.LexicalState.ID == LexicalStateTemplate)
 							{
 								outliningKey = null;
 								tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.None;
 							}
-							else if (token2.LexicalState.ID == LexicalStateDefault)
+							else if (adjacentToken.LexicalState.ID == LexicalStateDefault)
 							{
 								outliningKey = null;
 								tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.None;
 							}
-							else if (token2.LexicalState.ID == LexicalStateScript)
+							else if (adjacentToken.LexicalState.ID == LexicalStateScript)
 							{
 								outliningKey = null;
 								tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.None;
@@ -354,18 +354,18 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 						tokenStream.Read();
 						if (!tokenStream.IsPastEnd)
 						{
-							Token token2 = tokenStream.Peek();
-							if (token2.LexicalState.ID == LexicalStateTemplate)
+							Token adjacentToken = tokenStream.Peek();
+							if (adjacentToken.LexicalState.ID == LexicalStateTemplate)
 							{
 								outliningKey = null;
 								tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.None;
 							}
-							else if (token2.LexicalState.ID == LexicalStateDefault)
+							else if (adjacentToken.LexicalState.ID == LexicalStateDefault)
 							{
 								outliningKey = null;
 								tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.None;
 							}
-							else if (token2.LexicalState.ID == LexicalStateStyle)
+							else if (adjacentToken.LexicalState.ID == LexicalStateStyle)
 							{
 								outliningKey = null;
 								tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.None;
@@ -377,21 +377,21 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 				break;
 		}
 			
-		if ((tokenAction == ActiproSoftware.SyntaxEditor.OutliningNodeAction.None) && (m_templateLangaugeSemanticParser != null))
+		if ((tokenAction == ActiproSoftware.SyntaxEditor.OutliningNodeAction.None) && (m_templateLanguageSemanticParser != null))
 		{		
 			if ((token.Language.Tag != null) && (token.Language.Tag.ToString() == "LanguageSemaicHighlighterName"))
 			{
 				tokenStream.Position = startOffset;
-				m_templateLangaugeSemanticParser.GetTokenOutliningActionProxy(tokenStream, ref outliningKey, ref tokenAction);	
+				m_templateLanguageSemanticParser.GetTokenOutliningActionProxy(tokenStream, ref outliningKey, ref tokenAction);	
 			}
 			
 		}
-		if ((tokenAction == ActiproSoftware.SyntaxEditor.OutliningNodeAction.None) && (m_targetLangaugeSemanticParser != null) && (Context()))
+		if ((tokenAction == ActiproSoftware.SyntaxEditor.OutliningNodeAction.None) && (m_targetLanguageSemanticParser != null) && (GetOutlineTarget()))
 		{
 			if ((token.Language.Tag != null) && (token.Language.Tag.ToString() == "LanguageSemanticHighlighterNameVBS"))
 			{
 				tokenStream.Position = startOffset;
-				m_targetLangaugeSemanticParser.GetTokenOutliningActionProxy(tokenStream, ref outliningKey, ref tokenAction);	
+				m_targetLanguageSemanticParser.GetTokenOutliningActionProxy(tokenStream, ref outliningKey, ref tokenAction);	
 			}				
 		}
 	}
@@ -407,9 +407,9 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 		{
 			if (token.ID == TokenAttributeValue)
 			{
-				string variableType = String.Empty;
-				string variableName = String.Empty;
-				string variableText = document.GetTokenText(token).Trim();
+				string directiveName = String.Empty;
+				string attributeName = String.Empty;
+				string attributeValue = document.GetTokenText(token).Trim();
 
 				int originalPosition = stream.Position;
 	
@@ -419,7 +419,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 					token = stream.Peek();	
 				}
 				
-				variableName = document.GetTokenText(token).Trim();
+				attributeName = document.GetTokenText(token).Trim();
 					
 				while (stream.Position > 0 && token.ID != TokenDirectiveName)
 				{
@@ -427,15 +427,15 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 					token = stream.Peek();	
 				}
 
-				variableType = document.GetTokenText(token).Trim();
+				directiveName = document.GetTokenText(token).Trim();
 					
-				if (variableType.Length > 0 && variableName.Length > 0)
+				if (directiveName.Length > 0 && attributeName.Length > 0)
 				{
-					if (String.Compare(variableType, "Assembly", true) == 0 && String.Compare(variableName, "Load", true) == 0)
+					if (String.Compare(directiveName, "Assembly", true) == 0 && String.Compare(attributeName, "Load", true) == 0)
 					{
-						string variableName2 = String.Empty;
+						string otherAttributeName = String.Empty;
 						
-						while (String.Compare(variableName2, "LoadWithPartialName", true) != 0 && token.ID != TokenDirectiveEnd && !stream.IsPastEnd)
+						while (String.Compare(otherAttributeName, "LoadWithPartialName", true) != 0 && token.ID != TokenDirectiveEnd && !stream.IsPastEnd)
 						{
 							while (!stream.IsPastEnd && token.ID != TokenAttributeName && token.ID != TokenDirectiveEnd)
 							{
@@ -445,7 +445,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 
 							if (token.ID == TokenAttributeName)
 							{
-								variableName2 = document.GetTokenText(token).Trim();
+								otherAttributeName = document.GetTokenText(token).Trim();
 								stream.Read();
 								token = stream.Peek();
 							}
@@ -457,23 +457,23 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 							token = stream.Peek();
 						}
 						
-						string variableName3 = document.GetTokenText(token).Trim();
-						if (variableText.Length > 0 && variableName3.Length > 0)
+						string otherAttributeValue = document.GetTokenText(token).Trim();
+						if (attributeValue.Length > 0 && otherAttributeValue.Length > 0)
 						{
-							int index = base.Context.Variables.IndexOfKey(variableText);
+							int index = base.Context.Variables.IndexOfKey(attributeValue);
 					
 							if (index >= 0)
-								base.Context.Variables[index] = new CodeSmith.Studio.Variable(variableText, variableName3);
+								base.Context.Variables[index] = new CodeSmith.Studio.Variable(attributeValue, otherAttributeValue);
 							else
-								base.Context.Add(new CodeSmith.Studio.Variable(variableText, variableName3));
+								base.Context.Add(new CodeSmith.Studio.Variable(attributeValue, otherAttributeValue));
 						}
 					}
 
-					if (String.Compare(variableType, "Assembly", true) == 0 && String.Compare(variableName, "LoadWithPartialName", true) == 0)
+					if (String.Compare(directiveName, "Assembly", true) == 0 && String.Compare(attributeName, "LoadWithPartialName", true) == 0)
 					{
-						string variableName2 = String.Empty;
+						string otherAttributeName = String.Empty;
 						
-						while (String.Compare(variableName2, "Load", true) != 0 && token.ID != TokenDirectiveEnd && !stream.IsPastEnd)
+						while (String.Compare(otherAttributeName, "Load", true) != 0 && token.ID != TokenDirectiveEnd && !stream.IsPastEnd)
 						{
 							while (!stream.IsPastEnd && token.ID != TokenAttributeName && token.ID != TokenDirectiveEnd)
 							{
@@ -483,7 +483,7 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 							
 							if (token.ID == TokenAttributeName)
 							{
-								variableName2 = document.GetTokenText(token).Trim();
+								otherAttributeName = document.GetTokenText(token).Trim();
 								stream.Read();
 								token = stream.Peek();
 							}
@@ -495,33 +495,33 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 							token = stream.Peek();
 						}
 						
-						string variableName3 = document.GetTokenText(token).Trim();
-						if (variableName3.Length > 0 && variableText.Length > 0)
+						string otherAttributeValue = document.GetTokenText(token).Trim();
+						if (otherAttributeValue.Length > 0 && attributeValue.Length > 0)
 						{
-							int index = base.Context.Variables.IndexOfKey(variableName3);
+							int index = base.Context.Variables.IndexOfKey(otherAttributeValue);
 					
 							if (index >= 0)
-								base.Context.Variables[index] = new CodeSmith.Studio.Variable(variableName3, variableText);
+								base.Context.Variables[index] = new CodeSmith.Studio.Variable(otherAttributeValue, attributeValue);
 							else
-								base.Context.Add(new CodeSmith.Studio.Variable(variableName3, variableText));
+								base.Context.Add(new CodeSmith.Studio.Variable(otherAttributeValue, attributeValue));
 						}
 					}
-					else if (String.Compare(variableType, "Assembly", true) == 0 && String.Compare(variableName, "Load", true) == 0)
+					else if (String.Compare(directiveName, "Assembly", true) == 0 && String.Compare(attributeName, "Load", true) == 0)
 					{
-						if (variableText.Length > 0)
+						if (attributeValue.Length > 0)
 						{
-							System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadWithPartialName(variableText);
+							System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadWithPartialName(attributeValue);
 							if (assembly != null && !base.Context.Assemblies.Contains(assembly))
 							{
 								base.Context.Add(assembly);
 							}
 						}
 					}
-					else if (String.Compare(variableType, "Import", true) == 0 && String.Compare(variableName, "Namespace", true) == 0)
+					else if (String.Compare(directiveName, "Import", true) == 0 && String.Compare(attributeName, "Namespace", true) == 0)
 					{
-						if (variableText.Length > 0 && !base.Context.Namespaces.Contains(variableText))
+						if (attributeValue.Length > 0 && !base.Context.Namespaces.Contains(attributeValue))
 						{
-							base.Context.Add(variableText);
+							base.Context.Add(attributeValue);
 						}
 					}
 					stream.Position = originalPosition;
@@ -532,9 +532,9 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 
 		if (includeSubParsers)
 		{				
-			NamespaceAwareParser languageSemanticParser1 = m_templateLangaugeSemanticParser as NamespaceAwareParser;
-			if (languageSemanticParser1 != null)
-				languageSemanticParser1.AssignSemanticParseData(document, startOffset, endOffset, includeSubParsers);
+			NamespaceAwareParser templateLanguageParser = m_templateLanguageSemanticParser as NamespaceAwareParser;
+			if (templateLanguageParser != null)
+				templateLanguageParser.AssignSemanticParseData(document, startOffset, endOffset, includeSubParsers);
 		}
 	}
 	
@@ -543,11 +543,11 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 		if (Configuration.GetConfiguration().EnableIntelliPrompt)
 			AssignAsync(document, modification.StartOffset - 1, modification.InsertionEndOffset, false);
 
-	    if (m_templateLangaugeSemanticParser != null)
-            m_templateLangaugeSemanticParser.PostParseProxy(document, modification);
+	    if (m_templateLanguageSemanticParser != null)
+            m_templateLanguageSemanticParser.PostParseProxy(document, modification);
 
-		if (m_targetLangaugeSemanticParser != null)
-			m_targetLangaugeSemanticParser.PostParseProxy(document, modification);
+		if (m_targetLanguageSemanticParser != null)
+			m_targetLanguageSemanticParser.PostParseProxy(document, modification);
 	}
 
 	public override void SetOutliningNodeCollapsedText(ActiproSoftware.SyntaxEditor.OutliningNode node)
@@ -558,10 +558,10 @@ internal class CompositeSemanticParser : NamespaceAwareParser
 		else if (key == ScriptKey)
 			node.CollapsedText = "<" + node.ParseData.Name + ">...</" + node.ParseData.Name + ">";
 
-		if (m_templateLangaugeSemanticParser != null)
-            m_templateLangaugeSemanticParser.SetOutliningNodeCollapsedTextProxy(node);
+		if (m_templateLanguageSemanticParser != null)
+            m_templateLanguageSemanticParser.SetOutliningNodeCollapsedTextProxy(node);
 
-		if (m_targetLangaugeSemanticParser != null)
-			m_targetLangaugeSemanticParser.SetOutliningNodeCollapsedTextProxy(node);
+		if (m_targetLanguageSemanticParser != null)
+			m_targetLanguageSemanticParser.SetOutliningNodeCollapsedTextProxy(node);
 	}
 }

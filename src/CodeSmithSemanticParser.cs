@@ -336,9 +336,9 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			// Both branches need the parent to be a CompositeSemanticParser; without it no data is
 			// made and the method returns null.
 			CompositeSemanticParser parser = ParentSemanticParser as CompositeSemanticParser;
-			if (parser != null && ((NamespaceAwareParser)parser).Context.TemplateType != null)
+			if (parser != null && parser.Context.TemplateType != null)
 			{
-				return new ReflectionParseData(((NamespaceAwareParser)parser).Context.TemplateType, true, MemberAccess.Private);
+				return new ReflectionParseData(parser.Context.TemplateType, true, MemberAccess.Private);
 			}
 			if (parser != null)
 			{
@@ -348,11 +348,11 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		if (token.ID == 29)
 		{
 			CompositeSemanticParser parser2 = ParentSemanticParser as CompositeSemanticParser;
-			if (parser2 != null && ((NamespaceAwareParser)parser2).Context.TemplateType != null)
+			if (parser2 != null && parser2.Context.TemplateType != null)
 			{
 				// Token ID 29 resolves to the base type of the template type, with protected
 				// access, where ID 28 gives the template type itself with private access.
-				return new ReflectionParseData(((NamespaceAwareParser)parser2).Context.TemplateType.BaseType, true, MemberAccess.Protected);
+				return new ReflectionParseData(parser2.Context.TemplateType.BaseType, true, MemberAccess.Protected);
 			}
 			if (parser2 != null)
 			{

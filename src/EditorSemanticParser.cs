@@ -459,15 +459,15 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 				{
 					// With no declaring type in the context, this and base both stand for
 					// CodeTemplate with protected access.
-					if (parser != null && ((NamespaceAwareParser)parser).Context.TemplateType != null)
-						return new ReflectionParseData(((NamespaceAwareParser)parser).Context.TemplateType, true, MemberAccess.Private);
+					if (parser != null && parser.Context.TemplateType != null)
+						return new ReflectionParseData(parser.Context.TemplateType, true, MemberAccess.Private);
 					if (parser != null)
 						return new ReflectionParseData(typeof(CodeTemplate), true, MemberAccess.Protected);
 				}
 				else if (document.GetTokenText(token) == "base")
 				{
-					if (parser != null && ((NamespaceAwareParser)parser).Context.TemplateType != null)
-						return new ReflectionParseData(((NamespaceAwareParser)parser).Context.TemplateType.BaseType, true, MemberAccess.Protected);
+					if (parser != null && parser.Context.TemplateType != null)
+						return new ReflectionParseData(parser.Context.TemplateType.BaseType, true, MemberAccess.Protected);
 					if (parser != null)
 						return new ReflectionParseData(typeof(CodeTemplate), true, MemberAccess.Protected);
 				}

@@ -1,3 +1,5 @@
+using CodeSmith.Studio;
+
 /// <summary>
 /// Semantic parser for the template language: folds blocks and regions, labels folded nodes,
 /// records declared variables and attaches member data to dotted expressions for completion.
@@ -26,87 +28,87 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		}
 		switch (tokenStream.Peek().ID)
 		{
-		case 7:
+		case VBTokens.SubReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓞᓋᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 16:
+		case VBTokens.EndSubReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓞᓋᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 8:
+		case VBTokens.FunctionReservedWord:
 			outliningKey = StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 17:
+		case VBTokens.EndFunctionReservedWord:
 			outliningKey = StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 9:
+		case VBTokens.PropertyReservedWord:
 			outliningKey = StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 18:
+		case VBTokens.EndPropertyReservedWord:
 			outliningKey = StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 10:
+		case VBTokens.ClassReservedWord:
 			outliningKey = StringDecoder.Decode("ᒬᓕᓊᓜᓜᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 19:
+		case VBTokens.EndClassReservedWord:
 			outliningKey = StringDecoder.Decode("ᒬᓕᓊᓜᓜᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 11:
+		case VBTokens.InterfaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 20:
+		case VBTokens.EndInterfaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 12:
+		case VBTokens.EnumReservedWord:
 			outliningKey = StringDecoder.Decode("ᒮᓗᓞᓖᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 21:
+		case VBTokens.EndEnumReservedWord:
 			outliningKey = StringDecoder.Decode("ᒮᓗᓞᓖᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 13:
+		case VBTokens.StructureReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 22:
+		case VBTokens.EndStructureReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 14:
+		case VBTokens.ModuleReservedWord:
 			outliningKey = StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 23:
+		case VBTokens.EndModuleReservedWord:
 			outliningKey = StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 15:
+		case VBTokens.NamespaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 24:
+		case VBTokens.EndNamespaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 53:
+		case VBTokens.RegionPreProcessorDirectiveStart:
 			outliningKey = StringDecoder.Decode("ᒻᓎᓐᓒᓘᓗᒹᓛᓎᒹᓛᓘᓌᓎᓜᓜᓘᓛᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 55:
+		case VBTokens.EndRegionPreProcessorDirectiveStart:
 			outliningKey = StringDecoder.Decode("ᒻᓎᓐᓒᓘᓗᒹᓛᓎᒹᓛᓘᓌᓎᓜᓜᓘᓛᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 54:
+		case VBTokens.PreProcessorDirectiveEnd:
 			break;
 		}
 	}
@@ -120,22 +122,22 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		ActiproSoftware.SyntaxEditor.TokenStream tokenStream = document.GetTokenStream(document.Tokens.IndexOf(startOffset));
 		ActiproSoftware.SyntaxEditor.Token token = tokenStream.Peek();
 		int num = 0;
-		// Scans forward from startOffset; past endOffset it keeps going until a token of ID 3 or 5
-		// is reached with the 4/5 nesting count back at zero, so a statement cut by the range is
-		// finished.
-		while (!tokenStream.IsPastEnd && (token.StartOffset < endOffset || token.ID != 3 && token.ID != 5 || num != 0))
+		// Scans forward from startOffset; past endOffset it keeps going until a line end or a
+		// closing parenthesis is reached with the parenthesis nesting count back at zero, so a
+		// statement cut by the range is finished.
+		while (!tokenStream.IsPastEnd && (token.StartOffset < endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || num != 0))
 		{
-			if (token.ID == 4)
+			if (token.ID == VBTokens.OpenParenthesis)
 			{
 				num++;
 			}
-			if (token.ID == 5)
+			if (token.ID == VBTokens.CloseParenthesis)
 			{
 				num--;
 			}
 			if (token.SemanticParseData == null)
 			{
-				if (token.ID == 32)
+				if (token.ID == VBTokens.Identifier)
 				{
 					// The walk goes back from here and then forward again; the position is
 					// restored afterwards so the outer forward scan carries on from this token.
@@ -146,7 +148,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					// or the document begins.
 					while (tokenStream.Position >= 0 && token.SemanticParseData == null)
 					{
-						bool flag2 = token.ID == 32 || token.ID == 2 || token.ID == 26 || token.ID == 27 || (token.ID == 5 && flag) || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ")) || (token.ID == 31 && document.GetTokenText(token) == StringDecoder.Decode("ᓝᓑᓒᓜ"));
+						bool flag2 = token.ID == VBTokens.Identifier || token.ID == VBTokens.Whitespace || token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean || (token.ID == VBTokens.CloseParenthesis && flag) || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ")) || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token) == StringDecoder.Decode("ᓝᓑᓒᓜ"));
 						if (!flag2)
 						{
 							break;
@@ -154,7 +156,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 						// Two name-like tokens may only be adjacent when a separator lies between
 						// them; flag records that one was seen, and a second name without one ends
 						// the chain.
-						if (tokenStream.Position < position && (token.ID == 32 || token.ID == 26 || token.ID == 27))
+						if (tokenStream.Position < position && (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean))
 						{
 							if (!flag)
 							{
@@ -162,15 +164,15 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 							}
 							flag = false;
 						}
-						if (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))
+						if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))
 						{
 							flag = true;
 						}
 						// A closing bracket inside the chain makes the walk jump to its opening
 						// partner, so the arguments inside are not taken as parts of the chain.
-						if (token.ID == 5)
+						if (token.ID == VBTokens.CloseParenthesis)
 						{
-							SyntaxHelper.FindMatchingId(tokenStream, 4, 5, false);
+							SyntaxHelper.FindMatchingId(tokenStream, VBTokens.OpenParenthesis, VBTokens.CloseParenthesis, false);
 						}
 						if (tokenStream.Position == 0)
 						{
@@ -181,7 +183,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					}
 					// Moves forward again to the first name-like token of the chain, the root that
 					// resolution starts from.
-					while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != 32 && token.ID != 26 && token.ID != 27)
+					while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != VBTokens.Identifier && token.ID != VBTokens.NativeType && token.ID != VBTokens.Boolean)
 					{
 						tokenStream.Read();
 						token = tokenStream.Peek();
@@ -197,11 +199,11 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 							token = tokenStream.Peek();
 							// Skips to the next identifier, stepping over bracketed argument lists
 							// so identifiers inside them are not taken as the next member.
-							while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != 32)
+							while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != VBTokens.Identifier)
 							{
-								if (token.ID == 4)
+								if (token.ID == VBTokens.OpenParenthesis)
 								{
-									SyntaxHelper.FindMatchingId(tokenStream, 4, 5, true);
+									SyntaxHelper.FindMatchingId(tokenStream, VBTokens.OpenParenthesis, VBTokens.CloseParenthesis, true);
 								}
 								tokenStream.Read();
 								token = tokenStream.Peek();
@@ -234,7 +236,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					tokenStream.Position = position;
 					token = tokenStream.Peek();
 				}
-				else if (token.ID == 26 || token.ID == 27 || token.ID == 28 || token.ID == 29)
+				else if (token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean || token.ID == VBTokens.Me || token.ID == VBTokens.MyBase)
 				{
 					token.SemanticParseData = CreateSemanticData(token, document);
 				}
@@ -265,7 +267,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
 			LookupTables.FieldCache = hashtable;
 		}
-		bool flag = token.ID == 32;
+		bool flag = token.ID == VBTokens.Identifier;
 		if (flag)
 		{
 			flag = Context != null;
@@ -281,7 +283,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				return data;
 			}
 		}
-		bool flag3 = token.ID == 26;
+		bool flag3 = token.ID == VBTokens.NativeType;
 		if (flag3)
 		{
 			// Keyword lookup ignores case; a keyword not in the table falls through and yields
@@ -325,13 +327,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				}
 			}
 		}
-		if (token.ID == 27)
+		if (token.ID == VBTokens.Boolean)
 		{
-			// Every token of ID 27 maps to the same type; the second argument differs from the
+			// Every Boolean token maps to the same type; the second argument differs from the
 			// keyword types above.
 			return new ReflectionParseData(typeof(bool), true);
 		}
-		if (token.ID == 28)
+		if (token.ID == VBTokens.Me)
 		{
 			// Both branches need the parent to be a CompositeSemanticParser; without it no data is
 			// made and the method returns null.
@@ -345,13 +347,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				return new ReflectionParseData(typeof(CodeSmith.Engine.CodeTemplate), true, MemberAccess.Protected);
 			}
 		}
-		if (token.ID == 29)
+		if (token.ID == VBTokens.MyBase)
 		{
 			CompositeSemanticParser parser2 = ParentSemanticParser as CompositeSemanticParser;
 			if (parser2 != null && parser2.Context.TemplateType != null)
 			{
-				// Token ID 29 resolves to the base type of the template type, with protected
-				// access, where ID 28 gives the template type itself with private access.
+				// MyBase resolves to the base type of the template type, with protected
+				// access, where Me gives the template type itself with private access.
 				return new ReflectionParseData(parser2.Context.TemplateType.BaseType, true, MemberAccess.Protected);
 			}
 			if (parser2 != null)
@@ -373,18 +375,18 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		int num = 0;
 		// Each token in range has its semantic data cleared, so AssignSemanticParseData rebuilds
 		// it later; the end rule matches the one in that method.
-		while (!tokenStream.IsPastEnd && (token.EndOffset <= endOffset || token.ID != 3 && token.ID != 5 || num != 0))
+		while (!tokenStream.IsPastEnd && (token.EndOffset <= endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || num != 0))
 		{
-			if (token.ID == 4)
+			if (token.ID == VBTokens.OpenParenthesis)
 			{
 				num++;
 			}
-			if (token.ID == 5)
+			if (token.ID == VBTokens.CloseParenthesis)
 			{
 				num--;
 			}
 			token.SemanticParseData = null;
-			if (token.ID == 32 || token.ID == 26)
+			if (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType)
 			{
 				string memberName = string.Empty;
 				int attributeOffset = -1;
@@ -393,13 +395,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				string tokenText = document.GetTokenText(token);
 				bool flag = true;
 				bool flag2 = false;
-				if (token.ID == 32)
+				if (token.ID == VBTokens.Identifier)
 				{
 					// Reads forward over a comma-separated name list up to the keyword that
 					// introduces the type; flag2 records that this keyword was found.
-					while (!tokenStream.IsPastEnd && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ")) || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
+					while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ")) || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
 					{
-						if (token.ID == 32 || token.ID == 26)
+						if (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType)
 						{
 							if (!flag)
 							{
@@ -407,11 +409,11 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 							}
 							flag = false;
 						}
-						if (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
+						if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
 						{
 							flag = true;
 						}
-						if (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
+						if (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
 						{
 							flag2 = true;
 						}
@@ -421,13 +423,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				}
 				// Form where the name comes first: the text after the keyword becomes the type,
 				// and the variable is placed at the name token's position.
-				if (tokenStream.Position != position && flag2 && (token.ID == 32 || token.ID == 26))
+				if (tokenStream.Position != position && flag2 && (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType))
 				{
 					attributeOffset = position;
 					memberName = tokenText;
 					int startOffset2 = token.StartOffset;
 					int endOffset2 = token.EndOffset;
-					while (!tokenStream.IsPastEnd && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
+					while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
 					{
 						tokenStream.Read();
 						token = tokenStream.Peek();
@@ -449,27 +451,27 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					token = tokenStream.Peek();
 					// Otherwise walks backwards from this token to see whether it is the type part
 					// that follows a list of names.
-					while (tokenStream.Position > 0 && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))))
+					while (tokenStream.Position > 0 && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))))
 					{
-						if (token.ID == 32 && tokenStream.Position != position)
+						if (token.ID == VBTokens.Identifier && tokenStream.Position != position)
 						{
 							break;
 						}
-						if (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
+						if (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
 						{
 							flag2 = true;
 						}
 						tokenStream.ReadReverse();
 						token = tokenStream.Peek();
 					}
-					if (tokenStream.Position != position && flag2 && token.ID == 32)
+					if (tokenStream.Position != position && flag2 && token.ID == VBTokens.Identifier)
 					{
 						int position2 = tokenStream.Position;
 						tokenStream.Position = position;
 						token = tokenStream.Peek();
 						int startOffset3 = token.StartOffset;
 						int endOffset3 = token.EndOffset;
-						while (!tokenStream.IsPastEnd && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
+						while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
 						{
 							tokenStream.Read();
 							token = tokenStream.Peek();
@@ -483,7 +485,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 						flag = true;
 						// Registers every name in the comma-separated list before the keyword,
 						// going right to left, all with the same type.
-						while (flag && token.ID == 32)
+						while (flag && token.ID == VBTokens.Identifier)
 						{
 							attributeOffset = tokenStream.Position;
 							memberName = document.GetTokenText(token);
@@ -494,9 +496,9 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 							tokenStream.ReadReverse();
 							token = tokenStream.Peek();
 							flag = false;
-							while (tokenStream.Position > 0 && token.ID != 3 && (token.IsWhitespace || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
+							while (tokenStream.Position > 0 && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
 							{
-								if (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
+								if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
 								{
 									flag = true;
 								}
@@ -515,9 +517,9 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 
 	public override void PostParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.DocumentModification modification)
 	{
-		// Flag 64 is taken as a full document load: that is when regions are auto-collapsed and
-		// all variables are re-parsed asynchronously, not just the edited range.
-		if (modification.HasFlag((ActiproSoftware.SyntaxEditor.DocumentModificationFlags)64) && CodeSmith.Studio.Configuration.GetConfiguration().AutoCollapseRegions)
+		// On an idle pass regions are auto-collapsed and all variables are re-parsed
+		// asynchronously, not just the edited range.
+		if (modification.HasFlag(ActiproSoftware.SyntaxEditor.DocumentModificationFlags.Idle) && CodeSmith.Studio.Configuration.GetConfiguration().AutoCollapseRegions)
 		{
 			document.Outlining.RootNode.CollapseDescendants(StringDecoder.Decode("ᒻᓎᓐᓒᓘᓗᒹᓛᓎᒹᓛᓘᓌᓎᓜᓜᓘᓛᒭᓒᓛᓎᓌᓝᓒᓟᓎ"));
 		}
@@ -525,7 +527,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		{
 			return;
 		}
-		if (!modification.HasFlag((ActiproSoftware.SyntaxEditor.DocumentModificationFlags)64))
+		if (!modification.HasFlag(ActiproSoftware.SyntaxEditor.DocumentModificationFlags.Idle))
 		{
 			// Starts one offset before the edit so a token the change touches on its left is
 			// scanned again.
@@ -606,19 +608,19 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		string text = default(string);
 		switch (iD)
 		{
-		case 7:
-		case 8:
-		case 9:
-		case 10:
-		case 11:
-		case 12:
-		case 13:
-		case 14:
-		case 15:
+		case VBTokens.SubReservedWord:
+		case VBTokens.FunctionReservedWord:
+		case VBTokens.PropertyReservedWord:
+		case VBTokens.ClassReservedWord:
+		case VBTokens.InterfaceReservedWord:
+		case VBTokens.EnumReservedWord:
+		case VBTokens.StructureReservedWord:
+		case VBTokens.ModuleReservedWord:
+		case VBTokens.NamespaceReservedWord:
 		{
 			text = string.Empty;
 			// For block keywords the label is the first token after the keyword that is not
-			// whitespace or of ID 3 or 4, often the block's name; it stays empty if none is found.
+			// whitespace, a line end or an open parenthesis, often the block's name; it stays empty if none is found.
 			while (++num < tokens.Count)
 			{
 				token = tokens[num];
@@ -630,9 +632,9 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				int iD2 = token2.ID;
 				switch (iD2)
 				{
-				case 3:
+				case VBTokens.LineTerminator:
 					continue;
-				case 4:
+				case VBTokens.OpenParenthesis:
 					continue;
 				}
 				text = node.Document.GetTokenText(tokens[num]);
@@ -642,44 +644,44 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			{
 			default:
 				return;
-			case 8:
+			case VBTokens.FunctionReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
 				return;
-			case 9:
+			case VBTokens.PropertyReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
 				return;
-			case 7:
+			case VBTokens.SubReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓞᓋᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
 				return;
-			case 10:
+			case VBTokens.ClassReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒬᓕᓊᓜᓜᒉᓤᒙᓦ"), (object)text.Trim());
 				return;
-			case 11:
+			case VBTokens.InterfaceReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒉᓤᒙᓦ"), (object)text.Trim());
 				return;
-			case 12:
+			case VBTokens.EnumReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒮᓗᓞᓖᒉᓤᒙᓦ"), (object)text.Trim());
 				return;
-			case 13:
+			case VBTokens.StructureReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒉᓤᒙᓦ"), (object)text.Trim());
 				return;
-			case 14:
+			case VBTokens.ModuleReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒉᓤᒙᓦ"), (object)text.Trim());
 				return;
-			case 15:
+			case VBTokens.NamespaceReservedWord:
 				node.CollapsedText = string.Format(StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒉᓤᒙᓦ"), (object)text.Trim());
 				return;
 			}
 		}
-		case 53:
+		case VBTokens.RegionPreProcessorDirectiveStart:
 		{
 			string text2 = string.Empty;
-			// For regions the label is all text up to the token of ID 54; quotes on either end are
+			// For regions the label is all text up to the directive's end token; quotes on either end are
 			// removed, and an empty result gets a placeholder label.
 			while (++num < tokens.Count)
 			{
 				token = tokens[num];
-				if (token.ID == 54)
+				if (token.ID == VBTokens.PreProcessorDirectiveEnd)
 				{
 					break;
 				}

@@ -121,19 +121,19 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		}
 		ActiproSoftware.SyntaxEditor.TokenStream tokenStream = document.GetTokenStream(document.Tokens.IndexOf(startOffset));
 		ActiproSoftware.SyntaxEditor.Token token = tokenStream.Peek();
-		int num = 0;
+		int parenthesisDepth = 0;
 		// Scans forward from startOffset; past endOffset it keeps going until a line end or a
 		// closing parenthesis is reached with the parenthesis nesting count back at zero, so a
 		// statement cut by the range is finished.
-		while (!tokenStream.IsPastEnd && (token.StartOffset < endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || num != 0))
+		while (!tokenStream.IsPastEnd && (token.StartOffset < endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || parenthesisDepth != 0))
 		{
 			if (token.ID == VBTokens.OpenParenthesis)
 			{
-				num++;
+				parenthesisDepth++;
 			}
 			if (token.ID == VBTokens.CloseParenthesis)
 			{
-				num--;
+				parenthesisDepth--;
 			}
 			if (token.SemanticParseData == null)
 			{
@@ -142,31 +142,31 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					// The walk goes back from here and then forward again; the position is
 					// restored afterwards so the outer forward scan carries on from this token.
 					int position = tokenStream.Position;
-					bool flag = false;
+					bool separatorSeen = false;
 					// Walks backwards across a dotted chain (identifiers, separators and bracketed
 					// groups) until a token is found that already has semantic data, or the chain
 					// or the document begins.
 					while (tokenStream.Position >= 0 && token.SemanticParseData == null)
 					{
-						bool flag2 = token.ID == VBTokens.Identifier || token.ID == VBTokens.Whitespace || token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean || (token.ID == VBTokens.CloseParenthesis && flag) || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ")) || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token) == StringDecoder.Decode("ᓝᓑᓒᓜ"));
-						if (!flag2)
+						bool isChainToken = token.ID == VBTokens.Identifier || token.ID == VBTokens.Whitespace || token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean || (token.ID == VBTokens.CloseParenthesis && separatorSeen) || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ")) || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token) == StringDecoder.Decode("ᓝᓑᓒᓜ"));
+						if (!isChainToken)
 						{
 							break;
 						}
 						// Two name-like tokens may only be adjacent when a separator lies between
-						// them; flag records that one was seen, and a second name without one ends
-						// the chain.
+						// them; separatorSeen records that one was seen, and a second name without
+						// one ends the chain.
 						if (tokenStream.Position < position && (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean))
 						{
-							if (!flag)
+							if (!separatorSeen)
 							{
 								break;
 							}
-							flag = false;
+							separatorSeen = false;
 						}
 						if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))
 						{
-							flag = true;
+							separatorSeen = true;
 						}
 						// A closing bracket inside the chain makes the walk jump to its opening
 						// partner, so the arguments inside are not taken as parts of the chain.
@@ -194,7 +194,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					{
 						while (tokenStream.Position <= position)
 						{
-							ActiproSoftware.SyntaxEditor.Token token2 = token;
+							ActiproSoftware.SyntaxEditor.Token previousToken = token;
 							tokenStream.Read();
 							token = tokenStream.Peek();
 							// Skips to the next identifier, stepping over bracketed argument lists
@@ -209,11 +209,11 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 								token = tokenStream.Peek();
 							}
 							ActiproSoftware.SyntaxEditor.Token symbolToken = tokenStream.Peek();
-							if (token2.SemanticParseData == null)
+							if (previousToken.SemanticParseData == null)
 							{
-								token2.SemanticParseData = CreateSemanticData(token2, document);
+								previousToken.SemanticParseData = CreateSemanticData(previousToken, document);
 							}
-							ISemanticMemberResolver resolver = token2.SemanticParseData as ISemanticMemberResolver;
+							ISemanticMemberResolver resolver = previousToken.SemanticParseData as ISemanticMemberResolver;
 							// A link that cannot resolve members ends this chain only.
 							if (resolver == null)
 							{
@@ -349,14 +349,14 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		}
 		if (token.ID == VBTokens.MyBase)
 		{
-			CompositeSemanticParser parser2 = ParentSemanticParser as CompositeSemanticParser;
-			if (parser2 != null && parser2.Context.TemplateType != null)
+			CompositeSemanticParser parser = ParentSemanticParser as CompositeSemanticParser;
+			if (parser != null && parser.Context.TemplateType != null)
 			{
 				// MyBase resolves to the base type of the template type, with protected
 				// access, where Me gives the template type itself with private access.
-				return new ReflectionParseData(parser2.Context.TemplateType.BaseType, true, MemberAccess.Protected);
+				return new ReflectionParseData(parser.Context.TemplateType.BaseType, true, MemberAccess.Protected);
 			}
-			if (parser2 != null)
+			if (parser != null)
 			{
 				return new ReflectionParseData(typeof(CodeSmith.Engine.CodeTemplate), true, MemberAccess.Protected);
 			}
@@ -372,50 +372,50 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		}
 		ActiproSoftware.SyntaxEditor.TokenStream tokenStream = document.GetTokenStream(document.Tokens.IndexOf(startOffset));
 		ActiproSoftware.SyntaxEditor.Token token = tokenStream.Peek();
-		int num = 0;
+		int parenthesisDepth = 0;
 		// Each token in range has its semantic data cleared, so AssignSemanticParseData rebuilds
 		// it later; the end rule matches the one in that method.
-		while (!tokenStream.IsPastEnd && (token.EndOffset <= endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || num != 0))
+		while (!tokenStream.IsPastEnd && (token.EndOffset <= endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || parenthesisDepth != 0))
 		{
 			if (token.ID == VBTokens.OpenParenthesis)
 			{
-				num++;
+				parenthesisDepth++;
 			}
 			if (token.ID == VBTokens.CloseParenthesis)
 			{
-				num--;
+				parenthesisDepth--;
 			}
 			token.SemanticParseData = null;
 			if (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType)
 			{
-				string memberName = string.Empty;
-				int attributeOffset = -1;
-				string value = string.Empty;
+				string variableName = string.Empty;
+				int tokenIndex = -1;
+				string typeText = string.Empty;
 				int position = tokenStream.Position;
 				string tokenText = document.GetTokenText(token);
-				bool flag = true;
-				bool flag2 = false;
+				bool separatorSeen = true;
+				bool typeKeywordFound = false;
 				if (token.ID == VBTokens.Identifier)
 				{
 					// Reads forward over a comma-separated name list up to the keyword that
-					// introduces the type; flag2 records that this keyword was found.
+					// introduces the type; typeKeywordFound records that this keyword was found.
 					while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ")) || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
 					{
 						if (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType)
 						{
-							if (!flag)
+							if (!separatorSeen)
 							{
 								break;
 							}
-							flag = false;
+							separatorSeen = false;
 						}
 						if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
 						{
-							flag = true;
+							separatorSeen = true;
 						}
 						if (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
 						{
-							flag2 = true;
+							typeKeywordFound = true;
 						}
 						tokenStream.Read();
 						token = tokenStream.Peek();
@@ -423,12 +423,12 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				}
 				// Form where the name comes first: the text after the keyword becomes the type,
 				// and the variable is placed at the name token's position.
-				if (tokenStream.Position != position && flag2 && (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType))
+				if (tokenStream.Position != position && typeKeywordFound && (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType))
 				{
-					attributeOffset = position;
-					memberName = tokenText;
-					int startOffset2 = token.StartOffset;
-					int endOffset2 = token.EndOffset;
+					tokenIndex = position;
+					variableName = tokenText;
+					int typeStartOffset = token.StartOffset;
+					int typeEndOffset = token.EndOffset;
 					while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
 					{
 						tokenStream.Read();
@@ -436,13 +436,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					}
 					tokenStream.ReadReverse();
 					token = tokenStream.Peek();
-					endOffset2 = token.EndOffset;
+					typeEndOffset = token.EndOffset;
 					// The type text may span several tokens; the removed characters are stripped
 					// so a multi-line type name stays one string.
-					value = document.GetSubstring(startOffset2, endOffset2 - startOffset2 + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
-					if (memberName.Length > 0 && value.Length > 0 && attributeOffset >= 0)
+					typeText = document.GetSubstring(typeStartOffset, typeEndOffset - typeStartOffset + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
+					if (variableName.Length > 0 && typeText.Length > 0 && tokenIndex >= 0)
 					{
-						Context.Add(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
+						Context.Add(new CodeSmith.Studio.Variable(variableName, GetTypeName(typeText), tokenIndex));
 					}
 				}
 				else
@@ -459,18 +459,18 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 						}
 						if (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
 						{
-							flag2 = true;
+							typeKeywordFound = true;
 						}
 						tokenStream.ReadReverse();
 						token = tokenStream.Peek();
 					}
-					if (tokenStream.Position != position && flag2 && token.ID == VBTokens.Identifier)
+					if (tokenStream.Position != position && typeKeywordFound && token.ID == VBTokens.Identifier)
 					{
-						int position2 = tokenStream.Position;
+						int lastNamePosition = tokenStream.Position;
 						tokenStream.Position = position;
 						token = tokenStream.Peek();
-						int startOffset3 = token.StartOffset;
-						int endOffset3 = token.EndOffset;
+						int typeStartOffset = token.StartOffset;
+						int typeEndOffset = token.EndOffset;
 						while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
 						{
 							tokenStream.Read();
@@ -478,29 +478,29 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 						}
 						tokenStream.ReadReverse();
 						token = tokenStream.Peek();
-						endOffset3 = token.EndOffset;
-						value = document.GetSubstring(startOffset3, endOffset3 - startOffset3 + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
-						tokenStream.Position = position2;
+						typeEndOffset = token.EndOffset;
+						typeText = document.GetSubstring(typeStartOffset, typeEndOffset - typeStartOffset + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
+						tokenStream.Position = lastNamePosition;
 						token = tokenStream.Peek();
-						flag = true;
+						separatorSeen = true;
 						// Registers every name in the comma-separated list before the keyword,
 						// going right to left, all with the same type.
-						while (flag && token.ID == VBTokens.Identifier)
+						while (separatorSeen && token.ID == VBTokens.Identifier)
 						{
-							attributeOffset = tokenStream.Position;
-							memberName = document.GetTokenText(token);
-							if (memberName.Length > 0 && value.Length > 0 && attributeOffset >= 0)
+							tokenIndex = tokenStream.Position;
+							variableName = document.GetTokenText(token);
+							if (variableName.Length > 0 && typeText.Length > 0 && tokenIndex >= 0)
 							{
-								Context.Add(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
+								Context.Add(new CodeSmith.Studio.Variable(variableName, GetTypeName(typeText), tokenIndex));
 							}
 							tokenStream.ReadReverse();
 							token = tokenStream.Peek();
-							flag = false;
+							separatorSeen = false;
 							while (tokenStream.Position > 0 && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
 							{
 								if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
 								{
-									flag = true;
+									separatorSeen = true;
 								}
 								tokenStream.ReadReverse();
 								token = tokenStream.Peek();

@@ -267,37 +267,27 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
 			LookupTables.FieldCache = hashtable;
 		}
-		bool flag = token.ID == VBTokens.Identifier;
-		if (flag)
-		{
-			flag = Context != null;
-		}
 		// Identifiers are first resolved against the parse context; only when that gives nothing
 		// do the keyword rules below apply.
-		if (flag)
+		if (token.ID == VBTokens.Identifier && Context != null)
 		{
 			ActiproSoftware.SyntaxEditor.ISemanticParseData data = SyntaxHelper.ResolveSymbol(Context, token, document, true);
-			bool flag2 = data != null;
-			if (flag2)
+			if (data != null)
 			{
 				return data;
 			}
 		}
-		bool flag3 = token.ID == VBTokens.NativeType;
-		if (flag3)
+		if (token.ID == VBTokens.NativeType)
 		{
 			// Keyword lookup ignores case; a keyword not in the table falls through and yields
 			// null.
 			string key = document.GetTokenText(token).ToLower();
-			object obj = key;
-			bool flag4 = obj != null;
-			if (flag4)
+			if (key != null)
 			{
-				obj = LookupTables.FieldCache[obj];
-				bool flag5 = obj != null;
-				if (flag5)
+				object keywordIndex = LookupTables.FieldCache[key];
+				if (keywordIndex != null)
 				{
-					switch ((int)obj)
+					switch ((int)keywordIndex)
 					{
 					case 0:
 						return new ReflectionParseData(typeof(bool), false);
@@ -558,14 +548,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
 			LookupTables.EventCache = hashtable;
 		}
-		string text = sTypeName.ToLower();
-		object obj = text;
-		if (text != null)
+		string key = sTypeName.ToLower();
+		if (key != null)
 		{
-			obj = LookupTables.EventCache[obj];
-			if (obj != null)
+			object typeIndex = LookupTables.EventCache[key];
+			if (typeIndex != null)
 			{
-				switch ((int)obj)
+				switch ((int)typeIndex)
 				{
 				case 0:
 					return StringDecoder.Decode("ᒼᓢᓜᓝᓎᓖᒗᒫᓘᓘᓕᓎᓊᓗ");
@@ -602,11 +591,11 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 	{
 		ActiproSoftware.SyntaxEditor.TokenCollection tokens = node.Document.Tokens;
 		// The node's first token sets the label: a block keyword, or the start of a region.
-		int num = tokens.IndexOf(node.StartOffset);
-		ActiproSoftware.SyntaxEditor.Token token = tokens[num];
-		int iD = token.ID;
-		string text = default(string);
-		switch (iD)
+		int tokenIndex = tokens.IndexOf(node.StartOffset);
+		ActiproSoftware.SyntaxEditor.Token token = tokens[tokenIndex];
+		int startTokenId = token.ID;
+		string blockName = default(string);
+		switch (startTokenId)
 		{
 		case VBTokens.SubReservedWord:
 		case VBTokens.FunctionReservedWord:
@@ -618,92 +607,88 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		case VBTokens.ModuleReservedWord:
 		case VBTokens.NamespaceReservedWord:
 		{
-			text = string.Empty;
+			blockName = string.Empty;
 			// For block keywords the label is the first token after the keyword that is not
-			// whitespace, a line end or an open parenthesis, often the block's name; it stays empty if none is found.
-			while (++num < tokens.Count)
+			// whitespace, a line end or an open parenthesis, often the block's name; it stays
+			// empty if none is found.
+			while (++tokenIndex < tokens.Count)
 			{
-				token = tokens[num];
+				token = tokens[tokenIndex];
 				if (token.IsWhitespace)
 				{
 					continue;
 				}
-				ActiproSoftware.SyntaxEditor.Token token2 = token;
-				int iD2 = token2.ID;
-				switch (iD2)
+				switch (token.ID)
 				{
 				case VBTokens.LineTerminator:
 					continue;
 				case VBTokens.OpenParenthesis:
 					continue;
 				}
-				text = node.Document.GetTokenText(tokens[num]);
+				blockName = node.Document.GetTokenText(tokens[tokenIndex]);
 				break;
 			}
-			switch (iD)
+			switch (startTokenId)
 			{
 			default:
 				return;
 			case VBTokens.FunctionReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒉᓤᒙᓦᒑᒒ"), blockName.Trim());
 				return;
 			case VBTokens.PropertyReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒉᓤᒙᓦᒑᒒ"), blockName.Trim());
 				return;
 			case VBTokens.SubReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓞᓋᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓞᓋᒉᓤᒙᓦᒑᒒ"), blockName.Trim());
 				return;
 			case VBTokens.ClassReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒬᓕᓊᓜᓜᒉᓤᒙᓦ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒬᓕᓊᓜᓜᒉᓤᒙᓦ"), blockName.Trim());
 				return;
 			case VBTokens.InterfaceReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒉᓤᒙᓦ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
 			case VBTokens.EnumReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒮᓗᓞᓖᒉᓤᒙᓦ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒮᓗᓞᓖᒉᓤᒙᓦ"), blockName.Trim());
 				return;
 			case VBTokens.StructureReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒉᓤᒙᓦ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
 			case VBTokens.ModuleReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒉᓤᒙᓦ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
 			case VBTokens.NamespaceReservedWord:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒉᓤᒙᓦ"), (object)text.Trim());
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
 			}
 		}
 		case VBTokens.RegionPreProcessorDirectiveStart:
 		{
-			string text2 = string.Empty;
-			// For regions the label is all text up to the directive's end token; quotes on either end are
-			// removed, and an empty result gets a placeholder label.
-			while (++num < tokens.Count)
+			string regionName = string.Empty;
+			// For regions the label is all text up to the directive's end token; quotes on either
+			// end are removed, and an empty result gets a placeholder label.
+			while (++tokenIndex < tokens.Count)
 			{
-				token = tokens[num];
+				token = tokens[tokenIndex];
 				if (token.ID == VBTokens.PreProcessorDirectiveEnd)
 				{
 					break;
 				}
-				text2 += node.Document.GetTokenText(tokens[num]);
+				regionName += node.Document.GetTokenText(tokens[tokenIndex]);
 			}
-			text2 = text2.Trim();
-			bool flag = text2.StartsWith(StringDecoder.Decode("ᒋ"));
-			if (flag)
+			regionName = regionName.Trim();
+			if (regionName.StartsWith(StringDecoder.Decode("ᒋ")))
 			{
-				text2 = text2.Substring(1);
+				regionName = regionName.Substring(1);
 			}
-			bool flag2 = text2.EndsWith(StringDecoder.Decode("ᒋ"));
-			if (flag2)
+			if (regionName.EndsWith(StringDecoder.Decode("ᒋ")))
 			{
-				text2 = text2.Substring(0, text2.Length - 1);
+				regionName = regionName.Substring(0, regionName.Length - 1);
 			}
-			bool flag3 = text2.Length == 0;
-			if (flag3)
+			if (regionName.Length == 0)
 			{
-				text2 = StringDecoder.Decode("ᒗᒗᒗ");
+				regionName = StringDecoder.Decode("ᒗᒗᒗ");
 			}
-			node.CollapsedText = text2.Trim();
+			node.CollapsedText = regionName.Trim();
 			break;
 		}
 		}

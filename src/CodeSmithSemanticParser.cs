@@ -696,12 +696,12 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 
 	public void TriggerActivatedProxy(ActiproSoftware.SyntaxEditor.SyntaxEditor syntaxEditor, ActiproSoftware.SyntaxEditor.Trigger trigger)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).TriggerActivated(syntaxEditor, trigger);
+		TriggerActivated(syntaxEditor, trigger);
 	}
 
 	public void PreParseProxy(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.DocumentModification modification)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).PreParse(document, modification);
+		PreParse(document, modification);
 	}
 
 	public void GetTokenOutliningActionProxy(ActiproSoftware.SyntaxEditor.TokenStream tokenStream, ref string outliningKey, ref ActiproSoftware.SyntaxEditor.OutliningNodeAction tokenAction)
@@ -711,12 +711,12 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 
 	public void PostParseProxy(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.DocumentModification modification)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).PostParse(document, modification);
+		PostParse(document, modification);
 	}
 
 	public void SetOutliningNodeCollapsedTextProxy(ActiproSoftware.SyntaxEditor.OutliningNode node)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).SetOutliningNodeCollapsedText(node);
+		SetOutliningNodeCollapsedText(node);
 	}
 
 	public ActiproSoftware.SyntaxEditor.SemanticDefaultParser ParentSemanticParser

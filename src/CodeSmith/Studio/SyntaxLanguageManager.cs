@@ -211,7 +211,7 @@ namespace CodeSmith.Studio
 				|| _key == StringDecoder.Decode("ᓟᓋᒗᓗᓎᓝ")
 				|| _key == StringDecoder.Decode("ᓟᓒᓜᓞᓊᓕᓋᓊᓜᓒᓌ"))
 			{
-				return new CodeSmithSemanticParser();
+				return new VisualBasicSemanticParser();
 			}
 
 			if (_key == StringDecoder.Decode("ᓝᒖᓜᓚᓕ")

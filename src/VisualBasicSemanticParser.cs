@@ -1,14 +1,14 @@
 using CodeSmith.Studio;
 
 /// <summary>
-/// Semantic parser for the template language: folds blocks and regions, labels folded nodes,
+/// Semantic parser for VB code: folds blocks and regions, labels folded nodes,
 /// records declared variables and attaches member data to dotted expressions for completion.
 /// </summary>
-internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
+internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 {
 	private ActiproSoftware.SyntaxEditor.SemanticDefaultParser _parentSemanticDefaultParser = null;
 
-	public CodeSmithSemanticParser()
+	public VisualBasicSemanticParser()
 	{
 	}
 

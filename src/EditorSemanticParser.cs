@@ -9,7 +9,7 @@ using CodeSmith.Studio;
 
 internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 {
-	private SemanticDefaultParser _parser = null;
+	private SemanticDefaultParser _parentSemanticParser = null;
 
 	#region Contructors
 
@@ -68,7 +68,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 
 						if (token.ID == (int)TokenID.CloseParenthesis)
 						{
-							int tempPos = tokenStream.Position;
+							int closeParenthesisPosition = tokenStream.Position;
 							if (SyntaxHelper.FindMatchingId(tokenStream, (int)TokenID.OpenParenthesis, (int)TokenID.CloseParenthesis, false))
 							{
 								if (tokenStream.Position > 0)
@@ -84,7 +84,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 									// identifier and the scan began just after its close
 									// parenthesis, so control statements with other tokens between
 									// them do not open a method block.
-									if (token.ID == (int)TokenID.Identifier && initialPosition == tempPos + 1)
+									if (token.ID == (int)TokenID.Identifier && initialPosition == closeParenthesisPosition + 1)
 									{
 										outliningKey = StringDecoder.Decode("ᒶᓎᓝᓑᓘᓍ");
 										tokenAction = OutliningNodeAction.Start;
@@ -110,7 +110,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 
 				if (token.ID == (int)TokenID.CloseParenthesis)
 				{
-					int tempPos = tokenStream.Position;
+					int closeParenthesisPosition = tokenStream.Position;
 					if (SyntaxHelper.FindMatchingId(tokenStream, (int)TokenID.OpenParenthesis, (int)TokenID.CloseParenthesis, false))
 					{
 						if (tokenStream.Position > 0)
@@ -122,7 +122,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 								tokenStream.ReadReverse();
 								token = tokenStream.Peek();
 							}
-							if (token.ID == (int)TokenID.Identifier && initialPosition == tempPos + 1)
+							if (token.ID == (int)TokenID.Identifier && initialPosition == closeParenthesisPosition + 1)
 							{
 								outliningKey = StringDecoder.Decode("ᒶᓎᓝᓑᓘᓍ");
 								tokenAction = OutliningNodeAction.Start;
@@ -141,17 +141,17 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 					// no end is reported.
 					if (initialPosition != tokenStream.Position)
 					{
-						OutliningNode outiningNode = tokenStream.Document.Outlining.RootNode.FindNodeRecursive(token.StartOffset);
+						OutliningNode outliningNode = tokenStream.Document.Outlining.RootNode.FindNodeRecursive(token.StartOffset);
 						// The end is reported only when a node opened at the matching brace or at
 						// the token right after the whitespace before it, so braces of non-method
 						// blocks do not close a node.
-						if (outiningNode != null && outiningNode.StartOffset == token.StartOffset)
+						if (outliningNode != null && outliningNode.StartOffset == token.StartOffset)
 						{
 							outliningKey = StringDecoder.Decode("ᒶᓎᓝᓑᓘᓍ");
 							tokenAction = OutliningNodeAction.End;
 							return;
 						}
-						else if (outiningNode != null && tokenStream.Position > 0)
+						else if (outliningNode != null && tokenStream.Position > 0)
 						{
 							tokenStream.ReadReverse();
 							token = tokenStream.Peek();
@@ -162,7 +162,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 							}
 							tokenStream.Read();
 							token = tokenStream.Peek();
-							if (outiningNode.StartOffset == token.StartOffset)
+							if (outliningNode.StartOffset == token.StartOffset)
 							{
 								outliningKey = StringDecoder.Decode("ᒶᓎᓝᓑᓘᓍ");
 								tokenAction = OutliningNodeAction.End;
@@ -330,7 +330,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 						while (tokenStream.Position <= startIndex)
 						{
 							// token token will be all but last token
-							Token nextToken = token;
+							Token previousToken = token;
 							tokenStream.Read();
 							token = tokenStream.Peek();
 							bool isIndexed = false;
@@ -346,20 +346,20 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 								tokenStream.Read();
 								token = tokenStream.Peek();
 							}
-							Token tokenType = tokenStream.Peek();
+							Token memberToken = tokenStream.Peek();
 
-							if (nextToken.SemanticParseData == null)
-								nextToken.SemanticParseData = CreateSemanticData(nextToken, document);
+							if (previousToken.SemanticParseData == null)
+								previousToken.SemanticParseData = CreateSemanticData(previousToken, document);
 
-							ISemanticMemberResolver memberResolver = nextToken.SemanticParseData as ISemanticMemberResolver;
+							ISemanticMemberResolver memberResolver = previousToken.SemanticParseData as ISemanticMemberResolver;
 							if (memberResolver != null)
 							{
 								// An indexer access resolves through the indexer's return type
 								// instead of the member itself.
 								if (isIndexed)
-									token.SemanticParseData = memberResolver.ResolveIndexerMember(document, tokenType, false);
+									token.SemanticParseData = memberResolver.ResolveIndexerMember(document, memberToken, false);
 								else
-									token.SemanticParseData = memberResolver.ResolveMember(document, tokenType, false);
+									token.SemanticParseData = memberResolver.ResolveMember(document, memberToken, false);
 								if (token.SemanticParseData == null)
 									break;
 							}
@@ -725,8 +725,8 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 
     public SemanticDefaultParser ParentSemanticParser
 	{
-		get { return _parser; }
-		set { _parser = value; }
+		get { return _parentSemanticParser; }
+		set { _parentSemanticParser = value; }
 	} //ParentSemanticParser
 
 	#endregion

@@ -266,7 +266,7 @@ namespace Studio.Tests
 		{
 			// C#: a name first in the document, a chain with an unknown root, and the indexed
 			// result of a method with no indexer come before names that resolve.
-			Token[] names = SemanticPass("EditorSemanticParser", "Uri;nope.Host;Uri;Uri.IsWellFormedUriString(a,b)[0].x;Uri", "Uri",
+			Token[] names = SemanticPass("CSharpSemanticParser", "Uri;nope.Host;Uri;Uri.IsWellFormedUriString(a,b)[0].x;Uri", "Uri",
 				"[A-Za-z]+", CSharpTokens.Identifier, "[.]", CSharpTokens.Operator, "[;,]", CSharpTokens.Punctuation, "[0-9]+", CSharpTokens.IntegerNumber,
 				"[(]", CSharpTokens.OpenParenthesis, "[)]", CSharpTokens.CloseParenthesis, "\\[", CSharpTokens.OpenSquareBrace, "\\]", CSharpTokens.CloseSquareBrace);
 			Assert.Equal(4, names.Count(name => name.SemanticParseData != null));

@@ -204,7 +204,7 @@ namespace CodeSmith.Studio
 				|| _key == StringDecoder.Decode("ᓌᓜ")
 				|| _key == StringDecoder.Decode("ᓌᓜᓑᓊᓛᓙ"))
 			{
-				return new EditorSemanticParser();
+				return new CSharpSemanticParser();
 			}
 
 			if (_key == StringDecoder.Decode("ᓟᓋ")

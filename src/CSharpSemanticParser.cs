@@ -7,13 +7,13 @@ using ActiproSoftware.SyntaxEditor;
 using CodeSmith.Engine;
 using CodeSmith.Studio;
 
-internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
+internal class CSharpSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 {
 	private SemanticDefaultParser _parentSemanticParser = null;
 
 	#region Contructors
 
-	public EditorSemanticParser()
+	public CSharpSemanticParser()
 	{
 	}
 

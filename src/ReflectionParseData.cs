@@ -169,12 +169,12 @@ internal class ReflectionParseData : ISemanticParseData, IQuickInfoProvider, IMe
 				info.Append(" ");
 				info.Append(TargetType.Name);
 				info.Append("[");
-				ParameterInfo[] par = prop.GetIndexParameters();
-				for(int i = 0; i < par.Length; i++) {
-					info.Append(par[i].ParameterType.FullName);
+				ParameterInfo[] indexParameters = prop.GetIndexParameters();
+				for(int i = 0; i < indexParameters.Length; i++) {
+					info.Append(indexParameters[i].ParameterType.FullName);
 					info.Append(" ");
-					info.Append(par[i].Name);
-					if(i < par.Length - 1) info.Append(", ");
+					info.Append(indexParameters[i].Name);
+					if(i < indexParameters.Length - 1) info.Append(", ");
 				}
 				info.Append("]");
 

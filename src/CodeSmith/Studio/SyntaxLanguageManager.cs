@@ -204,14 +204,14 @@ namespace CodeSmith.Studio
 				|| _key == StringDecoder.Decode("ᓌᓜ")
 				|| _key == StringDecoder.Decode("ᓌᓜᓑᓊᓛᓙ"))
 			{
-				return new EditorSemanticParser();
+				return new CSharpSemanticParser();
 			}
 
 			if (_key == StringDecoder.Decode("ᓟᓋ")
 				|| _key == StringDecoder.Decode("ᓟᓋᒗᓗᓎᓝ")
 				|| _key == StringDecoder.Decode("ᓟᓒᓜᓞᓊᓕᓋᓊᓜᓒᓌ"))
 			{
-				return new CodeSmithSemanticParser();
+				return new VisualBasicSemanticParser();
 			}
 
 			if (_key == StringDecoder.Decode("ᓝᒖᓜᓚᓕ")

@@ -1,12 +1,14 @@
+using CodeSmith.Studio;
+
 /// <summary>
-/// Semantic parser for the template language: folds blocks and regions, labels folded nodes,
+/// Semantic parser for VB code: folds blocks and regions, labels folded nodes,
 /// records declared variables and attaches member data to dotted expressions for completion.
 /// </summary>
-internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
+internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 {
 	private ActiproSoftware.SyntaxEditor.SemanticDefaultParser _parentSemanticDefaultParser = null;
 
-	public CodeSmithSemanticParser()
+	public VisualBasicSemanticParser()
 	{
 	}
 
@@ -26,87 +28,87 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		}
 		switch (tokenStream.Peek().ID)
 		{
-		case 7:
+		case VBTokens.SubReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓞᓋᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 16:
+		case VBTokens.EndSubReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓞᓋᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 8:
+		case VBTokens.FunctionReservedWord:
 			outliningKey = StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 17:
+		case VBTokens.EndFunctionReservedWord:
 			outliningKey = StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 9:
+		case VBTokens.PropertyReservedWord:
 			outliningKey = StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 18:
+		case VBTokens.EndPropertyReservedWord:
 			outliningKey = StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 10:
+		case VBTokens.ClassReservedWord:
 			outliningKey = StringDecoder.Decode("ᒬᓕᓊᓜᓜᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 19:
+		case VBTokens.EndClassReservedWord:
 			outliningKey = StringDecoder.Decode("ᒬᓕᓊᓜᓜᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 11:
+		case VBTokens.InterfaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 20:
+		case VBTokens.EndInterfaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 12:
+		case VBTokens.EnumReservedWord:
 			outliningKey = StringDecoder.Decode("ᒮᓗᓞᓖᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 21:
+		case VBTokens.EndEnumReservedWord:
 			outliningKey = StringDecoder.Decode("ᒮᓗᓞᓖᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 13:
+		case VBTokens.StructureReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 22:
+		case VBTokens.EndStructureReservedWord:
 			outliningKey = StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 14:
+		case VBTokens.ModuleReservedWord:
 			outliningKey = StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 23:
+		case VBTokens.EndModuleReservedWord:
 			outliningKey = StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 15:
+		case VBTokens.NamespaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 24:
+		case VBTokens.EndNamespaceReservedWord:
 			outliningKey = StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒫᓕᓘᓌᓔ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 53:
+		case VBTokens.RegionPreProcessorDirectiveStart:
 			outliningKey = StringDecoder.Decode("ᒻᓎᓐᓒᓘᓗᒹᓛᓎᒹᓛᓘᓌᓎᓜᓜᓘᓛᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.Start;
 			break;
-		case 55:
+		case VBTokens.EndRegionPreProcessorDirectiveStart:
 			outliningKey = StringDecoder.Decode("ᒻᓎᓐᓒᓘᓗᒹᓛᓎᒹᓛᓘᓌᓎᓜᓜᓘᓛᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
 			tokenAction = ActiproSoftware.SyntaxEditor.OutliningNodeAction.End;
 			break;
-		case 54:
+		case VBTokens.PreProcessorDirectiveEnd:
 			break;
 		}
 	}
@@ -119,58 +121,58 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		}
 		ActiproSoftware.SyntaxEditor.TokenStream tokenStream = document.GetTokenStream(document.Tokens.IndexOf(startOffset));
 		ActiproSoftware.SyntaxEditor.Token token = tokenStream.Peek();
-		int num = 0;
-		// Scans forward from startOffset; past endOffset it keeps going until a token of ID 3 or 5
-		// is reached with the 4/5 nesting count back at zero, so a statement cut by the range is
-		// finished.
-		while (!tokenStream.IsPastEnd && (token.StartOffset < endOffset || token.ID != 3 && token.ID != 5 || num != 0))
+		int parenthesisDepth = 0;
+		// Scans forward from startOffset; past endOffset it keeps going until a line end or a
+		// closing parenthesis is reached with the parenthesis nesting count back at zero, so a
+		// statement cut by the range is finished.
+		while (!tokenStream.IsPastEnd && (token.StartOffset < endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || parenthesisDepth != 0))
 		{
-			if (token.ID == 4)
+			if (token.ID == VBTokens.OpenParenthesis)
 			{
-				num++;
+				parenthesisDepth++;
 			}
-			if (token.ID == 5)
+			if (token.ID == VBTokens.CloseParenthesis)
 			{
-				num--;
+				parenthesisDepth--;
 			}
 			if (token.SemanticParseData == null)
 			{
-				if (token.ID == 32)
+				if (token.ID == VBTokens.Identifier)
 				{
 					// The walk goes back from here and then forward again; the position is
 					// restored afterwards so the outer forward scan carries on from this token.
 					int position = tokenStream.Position;
-					bool flag = false;
+					bool separatorSeen = false;
 					// Walks backwards across a dotted chain (identifiers, separators and bracketed
 					// groups) until a token is found that already has semantic data, or the chain
 					// or the document begins.
 					while (tokenStream.Position >= 0 && token.SemanticParseData == null)
 					{
-						bool flag2 = token.ID == 32 || token.ID == 2 || token.ID == 26 || token.ID == 27 || (token.ID == 5 && flag) || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ")) || (token.ID == 31 && document.GetTokenText(token) == StringDecoder.Decode("ᓝᓑᓒᓜ"));
-						if (!flag2)
+						bool isChainToken = token.ID == VBTokens.Identifier || token.ID == VBTokens.Whitespace || token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean || (token.ID == VBTokens.CloseParenthesis && separatorSeen) || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ")) || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token) == StringDecoder.Decode("ᓝᓑᓒᓜ"));
+						if (!isChainToken)
 						{
 							break;
 						}
 						// Two name-like tokens may only be adjacent when a separator lies between
-						// them; flag records that one was seen, and a second name without one ends
-						// the chain.
-						if (tokenStream.Position < position && (token.ID == 32 || token.ID == 26 || token.ID == 27))
+						// them; separatorSeen records that one was seen, and a second name without
+						// one ends the chain.
+						if (tokenStream.Position < position && (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean))
 						{
-							if (!flag)
+							if (!separatorSeen)
 							{
 								break;
 							}
-							flag = false;
+							separatorSeen = false;
 						}
-						if (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))
+						if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))
 						{
-							flag = true;
+							separatorSeen = true;
 						}
 						// A closing bracket inside the chain makes the walk jump to its opening
 						// partner, so the arguments inside are not taken as parts of the chain.
-						if (token.ID == 5)
+						if (token.ID == VBTokens.CloseParenthesis)
 						{
-							SyntaxHelper.FindMatchingId(tokenStream, 4, 5, false);
+							SyntaxHelper.FindMatchingId(tokenStream, VBTokens.OpenParenthesis, VBTokens.CloseParenthesis, false);
 						}
 						if (tokenStream.Position == 0)
 						{
@@ -181,7 +183,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					}
 					// Moves forward again to the first name-like token of the chain, the root that
 					// resolution starts from.
-					while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != 32 && token.ID != 26 && token.ID != 27)
+					while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != VBTokens.Identifier && token.ID != VBTokens.NativeType && token.ID != VBTokens.Boolean)
 					{
 						tokenStream.Read();
 						token = tokenStream.Peek();
@@ -192,26 +194,26 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					{
 						while (tokenStream.Position <= position)
 						{
-							ActiproSoftware.SyntaxEditor.Token token2 = token;
+							ActiproSoftware.SyntaxEditor.Token previousToken = token;
 							tokenStream.Read();
 							token = tokenStream.Peek();
 							// Skips to the next identifier, stepping over bracketed argument lists
 							// so identifiers inside them are not taken as the next member.
-							while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != 32)
+							while (!tokenStream.IsPastEnd && tokenStream.Position <= position && token.ID != VBTokens.Identifier)
 							{
-								if (token.ID == 4)
+								if (token.ID == VBTokens.OpenParenthesis)
 								{
-									SyntaxHelper.FindMatchingId(tokenStream, 4, 5, true);
+									SyntaxHelper.FindMatchingId(tokenStream, VBTokens.OpenParenthesis, VBTokens.CloseParenthesis, true);
 								}
 								tokenStream.Read();
 								token = tokenStream.Peek();
 							}
 							ActiproSoftware.SyntaxEditor.Token symbolToken = tokenStream.Peek();
-							if (token2.SemanticParseData == null)
+							if (previousToken.SemanticParseData == null)
 							{
-								token2.SemanticParseData = CreateSemanticData(token2, document);
+								previousToken.SemanticParseData = CreateSemanticData(previousToken, document);
 							}
-							ISemanticMemberResolver resolver = token2.SemanticParseData as ISemanticMemberResolver;
+							ISemanticMemberResolver resolver = previousToken.SemanticParseData as ISemanticMemberResolver;
 							// A link that cannot resolve members ends this chain only.
 							if (resolver == null)
 							{
@@ -234,7 +236,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					tokenStream.Position = position;
 					token = tokenStream.Peek();
 				}
-				else if (token.ID == 26 || token.ID == 27 || token.ID == 28 || token.ID == 29)
+				else if (token.ID == VBTokens.NativeType || token.ID == VBTokens.Boolean || token.ID == VBTokens.Me || token.ID == VBTokens.MyBase)
 				{
 					token.SemanticParseData = CreateSemanticData(token, document);
 				}
@@ -265,37 +267,27 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
 			LookupTables.FieldCache = hashtable;
 		}
-		bool flag = token.ID == 32;
-		if (flag)
-		{
-			flag = Context != null;
-		}
 		// Identifiers are first resolved against the parse context; only when that gives nothing
 		// do the keyword rules below apply.
-		if (flag)
+		if (token.ID == VBTokens.Identifier && Context != null)
 		{
 			ActiproSoftware.SyntaxEditor.ISemanticParseData data = SyntaxHelper.ResolveSymbol(Context, token, document, true);
-			bool flag2 = data != null;
-			if (flag2)
+			if (data != null)
 			{
 				return data;
 			}
 		}
-		bool flag3 = token.ID == 26;
-		if (flag3)
+		if (token.ID == VBTokens.NativeType)
 		{
 			// Keyword lookup ignores case; a keyword not in the table falls through and yields
 			// null.
 			string key = document.GetTokenText(token).ToLower();
-			object obj = key;
-			bool flag4 = obj != null;
-			if (flag4)
+			if (key != null)
 			{
-				obj = LookupTables.FieldCache[obj];
-				bool flag5 = obj != null;
-				if (flag5)
+				object keywordIndex = LookupTables.FieldCache[key];
+				if (keywordIndex != null)
 				{
-					switch ((int)obj)
+					switch ((int)keywordIndex)
 					{
 					case 0:
 						return new ReflectionParseData(typeof(bool), false);
@@ -325,36 +317,36 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				}
 			}
 		}
-		if (token.ID == 27)
+		if (token.ID == VBTokens.Boolean)
 		{
-			// Every token of ID 27 maps to the same type; the second argument differs from the
+			// Every Boolean token maps to the same type; the second argument differs from the
 			// keyword types above.
 			return new ReflectionParseData(typeof(bool), true);
 		}
-		if (token.ID == 28)
+		if (token.ID == VBTokens.Me)
 		{
 			// Both branches need the parent to be a CompositeSemanticParser; without it no data is
 			// made and the method returns null.
 			CompositeSemanticParser parser = ParentSemanticParser as CompositeSemanticParser;
-			if (parser != null && ((NamespaceAwareParser)parser).Context.TemplateType != null)
+			if (parser != null && parser.Context.TemplateType != null)
 			{
-				return new ReflectionParseData(((NamespaceAwareParser)parser).Context.TemplateType, true, MemberAccess.Private);
+				return new ReflectionParseData(parser.Context.TemplateType, true, MemberAccess.Private);
 			}
 			if (parser != null)
 			{
 				return new ReflectionParseData(typeof(CodeSmith.Engine.CodeTemplate), true, MemberAccess.Protected);
 			}
 		}
-		if (token.ID == 29)
+		if (token.ID == VBTokens.MyBase)
 		{
-			CompositeSemanticParser parser2 = ParentSemanticParser as CompositeSemanticParser;
-			if (parser2 != null && ((NamespaceAwareParser)parser2).Context.TemplateType != null)
+			CompositeSemanticParser parser = ParentSemanticParser as CompositeSemanticParser;
+			if (parser != null && parser.Context.TemplateType != null)
 			{
-				// Token ID 29 resolves to the base type of the template type, with protected
-				// access, where ID 28 gives the template type itself with private access.
-				return new ReflectionParseData(((NamespaceAwareParser)parser2).Context.TemplateType.BaseType, true, MemberAccess.Protected);
+				// MyBase resolves to the base type of the template type, with protected
+				// access, where Me gives the template type itself with private access.
+				return new ReflectionParseData(parser.Context.TemplateType.BaseType, true, MemberAccess.Protected);
 			}
-			if (parser2 != null)
+			if (parser != null)
 			{
 				return new ReflectionParseData(typeof(CodeSmith.Engine.CodeTemplate), true, MemberAccess.Protected);
 			}
@@ -370,50 +362,50 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		}
 		ActiproSoftware.SyntaxEditor.TokenStream tokenStream = document.GetTokenStream(document.Tokens.IndexOf(startOffset));
 		ActiproSoftware.SyntaxEditor.Token token = tokenStream.Peek();
-		int num = 0;
+		int parenthesisDepth = 0;
 		// Each token in range has its semantic data cleared, so AssignSemanticParseData rebuilds
 		// it later; the end rule matches the one in that method.
-		while (!tokenStream.IsPastEnd && (token.EndOffset <= endOffset || token.ID != 3 && token.ID != 5 || num != 0))
+		while (!tokenStream.IsPastEnd && (token.EndOffset <= endOffset || token.ID != VBTokens.LineTerminator && token.ID != VBTokens.CloseParenthesis || parenthesisDepth != 0))
 		{
-			if (token.ID == 4)
+			if (token.ID == VBTokens.OpenParenthesis)
 			{
-				num++;
+				parenthesisDepth++;
 			}
-			if (token.ID == 5)
+			if (token.ID == VBTokens.CloseParenthesis)
 			{
-				num--;
+				parenthesisDepth--;
 			}
 			token.SemanticParseData = null;
-			if (token.ID == 32 || token.ID == 26)
+			if (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType)
 			{
-				string memberName = string.Empty;
-				int attributeOffset = -1;
-				string value = string.Empty;
+				string variableName = string.Empty;
+				int tokenIndex = -1;
+				string typeText = string.Empty;
 				int position = tokenStream.Position;
 				string tokenText = document.GetTokenText(token);
-				bool flag = true;
-				bool flag2 = false;
-				if (token.ID == 32)
+				bool separatorSeen = true;
+				bool typeKeywordFound = false;
+				if (token.ID == VBTokens.Identifier)
 				{
 					// Reads forward over a comma-separated name list up to the keyword that
-					// introduces the type; flag2 records that this keyword was found.
-					while (!tokenStream.IsPastEnd && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ")) || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
+					// introduces the type; typeKeywordFound records that this keyword was found.
+					while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ")) || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
 					{
-						if (token.ID == 32 || token.ID == 26)
+						if (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType)
 						{
-							if (!flag)
+							if (!separatorSeen)
 							{
 								break;
 							}
-							flag = false;
+							separatorSeen = false;
 						}
-						if (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
+						if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
 						{
-							flag = true;
+							separatorSeen = true;
 						}
-						if (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
+						if (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
 						{
-							flag2 = true;
+							typeKeywordFound = true;
 						}
 						tokenStream.Read();
 						token = tokenStream.Peek();
@@ -421,26 +413,26 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 				}
 				// Form where the name comes first: the text after the keyword becomes the type,
 				// and the variable is placed at the name token's position.
-				if (tokenStream.Position != position && flag2 && (token.ID == 32 || token.ID == 26))
+				if (tokenStream.Position != position && typeKeywordFound && (token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType))
 				{
-					attributeOffset = position;
-					memberName = tokenText;
-					int startOffset2 = token.StartOffset;
-					int endOffset2 = token.EndOffset;
-					while (!tokenStream.IsPastEnd && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
+					tokenIndex = position;
+					variableName = tokenText;
+					int typeStartOffset = token.StartOffset;
+					int typeEndOffset = token.EndOffset;
+					while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
 					{
 						tokenStream.Read();
 						token = tokenStream.Peek();
 					}
 					tokenStream.ReadReverse();
 					token = tokenStream.Peek();
-					endOffset2 = token.EndOffset;
+					typeEndOffset = token.EndOffset;
 					// The type text may span several tokens; the removed characters are stripped
 					// so a multi-line type name stays one string.
-					value = document.GetSubstring(startOffset2, endOffset2 - startOffset2 + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
-					if (memberName.Length > 0 && value.Length > 0 && attributeOffset >= 0)
+					typeText = document.GetSubstring(typeStartOffset, typeEndOffset - typeStartOffset + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
+					if (variableName.Length > 0 && typeText.Length > 0 && tokenIndex >= 0)
 					{
-						Context.Add(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
+						Context.Add(new CodeSmith.Studio.Variable(variableName, GetTypeName(typeText), tokenIndex));
 					}
 				}
 				else
@@ -449,56 +441,56 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 					token = tokenStream.Peek();
 					// Otherwise walks backwards from this token to see whether it is the type part
 					// that follows a list of names.
-					while (tokenStream.Position > 0 && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))))
+					while (tokenStream.Position > 0 && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))))
 					{
-						if (token.ID == 32 && tokenStream.Position != position)
+						if (token.ID == VBTokens.Identifier && tokenStream.Position != position)
 						{
 							break;
 						}
-						if (token.ID == 31 && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
+						if (token.ID == VBTokens.ReservedWord && document.GetTokenText(token).ToLower() == StringDecoder.Decode("ᓊᓜ"))
 						{
-							flag2 = true;
+							typeKeywordFound = true;
 						}
 						tokenStream.ReadReverse();
 						token = tokenStream.Peek();
 					}
-					if (tokenStream.Position != position && flag2 && token.ID == 32)
+					if (tokenStream.Position != position && typeKeywordFound && token.ID == VBTokens.Identifier)
 					{
-						int position2 = tokenStream.Position;
+						int lastNamePosition = tokenStream.Position;
 						tokenStream.Position = position;
 						token = tokenStream.Peek();
-						int startOffset3 = token.StartOffset;
-						int endOffset3 = token.EndOffset;
-						while (!tokenStream.IsPastEnd && token.ID != 3 && (token.IsWhitespace || token.ID == 32 || token.ID == 26 || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
+						int typeStartOffset = token.StartOffset;
+						int typeEndOffset = token.EndOffset;
+						while (!tokenStream.IsPastEnd && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || token.ID == VBTokens.Identifier || token.ID == VBTokens.NativeType || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒗ"))))
 						{
 							tokenStream.Read();
 							token = tokenStream.Peek();
 						}
 						tokenStream.ReadReverse();
 						token = tokenStream.Peek();
-						endOffset3 = token.EndOffset;
-						value = document.GetSubstring(startOffset3, endOffset3 - startOffset3 + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
-						tokenStream.Position = position2;
+						typeEndOffset = token.EndOffset;
+						typeText = document.GetSubstring(typeStartOffset, typeEndOffset - typeStartOffset + 1).Replace(StringDecoder.Decode("ᒉ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑳ"), StringDecoder.Decode("")).Replace(StringDecoder.Decode("ᑲ"), StringDecoder.Decode(""));
+						tokenStream.Position = lastNamePosition;
 						token = tokenStream.Peek();
-						flag = true;
+						separatorSeen = true;
 						// Registers every name in the comma-separated list before the keyword,
 						// going right to left, all with the same type.
-						while (flag && token.ID == 32)
+						while (separatorSeen && token.ID == VBTokens.Identifier)
 						{
-							attributeOffset = tokenStream.Position;
-							memberName = document.GetTokenText(token);
-							if (memberName.Length > 0 && value.Length > 0 && attributeOffset >= 0)
+							tokenIndex = tokenStream.Position;
+							variableName = document.GetTokenText(token);
+							if (variableName.Length > 0 && typeText.Length > 0 && tokenIndex >= 0)
 							{
-								Context.Add(new CodeSmith.Studio.Variable(memberName, GetTypeName(value), attributeOffset));
+								Context.Add(new CodeSmith.Studio.Variable(variableName, GetTypeName(typeText), tokenIndex));
 							}
 							tokenStream.ReadReverse();
 							token = tokenStream.Peek();
-							flag = false;
-							while (tokenStream.Position > 0 && token.ID != 3 && (token.IsWhitespace || (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
+							separatorSeen = false;
+							while (tokenStream.Position > 0 && token.ID != VBTokens.LineTerminator && (token.IsWhitespace || (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))))
 							{
-								if (token.ID == 25 && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
+								if (token.ID == VBTokens.Punctuation && document.GetTokenText(token) == StringDecoder.Decode("ᒕ"))
 								{
-									flag = true;
+									separatorSeen = true;
 								}
 								tokenStream.ReadReverse();
 								token = tokenStream.Peek();
@@ -515,9 +507,9 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 
 	public override void PostParse(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.DocumentModification modification)
 	{
-		// Flag 64 is taken as a full document load: that is when regions are auto-collapsed and
-		// all variables are re-parsed asynchronously, not just the edited range.
-		if (modification.HasFlag((ActiproSoftware.SyntaxEditor.DocumentModificationFlags)64) && CodeSmith.Studio.Configuration.GetConfiguration().AutoCollapseRegions)
+		// On an idle pass regions are auto-collapsed and all variables are re-parsed
+		// asynchronously, not just the edited range.
+		if (modification.HasFlag(ActiproSoftware.SyntaxEditor.DocumentModificationFlags.Idle) && CodeSmith.Studio.Configuration.GetConfiguration().AutoCollapseRegions)
 		{
 			document.Outlining.RootNode.CollapseDescendants(StringDecoder.Decode("ᒻᓎᓐᓒᓘᓗᒹᓛᓎᒹᓛᓘᓌᓎᓜᓜᓘᓛᒭᓒᓛᓎᓌᓝᓒᓟᓎ"));
 		}
@@ -525,7 +517,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 		{
 			return;
 		}
-		if (!modification.HasFlag((ActiproSoftware.SyntaxEditor.DocumentModificationFlags)64))
+		if (!modification.HasFlag(ActiproSoftware.SyntaxEditor.DocumentModificationFlags.Idle))
 		{
 			// Starts one offset before the edit so a token the change touches on its left is
 			// scanned again.
@@ -556,14 +548,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
 			LookupTables.EventCache = hashtable;
 		}
-		string text = sTypeName.ToLower();
-		object obj = text;
-		if (text != null)
+		string key = sTypeName.ToLower();
+		if (key != null)
 		{
-			obj = LookupTables.EventCache[obj];
-			if (obj != null)
+			object typeIndex = LookupTables.EventCache[key];
+			if (typeIndex != null)
 			{
-				switch ((int)obj)
+				switch ((int)typeIndex)
 				{
 				case 0:
 					return StringDecoder.Decode("ᒼᓢᓜᓝᓎᓖᒗᒫᓘᓘᓕᓎᓊᓗ");
@@ -600,108 +591,104 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 	{
 		ActiproSoftware.SyntaxEditor.TokenCollection tokens = node.Document.Tokens;
 		// The node's first token sets the label: a block keyword, or the start of a region.
-		int num = tokens.IndexOf(node.StartOffset);
-		ActiproSoftware.SyntaxEditor.Token token = tokens[num];
-		int iD = token.ID;
-		string text = default(string);
-		switch (iD)
+		int tokenIndex = tokens.IndexOf(node.StartOffset);
+		ActiproSoftware.SyntaxEditor.Token token = tokens[tokenIndex];
+		int startTokenId = token.ID;
+		string blockName = default(string);
+		switch (startTokenId)
 		{
-		case 7:
-		case 8:
-		case 9:
-		case 10:
-		case 11:
-		case 12:
-		case 13:
-		case 14:
-		case 15:
+		case VBTokens.SubReservedWord:
+		case VBTokens.FunctionReservedWord:
+		case VBTokens.PropertyReservedWord:
+		case VBTokens.ClassReservedWord:
+		case VBTokens.InterfaceReservedWord:
+		case VBTokens.EnumReservedWord:
+		case VBTokens.StructureReservedWord:
+		case VBTokens.ModuleReservedWord:
+		case VBTokens.NamespaceReservedWord:
 		{
-			text = string.Empty;
+			blockName = string.Empty;
 			// For block keywords the label is the first token after the keyword that is not
-			// whitespace or of ID 3 or 4, often the block's name; it stays empty if none is found.
-			while (++num < tokens.Count)
+			// whitespace, a line end or an open parenthesis, often the block's name; it stays
+			// empty if none is found.
+			while (++tokenIndex < tokens.Count)
 			{
-				token = tokens[num];
+				token = tokens[tokenIndex];
 				if (token.IsWhitespace)
 				{
 					continue;
 				}
-				ActiproSoftware.SyntaxEditor.Token token2 = token;
-				int iD2 = token2.ID;
-				switch (iD2)
+				switch (token.ID)
 				{
-				case 3:
+				case VBTokens.LineTerminator:
 					continue;
-				case 4:
+				case VBTokens.OpenParenthesis:
 					continue;
 				}
-				text = node.Document.GetTokenText(tokens[num]);
+				blockName = node.Document.GetTokenText(tokens[tokenIndex]);
 				break;
 			}
-			switch (iD)
+			switch (startTokenId)
 			{
 			default:
 				return;
-			case 8:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
+			case VBTokens.FunctionReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒯᓞᓗᓌᓝᓒᓘᓗᒉᓤᒙᓦᒑᒒ"), blockName.Trim());
 				return;
-			case 9:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
+			case VBTokens.PropertyReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒉᓤᒙᓦᒑᒒ"), blockName.Trim());
 				return;
-			case 7:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓞᓋᒉᓤᒙᓦᒑᒒ"), (object)text.Trim());
+			case VBTokens.SubReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓞᓋᒉᓤᒙᓦᒑᒒ"), blockName.Trim());
 				return;
-			case 10:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒬᓕᓊᓜᓜᒉᓤᒙᓦ"), (object)text.Trim());
+			case VBTokens.ClassReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒬᓕᓊᓜᓜᒉᓤᒙᓦ"), blockName.Trim());
 				return;
-			case 11:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒉᓤᒙᓦ"), (object)text.Trim());
+			case VBTokens.InterfaceReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒲᓗᓝᓎᓛᓏᓊᓌᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
-			case 12:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒮᓗᓞᓖᒉᓤᒙᓦ"), (object)text.Trim());
+			case VBTokens.EnumReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒮᓗᓞᓖᒉᓤᒙᓦ"), blockName.Trim());
 				return;
-			case 13:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒉᓤᒙᓦ"), (object)text.Trim());
+			case VBTokens.StructureReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒼᓝᓛᓞᓌᓝᓞᓛᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
-			case 14:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒉᓤᒙᓦ"), (object)text.Trim());
+			case VBTokens.ModuleReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒶᓘᓍᓞᓕᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
-			case 15:
-				node.CollapsedText = string.Format(StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒉᓤᒙᓦ"), (object)text.Trim());
+			case VBTokens.NamespaceReservedWord:
+				node.CollapsedText = string.Format(StringDecoder.Decode("ᒷᓊᓖᓎᓜᓙᓊᓌᓎᒉᓤᒙᓦ"), blockName.Trim());
 				return;
 			}
 		}
-		case 53:
+		case VBTokens.RegionPreProcessorDirectiveStart:
 		{
-			string text2 = string.Empty;
-			// For regions the label is all text up to the token of ID 54; quotes on either end are
-			// removed, and an empty result gets a placeholder label.
-			while (++num < tokens.Count)
+			string regionName = string.Empty;
+			// For regions the label is all text up to the directive's end token; quotes on either
+			// end are removed, and an empty result gets a placeholder label.
+			while (++tokenIndex < tokens.Count)
 			{
-				token = tokens[num];
-				if (token.ID == 54)
+				token = tokens[tokenIndex];
+				if (token.ID == VBTokens.PreProcessorDirectiveEnd)
 				{
 					break;
 				}
-				text2 += node.Document.GetTokenText(tokens[num]);
+				regionName += node.Document.GetTokenText(tokens[tokenIndex]);
 			}
-			text2 = text2.Trim();
-			bool flag = text2.StartsWith(StringDecoder.Decode("ᒋ"));
-			if (flag)
+			regionName = regionName.Trim();
+			if (regionName.StartsWith(StringDecoder.Decode("ᒋ")))
 			{
-				text2 = text2.Substring(1);
+				regionName = regionName.Substring(1);
 			}
-			bool flag2 = text2.EndsWith(StringDecoder.Decode("ᒋ"));
-			if (flag2)
+			if (regionName.EndsWith(StringDecoder.Decode("ᒋ")))
 			{
-				text2 = text2.Substring(0, text2.Length - 1);
+				regionName = regionName.Substring(0, regionName.Length - 1);
 			}
-			bool flag3 = text2.Length == 0;
-			if (flag3)
+			if (regionName.Length == 0)
 			{
-				text2 = StringDecoder.Decode("ᒗᒗᒗ");
+				regionName = StringDecoder.Decode("ᒗᒗᒗ");
 			}
-			node.CollapsedText = text2.Trim();
+			node.CollapsedText = regionName.Trim();
 			break;
 		}
 		}
@@ -709,12 +696,12 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 
 	public void TriggerActivatedProxy(ActiproSoftware.SyntaxEditor.SyntaxEditor syntaxEditor, ActiproSoftware.SyntaxEditor.Trigger trigger)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).TriggerActivated(syntaxEditor, trigger);
+		TriggerActivated(syntaxEditor, trigger);
 	}
 
 	public void PreParseProxy(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.DocumentModification modification)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).PreParse(document, modification);
+		PreParse(document, modification);
 	}
 
 	public void GetTokenOutliningActionProxy(ActiproSoftware.SyntaxEditor.TokenStream tokenStream, ref string outliningKey, ref ActiproSoftware.SyntaxEditor.OutliningNodeAction tokenAction)
@@ -724,12 +711,12 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 
 	public void PostParseProxy(ActiproSoftware.SyntaxEditor.Document document, ActiproSoftware.SyntaxEditor.DocumentModification modification)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).PostParse(document, modification);
+		PostParse(document, modification);
 	}
 
 	public void SetOutliningNodeCollapsedTextProxy(ActiproSoftware.SyntaxEditor.OutliningNode node)
 	{
-		((ActiproSoftware.SyntaxEditor.SemanticParser)this).SetOutliningNodeCollapsedText(node);
+		SetOutliningNodeCollapsedText(node);
 	}
 
 	public ActiproSoftware.SyntaxEditor.SemanticDefaultParser ParentSemanticParser

@@ -7,7 +7,7 @@ using System.Collections;
 /// Represents an ordered list of <see cref="LanguageMapEntry"/> elements that are accessible by key or by index.
 /// </summary>
 [Serializable]
-internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection, IList, ICollection, IEnumerable, ICloneable
+internal partial class KeyedList : ILanguageMapEntryList, ILanguageMapEntryCollection, IList, ICollection, IEnumerable, ICloneable
 {
 	#region KeyedList Fields
 
@@ -234,7 +234,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	/// <summary>
 	/// Gets the values in the list.
 	/// </summary>
-	public virtual IVariableValueCollection Values
+	public virtual ILanguageEntryCollection Values
 	{
 		get { return GetValueList(); }
 	}
@@ -444,7 +444,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	/// <summary>
 	/// Returns an enumerator that iterates through the list.
 	/// </summary>
-	public virtual IVariableEntryEnumerator GetEnumerator()
+	public virtual ILanguageMapEntryEnumerator GetEnumerator()
 	{
 		return new EntryEnumerator(this);
 	}
@@ -477,7 +477,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	/// <summary>
 	/// Gets the values contained within the list.
 	/// </summary>
-	public virtual IVariableValueList GetValueList()
+	public virtual ILanguageEntryList GetValueList()
 	{
 		// The value view is created on first use and then reused, and it reads live from this
 		// list.
@@ -727,7 +727,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	/// Represents the enumerator over the entries of a KeyedList instance.
 	/// </summary>
 	[Serializable]
-	private sealed class EntryEnumerator : IVariableEntryEnumerator, IDictionaryEnumerator, IEnumerator
+	private sealed class EntryEnumerator : ILanguageMapEntryEnumerator, IDictionaryEnumerator, IEnumerator
 	{
 		private readonly KeyedList _collection;
 		private readonly int _version;
@@ -998,7 +998,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	/// Represents the read-only collection of values of a KeyedList instance.
 	/// </summary>
 	[Serializable]
-	public sealed class ValueCollection : IVariableValueList, IVariableValueCollection, IList, ICollection, IEnumerable
+	public sealed class ValueCollection : ILanguageEntryList, ILanguageEntryCollection, IList, ICollection, IEnumerable
 	{
 		private KeyedList _collection;
 
@@ -1084,7 +1084,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 			CopyTo((LanguageEntry[])array, arrayIndex);
 		}
 
-		public IVariableValueEnumerator GetEnumerator()
+		public ILanguageEntryEnumerator GetEnumerator()
 		{
 			return new ValueEnumerator(_collection);
 		}
@@ -1134,7 +1134,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	/// Represents the enumerator over the values of a KeyedList instance.
 	/// </summary>
 	[Serializable]
-	private sealed class ValueEnumerator : IVariableValueEnumerator, IEnumerator
+	private sealed class ValueEnumerator : ILanguageEntryEnumerator, IEnumerator
 	{
 		private readonly KeyedList _collection;
 		private readonly int _version;
@@ -1247,7 +1247,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 			get { return _syncRoot; }
 		}
 
-		public override IVariableValueCollection Values
+		public override ILanguageEntryCollection Values
 		{
 			get { lock (_syncRoot) { return _list.Values; } }
 		}
@@ -1313,7 +1313,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 			lock (_syncRoot) { return _list.GetByKey(key); }
 		}
 
-		public override IVariableEntryEnumerator GetEnumerator()
+		public override ILanguageMapEntryEnumerator GetEnumerator()
 		{
 			// The enumerator is created under the lock, but moving through it later runs outside
 			// the lock and relies on the version check of the wrapped list.
@@ -1330,7 +1330,7 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 			lock (_syncRoot) { return _list.GetKeyList(); }
 		}
 
-		public override IVariableValueList GetValueList()
+		public override ILanguageEntryList GetValueList()
 		{
 			lock (_syncRoot) { return _list.GetValueList(); }
 		}

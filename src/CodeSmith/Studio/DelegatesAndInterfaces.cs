@@ -226,7 +226,7 @@ internal interface IPageNavigator
 	void PageUp();
 	void PageDown();
 }
-internal interface IVariableValueCollection
+internal interface ILanguageEntryCollection
 {
 	int Count
 	{
@@ -241,9 +241,9 @@ internal interface IVariableValueCollection
 		get;
 	}
 	void CopyTo(LanguageEntry[] array, int arrayIndex);
-	IVariableValueEnumerator GetEnumerator();
+	ILanguageEntryEnumerator GetEnumerator();
 }
-internal interface IVariableValueList : IVariableValueCollection
+internal interface ILanguageEntryList : ILanguageEntryCollection
 {
 	bool IsFixedSize
 	{
@@ -269,7 +269,7 @@ internal interface IVariableValueList : IVariableValueCollection
 	void Remove(LanguageEntry value);
 	void RemoveAt(int index);
 }
-internal interface IVariableValueEnumerator
+internal interface ILanguageEntryEnumerator
 {
 	LanguageEntry Current
 	{
@@ -278,7 +278,7 @@ internal interface IVariableValueEnumerator
 	bool MoveNext();
 	void Reset();
 }
-internal interface IVariableEntryCollection
+internal interface ILanguageMapEntryCollection
 {
 	int Count
 	{
@@ -293,9 +293,9 @@ internal interface IVariableEntryCollection
 		get;
 	}
 	void CopyTo(LanguageMapEntry[] array, int arrayIndex);
-	IVariableEntryEnumerator GetEnumerator();
+	ILanguageMapEntryEnumerator GetEnumerator();
 }
-internal interface IVariableDictionary : IVariableEntryCollection
+internal interface ILanguageMap : ILanguageMapEntryCollection
 {
 	bool IsFixedSize
 	{
@@ -318,7 +318,7 @@ internal interface IVariableDictionary : IVariableEntryCollection
 	{
 		get;
 	}
-	IVariableValueCollection Values
+	ILanguageEntryCollection Values
 	{
 		get;
 	}
@@ -330,7 +330,7 @@ internal interface IVariableDictionary : IVariableEntryCollection
 	bool Contains(string key);
 	void Remove(string key);
 }
-internal interface IVariableEntryList : IVariableEntryCollection
+internal interface ILanguageMapEntryList : ILanguageMapEntryCollection
 {
 	bool IsFixedSize
 	{
@@ -353,7 +353,7 @@ internal interface IVariableEntryList : IVariableEntryCollection
 	void Remove(LanguageMapEntry entry);
 	void RemoveAt(int index);
 }
-internal interface IVariableEntryEnumerator
+internal interface ILanguageMapEntryEnumerator
 {
 	LanguageMapEntry Current
 	{

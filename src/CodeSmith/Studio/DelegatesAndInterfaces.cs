@@ -254,7 +254,7 @@ internal interface ILanguageEntryList : ILanguageEntryCollection
 		get;
 	}
 	/// <summary>
-	/// Indexer typed to LanguageEntry, although the interface is named for variable values.
+	/// Typed LanguageEntry indexer that hides any base indexer of the same signature.
 	/// </summary>
 	new LanguageEntry this[int index]
 	{

@@ -248,7 +248,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 	{
 		// The keyword table is built once on first use and shared through LookupTables; keys are
 		// lower-case, matching the ToLower below.
-		if (LookupTables.FieldCache == null)
+		if (LookupTables.VBTypeKeywordSwitch == null)
 		{
 			System.Collections.Hashtable hashtable = new System.Collections.Hashtable(24, 0.5f);
 			hashtable.Add(StringDecoder.Decode("ᓋᓘᓘᓕᓎᓊᓗ"), 0);
@@ -263,7 +263,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			hashtable.Add(StringDecoder.Decode("ᓜᓑᓘᓛᓝ"), 9);
 			hashtable.Add(StringDecoder.Decode("ᓜᓒᓗᓐᓕᓎ"), 10);
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
-			LookupTables.FieldCache = hashtable;
+			LookupTables.VBTypeKeywordSwitch = hashtable;
 		}
 		bool flag = token.ID == 32;
 		if (flag)
@@ -291,7 +291,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			bool flag4 = obj != null;
 			if (flag4)
 			{
-				obj = LookupTables.FieldCache[obj];
+				obj = LookupTables.VBTypeKeywordSwitch[obj];
 				bool flag5 = obj != null;
 				if (flag5)
 				{
@@ -539,7 +539,7 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 	{
 		// Built once and shared, like the table in CreateSemanticData; it maps a keyword type name
 		// to its framework type name.
-		if (LookupTables.EventCache == null)
+		if (LookupTables.VBTypeNameSwitch == null)
 		{
 			System.Collections.Hashtable hashtable = new System.Collections.Hashtable(24, 0.5f);
 			hashtable.Add(StringDecoder.Decode("ᓋᓘᓘᓕᓎᓊᓗ"), 0);
@@ -554,13 +554,13 @@ internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProx
 			hashtable.Add(StringDecoder.Decode("ᓜᓑᓘᓛᓝ"), 9);
 			hashtable.Add(StringDecoder.Decode("ᓜᓒᓗᓐᓕᓎ"), 10);
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
-			LookupTables.EventCache = hashtable;
+			LookupTables.VBTypeNameSwitch = hashtable;
 		}
 		string text = sTypeName.ToLower();
 		object obj = text;
 		if (text != null)
 		{
-			obj = LookupTables.EventCache[obj];
+			obj = LookupTables.VBTypeNameSwitch[obj];
 			if (obj != null)
 			{
 				switch ((int)obj)

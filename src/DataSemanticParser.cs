@@ -34,9 +34,9 @@ internal class DataSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 
 	public override void GetTokenOutliningAction(TokenStream tokenStream, ref string outliningKey, ref OutliningNodeAction tokenAction)
 	{
-		// The table is built once on first use and then shared through LookupTables.MethodCache by
+		// The table is built once on first use and then shared through LookupTables.OutliningActionSwitch by
 		// every instance.
-		if(LookupTables.MethodCache == null)
+		if(LookupTables.OutliningActionSwitch == null)
 		{
 			Hashtable newActionHash = new Hashtable(20,0.5f);
 			newActionHash.Add(StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒬᓘᓖᓖᓎᓗᓝᒼᓝᓊᓛᓝᒽᓘᓔᓎᓗ"),0);
@@ -50,7 +50,7 @@ internal class DataSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 			newActionHash.Add(StringDecoder.Decode("ᒳᒼᓌᓛᓒᓙᓝᓈᒶᓞᓕᓝᓒᒵᓒᓗᓎᒬᓘᓖᓖᓎᓗᓝᒼᓝᓊᓛᓝᒽᓘᓔᓎᓗ"),8);
 			newActionHash.Add(StringDecoder.Decode("ᒳᒼᓌᓛᓒᓙᓝᓈᒶᓞᓕᓝᓒᒵᓒᓗᓎᒬᓘᓖᓖᓎᓗᓝᒮᓗᓍᒽᓘᓔᓎᓗ"),9);
 
-			LookupTables.MethodCache = newActionHash;
+			LookupTables.OutliningActionSwitch = newActionHash;
 		}
 
 		// Look for tokens with outlining keys
@@ -59,7 +59,7 @@ internal class DataSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 		// different languages stay distinct.
 		string key = string.Concat(token.Language.Key,StringDecoder.Decode("ᓈ"),token.Key);
 
-		object action = LookupTables.MethodCache[key];
+		object action = LookupTables.OutliningActionSwitch[key];
 		// Hashtable yields null for a missing key. Tokens not in the table return with
 		// outliningKey and tokenAction unchanged.
 		if(action == null)

@@ -394,7 +394,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 	public ISemanticParseData CreateSemanticData(Token token, Document document)
 	{
 		// The keyword-to-index table is built once and shared through LookupTables.
-		if (LookupTables.PropertyCache == null)
+		if (LookupTables.CSharpTypeKeywordSwitch == null)
 		{
 			Hashtable typeSwitch = new Hashtable(30, 0.5f);
 			typeSwitch.Add("bool", 0);
@@ -413,7 +413,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 			typeSwitch.Add("uint", 13);
 			typeSwitch.Add("ulong", 14);
 			
-			LookupTables.PropertyCache = typeSwitch;
+			LookupTables.CSharpTypeKeywordSwitch = typeSwitch;
 		}
 		
 		if (token.ID == (int)TokenID.Identifier && Context != null)
@@ -427,9 +427,9 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 			case (int)TokenID.PrimitiveType:
 			{
 				string type = document.GetTokenText(token);
-				if (type != null && LookupTables.PropertyCache[type] != null)
+				if (type != null && LookupTables.CSharpTypeKeywordSwitch[type] != null)
 				{
-					switch ((int)LookupTables.PropertyCache[type])
+					switch ((int)LookupTables.CSharpTypeKeywordSwitch[type])
 					{
 						case 0: return new ReflectionParseData(typeof(bool), false);
 						case 1: return new ReflectionParseData(typeof(byte), false);
@@ -589,7 +589,7 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 	/// </summary>
 	private string ConvertToFullType(string type)
 	{
-		if (LookupTables.SettingsCache == null)
+		if (LookupTables.CSharpFullTypeSwitch == null)
 		{
 			Hashtable fullTypeLookupSwitch = new Hashtable(30, 0.5f);
 			fullTypeLookupSwitch.Add("bool", 0);
@@ -608,12 +608,12 @@ internal class EditorSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 			fullTypeLookupSwitch.Add("uint", 13);
 			fullTypeLookupSwitch.Add("ulong", 14);
 			
-			LookupTables.SettingsCache = fullTypeLookupSwitch;
+			LookupTables.CSharpFullTypeSwitch = fullTypeLookupSwitch;
 		}
 		
-		if (type != null && LookupTables.SettingsCache[type] != null)
+		if (type != null && LookupTables.CSharpFullTypeSwitch[type] != null)
 		{
-			switch ((int)LookupTables.SettingsCache[type])
+			switch ((int)LookupTables.CSharpFullTypeSwitch[type])
 			{
 				case 0: return "System.Boolean";
 				case 1: return "System.Byte";

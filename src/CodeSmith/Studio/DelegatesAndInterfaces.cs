@@ -140,11 +140,11 @@ internal class LookupTables {
 	internal static System.Collections.Hashtable TypeCache;
 	internal static System.Collections.Hashtable AssemblyCache;
 	internal static System.Collections.Hashtable ControlCache;
-	internal static System.Collections.Hashtable FieldCache;
-	internal static System.Collections.Hashtable EventCache;
-	internal static System.Collections.Hashtable MethodCache;
-	internal static System.Collections.Hashtable PropertyCache;
-	internal static System.Collections.Hashtable SettingsCache;
+	internal static System.Collections.Hashtable VBTypeKeywordSwitch;
+	internal static System.Collections.Hashtable VBTypeNameSwitch;
+	internal static System.Collections.Hashtable OutliningActionSwitch;
+	internal static System.Collections.Hashtable CSharpTypeKeywordSwitch;
+	internal static System.Collections.Hashtable CSharpFullTypeSwitch;
 }
 internal interface IStringCollection
 {

@@ -41,34 +41,34 @@ namespace CodeSmith.Studio
 		{
 			// create languages and put them in the syntax editors collection,
 			// saving a reference to it for later use
-			SyntaxLanguage _baseLanguage = null;
+			SyntaxLanguage _combinedLanguage = null;
 			// The combined key joins both names with a separator, so the same pair always finds
 			// the same cached entry. Swapping the order of the two names gives a different entry.
 			if (SyntaxLanguageManager.Languages.ContainsKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage))
 			{
-				_baseLanguage = SyntaxLanguageManager.Languages.GetByKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage).Language;
+				_combinedLanguage = SyntaxLanguageManager.Languages.GetByKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage).Language;
 				// Settings are applied again on every cache hit, so colour changes made since the
 				// language was built are picked up.
-				SyntaxLanguageManager.ApplyConfiguration(_baseLanguage);
+				SyntaxLanguageManager.ApplyConfiguration(_combinedLanguage);
 			}
 			else
 			{
 				// Both inputs are loaded with caching off, so each one is a fresh instance.
 				// CreateOverlayLanguage mutates its arguments, and a cached instance would
 				// otherwise gain the template styles and states for every other caller too.
-				_baseLanguage = SyntaxLanguageManager.CreateOverlayLanguage(SyntaxLanguageManager.LoadLanguage(baseLanguage, false), SyntaxLanguageManager.LoadLanguage(overlayLanguage, false));
+				_combinedLanguage = SyntaxLanguageManager.CreateOverlayLanguage(SyntaxLanguageManager.LoadLanguage(baseLanguage, false), SyntaxLanguageManager.LoadLanguage(overlayLanguage, false));
 				// This runs after CreateOverlayLanguage has set the Tag values that
 				// ApplyConfiguration checks. Moving it earlier would apply the plain-language
 				// rules to the combined language.
-				SyntaxLanguageManager.ApplyConfiguration(_baseLanguage);
+				SyntaxLanguageManager.ApplyConfiguration(_combinedLanguage);
 
-				LanguageEntry _record = new LanguageEntry(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage, _baseLanguage);
+				LanguageEntry _record = new LanguageEntry(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage, _combinedLanguage);
 				// Only the returned overlay instance is stored. The modified base instance is
 				// reachable only through the lexical state transitions that point into it.
 				SyntaxLanguageManager.Languages.Add(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage, _record);
 			}
 
-			return _baseLanguage;
+			return _combinedLanguage;
 		}
 		
 		/// <summary>

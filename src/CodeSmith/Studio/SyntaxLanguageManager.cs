@@ -184,9 +184,7 @@ namespace CodeSmith.Studio
 			ISyntaxEditorProxy _definitionParser = (ISyntaxEditorProxy)SyntaxLanguageManager.GetSemanticParser(definitionLanguage);
 			ISyntaxEditorProxy _syntaxParser = (ISyntaxEditorProxy)SyntaxLanguageManager.GetSemanticParser(syntaxLanguage);
 
-			CompositeSemanticParser _parser = new CompositeSemanticParser(_definitionParser, _syntaxParser, overlay);
-			
-			return _parser;
+			return new CompositeSemanticParser(_definitionParser, _syntaxParser, overlay);
 		}
 		
 		/// <summary>

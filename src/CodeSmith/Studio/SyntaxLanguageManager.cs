@@ -611,7 +611,7 @@ namespace CodeSmith.Studio
 		/// </summary>
 		static public string GetLanguagePathByExtension(string extension)
 		{
-			string _designsSubFolder = "Text";
+			string _definitionName = "Text";
 
 			if(extension == null)
 			{
@@ -628,71 +628,71 @@ namespace CodeSmith.Studio
 
 			if (extension == StringDecoder.Decode("ᒗᓌᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒬᒼᓑᓊᓛᓙ");
+				_definitionName = StringDecoder.Decode("ᒬᒼᓑᓊᓛᓙ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓟᓋᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒿᒫᒼᓌᓛᓒᓙᓝ");
+				_definitionName = StringDecoder.Decode("ᒿᒫᒼᓌᓛᓒᓙᓝ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓟᓋ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒿᒫᒭᓘᓝᒷᓎᓝ");
+				_definitionName = StringDecoder.Decode("ᒿᒫᒭᓘᓝᒷᓎᓝ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓓᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒳᒼᓌᓛᓒᓙᓝ");
+				_definitionName = StringDecoder.Decode("ᒳᒼᓌᓛᓒᓙᓝ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓜᓚᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒼᒺᒵ");
+				_definitionName = StringDecoder.Decode("ᒼᒺᒵ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓡᓜᓍ")
 				|| extension == StringDecoder.Decode("ᒗᓡᓜᓕ")
 				|| extension == StringDecoder.Decode("ᒗᓡᓜᓕᓝ")
 				|| extension == StringDecoder.Decode("ᒗᓡᓖᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᓁᒶᒵ");
+				_definitionName = StringDecoder.Decode("ᓁᒶᒵ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓌᓜᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒬᒼᒼ");
+				_definitionName = StringDecoder.Decode("ᒬᒼᒼ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓊᓜᓙᓡ")
 				|| extension == StringDecoder.Decode("ᒗᓊᓜᓙ")
 				|| extension == StringDecoder.Decode("ᒗᓑᓝᓖ")
 				|| extension == StringDecoder.Decode("ᒗᓑᓝᓖᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒱᒽᒶᒵ");
+				_definitionName = StringDecoder.Decode("ᒱᒽᒶᒵ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓒᓗᓒ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒲᒷᒲ");
+				_definitionName = StringDecoder.Decode("ᒲᒷᒲ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓋᓊᓝ")
 				|| extension == StringDecoder.Decode("ᒗᓌᓖᓍ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒫᓊᓝᓌᓑᒯᓒᓕᓎ");
+				_definitionName = StringDecoder.Decode("ᒫᓊᓝᓌᓑᒯᓒᓕᓎ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓙᓑᓙ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒹᒱᒹ");
+				_definitionName = StringDecoder.Decode("ᒹᒱᒹ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓙᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒹᓎᓛᓕ");
+				_definitionName = StringDecoder.Decode("ᒹᓎᓛᓕ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓙᓢ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒹᓢᓝᓑᓘᓗ");
+				_definitionName = StringDecoder.Decode("ᒹᓢᓝᓑᓘᓗ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓓᓊᓟᓊ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒳᓊᓟᓊ");
+				_definitionName = StringDecoder.Decode("ᒳᓊᓟᓊ");
 			}
 
 			// The folder string already ends in a path separator, so plain concatenation is enough
 			// here.
-			return SyntaxLanguageManager.DesignFolder() + _designsSubFolder + StringDecoder.Decode("ᒗᓡᓖᓕ");
+			return SyntaxLanguageManager.DesignFolder() + _definitionName + StringDecoder.Decode("ᒗᓡᓖᓕ");
 		}
 
 		/// <summary>

@@ -308,15 +308,15 @@ namespace CodeSmith.Studio
 		/// </summary>
 		public virtual object Clone()
 		{
-			VariableCollection var = new VariableCollection(_count);
+			VariableCollection clone = new VariableCollection(_count);
 			// The clone gets exactly _count slots and a copy of the element references; the
 			// Variable objects themselves are shared.
-			System.Array.Copy(_array, 0, var._array, 0, _count);
-			var._count = _count;
+			System.Array.Copy(_array, 0, clone._array, 0, _count);
+			clone._count = _count;
 			// Copies the version as well, although enumerators only compare against the collection
 			// they were created from.
-			var._version = _version;
-			return var;
+			clone._version = _version;
+			return clone;
 		}
 
 		/// <summary>

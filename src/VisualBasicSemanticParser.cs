@@ -250,7 +250,7 @@ internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorPr
 	{
 		// The keyword table is built once on first use and shared through LookupTables; keys are
 		// lower-case, matching the ToLower below.
-		if (LookupTables.FieldCache == null)
+		if (LookupTables.VBTypeKeywordSwitch == null)
 		{
 			System.Collections.Hashtable hashtable = new System.Collections.Hashtable(24, 0.5f);
 			hashtable.Add(StringDecoder.Decode("ᓋᓘᓘᓕᓎᓊᓗ"), 0);
@@ -265,7 +265,7 @@ internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorPr
 			hashtable.Add(StringDecoder.Decode("ᓜᓑᓘᓛᓝ"), 9);
 			hashtable.Add(StringDecoder.Decode("ᓜᓒᓗᓐᓕᓎ"), 10);
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
-			LookupTables.FieldCache = hashtable;
+			LookupTables.VBTypeKeywordSwitch = hashtable;
 		}
 		// Identifiers are first resolved against the parse context; only when that gives nothing
 		// do the keyword rules below apply.
@@ -284,7 +284,7 @@ internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorPr
 			string key = document.GetTokenText(token).ToLower();
 			if (key != null)
 			{
-				object keywordIndex = LookupTables.FieldCache[key];
+				object keywordIndex = LookupTables.VBTypeKeywordSwitch[key];
 				if (keywordIndex != null)
 				{
 					switch ((int)keywordIndex)
@@ -531,7 +531,7 @@ internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorPr
 	{
 		// Built once and shared, like the table in CreateSemanticData; it maps a keyword type name
 		// to its framework type name.
-		if (LookupTables.EventCache == null)
+		if (LookupTables.VBTypeNameSwitch == null)
 		{
 			System.Collections.Hashtable hashtable = new System.Collections.Hashtable(24, 0.5f);
 			hashtable.Add(StringDecoder.Decode("ᓋᓘᓘᓕᓎᓊᓗ"), 0);
@@ -546,12 +546,12 @@ internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorPr
 			hashtable.Add(StringDecoder.Decode("ᓜᓑᓘᓛᓝ"), 9);
 			hashtable.Add(StringDecoder.Decode("ᓜᓒᓗᓐᓕᓎ"), 10);
 			hashtable.Add(StringDecoder.Decode("ᓜᓝᓛᓒᓗᓐ"), 11);
-			LookupTables.EventCache = hashtable;
+			LookupTables.VBTypeNameSwitch = hashtable;
 		}
 		string key = sTypeName.ToLower();
 		if (key != null)
 		{
-			object typeIndex = LookupTables.EventCache[key];
+			object typeIndex = LookupTables.VBTypeNameSwitch[key];
 			if (typeIndex != null)
 			{
 				switch ((int)typeIndex)

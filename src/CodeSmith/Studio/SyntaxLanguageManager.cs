@@ -41,34 +41,34 @@ namespace CodeSmith.Studio
 		{
 			// create languages and put them in the syntax editors collection,
 			// saving a reference to it for later use
-			SyntaxLanguage _baseLanguage = null;
+			SyntaxLanguage _combinedLanguage = null;
 			// The combined key joins both names with a separator, so the same pair always finds
 			// the same cached entry. Swapping the order of the two names gives a different entry.
 			if (SyntaxLanguageManager.Languages.ContainsKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage))
 			{
-				_baseLanguage = SyntaxLanguageManager.Languages.GetByKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage).Language;
+				_combinedLanguage = SyntaxLanguageManager.Languages.GetByKey(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage).Language;
 				// Settings are applied again on every cache hit, so colour changes made since the
 				// language was built are picked up.
-				SyntaxLanguageManager.ApplyConfiguration(_baseLanguage);
+				SyntaxLanguageManager.ApplyConfiguration(_combinedLanguage);
 			}
 			else
 			{
 				// Both inputs are loaded with caching off, so each one is a fresh instance.
 				// CreateOverlayLanguage mutates its arguments, and a cached instance would
 				// otherwise gain the template styles and states for every other caller too.
-				_baseLanguage = SyntaxLanguageManager.CreateOverlayLanguage(SyntaxLanguageManager.LoadLanguage(baseLanguage, false), SyntaxLanguageManager.LoadLanguage(overlayLanguage, false));
+				_combinedLanguage = SyntaxLanguageManager.CreateOverlayLanguage(SyntaxLanguageManager.LoadLanguage(baseLanguage, false), SyntaxLanguageManager.LoadLanguage(overlayLanguage, false));
 				// This runs after CreateOverlayLanguage has set the Tag values that
 				// ApplyConfiguration checks. Moving it earlier would apply the plain-language
 				// rules to the combined language.
-				SyntaxLanguageManager.ApplyConfiguration(_baseLanguage);
+				SyntaxLanguageManager.ApplyConfiguration(_combinedLanguage);
 
-				LanguageEntry _record = new LanguageEntry(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage, _baseLanguage);
+				LanguageEntry _record = new LanguageEntry(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage, _combinedLanguage);
 				// Only the returned overlay instance is stored. The modified base instance is
 				// reachable only through the lexical state transitions that point into it.
 				SyntaxLanguageManager.Languages.Add(baseLanguage + StringDecoder.Decode("ᒔ") + overlayLanguage, _record);
 			}
 
-			return _baseLanguage;
+			return _combinedLanguage;
 		}
 		
 		/// <summary>
@@ -184,9 +184,7 @@ namespace CodeSmith.Studio
 			ISyntaxEditorProxy _definitionParser = (ISyntaxEditorProxy)SyntaxLanguageManager.GetSemanticParser(definitionLanguage);
 			ISyntaxEditorProxy _syntaxParser = (ISyntaxEditorProxy)SyntaxLanguageManager.GetSemanticParser(syntaxLanguage);
 
-			CompositeSemanticParser _parser = new CompositeSemanticParser(_definitionParser, _syntaxParser, overlay);
-			
-			return _parser;
+			return new CompositeSemanticParser(_definitionParser, _syntaxParser, overlay);
 		}
 		
 		/// <summary>
@@ -613,7 +611,7 @@ namespace CodeSmith.Studio
 		/// </summary>
 		static public string GetLanguagePathByExtension(string extension)
 		{
-			string _designsSubFolder = "Text";
+			string _definitionName = "Text";
 
 			if(extension == null)
 			{
@@ -630,71 +628,71 @@ namespace CodeSmith.Studio
 
 			if (extension == StringDecoder.Decode("ᒗᓌᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒬᒼᓑᓊᓛᓙ");
+				_definitionName = StringDecoder.Decode("ᒬᒼᓑᓊᓛᓙ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓟᓋᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒿᒫᒼᓌᓛᓒᓙᓝ");
+				_definitionName = StringDecoder.Decode("ᒿᒫᒼᓌᓛᓒᓙᓝ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓟᓋ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒿᒫᒭᓘᓝᒷᓎᓝ");
+				_definitionName = StringDecoder.Decode("ᒿᒫᒭᓘᓝᒷᓎᓝ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓓᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒳᒼᓌᓛᓒᓙᓝ");
+				_definitionName = StringDecoder.Decode("ᒳᒼᓌᓛᓒᓙᓝ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓜᓚᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒼᒺᒵ");
+				_definitionName = StringDecoder.Decode("ᒼᒺᒵ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓡᓜᓍ")
 				|| extension == StringDecoder.Decode("ᒗᓡᓜᓕ")
 				|| extension == StringDecoder.Decode("ᒗᓡᓜᓕᓝ")
 				|| extension == StringDecoder.Decode("ᒗᓡᓖᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᓁᒶᒵ");
+				_definitionName = StringDecoder.Decode("ᓁᒶᒵ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓌᓜᓜ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒬᒼᒼ");
+				_definitionName = StringDecoder.Decode("ᒬᒼᒼ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓊᓜᓙᓡ")
 				|| extension == StringDecoder.Decode("ᒗᓊᓜᓙ")
 				|| extension == StringDecoder.Decode("ᒗᓑᓝᓖ")
 				|| extension == StringDecoder.Decode("ᒗᓑᓝᓖᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒱᒽᒶᒵ");
+				_definitionName = StringDecoder.Decode("ᒱᒽᒶᒵ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓒᓗᓒ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒲᒷᒲ");
+				_definitionName = StringDecoder.Decode("ᒲᒷᒲ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓋᓊᓝ")
 				|| extension == StringDecoder.Decode("ᒗᓌᓖᓍ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒫᓊᓝᓌᓑᒯᓒᓕᓎ");
+				_definitionName = StringDecoder.Decode("ᒫᓊᓝᓌᓑᒯᓒᓕᓎ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓙᓑᓙ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒹᒱᒹ");
+				_definitionName = StringDecoder.Decode("ᒹᒱᒹ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓙᓕ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒹᓎᓛᓕ");
+				_definitionName = StringDecoder.Decode("ᒹᓎᓛᓕ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓙᓢ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒹᓢᓝᓑᓘᓗ");
+				_definitionName = StringDecoder.Decode("ᒹᓢᓝᓑᓘᓗ");
 			}
 			else if (extension == StringDecoder.Decode("ᒗᓓᓊᓟᓊ"))
 			{
-				_designsSubFolder = StringDecoder.Decode("ᒳᓊᓟᓊ");
+				_definitionName = StringDecoder.Decode("ᒳᓊᓟᓊ");
 			}
 
 			// The folder string already ends in a path separator, so plain concatenation is enough
 			// here.
-			return SyntaxLanguageManager.DesignFolder() + _designsSubFolder + StringDecoder.Decode("ᒗᓡᓖᓕ");
+			return SyntaxLanguageManager.DesignFolder() + _definitionName + StringDecoder.Decode("ᒗᓡᓖᓕ");
 		}
 
 		/// <summary>

@@ -243,11 +243,11 @@ abstract class ExplorerTreeNode : System.Windows.Forms.TreeNode {
 	/// Gets or sets a value indicating whether [items refreshed].
 	/// </summary>
 	/// <value><c>true</c> if [items refreshed]; otherwise, <c>false</c>.</value>
-	public bool Database() {
+	public bool ItemsRefreshed() {
 		return itemsRefreshed;
 	}
-	public void SetItemsRefreshed(bool v) {
-		itemsRefreshed = v;
+	public void SetItemsRefreshed(bool refreshed) {
+		itemsRefreshed = refreshed;
 	}
 
 	/// <summary>
@@ -257,8 +257,8 @@ abstract class ExplorerTreeNode : System.Windows.Forms.TreeNode {
 	public bool ChildrenPopulated() {
 		return childrenPopulated;
 	}
-	public void SetChildrenPopulated(bool v) {
-		childrenPopulated = v;
+	public void SetChildrenPopulated(bool populated) {
+		childrenPopulated = populated;
 	}
 
 	/// <summary>
@@ -312,10 +312,9 @@ class ViewsNode : ExplorerTreeNode {
 
 	#region Properties
 	/// <summary>
-	/// This hides the base Database method, which returns the items-refreshed flag. A call through
-	/// an ExplorerTreeNode reference returns that bool, not the schema.
+	/// Gets the database whose views this node lists.
 	/// </summary>
-	public new DatabaseSchema Database() {
+	public DatabaseSchema Database() {
 		return this.database;
 	}
 	#endregion

@@ -17,7 +17,7 @@ internal class StoredProcedureFolderNode : ExplorerTreeNode
 		this.AddPlaceholderNode();
 	}
 
-	public new DatabaseSchema Database
+	public DatabaseSchema Database
 	{
 		get { return database; }
 	}

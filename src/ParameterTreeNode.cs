@@ -16,14 +16,14 @@ internal class ParameterTreeNode : SchemaTreeNodeBase
 		this._parameter = parameter;
 	}
 
-	public ParameterSchema Database
+	public ParameterSchema Parameter
 	{
 		get { return this._parameter; }
 	}
 
 	public override SchemaObjectBase SchemaObject
 	{
-		get { return this.Database; }
+		get { return this.Parameter; }
 	}
 
 	/// <summary>

@@ -16,7 +16,7 @@ internal class ResultColumnNode : SchemaTreeNodeBase
 		this.commandResultColumn = commandResultColumn;
 	}
 	
-	public CommandResultColumnSchema Database()
+	public CommandResultColumnSchema ResultColumn()
 	{
 		return commandResultColumn;
 	}
@@ -25,7 +25,7 @@ internal class ResultColumnNode : SchemaTreeNodeBase
 	{
 		get
 		{
-			return Database();
+			return ResultColumn();
 		}
 	}
 	

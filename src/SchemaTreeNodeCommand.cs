@@ -24,7 +24,7 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
 	/// <summary>
 	/// Gets the command behind this node.
 	/// </summary>
-	public new CommandSchema Database
+	public CommandSchema Command
 	{
 		get
 		{
@@ -39,7 +39,7 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
 	{
 		get
 		{
-			return Database;
+			return Command;
 		}
 	}
 
@@ -53,7 +53,7 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
 
 		// The return-value parameter is left out; only the remaining parameters become child
 		// nodes.
-		ParameterSchemaCollection params1 = new ParameterSchemaCollection(Database.NonReturnValueParameters);
+		ParameterSchemaCollection params1 = new ParameterSchemaCollection(Command.NonReturnValueParameters);
 
 		for (int i = 0; i < params1.Count; i++)
 		{
@@ -64,9 +64,9 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
     // so the parameter nodes remain.
     try
     {
-      if (Database.CommandResults.Count > 0)
+      if (Command.CommandResults.Count > 0)
       {
-        CommandResultColumnSchemaCollection cols = new CommandResultColumnSchemaCollection(Database.CommandResults[0].Columns);
+        CommandResultColumnSchemaCollection cols = new CommandResultColumnSchemaCollection(Command.CommandResults[0].Columns);
 
         for (int i = 0; i < cols.Count; i++)
         {

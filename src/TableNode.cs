@@ -18,7 +18,7 @@ internal class TableNode : SchemaTreeNodeBase {
         this.AddPlaceholderNode();
     }
 
-    public TableSchema Database {
+    public TableSchema Table {
         get {
             return this.table;
         }
@@ -26,7 +26,7 @@ internal class TableNode : SchemaTreeNodeBase {
 
     public override SchemaObjectBase SchemaObject {
         get {
-            return this.Database;
+            return this.Table;
         }
     }
 
@@ -36,7 +36,7 @@ internal class TableNode : SchemaTreeNodeBase {
     /// </summary>
     public override void PopulateNodes() {
         base.Nodes.Clear();
-        ColumnSchemaCollection ba = new ColumnSchemaCollection(this.Database.Columns);
+        ColumnSchemaCollection ba = new ColumnSchemaCollection(this.Table.Columns);
         for(int bb = 0; bb < ba.Count; bb++) {
             base.Nodes.Add(new ColumnTreeNode(ba[bb]));
         }

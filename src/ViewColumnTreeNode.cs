@@ -14,7 +14,7 @@ internal class ViewColumnTreeNode : SchemaTreeNodeBase
 		_viewColumn = viewColumn;
 	}
 
-	public SchemaExplorer.ViewColumnSchema Database
+	public SchemaExplorer.ViewColumnSchema ViewColumn
 	{
 		get
 		{
@@ -26,7 +26,7 @@ internal class ViewColumnTreeNode : SchemaTreeNodeBase
 	{
 		get
 		{
-			return Database;
+			return ViewColumn;
 		}
 	}
 

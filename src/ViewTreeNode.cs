@@ -16,14 +16,14 @@ internal class ViewTreeNode : SchemaTreeNodeBase
 		AddPlaceholderNode();
 	}
 	
-	public ViewSchema Database
+	public ViewSchema View
 	{
 		get { return _view; }
 	}
 	
 	public override SchemaObjectBase SchemaObject
 	{
-		get { return this.Database; }
+		get { return this.View; }
 	}
 	
 	/// <summary>
@@ -34,7 +34,7 @@ internal class ViewTreeNode : SchemaTreeNodeBase
 	{
 		Nodes.Clear();
 
-		ViewColumnSchemaCollection columns = new ViewColumnSchemaCollection(this.Database.Columns);
+		ViewColumnSchemaCollection columns = new ViewColumnSchemaCollection(this.View.Columns);
 		for(int i = 0; i < columns.Count; i++)
 		{
 			Nodes.Add(new ViewColumnTreeNode(columns[i]));

@@ -30,6 +30,6 @@ internal class StoredProcedureFolderNode : ExplorerTreeNode
 		CommandSchemaCollection commands = new CommandSchemaCollection(this.Database.Commands);
 		commands.Sort(new PropertyComparer("Name"));
 		for (int i = 0; i < commands.Count; i++)
-			this.Nodes.Add(new SchemaTreeNodeCommand(commands[i]));
+			this.Nodes.Add(new CommandTreeNode(commands[i]));
 	}
 }

@@ -4,14 +4,14 @@ using System.Windows.Forms;
 /// <summary>
 /// Tree node for a database command.
 /// </summary>
-internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
+internal class CommandTreeNode : SchemaTreeNodeBase
 {
 	private CommandSchema _command;
 	/// <summary>
 	/// HasChildren lets the node show as expandable before PopulateNodes has loaded its parameters
 	/// and columns.
 	/// </summary>
-	public SchemaTreeNodeCommand(CommandSchema command)
+	public CommandTreeNode(CommandSchema command)
 	{
 		Text = command.ToString();
 		ImageIndex = 13;

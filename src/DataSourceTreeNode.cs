@@ -42,7 +42,7 @@ internal class DataSourceTreeNode : SchemaTreeNodeBase
 	{
 		// Cleared first so that repeated calls do not add duplicate children.
 		Nodes.Clear();
-		Nodes.Add(new DatabaseNode(GetDatabaseSchema()));
+		Nodes.Add(new TablesNode(GetDatabaseSchema()));
 		Nodes.Add(new ViewsNode(GetDatabaseSchema()));
 		Nodes.Add(new StoredProcedureFolderNode(GetDatabaseSchema()));
 	}

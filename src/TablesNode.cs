@@ -6,11 +6,11 @@ using System.Windows.Forms;
 /// <summary>
 /// Tree node listing a database's tables; children are built only when the node is first expanded.
 /// </summary>
-internal class DatabaseNode : ExplorerTreeNode
+internal class TablesNode : ExplorerTreeNode
 {
         private DatabaseSchema database;
 
-        public DatabaseNode(DatabaseSchema database)
+        public TablesNode(DatabaseSchema database)
         {
                 this.Text = "Tables";
                 this.ImageIndex = 7;

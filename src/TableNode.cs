@@ -36,9 +36,9 @@ internal class TableNode : SchemaTreeNodeBase {
     /// </summary>
     public override void PopulateNodes() {
         base.Nodes.Clear();
-        ColumnSchemaCollection ba = new ColumnSchemaCollection(this.Table.Columns);
-        for(int bb = 0; bb < ba.Count; bb++) {
-            base.Nodes.Add(new ColumnTreeNode(ba[bb]));
+        ColumnSchemaCollection columns = new ColumnSchemaCollection(this.Table.Columns);
+        for(int i = 0; i < columns.Count; i++) {
+            base.Nodes.Add(new ColumnTreeNode(columns[i]));
         }
     }
 }

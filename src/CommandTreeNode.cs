@@ -8,8 +8,8 @@ internal class CommandTreeNode : SchemaTreeNodeBase
 {
 	private CommandSchema _command;
 	/// <summary>
-	/// HasChildren lets the node show as expandable before PopulateNodes has loaded its parameters
-	/// and columns.
+	/// The placeholder child lets the node show as expandable before PopulateNodes has loaded its
+	/// parameters and columns.
 	/// </summary>
 	public CommandTreeNode(CommandSchema command)
 	{
@@ -53,11 +53,11 @@ internal class CommandTreeNode : SchemaTreeNodeBase
 
 		// The return-value parameter is left out; only the remaining parameters become child
 		// nodes.
-		ParameterSchemaCollection params1 = new ParameterSchemaCollection(Command.NonReturnValueParameters);
+		ParameterSchemaCollection parameters = new ParameterSchemaCollection(Command.NonReturnValueParameters);
 
-		for (int i = 0; i < params1.Count; i++)
+		for (int i = 0; i < parameters.Count; i++)
 		{
-			Nodes.Add(new ParameterTreeNode(params1[i]));
+			Nodes.Add(new ParameterTreeNode(parameters[i]));
 		}
 
     // Only the first result set's columns are shown. Any error while reading results is swallowed,

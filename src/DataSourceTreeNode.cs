@@ -6,7 +6,7 @@ using SchemaExplorer;
 internal class DataSourceTreeNode : SchemaTreeNodeBase
 {
 	private DataSource _dataSource;
-	private DatabaseSchema _dataLibrary;
+	private DatabaseSchema _databaseSchema;
 
 	public DataSourceTreeNode(DataSource dataSource)
 	{
@@ -17,7 +17,7 @@ internal class DataSourceTreeNode : SchemaTreeNodeBase
 
 		_dataSource = dataSource;
 		// The schema is created once and shared by all three child nodes.
-		_dataLibrary = dataSource.CreateInstance();
+		_databaseSchema = dataSource.CreateInstance();
 
 		SetChildrenPopulated(true);
 		PopulateNodes();
@@ -30,7 +30,7 @@ internal class DataSourceTreeNode : SchemaTreeNodeBase
 
 	public DatabaseSchema GetDatabaseSchema()
 	{
-		return _dataLibrary;
+		return _databaseSchema;
 	}
 
 	public override SchemaObjectBase SchemaObject

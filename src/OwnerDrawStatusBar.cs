@@ -79,8 +79,8 @@ internal class OwnerDrawStatusBar : StatusBar {
 					// 12 pixels act as the form's bottom-right resize corner at any height.
 					Point pos = this.FindForm().PointToClient(new Point((int)m.LParam));
 					int x = pos.X;
-					Rectangle clientRectangle = this.Bounds;
-					if(x >= clientRectangle.X + clientRectangle.Width - 12 && x <= clientRectangle.X + clientRectangle.Width) {
+					Rectangle bounds = this.Bounds;
+					if(x >= bounds.X + bounds.Width - 12 && x <= bounds.X + bounds.Width) {
 						m.Result = new IntPtr(0x11); // HTBOTTOMRIGHT
 						return;
 					}

@@ -343,13 +343,13 @@ internal partial class KeyedList : IVariableEntryList, IVariableEntryCollection,
 	public virtual object Clone()
 	{
 		// The clone is sized to Count exactly, so its capacity may be smaller than this list's.
-		KeyedList h = new KeyedList(_count);
-		Array.Copy(_keys, 0, h._keys, 0, _count);
-		Array.Copy(_values, 0, h._values, 0, _count);
-		h._count = _count;
+		KeyedList clone = new KeyedList(_count);
+		Array.Copy(_keys, 0, clone._keys, 0, _count);
+		Array.Copy(_values, 0, clone._values, 0, _count);
+		clone._count = _count;
 		// The clone starts with the same modification count as this list.
-		h._modifications = _modifications;
-		return h;
+		clone._modifications = _modifications;
+		return clone;
 	}
 
 	/// <summary>

@@ -54,8 +54,8 @@ internal class CodeTemplateExplorerPanel : CodeSmith.Gui.CodeTemplateExplorerCon
 			// editor; the comparison is lowercased so case differences still match.
 			if (file.Extension.ToLower() == StringDecoder.Decode("ᒗᓑᓝᓖᓕ") || file.Extension.ToLower() == StringDecoder.Decode("ᒗᓑᓝᓖ"))
 			{
-				BrowserPane editor = this.StudioForm.CreateNewDocument();
-				editor.Navigate(file.FullName);
+				BrowserPane browser = this.StudioForm.CreateNewDocument();
+				browser.Navigate(file.FullName);
 			}
 			else
 			{

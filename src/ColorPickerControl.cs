@@ -26,7 +26,7 @@ internal class ColorPickerControl : Button
 	/// The popup raises this when the user picks a colour; the assignment goes through the setter
 	/// so repainting and ColorChanged happen.
 	/// </summary>
-	private void Color_ValueChanged(object sender, EventArgs e)
+	private void ColorPickerPopup_SelectedColorChanged(object sender, EventArgs e)
 	{
 		Color = _colorPickerPopup.SelectedColor;
 	}
@@ -59,7 +59,7 @@ internal class ColorPickerControl : Button
 		if (_colorPickerPopup == null)
 		{
 			_colorPickerPopup = new StandardColorPickerPopup();
-			_colorPickerPopup.SelectedColorChanged += new EventHandler(Color_ValueChanged);
+			_colorPickerPopup.SelectedColorChanged += new EventHandler(ColorPickerPopup_SelectedColorChanged);
 		}
 
 		// Opens the popup directly below the control's bottom-left corner, in screen coordinates.

@@ -8,7 +8,7 @@ internal class CountStatusPanel : StatusPanelBase
 {
 	private int _line = 1;
 	private int _column = 1;
-	private int _offset = 1;
+	private int _character = 1;
 
 	public CountStatusPanel()
 	{}
@@ -35,10 +35,10 @@ internal class CountStatusPanel : StatusPanelBase
 
 	public int ThirdCount
 	{
-		get { return _offset; }
+		get { return _character; }
 		set
 		{
-		    _offset = value;
+		    _character = value;
 		    RefreshParent();
 		}
 	}
@@ -47,11 +47,11 @@ internal class CountStatusPanel : StatusPanelBase
 	/// Sets all three counts with one repaint, where the separate setters would repaint three
 	/// times.
 	/// </summary>
-	public void SetCounts(int line, int column, int offset)
+	public void SetCounts(int line, int column, int character)
 	{
 		_line = line;
 		_column = column;
-		_offset = offset;
+		_character = character;
 		RefreshParent();
 	}
 

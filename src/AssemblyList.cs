@@ -659,7 +659,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	/// <summary>
 	/// Returns a wrapper that rejects duplicate elements.
 	/// </summary>
-	public static AssemblyList FixedSize(AssemblyList collection)
+	public static AssemblyList Unique(AssemblyList collection)
 	{
 		if (collection == null)
 			throw new ArgumentNullException("collection");
@@ -671,7 +671,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			if (collection.IndexOf(collection[index]) < index)
 				throw new ArgumentException("collection", "CollectionCanNotContainDuplicates");
 		}
-		return (AssemblyList) new AssemblyList.FixedSizeAssemblyList(collection);
+		return (AssemblyList) new AssemblyList.UniqueAssemblyList(collection);
 	}
 
 	private void CheckEnumeratorIndex(int index)
@@ -1279,15 +1279,15 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	}
 
 	/// <summary>
-	/// Despite its name this wrapper enforces uniqueness, not a fixed size; FixedSize checks the
-	/// existing contents for duplicates before wrapping.
+	/// This wrapper enforces uniqueness; Unique checks the existing contents for duplicates before
+	/// wrapping.
 	/// </summary>
 	[Serializable()]
-	private sealed class FixedSizeAssemblyList : AssemblyList
+	private sealed class UniqueAssemblyList : AssemblyList
 	{
 		private AssemblyList list;
 
-		internal FixedSizeAssemblyList(AssemblyList collection)
+		internal UniqueAssemblyList(AssemblyList collection)
 			: base(default(AssemblyList.ConstructorTag))
 		{
 			this.list = collection;
@@ -1414,7 +1414,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		public override object Clone()
 		{
 			// The clone wraps a copy of the list, and the copy is not rechecked for duplicates.
-			return (object) new AssemblyList.FixedSizeAssemblyList((AssemblyList) this.list.Clone());
+			return (object) new AssemblyList.UniqueAssemblyList((AssemblyList) this.list.Clone());
 		}
 
 		public override void CopyTo(System.Reflection.Assembly[] array)

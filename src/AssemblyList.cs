@@ -124,9 +124,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			}
 			else
 			{
-				System.Reflection.Assembly[] objArray = new System.Reflection.Assembly[value];
-				System.Array.Copy((System.Array) this.items, (System.Array) objArray, this.size);
-				this.items = objArray;
+				System.Reflection.Assembly[] newItems = new System.Reflection.Assembly[value];
+				System.Array.Copy((System.Array) this.items, (System.Array) newItems, this.size);
+				this.items = newItems;
 			}
 		}
 	}
@@ -245,10 +245,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// MoveNext, Current or Reset.
 		++this.version;
 		this.items[this.size] = value;
-		int num;
+		int index;
 		// Returns the index of the new element, which is the size before the increment.
-		this.size = (num = this.size) + 1;
-		return num;
+		this.size = (index = this.size) + 1;
+		return index;
 	}
 
 	int IList.Add(object value)
@@ -642,9 +642,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	/// <returns>An array containing <see cref='System.Reflection.Assembly'/> objects.</returns>
 	public virtual System.Reflection.Assembly[] ToArray()
 	{
-		System.Reflection.Assembly[] objArray = new System.Reflection.Assembly[this.size];
-		System.Array.Copy((System.Array) this.items, (System.Array) objArray, this.size);
-		return objArray;
+		System.Reflection.Assembly[] array = new System.Reflection.Assembly[this.size];
+		System.Array.Copy((System.Array) this.items, (System.Array) array, this.size);
+		return array;
 	}
 
 	/// <summary>
@@ -709,10 +709,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// Growth doubles the array, or starts at 16 when it is empty. If doubling is still short,
 		// the exact minimum is used, e.g. 16 slots with 40 needed by AddRange gives 40 rather than
 		// 32.
-		int num = this.items.Length == 0 ? 16 : this.items.Length * 2;
-		if (num < minimum)
-			num = minimum;
-		this.Capacity = num;
+		int newCapacity = this.items.Length == 0 ? 16 : this.items.Length * 2;
+		if (newCapacity < minimum)
+			newCapacity = minimum;
+		this.Capacity = newCapacity;
 	}
 
 	private void ValidateIndex(int index)
@@ -1509,8 +1509,8 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		/// </summary>
 		private void EnsureUniqueAt(int index, System.Reflection.Assembly value)
 		{
-			int num = this.IndexOf(value);
-			if (num >= 0 && num != index)
+			int existingIndex = this.IndexOf(value);
+			if (existingIndex >= 0 && existingIndex != index)
 				throw new NotSupportedException("CollectionIsUnique");
 		}
 	}

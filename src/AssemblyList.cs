@@ -1029,12 +1029,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				System.Reflection.Assembly[] objArray;
 				lock (this.syncRoot)
 				{
-					objArray = this.list.InnerArray;
+					return this.list.InnerArray;
 				}
-				return objArray;
 			}
 		}
 
@@ -1042,12 +1040,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				int capacity;
 				lock (this.syncRoot)
 				{
-					capacity = this.list.Capacity;
+					return this.list.Capacity;
 				}
-				return capacity;
 			}
 			set
 			{
@@ -1060,12 +1056,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				int count;
 				lock (this.syncRoot)
 				{
-					count = this.list.Count;
+					return this.list.Count;
 				}
-				return count;
 			}
 		}
 
@@ -1105,12 +1099,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				System.Reflection.Assembly assembly;
 				lock (this.syncRoot)
 				{
-					assembly = this.list[index];
+					return this.list[index];
 				}
-				return assembly;
 			}
 			set
 			{
@@ -1129,12 +1121,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override int Add(System.Reflection.Assembly value)
 		{
-			int num;
 			lock (this.syncRoot)
 			{
-				num = this.list.Add(value);
+				return this.list.Add(value);
 			}
-			return num;
 		}
 
 		public override void AddRange(AssemblyList collection)
@@ -1151,12 +1141,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override int BinarySearch(System.Reflection.Assembly value)
 		{
-			int num;
 			lock (this.syncRoot)
 			{
-				num = this.list.BinarySearch(value);
+				return this.list.BinarySearch(value);
 			}
-			return num;
 		}
 
 		public override void Clear()
@@ -1187,24 +1175,20 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override IAssemblyEnumerator GetEnumerator()
 		{
-			IAssemblyEnumerator enumerator;
 			lock (this.syncRoot)
 			{
 				// Only creating the enumerator is locked; iterating afterward is not, so callers
 				// must lock SyncRoot themselves while enumerating.
-				enumerator = this.list.GetEnumerator();
+				return this.list.GetEnumerator();
 			}
-			return enumerator;
 		}
 
 		public override int IndexOf(System.Reflection.Assembly value)
 		{
-			int num;
 			lock (this.syncRoot)
 			{
-				num = this.list.IndexOf(value);
+				return this.list.IndexOf(value);
 			}
-			return num;
 		}
 
 		public override void Insert(int index, System.Reflection.Assembly value)
@@ -1263,12 +1247,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override System.Reflection.Assembly[] ToArray()
 		{
-			System.Reflection.Assembly[] objArray;
 			lock (this.syncRoot)
 			{
-				objArray = this.list.ToArray();
+				return this.list.ToArray();
 			}
-			return objArray;
 		}
 
 		public override void TrimToSize()

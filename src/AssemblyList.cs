@@ -49,7 +49,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public AssemblyList(int capacity)
 	{
 		if (capacity < 0)
-			throw new ArgumentOutOfRangeException("capacity", (object) capacity, "InvalidLowerBoundArgument");
+			throw new ArgumentOutOfRangeException("capacity", capacity, "InvalidLowerBoundArgument");
 		this.items = new System.Reflection.Assembly[capacity];
 	}
 
@@ -114,7 +114,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			// Shrinking below the element count would drop stored entries, so it is refused.
 			// TrimToSize relies on this check passing when capacity equals size.
 			if (value < this.size)
-				throw new ArgumentOutOfRangeException("value", (object) value, "InvalidNewCapacity");
+				throw new ArgumentOutOfRangeException("value", value, "InvalidNewCapacity");
 			// A requested capacity of zero yields a fresh 16-slot array, so the backing array is
 			// never left empty by this setter. This is only reachable when the list holds no
 			// elements, since smaller-than-size values throw above.
@@ -125,7 +125,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			else
 			{
 				System.Reflection.Assembly[] newItems = new System.Reflection.Assembly[value];
-				System.Array.Copy((System.Array) this.items, (System.Array) newItems, this.size);
+				System.Array.Copy(this.items, newItems, this.size);
 				this.items = newItems;
 			}
 		}
@@ -209,7 +209,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		get
 		{
-			return (object) this[index];
+			return this[index];
 		}
 		set
 		{
@@ -224,7 +224,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		get
 		{
-			return (object) this;
+			return this;
 		}
 	}
 
@@ -274,7 +274,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		++this.version;
 		// Reads the source's InnerArray, so a wrapper passed in here supplies the array of the
 		// list it wraps. Only the first Count entries are copied.
-		System.Array.Copy((System.Array) collection.InnerArray, 0, (System.Array) this.items, this.size, collection.Count);
+		System.Array.Copy(collection.InnerArray, 0, this.items, this.size, collection.Count);
 		this.size += collection.Count;
 	}
 
@@ -294,7 +294,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		if (this.size + array.Length > this.items.Length)
 			this.EnsureCapacity(this.size + array.Length);
 		++this.version;
-		System.Array.Copy((System.Array) array, 0, (System.Array) this.items, this.size, array.Length);
+		System.Array.Copy(array, 0, this.items, this.size, array.Length);
 		this.size += array.Length;
 	}
 
@@ -322,7 +322,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		if (this.size == 0)
 			return;
 		++this.version;
-		System.Array.Clear((System.Array) this.items, 0, this.size);
+		System.Array.Clear(this.items, 0, this.size);
 		this.size = 0;
 	}
 
@@ -334,12 +334,12 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		// The clone's capacity equals the current element count rather than the source's capacity.
 		AssemblyList list = new AssemblyList(this.size);
-		System.Array.Copy((System.Array) this.items, 0, (System.Array) list.items, 0, this.size);
+		System.Array.Copy(this.items, 0, list.items, 0, this.size);
 		list.size = this.size;
 		// The clone copies the version so that it starts with the same counter value; enumerators
 		// still check the version of the list they were created from.
 		list.version = this.version;
-		return (object) list;
+		return list;
 	}
 
 	/// <summary>
@@ -371,7 +371,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void CopyTo(System.Reflection.Assembly[] array)
 	{
 		this.ValidateCopyTarget(array, 0);
-		System.Array.Copy((System.Array) this.items, (System.Array) array, this.size);
+		System.Array.Copy(this.items, array, this.size);
 	}
 
 	/// <summary>
@@ -383,7 +383,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void CopyTo(System.Reflection.Assembly[] array, int arrayIndex)
 	{
 		this.ValidateCopyTarget(array, arrayIndex);
-		System.Array.Copy((System.Array) this.items, 0, (System.Array) array, arrayIndex, this.size);
+		System.Array.Copy(this.items, 0, array, arrayIndex, this.size);
 	}
 
 	/// <summary>
@@ -404,7 +404,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	/// <seealso cref='IAssemblyEnumerator'/>
 	public virtual IAssemblyEnumerator GetEnumerator()
 	{
-		return (IAssemblyEnumerator) new AssemblyList.AssemblyListEnumerator(this);
+		return new AssemblyList.AssemblyListEnumerator(this);
 	}
 
 	IEnumerator IEnumerable.GetEnumerator()
@@ -443,16 +443,16 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void Insert(int index, System.Reflection.Assembly value)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		// The index may equal size but not exceed it; a gap cannot be left.
 		if (index > this.size)
-			throw new ArgumentOutOfRangeException("index", (object) index, "ValueCanBeAddedOnlyToEnd");
+			throw new ArgumentOutOfRangeException("index", index, "ValueCanBeAddedOnlyToEnd");
 		if (this.size == this.items.Length)
 			this.EnsureCapacity(this.size + 1);
 		++this.version;
 		// The shift is skipped when appending at the end, so index == size behaves like Add.
 		if (index < this.size)
-			System.Array.Copy((System.Array) this.items, index, (System.Array) this.items, index + 1, this.size - index);
+			System.Array.Copy(this.items, index, this.items, index + 1, this.size - index);
 		this.items[index] = value;
 		++this.size;
 	}
@@ -476,7 +476,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		if (collection == null)
 			throw new ArgumentNullException("collection");
-		return (AssemblyList) new AssemblyList.ReadOnlyAssemblyList(collection);
+		return new AssemblyList.ReadOnlyAssemblyList(collection);
 	}
 
 	/// <summary>
@@ -512,10 +512,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// sit after the removed one. For example, removing index 1 from 4 items makes size 3 and
 		// moves 2 elements.
 		if (index < --this.size)
-			System.Array.Copy((System.Array) this.items, index + 1, (System.Array) this.items, index, this.size - index);
+			System.Array.Copy(this.items, index + 1, this.items, index, this.size - index);
 		// The freed tail slot is cleared so the array does not keep a reference to an Assembly
 		// that has already been removed.
-		this.items[this.size] = (System.Reflection.Assembly) null;
+		this.items[this.size] = null;
 	}
 
 	/// <summary>
@@ -527,9 +527,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void RemoveRange(int index, int count)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		if (count < 0)
-			throw new ArgumentOutOfRangeException("count", (object) count, "ArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("count", count, "ArgumentCanNotBeNegative");
 		// A zero count is validated before the early return, so an out-of-range index with count 0
 		// still throws.
 		if (index + count > this.size)
@@ -542,8 +542,8 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// elements. The Clear call then nulls the count vacated slots.
 		this.size -= count;
 		if (index < this.size)
-			System.Array.Copy((System.Array) this.items, index + count, (System.Array) this.items, index, this.size - index);
-		System.Array.Clear((System.Array) this.items, this.size, count);
+			System.Array.Copy(this.items, index + count, this.items, index, this.size - index);
+		System.Array.Clear(this.items, this.size, count);
 	}
 
 	/// <summary>
@@ -566,9 +566,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void Reverse(int index, int count)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		if (count < 0)
-			throw new ArgumentOutOfRangeException("count", (object) count, "ArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("count", count, "ArgumentCanNotBeNegative");
 		if (index + count > this.size)
 			throw new ArgumentException("ArrayIndexPlusCountEqualOrLessCollectionSize");
 		// Ranges of one element or fewer are left untouched and do not bump the version, so
@@ -610,9 +610,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void Sort(int index, int count, System.Collections.IComparer comparer)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		if (count < 0)
-			throw new ArgumentOutOfRangeException("count", (object) count, "ArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("count", count, "ArgumentCanNotBeNegative");
 		if (index + count > this.size)
 			throw new ArgumentException("ArrayIndexPlusCountEqualOrLessCollectionSize");
 		if (count <= 1 || this.size <= 1)
@@ -633,7 +633,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		if (collection == null)
 			throw new ArgumentNullException("collection");
-		return (AssemblyList) new AssemblyList.SynchronizedAssemblyList(collection);
+		return new AssemblyList.SynchronizedAssemblyList(collection);
 	}
 
 	/// <summary>
@@ -643,7 +643,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual System.Reflection.Assembly[] ToArray()
 	{
 		System.Reflection.Assembly[] array = new System.Reflection.Assembly[this.size];
-		System.Array.Copy((System.Array) this.items, (System.Array) array, this.size);
+		System.Array.Copy(this.items, array, this.size);
 		return array;
 	}
 
@@ -671,7 +671,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			if (collection.IndexOf(collection[index]) < index)
 				throw new ArgumentException("collection", "CollectionCanNotContainDuplicates");
 		}
-		return (AssemblyList) new AssemblyList.UniqueAssemblyList(collection);
+		return new AssemblyList.UniqueAssemblyList(collection);
 	}
 
 	private void CheckEnumeratorIndex(int index)
@@ -693,7 +693,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		if (array.Rank > 1)
 			throw new ArgumentException("ArrayMultidimensionalNotSupported", "array");
 		if (arrayIndex < 0)
-			throw new ArgumentOutOfRangeException("arrayIndex", (object) arrayIndex, "ArrayIndexArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("arrayIndex", arrayIndex, "ArrayIndexArgumentCanNotBeNegative");
 		// An arrayIndex equal to the target length throws even when the list is empty, so an empty
 		// list cannot be copied into an empty array.
 		if (arrayIndex >= array.Length)
@@ -718,9 +718,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	private void ValidateIndex(int index)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "ArrayIndexArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("index", index, "ArrayIndexArgumentCanNotBeNegative");
 		if (index >= this.size)
-			throw new ArgumentOutOfRangeException("index", (object) index, "ArrayIndexArgumentOutsideArrayBounds");
+			throw new ArgumentOutOfRangeException("index", index, "ArrayIndexArgumentOutsideArrayBounds");
 	}
 
 	/// <summary>
@@ -765,7 +765,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				return (object) this.Current;
+				return this.Current;
 			}
 		}
 
@@ -926,7 +926,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			// The clone wraps a copy of the underlying list, so it stays read-only but no longer
 			// reflects later changes to the original.
-			return (object) new AssemblyList.ReadOnlyAssemblyList((AssemblyList) this.list.Clone());
+			return new AssemblyList.ReadOnlyAssemblyList((AssemblyList) this.list.Clone());
 		}
 
 		public override void CopyTo(System.Reflection.Assembly[] array)
@@ -1158,7 +1158,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			// The clone gets its own SyncRoot, which is the new underlying copy, so it no longer
 			// shares a lock with the original.
 			lock (this.syncRoot)
-				return (object) new AssemblyList.SynchronizedAssemblyList((AssemblyList) this.list.Clone());
+				return new AssemblyList.SynchronizedAssemblyList((AssemblyList) this.list.Clone());
 		}
 
 		public override void CopyTo(System.Reflection.Assembly[] array)
@@ -1396,7 +1396,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		public override object Clone()
 		{
 			// The clone wraps a copy of the list, and the copy is not rechecked for duplicates.
-			return (object) new AssemblyList.UniqueAssemblyList((AssemblyList) this.list.Clone());
+			return new AssemblyList.UniqueAssemblyList((AssemblyList) this.list.Clone());
 		}
 
 		public override void CopyTo(System.Reflection.Assembly[] array)

@@ -24,7 +24,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
         private System.Windows.Forms.Panel ContentPanel;
         private System.Windows.Forms.ComboBox OutputMode;
         private System.Windows.Forms.TextBox Messages;
-        private System.Windows.Forms.TextBox DocumentMessages;
+        private System.Windows.Forms.TextBox DebugMessages;
         private System.Windows.Forms.TextBox HiddenMessages;
 
         /// <summary>
@@ -40,7 +40,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
 
         private System.ComponentModel.Container components = null;
         private TextBoxWriter pagesWriter = null;
-        private TextBoxWriter documentsWriter = null;
+        private TextBoxWriter debugWriter = null;
         private int outputWindowIndex = -1;
 
         #region Methods
@@ -59,13 +59,13 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 this.InitializeComponent();
                 this.OutputMode.SelectedIndex = 0;
 
-                // Everything written to Debug also goes into the documents view.
-                Debug.Listeners.Add(new TextWriterTraceListener(this.DocumentsWriter));
+                // Everything written to Debug also goes into the debug view.
+                Debug.Listeners.Add(new TextWriterTraceListener(this.DebugWriter));
 
                 // Message 211 is sent to each text box with the same arguments, so all three views
                 // get identical settings.
                 SendMessage(this.Messages.Handle, 211, 1, 10);
-                SendMessage(this.DocumentMessages.Handle, 211, 1, 10);
+                SendMessage(this.DebugMessages.Handle, 211, 1, 10);
                 SendMessage(this.HiddenMessages.Handle, 211, 1, 10);
         }
 
@@ -100,25 +100,25 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 }
         }
 
-        public TextBoxWriter DocumentsWriter
+        public TextBoxWriter DebugWriter
         {
                 get
                 {
-                        if(documentsWriter == null)
-                                documentsWriter = new TextBoxWriter(this.DocumentMessages);
-                        return documentsWriter;
+                        if(debugWriter == null)
+                                debugWriter = new TextBoxWriter(this.DebugMessages);
+                        return debugWriter;
                 }
         }
 
         public void ClearOutputs()
         {
                 this.Messages.Text = string.Empty;
-                this.DocumentMessages.Text = string.Empty;
+                this.DebugMessages.Text = string.Empty;
         }
 
         public void ClearDocumentsOutput()
         {
-                this.DocumentMessages.Text = string.Empty;
+                this.DebugMessages.Text = string.Empty;
         }
 
         protected override void Dispose(bool disposing)
@@ -134,7 +134,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 this.OutputMode = new System.Windows.Forms.ComboBox();
                 this.Messages = new System.Windows.Forms.TextBox();
                 this.HiddenMessages = new System.Windows.Forms.TextBox();
-                this.DocumentMessages = new System.Windows.Forms.TextBox();
+                this.DebugMessages = new System.Windows.Forms.TextBox();
                 this.ContentPanel.SuspendLayout();
                 this.SuspendLayout();
                 // 
@@ -144,7 +144,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 this.ContentPanel.Controls.Add(this.OutputMode);
                 this.ContentPanel.Controls.Add(this.Messages);
                 this.ContentPanel.Controls.Add(this.HiddenMessages);
-                this.ContentPanel.Controls.Add(this.DocumentMessages);
+                this.ContentPanel.Controls.Add(this.DebugMessages);
                 this.ContentPanel.Dock = System.Windows.Forms.DockStyle.Fill;
                 this.ContentPanel.Location = new System.Drawing.Point(0, 0);
                 this.ContentPanel.Name = StringDecoder.Decode("ᓙᓊᓗᓎᓕᒚ");
@@ -163,7 +163,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 this.OutputMode.Name = StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᒼᓘᓞᓛᓌᓎᒬᓘᓖᓋᓘᒫᓘᓡ");
                 this.OutputMode.Size = new System.Drawing.Size(150, 21);
                 this.OutputMode.TabIndex = 7;
-                this.OutputMode.SelectedIndexChanged += new System.EventHandler(this._ComboBox_Click);
+                this.OutputMode.SelectedIndexChanged += new System.EventHandler(this.OutputMode_SelectedIndexChanged);
                 // 
                 // Messages
                 // 
@@ -180,7 +180,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 this.Messages.TabIndex = 6;
                 this.Messages.Text = string.Empty;
                 this.Messages.WordWrap = false;
-                this.Messages.DoubleClick += new System.EventHandler(this.txtBuild_DoubleClick);
+                this.Messages.DoubleClick += new System.EventHandler(this.Messages_DoubleClick);
                 // 
                 // HiddenMessages
                 // 
@@ -198,21 +198,21 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 this.HiddenMessages.Text = string.Empty;
                 this.HiddenMessages.WordWrap = false;
                 // 
-                // DocumentMessages
+                // DebugMessages
                 // 
-                this.DocumentMessages.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-                this.DocumentMessages.BackColor = System.Drawing.SystemColors.Window;
-                this.DocumentMessages.BorderStyle = System.Windows.Forms.BorderStyle.None;
-                this.DocumentMessages.Font = new System.Drawing.Font(StringDecoder.Decode("ᒬᓘᓞᓛᓒᓎᓛᒉᒷᓎᓠ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-                this.DocumentMessages.Location = new System.Drawing.Point(1, 22);
-                this.DocumentMessages.Multiline = true;
-                this.DocumentMessages.Name = StringDecoder.Decode("ᒭᓎᓋᓞᓐᒸᓞᓝᓙᓞᓝᒽᓎᓡᓝᒫᓘᓡ");
-                this.DocumentMessages.ReadOnly = true;
-                this.DocumentMessages.ScrollBars = System.Windows.Forms.ScrollBars.Both;
-                this.DocumentMessages.Size = new System.Drawing.Size(148, 127);
-                this.DocumentMessages.TabIndex = 8;
-                this.DocumentMessages.Text = string.Empty;
-                this.DocumentMessages.WordWrap = false;
+                this.DebugMessages.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+                this.DebugMessages.BackColor = System.Drawing.SystemColors.Window;
+                this.DebugMessages.BorderStyle = System.Windows.Forms.BorderStyle.None;
+                this.DebugMessages.Font = new System.Drawing.Font(StringDecoder.Decode("ᒬᓘᓞᓛᓒᓎᓛᒉᒷᓎᓠ"), 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                this.DebugMessages.Location = new System.Drawing.Point(1, 22);
+                this.DebugMessages.Multiline = true;
+                this.DebugMessages.Name = StringDecoder.Decode("ᒭᓎᓋᓞᓐᒸᓞᓝᓙᓞᓝᒽᓎᓡᓝᒫᓘᓡ");
+                this.DebugMessages.ReadOnly = true;
+                this.DebugMessages.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+                this.DebugMessages.Size = new System.Drawing.Size(148, 127);
+                this.DebugMessages.TabIndex = 8;
+                this.DebugMessages.Text = string.Empty;
+                this.DebugMessages.WordWrap = false;
                 // 
                 // ResultsPanel
                 // 
@@ -228,7 +228,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
         /// When the text has no document match, the whole text is searched for a file, line and
         /// column.
         /// </summary>
-        private void txtBuild_DoubleClick(object sender, EventArgs e)
+        private void Messages_DoubleClick(object sender, EventArgs e)
         {
                 // get the document at the current cursor position
                 int position = this.Messages.SelectionStart;
@@ -301,9 +301,9 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 #endregion
         }
 
-        private void _ComboBox_Click(object sender, System.EventArgs e)
+        private void OutputMode_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-                // Index 0 shows Messages and 1 shows DocumentMessages; the three boxes are
+                // Index 0 shows Messages and 1 shows DebugMessages; the three boxes are
                 // stacked, so the one brought to front is the one seen.
                 switch(this.OutputMode.SelectedIndex)
                 {
@@ -311,7 +311,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                                 this.Messages.BringToFront();
                                 break;
                         case 1:
-                                this.DocumentMessages.BringToFront();
+                                this.DebugMessages.BringToFront();
                                 break;
 
                 }
@@ -324,7 +324,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 ShowPagesTab();
         }
 
-        private void documentsClick(object sender, System.EventArgs e)
+        private void debugClick(object sender, System.EventArgs e)
         {
                 ActivateOutputWindow();
 

@@ -39,7 +39,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
         private readonly string columnGroup = StringDecoder.Decode("ᓌᓘᓕᓞᓖᓗ");
 
         private System.ComponentModel.Container components = null;
-        private TextBoxWriter pagesWriter = null;
+        private TextBoxWriter buildWriter = null;
         private TextBoxWriter debugWriter = null;
         private int outputWindowIndex = -1;
 
@@ -80,23 +80,23 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 set { activeEditor = value; }
         }
 
-        public void ShowPagesTab()
+        public void ShowBuildTab()
         {
                 this.OutputMode.SelectedIndex = 0;
         }
 
-        public void ShowDocumentsTab()
+        public void ShowDebugTab()
         {
                 this.OutputMode.SelectedIndex = 1;
         }
 
-        public TextBoxWriter PagesWriter
+        public TextBoxWriter BuildWriter
         {
                 get
                 {
-                        if(pagesWriter == null)
-                                pagesWriter = new TextBoxWriter(this.Messages);
-                        return pagesWriter;
+                        if(buildWriter == null)
+                                buildWriter = new TextBoxWriter(this.Messages);
+                        return buildWriter;
                 }
         }
 
@@ -116,7 +116,7 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
                 this.DebugMessages.Text = string.Empty;
         }
 
-        public void ClearDocumentsOutput()
+        public void ClearDebugOutput()
         {
                 this.DebugMessages.Text = string.Empty;
         }
@@ -321,14 +321,14 @@ internal class ResultsPanel : System.Windows.Forms.UserControl
         {
                 ActivateOutputWindow();
 
-                ShowPagesTab();
+                ShowBuildTab();
         }
 
         private void debugClick(object sender, System.EventArgs e)
         {
                 ActivateOutputWindow();
 
-                ShowDocumentsTab();
+                ShowDebugTab();
         }
 
         private void ActivateOutputWindow()

@@ -1034,7 +1034,7 @@ namespace CodeSmith.Studio
 			ShowOutputWindow(this, EventArgs.Empty);
 			ResultsPanel output = this.OutputToolWindow.Child as ResultsPanel;
 			if (output != null)
-				output.ShowDocumentsTab();
+				output.ShowDebugTab();
 		}
 		#endregion
 

@@ -480,10 +480,10 @@ namespace CodeSmith.Studio
                             ResultsPanel control = OutputToolWindow.Child as ResultsPanel;
                             
                             if (control != null) {
-                                control.ClearDocumentsOutput();
-                                control.ShowDocumentsTab();
+                                control.ClearDebugOutput();
+                                control.ShowDebugTab();
                                 control.ActiveEditor = (ILineNavigator)GetActiveTemplate();
-                                document.CompilerOutputWriter = control.PagesWriter;    
+                                document.CompilerOutputWriter = control.BuildWriter;    
                             }
 
 
@@ -676,9 +676,9 @@ namespace CodeSmith.Studio
                     if (control != null) {
                         // A build clears all outputs. A run clears only the documents output.
                         control.ClearOutputs();
-                        control.ShowPagesTab();
+                        control.ShowBuildTab();
                         control.ActiveEditor = (ILineNavigator)GetActiveTemplate();
-                        document.CompilerOutputWriter = control.PagesWriter;
+                        document.CompilerOutputWriter = control.BuildWriter;
                     }
 
                     OutputToolWindow.Activate();

@@ -49,7 +49,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public AssemblyList(int capacity)
 	{
 		if (capacity < 0)
-			throw new ArgumentOutOfRangeException("capacity", (object) capacity, "InvalidLowerBoundArgument");
+			throw new ArgumentOutOfRangeException("capacity", capacity, "InvalidLowerBoundArgument");
 		this.items = new System.Reflection.Assembly[capacity];
 	}
 
@@ -114,7 +114,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			// Shrinking below the element count would drop stored entries, so it is refused.
 			// TrimToSize relies on this check passing when capacity equals size.
 			if (value < this.size)
-				throw new ArgumentOutOfRangeException("value", (object) value, "InvalidNewCapacity");
+				throw new ArgumentOutOfRangeException("value", value, "InvalidNewCapacity");
 			// A requested capacity of zero yields a fresh 16-slot array, so the backing array is
 			// never left empty by this setter. This is only reachable when the list holds no
 			// elements, since smaller-than-size values throw above.
@@ -124,9 +124,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			}
 			else
 			{
-				System.Reflection.Assembly[] objArray = new System.Reflection.Assembly[value];
-				System.Array.Copy((System.Array) this.items, (System.Array) objArray, this.size);
-				this.items = objArray;
+				System.Reflection.Assembly[] newItems = new System.Reflection.Assembly[value];
+				System.Array.Copy(this.items, newItems, this.size);
+				this.items = newItems;
 			}
 		}
 	}
@@ -209,7 +209,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		get
 		{
-			return (object) this[index];
+			return this[index];
 		}
 		set
 		{
@@ -224,7 +224,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		get
 		{
-			return (object) this;
+			return this;
 		}
 	}
 
@@ -245,10 +245,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// MoveNext, Current or Reset.
 		++this.version;
 		this.items[this.size] = value;
-		int num;
+		int index;
 		// Returns the index of the new element, which is the size before the increment.
-		this.size = (num = this.size) + 1;
-		return num;
+		this.size = (index = this.size) + 1;
+		return index;
 	}
 
 	int IList.Add(object value)
@@ -274,7 +274,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		++this.version;
 		// Reads the source's InnerArray, so a wrapper passed in here supplies the array of the
 		// list it wraps. Only the first Count entries are copied.
-		System.Array.Copy((System.Array) collection.InnerArray, 0, (System.Array) this.items, this.size, collection.Count);
+		System.Array.Copy(collection.InnerArray, 0, this.items, this.size, collection.Count);
 		this.size += collection.Count;
 	}
 
@@ -294,7 +294,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		if (this.size + array.Length > this.items.Length)
 			this.EnsureCapacity(this.size + array.Length);
 		++this.version;
-		System.Array.Copy((System.Array) array, 0, (System.Array) this.items, this.size, array.Length);
+		System.Array.Copy(array, 0, this.items, this.size, array.Length);
 		this.size += array.Length;
 	}
 
@@ -322,7 +322,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		if (this.size == 0)
 			return;
 		++this.version;
-		System.Array.Clear((System.Array) this.items, 0, this.size);
+		System.Array.Clear(this.items, 0, this.size);
 		this.size = 0;
 	}
 
@@ -334,12 +334,12 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		// The clone's capacity equals the current element count rather than the source's capacity.
 		AssemblyList list = new AssemblyList(this.size);
-		System.Array.Copy((System.Array) this.items, 0, (System.Array) list.items, 0, this.size);
+		System.Array.Copy(this.items, 0, list.items, 0, this.size);
 		list.size = this.size;
 		// The clone copies the version so that it starts with the same counter value; enumerators
 		// still check the version of the list they were created from.
 		list.version = this.version;
-		return (object) list;
+		return list;
 	}
 
 	/// <summary>
@@ -371,7 +371,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void CopyTo(System.Reflection.Assembly[] array)
 	{
 		this.ValidateCopyTarget(array, 0);
-		System.Array.Copy((System.Array) this.items, (System.Array) array, this.size);
+		System.Array.Copy(this.items, array, this.size);
 	}
 
 	/// <summary>
@@ -383,7 +383,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void CopyTo(System.Reflection.Assembly[] array, int arrayIndex)
 	{
 		this.ValidateCopyTarget(array, arrayIndex);
-		System.Array.Copy((System.Array) this.items, 0, (System.Array) array, arrayIndex, this.size);
+		System.Array.Copy(this.items, 0, array, arrayIndex, this.size);
 	}
 
 	/// <summary>
@@ -404,7 +404,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	/// <seealso cref='IAssemblyEnumerator'/>
 	public virtual IAssemblyEnumerator GetEnumerator()
 	{
-		return (IAssemblyEnumerator) new AssemblyList.AssemblyListEnumerator(this);
+		return new AssemblyList.AssemblyListEnumerator(this);
 	}
 
 	IEnumerator IEnumerable.GetEnumerator()
@@ -443,16 +443,16 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void Insert(int index, System.Reflection.Assembly value)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		// The index may equal size but not exceed it; a gap cannot be left.
 		if (index > this.size)
-			throw new ArgumentOutOfRangeException("index", (object) index, "ValueCanBeAddedOnlyToEnd");
+			throw new ArgumentOutOfRangeException("index", index, "ValueCanBeAddedOnlyToEnd");
 		if (this.size == this.items.Length)
 			this.EnsureCapacity(this.size + 1);
 		++this.version;
 		// The shift is skipped when appending at the end, so index == size behaves like Add.
 		if (index < this.size)
-			System.Array.Copy((System.Array) this.items, index, (System.Array) this.items, index + 1, this.size - index);
+			System.Array.Copy(this.items, index, this.items, index + 1, this.size - index);
 		this.items[index] = value;
 		++this.size;
 	}
@@ -476,7 +476,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		if (collection == null)
 			throw new ArgumentNullException("collection");
-		return (AssemblyList) new AssemblyList.ReadOnlyAssemblyList(collection);
+		return new AssemblyList.ReadOnlyAssemblyList(collection);
 	}
 
 	/// <summary>
@@ -512,10 +512,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// sit after the removed one. For example, removing index 1 from 4 items makes size 3 and
 		// moves 2 elements.
 		if (index < --this.size)
-			System.Array.Copy((System.Array) this.items, index + 1, (System.Array) this.items, index, this.size - index);
+			System.Array.Copy(this.items, index + 1, this.items, index, this.size - index);
 		// The freed tail slot is cleared so the array does not keep a reference to an Assembly
 		// that has already been removed.
-		this.items[this.size] = (System.Reflection.Assembly) null;
+		this.items[this.size] = null;
 	}
 
 	/// <summary>
@@ -527,9 +527,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void RemoveRange(int index, int count)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		if (count < 0)
-			throw new ArgumentOutOfRangeException("count", (object) count, "ArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("count", count, "ArgumentCanNotBeNegative");
 		// A zero count is validated before the early return, so an out-of-range index with count 0
 		// still throws.
 		if (index + count > this.size)
@@ -542,8 +542,8 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// elements. The Clear call then nulls the count vacated slots.
 		this.size -= count;
 		if (index < this.size)
-			System.Array.Copy((System.Array) this.items, index + count, (System.Array) this.items, index, this.size - index);
-		System.Array.Clear((System.Array) this.items, this.size, count);
+			System.Array.Copy(this.items, index + count, this.items, index, this.size - index);
+		System.Array.Clear(this.items, this.size, count);
 	}
 
 	/// <summary>
@@ -566,9 +566,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void Reverse(int index, int count)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		if (count < 0)
-			throw new ArgumentOutOfRangeException("count", (object) count, "ArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("count", count, "ArgumentCanNotBeNegative");
 		if (index + count > this.size)
 			throw new ArgumentException("ArrayIndexPlusCountEqualOrLessCollectionSize");
 		// Ranges of one element or fewer are left untouched and do not bump the version, so
@@ -610,9 +610,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	public virtual void Sort(int index, int count, System.Collections.IComparer comparer)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "InvalidArrayIndexArgument");
+			throw new ArgumentOutOfRangeException("index", index, "InvalidArrayIndexArgument");
 		if (count < 0)
-			throw new ArgumentOutOfRangeException("count", (object) count, "ArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("count", count, "ArgumentCanNotBeNegative");
 		if (index + count > this.size)
 			throw new ArgumentException("ArrayIndexPlusCountEqualOrLessCollectionSize");
 		if (count <= 1 || this.size <= 1)
@@ -633,7 +633,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	{
 		if (collection == null)
 			throw new ArgumentNullException("collection");
-		return (AssemblyList) new AssemblyList.SynchronizedAssemblyList(collection);
+		return new AssemblyList.SynchronizedAssemblyList(collection);
 	}
 
 	/// <summary>
@@ -642,9 +642,9 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	/// <returns>An array containing <see cref='System.Reflection.Assembly'/> objects.</returns>
 	public virtual System.Reflection.Assembly[] ToArray()
 	{
-		System.Reflection.Assembly[] objArray = new System.Reflection.Assembly[this.size];
-		System.Array.Copy((System.Array) this.items, (System.Array) objArray, this.size);
-		return objArray;
+		System.Reflection.Assembly[] array = new System.Reflection.Assembly[this.size];
+		System.Array.Copy(this.items, array, this.size);
+		return array;
 	}
 
 	/// <summary>
@@ -659,7 +659,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	/// <summary>
 	/// Returns a wrapper that rejects duplicate elements.
 	/// </summary>
-	public static AssemblyList FixedSize(AssemblyList collection)
+	public static AssemblyList Unique(AssemblyList collection)
 	{
 		if (collection == null)
 			throw new ArgumentNullException("collection");
@@ -671,7 +671,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			if (collection.IndexOf(collection[index]) < index)
 				throw new ArgumentException("collection", "CollectionCanNotContainDuplicates");
 		}
-		return (AssemblyList) new AssemblyList.FixedSizeAssemblyList(collection);
+		return new AssemblyList.UniqueAssemblyList(collection);
 	}
 
 	private void CheckEnumeratorIndex(int index)
@@ -693,7 +693,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		if (array.Rank > 1)
 			throw new ArgumentException("ArrayMultidimensionalNotSupported", "array");
 		if (arrayIndex < 0)
-			throw new ArgumentOutOfRangeException("arrayIndex", (object) arrayIndex, "ArrayIndexArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("arrayIndex", arrayIndex, "ArrayIndexArgumentCanNotBeNegative");
 		// An arrayIndex equal to the target length throws even when the list is empty, so an empty
 		// list cannot be copied into an empty array.
 		if (arrayIndex >= array.Length)
@@ -709,18 +709,18 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		// Growth doubles the array, or starts at 16 when it is empty. If doubling is still short,
 		// the exact minimum is used, e.g. 16 slots with 40 needed by AddRange gives 40 rather than
 		// 32.
-		int num = this.items.Length == 0 ? 16 : this.items.Length * 2;
-		if (num < minimum)
-			num = minimum;
-		this.Capacity = num;
+		int newCapacity = this.items.Length == 0 ? 16 : this.items.Length * 2;
+		if (newCapacity < minimum)
+			newCapacity = minimum;
+		this.Capacity = newCapacity;
 	}
 
 	private void ValidateIndex(int index)
 	{
 		if (index < 0)
-			throw new ArgumentOutOfRangeException("index", (object) index, "ArrayIndexArgumentCanNotBeNegative");
+			throw new ArgumentOutOfRangeException("index", index, "ArrayIndexArgumentCanNotBeNegative");
 		if (index >= this.size)
-			throw new ArgumentOutOfRangeException("index", (object) index, "ArrayIndexArgumentOutsideArrayBounds");
+			throw new ArgumentOutOfRangeException("index", index, "ArrayIndexArgumentOutsideArrayBounds");
 	}
 
 	/// <summary>
@@ -765,7 +765,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				return (object) this.Current;
+				return this.Current;
 			}
 		}
 
@@ -926,7 +926,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			// The clone wraps a copy of the underlying list, so it stays read-only but no longer
 			// reflects later changes to the original.
-			return (object) new AssemblyList.ReadOnlyAssemblyList((AssemblyList) this.list.Clone());
+			return new AssemblyList.ReadOnlyAssemblyList((AssemblyList) this.list.Clone());
 		}
 
 		public override void CopyTo(System.Reflection.Assembly[] array)
@@ -1029,12 +1029,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				System.Reflection.Assembly[] objArray;
 				lock (this.syncRoot)
 				{
-					objArray = this.list.InnerArray;
+					return this.list.InnerArray;
 				}
-				return objArray;
 			}
 		}
 
@@ -1042,12 +1040,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				int capacity;
 				lock (this.syncRoot)
 				{
-					capacity = this.list.Capacity;
+					return this.list.Capacity;
 				}
-				return capacity;
 			}
 			set
 			{
@@ -1060,12 +1056,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				int count;
 				lock (this.syncRoot)
 				{
-					count = this.list.Count;
+					return this.list.Count;
 				}
-				return count;
 			}
 		}
 
@@ -1105,12 +1099,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		{
 			get
 			{
-				System.Reflection.Assembly assembly;
 				lock (this.syncRoot)
 				{
-					assembly = this.list[index];
+					return this.list[index];
 				}
-				return assembly;
 			}
 			set
 			{
@@ -1129,12 +1121,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override int Add(System.Reflection.Assembly value)
 		{
-			int num;
 			lock (this.syncRoot)
 			{
-				num = this.list.Add(value);
+				return this.list.Add(value);
 			}
-			return num;
 		}
 
 		public override void AddRange(AssemblyList collection)
@@ -1151,12 +1141,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override int BinarySearch(System.Reflection.Assembly value)
 		{
-			int num;
 			lock (this.syncRoot)
 			{
-				num = this.list.BinarySearch(value);
+				return this.list.BinarySearch(value);
 			}
-			return num;
 		}
 
 		public override void Clear()
@@ -1170,7 +1158,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 			// The clone gets its own SyncRoot, which is the new underlying copy, so it no longer
 			// shares a lock with the original.
 			lock (this.syncRoot)
-				return (object) new AssemblyList.SynchronizedAssemblyList((AssemblyList) this.list.Clone());
+				return new AssemblyList.SynchronizedAssemblyList((AssemblyList) this.list.Clone());
 		}
 
 		public override void CopyTo(System.Reflection.Assembly[] array)
@@ -1187,24 +1175,20 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override IAssemblyEnumerator GetEnumerator()
 		{
-			IAssemblyEnumerator enumerator;
 			lock (this.syncRoot)
 			{
 				// Only creating the enumerator is locked; iterating afterward is not, so callers
 				// must lock SyncRoot themselves while enumerating.
-				enumerator = this.list.GetEnumerator();
+				return this.list.GetEnumerator();
 			}
-			return enumerator;
 		}
 
 		public override int IndexOf(System.Reflection.Assembly value)
 		{
-			int num;
 			lock (this.syncRoot)
 			{
-				num = this.list.IndexOf(value);
+				return this.list.IndexOf(value);
 			}
-			return num;
 		}
 
 		public override void Insert(int index, System.Reflection.Assembly value)
@@ -1263,12 +1247,10 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 
 		public override System.Reflection.Assembly[] ToArray()
 		{
-			System.Reflection.Assembly[] objArray;
 			lock (this.syncRoot)
 			{
-				objArray = this.list.ToArray();
+				return this.list.ToArray();
 			}
-			return objArray;
 		}
 
 		public override void TrimToSize()
@@ -1279,15 +1261,15 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 	}
 
 	/// <summary>
-	/// Despite its name this wrapper enforces uniqueness, not a fixed size; FixedSize checks the
-	/// existing contents for duplicates before wrapping.
+	/// This wrapper enforces uniqueness; Unique checks the existing contents for duplicates before
+	/// wrapping.
 	/// </summary>
 	[Serializable()]
-	private sealed class FixedSizeAssemblyList : AssemblyList
+	private sealed class UniqueAssemblyList : AssemblyList
 	{
 		private AssemblyList list;
 
-		internal FixedSizeAssemblyList(AssemblyList collection)
+		internal UniqueAssemblyList(AssemblyList collection)
 			: base(default(AssemblyList.ConstructorTag))
 		{
 			this.list = collection;
@@ -1414,7 +1396,7 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		public override object Clone()
 		{
 			// The clone wraps a copy of the list, and the copy is not rechecked for duplicates.
-			return (object) new AssemblyList.FixedSizeAssemblyList((AssemblyList) this.list.Clone());
+			return new AssemblyList.UniqueAssemblyList((AssemblyList) this.list.Clone());
 		}
 
 		public override void CopyTo(System.Reflection.Assembly[] array)
@@ -1509,8 +1491,8 @@ internal partial class AssemblyList : IAssemblyList, IAssemblyCollection, System
 		/// </summary>
 		private void EnsureUniqueAt(int index, System.Reflection.Assembly value)
 		{
-			int num = this.IndexOf(value);
-			if (num >= 0 && num != index)
+			int existingIndex = this.IndexOf(value);
+			if (existingIndex >= 0 && existingIndex != index)
 				throw new NotSupportedException("CollectionIsUnique");
 		}
 	}

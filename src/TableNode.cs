@@ -18,7 +18,7 @@ internal class TableNode : SchemaTreeNodeBase {
         this.AddPlaceholderNode();
     }
 
-    public TableSchema Database {
+    public TableSchema Table {
         get {
             return this.table;
         }
@@ -26,7 +26,7 @@ internal class TableNode : SchemaTreeNodeBase {
 
     public override SchemaObjectBase SchemaObject {
         get {
-            return this.Database;
+            return this.Table;
         }
     }
 
@@ -36,9 +36,9 @@ internal class TableNode : SchemaTreeNodeBase {
     /// </summary>
     public override void PopulateNodes() {
         base.Nodes.Clear();
-        ColumnSchemaCollection ba = new ColumnSchemaCollection(this.Database.Columns);
-        for(int bb = 0; bb < ba.Count; bb++) {
-            base.Nodes.Add(new ColumnTreeNode(ba[bb]));
+        ColumnSchemaCollection columns = new ColumnSchemaCollection(this.Table.Columns);
+        for(int i = 0; i < columns.Count; i++) {
+            base.Nodes.Add(new ColumnTreeNode(columns[i]));
         }
     }
 }

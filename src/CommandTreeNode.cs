@@ -4,14 +4,14 @@ using System.Windows.Forms;
 /// <summary>
 /// Tree node for a database command.
 /// </summary>
-internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
+internal class CommandTreeNode : SchemaTreeNodeBase
 {
 	private CommandSchema _command;
 	/// <summary>
-	/// HasChildren lets the node show as expandable before PopulateNodes has loaded its parameters
-	/// and columns.
+	/// The placeholder child lets the node show as expandable before PopulateNodes has loaded its
+	/// parameters and columns.
 	/// </summary>
-	public SchemaTreeNodeCommand(CommandSchema command)
+	public CommandTreeNode(CommandSchema command)
 	{
 		Text = command.ToString();
 		ImageIndex = 13;
@@ -24,7 +24,7 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
 	/// <summary>
 	/// Gets the command behind this node.
 	/// </summary>
-	public new CommandSchema Database
+	public CommandSchema Command
 	{
 		get
 		{
@@ -39,7 +39,7 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
 	{
 		get
 		{
-			return Database;
+			return Command;
 		}
 	}
 
@@ -53,20 +53,20 @@ internal class SchemaTreeNodeCommand : SchemaTreeNodeBase
 
 		// The return-value parameter is left out; only the remaining parameters become child
 		// nodes.
-		ParameterSchemaCollection params1 = new ParameterSchemaCollection(Database.NonReturnValueParameters);
+		ParameterSchemaCollection parameters = new ParameterSchemaCollection(Command.NonReturnValueParameters);
 
-		for (int i = 0; i < params1.Count; i++)
+		for (int i = 0; i < parameters.Count; i++)
 		{
-			Nodes.Add(new ParameterTreeNode(params1[i]));
+			Nodes.Add(new ParameterTreeNode(parameters[i]));
 		}
 
     // Only the first result set's columns are shown. Any error while reading results is swallowed,
     // so the parameter nodes remain.
     try
     {
-      if (Database.CommandResults.Count > 0)
+      if (Command.CommandResults.Count > 0)
       {
-        CommandResultColumnSchemaCollection cols = new CommandResultColumnSchemaCollection(Database.CommandResults[0].Columns);
+        CommandResultColumnSchemaCollection cols = new CommandResultColumnSchemaCollection(Command.CommandResults[0].Columns);
 
         for (int i = 0; i < cols.Count; i++)
         {

@@ -59,7 +59,7 @@ namespace CodeSmith.Studio
                         ErrorDialog.Show(null, CodeSmith.Studio.Strings.ConfigurationError, GetConfigFile() + Strings.DefaultLoaded, ex.ToString());
                         // Falls back to a fresh instance; the broken file stays on disk until the
                         // next Save overwrites it.
-                        _configuration = GetDefaultCofiguration();
+                        _configuration = GetDefaultConfiguration();
                     }
                     finally
                     {
@@ -69,7 +69,7 @@ namespace CodeSmith.Studio
                 }
                 else
                 {
-                    _configuration = GetDefaultCofiguration();
+                    _configuration = GetDefaultConfiguration();
                 }
             }
 
@@ -80,11 +80,9 @@ namespace CodeSmith.Studio
         /// Returns a new instance holding the field initializers' values; nothing is loaded or
         /// saved here.
         /// </summary>
-        public static Configuration GetDefaultCofiguration()
+        public static Configuration GetDefaultConfiguration()
         {
-            Configuration configuration = new Configuration();
-
-            return configuration;
+            return new Configuration();
         }
 
         private static string GetConfigFile()

@@ -725,7 +725,7 @@ namespace CodeSmith.Studio
 		/// </summary>
 		private void loadDefaultsButton_Click(object sender, System.EventArgs e)
 		{
-			this.SetOptions(CodeSmith.Studio.Configuration.GetDefaultCofiguration());
+			this.SetOptions(CodeSmith.Studio.Configuration.GetDefaultConfiguration());
 		}
 	}
 }

@@ -670,7 +670,7 @@ namespace CodeSmith.Studio
         /// </summary>
         public void AddMRUFile(string filePath)
         {
-            int index = FindFileExists(filePath);
+            int index = IndexOfMRUFile(filePath);
 
             // An existing entry is removed and reinserted so that each path appears only once,
             // keeping the newly supplied casing.
@@ -698,7 +698,7 @@ namespace CodeSmith.Studio
         /// Returns the index of the first case-insensitive match for filePath, or -1 when there is
         /// none.
         /// </summary>
-        private int FindFileExists(string filePath)
+        private int IndexOfMRUFile(string filePath)
         {
             for (int i = 0; i < MostRecentlyUsedFiles.Count; i++)
             {

@@ -210,7 +210,7 @@ namespace Studio.Tests
 			Press(Keys.Q);
 			MenuItem windowMenu = form.Menu.MenuItems[4];
 			Invoke(form, "UpdateMenuState", windowMenu, EventArgs.Empty);
-			MenuItem[] list = windowMenu.MenuItems.Cast<MenuItem>().Where(item => item.GetType().Name == "RecentFileMenuItem2" && item.Visible).ToArray();
+			MenuItem[] list = windowMenu.MenuItems.Cast<MenuItem>().Where(item => item.GetType().Name == "DocumentWindowMenuItem" && item.Visible).ToArray();
 			Assert.Equal(6, list.Length);
 			Assert.True(list[5].Checked);
 			list[0].PerformClick();

@@ -564,7 +564,7 @@ namespace CodeSmith.Studio
 		private void ActivateToolWindow(object sender, EventArgs e)
 		{
 			// Cast the sender object
-			RecentFileMenuItem2 menuItem = sender as RecentFileMenuItem2;
+			DocumentWindowMenuItem menuItem = sender as DocumentWindowMenuItem;
 			if(menuItem != null)
 			{
 				// Activate the associated document

@@ -666,7 +666,7 @@ namespace CodeSmith.Studio
 			UpdateRecentFileItem(8, lastBuiltItem);
 		}
 
-		private void UpdateRecentFileItem(int count, RecentFileMenuItem2 menu)
+		private void UpdateRecentFileItem(int count, DocumentWindowMenuItem menu)
 		{
 			// count is the 1-based position in Documents. Slots past the document count are
 			// hidden, and the active document's slot is checked.

@@ -7,7 +7,7 @@ namespace CodeSmith.Studio
 	/// An entry of the Window menu's list of open documents: its text is the position followed by
 	/// the window's title, and a click activates the window.
 	/// </summary>
-	internal class RecentFileMenuItem2 : MenuItem
+	internal class DocumentWindowMenuItem : MenuItem
 	{
 		private DWDocumentWindow documentWindow = null;
 

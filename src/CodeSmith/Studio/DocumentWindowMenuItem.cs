@@ -11,7 +11,7 @@ namespace CodeSmith.Studio
 	{
 		private DWDocumentWindow documentWindow = null;
 
-		public void SetFilePath(int number, DWDocumentWindow window)
+		public void SetDocumentWindow(int number, DWDocumentWindow window)
 		{
 			this.documentWindow = window;
 			this.Text = "&" + number.ToString() + " " + window.Text;

@@ -675,7 +675,7 @@ namespace CodeSmith.Studio
 				menu.Visible = dockManager.Documents[count-1] != null;
 				if(dockManager.Documents[count-1] != null)
 				{
-					menu.SetFilePath(count, dockManager.Documents[count-1]);
+					menu.SetDocumentWindow(count, dockManager.Documents[count-1]);
 					menu.Checked = dockManager.Documents[count-1] == dockManager.ActiveDocument;
 				}
 			}

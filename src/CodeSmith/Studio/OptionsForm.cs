@@ -46,11 +46,11 @@ namespace CodeSmith.Studio
         private System.Windows.Forms.CheckBox autoListSummariesCheckBox;
         private System.Windows.Forms.Button addFileAssociationsButton;
         private System.Windows.Forms.CheckBox checkFileAssociationsCheckBox;
-        private System.Windows.Forms.CheckBox editCompiledTempOutputCheckBox;
+        private System.Windows.Forms.CheckBox enableCompiledSourceCodeCheckBox;
         private System.Windows.Forms.CheckBox editStandardOutputCheckBox;
         private System.Windows.Forms.Button viewCompilerTraceButton;
-        private System.Windows.Forms.CheckBox displayOnStartupCheckBox;
-        private System.Windows.Forms.CheckBox copySourceCodeCheckBox;
+        private System.Windows.Forms.CheckBox showStartPageOnStartupCheckBox;
+        private System.Windows.Forms.CheckBox displaySplashScreenOnStartupCheckBox;
         private System.Windows.Forms.CheckBox unicodeCheckBox;
 		private CodeSmith.Studio.MainForm m_studio = null;
 		private System.ComponentModel.Container components = null;
@@ -115,10 +115,10 @@ namespace CodeSmith.Studio
 			this.autoListSummariesCheckBox.Checked = config.EnableIntelliPromptSummaries;
 
 			this.editStandardOutputCheckBox.Checked = config.EnableOutputEditing;
-			this.editCompiledTempOutputCheckBox.Checked = config.EnableCompiledSourceCode;
+			this.enableCompiledSourceCodeCheckBox.Checked = config.EnableCompiledSourceCode;
 
-			this.displayOnStartupCheckBox.Checked = config.ShowStartPageOnStartup;
-			this.copySourceCodeCheckBox.Checked = config.DisplaySplashScreenOnStartup;
+			this.showStartPageOnStartupCheckBox.Checked = config.ShowStartPageOnStartup;
+			this.displaySplashScreenOnStartupCheckBox.Checked = config.DisplaySplashScreenOnStartup;
 
 			this.highlightCurrentLineCheckBox.Checked = config.HighlightCurrentLine;
 
@@ -174,10 +174,10 @@ namespace CodeSmith.Studio
 			this.GetMainForm().CurrentConfiguration().EnableIntelliPromptSummaries = this.autoListSummariesCheckBox.Checked;
 
 			this.GetMainForm().CurrentConfiguration().EnableOutputEditing = this.editStandardOutputCheckBox.Checked;
-			this.GetMainForm().CurrentConfiguration().EnableCompiledSourceCode = this.editCompiledTempOutputCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().EnableCompiledSourceCode = this.enableCompiledSourceCodeCheckBox.Checked;
 
-			this.GetMainForm().CurrentConfiguration().ShowStartPageOnStartup = this.displayOnStartupCheckBox.Checked;
-			this.GetMainForm().CurrentConfiguration().DisplaySplashScreenOnStartup = this.copySourceCodeCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().ShowStartPageOnStartup = this.showStartPageOnStartupCheckBox.Checked;
+			this.GetMainForm().CurrentConfiguration().DisplaySplashScreenOnStartup = this.displaySplashScreenOnStartupCheckBox.Checked;
 
 			this.GetMainForm().CurrentConfiguration().HighlightCurrentLine = this.highlightCurrentLineCheckBox.Checked;
 
@@ -228,8 +228,8 @@ namespace CodeSmith.Studio
 			this.fontComboBox = new System.Windows.Forms.ComboBox();
 			this.fontLabel = new System.Windows.Forms.Label();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
-			this.copySourceCodeCheckBox = new System.Windows.Forms.CheckBox();
-			this.displayOnStartupCheckBox = new System.Windows.Forms.CheckBox();
+			this.displaySplashScreenOnStartupCheckBox = new System.Windows.Forms.CheckBox();
+			this.showStartPageOnStartupCheckBox = new System.Windows.Forms.CheckBox();
 			this.viewCompilerTraceButton = new System.Windows.Forms.Button();
 			this.loadDefaultsButton = new System.Windows.Forms.Button();
 			this.checkFileAssociationsCheckBox = new System.Windows.Forms.CheckBox();
@@ -244,7 +244,7 @@ namespace CodeSmith.Studio
 			this.codeBehindOptionsSettingLabel = new System.Windows.Forms.Label();
 			this.closeStartPageCheckBox = new System.Windows.Forms.CheckBox();
 			this.autoSaveOnCompileCheckBox = new System.Windows.Forms.CheckBox();
-			this.editCompiledTempOutputCheckBox = new System.Windows.Forms.CheckBox();
+			this.enableCompiledSourceCodeCheckBox = new System.Windows.Forms.CheckBox();
 			this.unicodeCheckBox = new System.Windows.Forms.CheckBox();
 			this.groupGeneral.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.charsInTabNumericUpDown)).BeginInit();
@@ -469,8 +469,8 @@ namespace CodeSmith.Studio
 			// 
 			// groupBox1
 			// 
-			this.groupBox1.Controls.Add(this.copySourceCodeCheckBox);
-			this.groupBox1.Controls.Add(this.displayOnStartupCheckBox);
+			this.groupBox1.Controls.Add(this.displaySplashScreenOnStartupCheckBox);
+			this.groupBox1.Controls.Add(this.showStartPageOnStartupCheckBox);
 			this.groupBox1.Controls.Add(this.viewCompilerTraceButton);
 			this.groupBox1.Controls.Add(this.loadDefaultsButton);
 			this.groupBox1.Controls.Add(this.checkFileAssociationsCheckBox);
@@ -485,7 +485,7 @@ namespace CodeSmith.Studio
 			this.groupBox1.Controls.Add(this.codeBehindOptionsSettingLabel);
 			this.groupBox1.Controls.Add(this.closeStartPageCheckBox);
 			this.groupBox1.Controls.Add(this.autoSaveOnCompileCheckBox);
-			this.groupBox1.Controls.Add(this.editCompiledTempOutputCheckBox);
+			this.groupBox1.Controls.Add(this.enableCompiledSourceCodeCheckBox);
 			this.groupBox1.Location = new System.Drawing.Point(8, 144);
 			this.groupBox1.Name = StringDecoder.Decode("ᓐᓛᓘᓞᓙᒫᓘᓡᒚ");
 			this.groupBox1.Size = new System.Drawing.Size(572, 163);
@@ -493,21 +493,21 @@ namespace CodeSmith.Studio
 			this.groupBox1.TabStop = false;
 			this.groupBox1.Text = StringDecoder.Decode("ᒸᓝᓑᓎᓛ");
 			// 
-			// copySourceCodeCheckBox
+			// displaySplashScreenOnStartupCheckBox
 			// 
-			this.copySourceCodeCheckBox.Location = new System.Drawing.Point(192, 140);
-			this.copySourceCodeCheckBox.Name = StringDecoder.Decode("ᓍᓒᓜᓙᓕᓊᓢᒼᓙᓕᓊᓜᓑᒼᓌᓛᓎᓎᓗᒸᓗᒼᓝᓊᓛᓝᓞᓙᒬᓑᓎᓌᓔᒫᓘᓡ");
-			this.copySourceCodeCheckBox.Size = new System.Drawing.Size(200, 16);
-			this.copySourceCodeCheckBox.TabIndex = 22;
-			this.copySourceCodeCheckBox.Text = StringDecoder.Decode("ᒭᓒᓜᓙᓕᓊᓢᒉᓜᓙᓕᓊᓜᓑᒉᓜᓌᓛᓎᓎᓗᒉᓘᓗᒉᓜᓝᓊᓛᓝᓞᓙ");
+			this.displaySplashScreenOnStartupCheckBox.Location = new System.Drawing.Point(192, 140);
+			this.displaySplashScreenOnStartupCheckBox.Name = StringDecoder.Decode("ᓍᓒᓜᓙᓕᓊᓢᒼᓙᓕᓊᓜᓑᒼᓌᓛᓎᓎᓗᒸᓗᒼᓝᓊᓛᓝᓞᓙᒬᓑᓎᓌᓔᒫᓘᓡ");
+			this.displaySplashScreenOnStartupCheckBox.Size = new System.Drawing.Size(200, 16);
+			this.displaySplashScreenOnStartupCheckBox.TabIndex = 22;
+			this.displaySplashScreenOnStartupCheckBox.Text = StringDecoder.Decode("ᒭᓒᓜᓙᓕᓊᓢᒉᓜᓙᓕᓊᓜᓑᒉᓜᓌᓛᓎᓎᓗᒉᓘᓗᒉᓜᓝᓊᓛᓝᓞᓙ");
 			// 
-			// displayOnStartupCheckBox
+			// showStartPageOnStartupCheckBox
 			// 
-			this.displayOnStartupCheckBox.Location = new System.Drawing.Point(10, 61);
-			this.displayOnStartupCheckBox.Name = StringDecoder.Decode("ᓜᓑᓘᓠᒼᓝᓊᓛᓝᒹᓊᓐᓎᒸᓗᒼᓝᓊᓛᓝᓞᓙᒬᓑᓎᓌᓔᒫᓘᓡ");
-			this.displayOnStartupCheckBox.Size = new System.Drawing.Size(168, 16);
-			this.displayOnStartupCheckBox.TabIndex = 21;
-			this.displayOnStartupCheckBox.Text = StringDecoder.Decode("ᒼᓑᓘᓠᒉᓜᓝᓊᓛᓝᒉᓙᓊᓐᓎᒉᓊᓝᒉᓜᓝᓊᓛᓝᓞᓙ");
+			this.showStartPageOnStartupCheckBox.Location = new System.Drawing.Point(10, 61);
+			this.showStartPageOnStartupCheckBox.Name = StringDecoder.Decode("ᓜᓑᓘᓠᒼᓝᓊᓛᓝᒹᓊᓐᓎᒸᓗᒼᓝᓊᓛᓝᓞᓙᒬᓑᓎᓌᓔᒫᓘᓡ");
+			this.showStartPageOnStartupCheckBox.Size = new System.Drawing.Size(168, 16);
+			this.showStartPageOnStartupCheckBox.TabIndex = 21;
+			this.showStartPageOnStartupCheckBox.Text = StringDecoder.Decode("ᒼᓑᓘᓠᒉᓜᓝᓊᓛᓝᒉᓙᓊᓐᓎᒉᓊᓝᒉᓜᓝᓊᓛᓝᓞᓙ");
 			// 
 			// viewCompilerTraceButton
 			// 
@@ -626,13 +626,13 @@ namespace CodeSmith.Studio
 			this.autoSaveOnCompileCheckBox.TabIndex = 5;
 			this.autoSaveOnCompileCheckBox.Text = StringDecoder.Decode("ᒪᓞᓝᓘᒉᓜᓊᓟᓎᒉᓘᓗᒉᓌᓘᓖᓙᓒᓕᓎ");
 			// 
-			// editCompiledTempOutputCheckBox
+			// enableCompiledSourceCodeCheckBox
 			// 
-			this.editCompiledTempOutputCheckBox.Location = new System.Drawing.Point(192, 100);
-			this.editCompiledTempOutputCheckBox.Name = StringDecoder.Decode("ᓎᓗᓊᓋᓕᓎᒬᓘᓖᓙᓒᓕᓎᓍᒼᓘᓞᓛᓌᓎᒬᓑᓎᓌᓔᒫᓘᓡ");
-			this.editCompiledTempOutputCheckBox.Size = new System.Drawing.Size(148, 16);
-			this.editCompiledTempOutputCheckBox.TabIndex = 18;
-			this.editCompiledTempOutputCheckBox.Text = StringDecoder.Decode("ᒮᓗᓊᓋᓕᓎᒉᓌᓘᓖᓙᓒᓕᓎᓍᒉᓜᓘᓞᓛᓌᓎ");
+			this.enableCompiledSourceCodeCheckBox.Location = new System.Drawing.Point(192, 100);
+			this.enableCompiledSourceCodeCheckBox.Name = StringDecoder.Decode("ᓎᓗᓊᓋᓕᓎᒬᓘᓖᓙᓒᓕᓎᓍᒼᓘᓞᓛᓌᓎᒬᓑᓎᓌᓔᒫᓘᓡ");
+			this.enableCompiledSourceCodeCheckBox.Size = new System.Drawing.Size(148, 16);
+			this.enableCompiledSourceCodeCheckBox.TabIndex = 18;
+			this.enableCompiledSourceCodeCheckBox.Text = StringDecoder.Decode("ᒮᓗᓊᓋᓕᓎᒉᓌᓘᓖᓙᓒᓕᓎᓍᒉᓜᓘᓞᓛᓌᓎ");
 			// 
 			// unicodeCheckBox
 			// 

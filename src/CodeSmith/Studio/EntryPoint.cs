@@ -64,12 +64,12 @@ namespace CodeSmith.Studio
 
 				if(m_mutex.WaitOne(1, true))
 				{
-					Process p = null;
+					Process currentProcess = null;
 					Process[] processList = null;
 					string assemblyName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
 					try
 					{
-						p = Process.GetCurrentProcess();
+						currentProcess = Process.GetCurrentProcess();
 						processList = Process.GetProcessesByName(assemblyName);
 						 
 					}
@@ -77,12 +77,12 @@ namespace CodeSmith.Studio
 					{
 
 					}
-					if(p != null && processList != null)
+					if(currentProcess != null && processList != null)
 					{
 					
-						foreach(Process os in processList)
+						foreach(Process process in processList)
 						{
-							if (p.Id!=os.Id)
+							if (currentProcess.Id!=process.Id)
 							{
 					
 								Thread.Sleep(1000);

@@ -189,8 +189,6 @@ namespace CodeSmith.Studio
 			// start main UI and pass in remote service
 			if(args.Length > 0 && File.Exists(Path.Combine(Environment.CurrentDirectory, args[0])))
 			{
-				FileInfo file = new FileInfo(args[0]);
-
 				m_form = new MainForm(new FileInfo(Path.Combine(Environment.CurrentDirectory, args[0])));
 				if (remote != null)
 					remote.SetMainForm(m_form);

@@ -64,12 +64,12 @@ namespace CodeSmith.Studio
 
 				if(m_mutex.WaitOne(1, true))
 				{
-					Process p = null;
+					Process currentProcess = null;
 					Process[] processList = null;
 					string assemblyName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
 					try
 					{
-						p = Process.GetCurrentProcess();
+						currentProcess = Process.GetCurrentProcess();
 						processList = Process.GetProcessesByName(assemblyName);
 						 
 					}
@@ -77,12 +77,12 @@ namespace CodeSmith.Studio
 					{
 
 					}
-					if(p != null && processList != null)
+					if(currentProcess != null && processList != null)
 					{
 					
-						foreach(Process os in processList)
+						foreach(Process process in processList)
 						{
-							if (p.Id!=os.Id)
+							if (currentProcess.Id!=process.Id)
 							{
 					
 								Thread.Sleep(1000);
@@ -189,8 +189,6 @@ namespace CodeSmith.Studio
 			// start main UI and pass in remote service
 			if(args.Length > 0 && File.Exists(Path.Combine(Environment.CurrentDirectory, args[0])))
 			{
-				FileInfo file = new FileInfo(args[0]);
-
 				m_form = new MainForm(new FileInfo(Path.Combine(Environment.CurrentDirectory, args[0])));
 				if (remote != null)
 					remote.SetMainForm(m_form);

@@ -666,7 +666,7 @@ namespace CodeSmith.Studio
 			UpdateRecentFileItem(8, lastBuiltItem);
 		}
 
-		private void UpdateRecentFileItem(int count, RecentFileMenuItem2 menu)
+		private void UpdateRecentFileItem(int count, DocumentWindowMenuItem menu)
 		{
 			// count is the 1-based position in Documents. Slots past the document count are
 			// hidden, and the active document's slot is checked.
@@ -675,7 +675,7 @@ namespace CodeSmith.Studio
 				menu.Visible = dockManager.Documents[count-1] != null;
 				if(dockManager.Documents[count-1] != null)
 				{
-					menu.SetFilePath(count, dockManager.Documents[count-1]);
+					menu.SetDocumentWindow(count, dockManager.Documents[count-1]);
 					menu.Checked = dockManager.Documents[count-1] == dockManager.ActiveDocument;
 				}
 			}

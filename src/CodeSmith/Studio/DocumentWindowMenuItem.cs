@@ -7,11 +7,11 @@ namespace CodeSmith.Studio
 	/// An entry of the Window menu's list of open documents: its text is the position followed by
 	/// the window's title, and a click activates the window.
 	/// </summary>
-	internal class RecentFileMenuItem2 : MenuItem
+	internal class DocumentWindowMenuItem : MenuItem
 	{
 		private DWDocumentWindow documentWindow = null;
 
-		public void SetFilePath(int number, DWDocumentWindow window)
+		public void SetDocumentWindow(int number, DWDocumentWindow window)
 		{
 			this.documentWindow = window;
 			this.Text = "&" + number.ToString() + " " + window.Text;

@@ -271,7 +271,7 @@ namespace Studio.Tests
 				"[(]", CSharpTokens.OpenParenthesis, "[)]", CSharpTokens.CloseParenthesis, "\\[", CSharpTokens.OpenSquareBrace, "\\]", CSharpTokens.CloseSquareBrace);
 			Assert.Equal(4, names.Count(name => name.SemanticParseData != null));
 			// VB: the same, with a chain of two names and statements ended by line ends.
-			names = SemanticPass("VisualBasicSemanticParser", "Uri\nnope x\nUri", "Uri",
+			names = SemanticPass("CodeSmithSemanticParser", "Uri\nnope x\nUri", "Uri",
 				"[A-Za-z]+", VBTokens.Identifier, "[ ]+", VBTokens.Whitespace, "\\n", VBTokens.LineTerminator);
 			Assert.Equal(2, names.Count(name => name.SemanticParseData != null));
 			// A template whose first directive has a value with no attribute name before it.

@@ -209,7 +209,7 @@ namespace CodeSmith.Studio
 				|| _key == StringDecoder.Decode("ᓟᓋᒗᓗᓎᓝ")
 				|| _key == StringDecoder.Decode("ᓟᓒᓜᓞᓊᓕᓋᓊᓜᓒᓌ"))
 			{
-				return new VisualBasicSemanticParser();
+				return new CodeSmithSemanticParser();
 			}
 
 			if (_key == StringDecoder.Decode("ᓝᒖᓜᓚᓕ")

@@ -4,11 +4,11 @@ using CodeSmith.Studio;
 /// Semantic parser for VB code: folds blocks and regions, labels folded nodes,
 /// records declared variables and attaches member data to dotted expressions for completion.
 /// </summary>
-internal class VisualBasicSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
+internal class CodeSmithSemanticParser : NamespaceAwareParser, ISyntaxEditorProxy
 {
 	private ActiproSoftware.SyntaxEditor.SemanticDefaultParser _parentSemanticDefaultParser = null;
 
-	public VisualBasicSemanticParser()
+	public CodeSmithSemanticParser()
 	{
 	}
 

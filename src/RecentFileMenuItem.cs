@@ -29,41 +29,41 @@ internal class RecentFileMenuItem : MenuItem {
     }
 
     /// <summary>
-    /// Keeps the trailing path segments that fit within A_1, and prefixes the first segment plus an
-    /// elision mark only if that still fits. A lone last segment longer than A_1 is truncated to
-    /// its first A_1 characters.
+    /// Keeps the trailing path segments that fit within maxLength, and prefixes the first segment plus an
+    /// elision mark only if that still fits. A lone last segment longer than maxLength is truncated to
+    /// its first maxLength characters.
     /// </summary>
-    public static string ShortenPath(string A_0, int A_1) {
-        if(A_0.Length <= A_1) {
-            return A_0;
+    public static string ShortenPath(string path, int maxLength) {
+        if(path.Length <= maxLength) {
+            return path;
         }
-        char[] ba = new char[] { '\\' };
-        string[] bb = A_0.Split(ba);
-        StringBuilder bc = new StringBuilder();
-        int bd = bc.Length;
+        char[] separators = new char[] { '\\' };
+        string[] segments = path.Split(separators);
+        StringBuilder shortened = new StringBuilder();
+        int length = shortened.Length;
         // Room reserved for the first segment plus three elision characters; it is counted once,
         // the first time it fits.
-        int be = bb[0].Length + 3;
-        bool bf = false;
-        for(int bi = bb.Length - 1; bi > 0; bi--) {
-            string bg = '\\' + bb[bi];
-            int bh = bg.Length;
-            if(bd + bh > A_1) {
+        int headLength = segments[0].Length + 3;
+        bool headAdded = false;
+        for(int i = segments.Length - 1; i > 0; i--) {
+            string segment = '\\' + segments[i];
+            int segmentLength = segment.Length;
+            if(length + segmentLength > maxLength) {
                 break;
             }
-            bc.Insert(0, bg);
-            bd += bh;
-            if(!bf && (bd + be <= A_1)) {
-                bf = true;
-                bd += be;
+            shortened.Insert(0, segment);
+            length += segmentLength;
+            if(!headAdded && (length + headLength <= maxLength)) {
+                headAdded = true;
+                length += headLength;
             }
         }
-        if(bc.Length == 0) {
-            return bb[bb.Length - 1].Substring(0, A_1);
+        if(shortened.Length == 0) {
+            return segments[segments.Length - 1].Substring(0, maxLength);
         }
-        if(bf) {
-            bc.Insert(0, bb[0] + StringDecoder.Decode("ᓅᒗᒗᒗ"));
+        if(headAdded) {
+            shortened.Insert(0, segments[0] + StringDecoder.Decode("ᓅᒗᒗᒗ"));
         }
-        return bc.ToString();
+        return shortened.ToString();
     }
 }

@@ -63,7 +63,7 @@ internal class BrowserPane : UserControl
 	/// This flag also tells the pane whether to intercept local file links. While the navigation
 	/// bar is shown, links are left to the browser.
 	/// </summary>
-	private bool _currPage = true;
+	private bool _showNavigation = true;
 	/// <summary>
 	/// This stays false until the first navigation completes. Because of this, the first page never
 	/// enables Back and is never intercepted.
@@ -113,13 +113,13 @@ internal class BrowserPane : UserControl
 
 	public bool GetShowNavigation()
 	{
-		return _currPage;
+		return _showNavigation;
 	}
 
 	public void SetShowNavigation(bool value)
 	{
-		_currPage = value;
-		_pnlNavigation.Visible = _currPage;
+		_showNavigation = value;
+		_pnlNavigation.Visible = _showNavigation;
 	}
 
 	public MainForm GetMainForm()
@@ -359,14 +359,14 @@ internal class BrowserPane : UserControl
 		string url = (string)e.uRL;
 		string file = string.Empty;
 
-		if (_complete && !_currPage && url.IndexOf(StringDecoder.Decode("ᒣᒘᒘ")) == -1)
+		if (_complete && !_showNavigation && url.IndexOf(StringDecoder.Decode("ᒣᒘᒘ")) == -1)
 		{
 			file = url;
 			if (file.EndsWith("/"))
 				file = file.Substring(0, file.Length - 1);
 		}
 		
-		if (_complete && !_currPage && url.ToLower().StartsWith(StringDecoder.Decode("ᓏᓒᓕᓎᒣᒘᒘ")))
+		if (_complete && !_showNavigation && url.ToLower().StartsWith(StringDecoder.Decode("ᓏᓒᓕᓎᒣᒘᒘ")))
 		{
 			// Dropping 7 characters removes the scheme prefix, for example a 12-character link
 			// becomes the 5-character path.
@@ -412,9 +412,9 @@ internal class BrowserPane : UserControl
 
 	private void _webBrowser_NewWindow2(object sender, DWebBrowserEvents2_NewWindow2Event e)
 	{
-		BrowserPane form = GetMainForm().CreateNewDocument();
+		BrowserPane pane = GetMainForm().CreateNewDocument();
 		// The new window is hosted in a fresh pane rather than an external browser window.
-		e.ppDisp = form.browser.Application;
+		e.ppDisp = pane.browser.Application;
 	}
 
 	private void _this_Resize(object sender, EventArgs e)

@@ -34,8 +34,8 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 	private System.Windows.Forms.Label languageLabel;
 	private System.Windows.Forms.CheckBox underlineCheckBox;
 	private TextStylePreview sampleTextPreview;
-	private System.Windows.Forms.Label guideLabel;
-	private ColorPickerControl designTimeExpressionPicker;
+	private System.Windows.Forms.Label languageBackColorLabel;
+	private ColorPickerControl languageBackColorPicker;
 	private System.Windows.Forms.Label codeLabel;
 	private ColorPickerControl codeColor;
 	private System.ComponentModel.Container components = null;
@@ -49,7 +49,7 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 
 		_activeSyntaxEditor = editor;
 
-		ArrayList docImageLanguages = new ArrayList();
+		ArrayList languages = new ArrayList();
 		ArrayList languageKeys = new ArrayList();
 		ArrayList backgroundColors = new ArrayList();
 
@@ -58,7 +58,7 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 		// The document's own language is always entry 0, so the combo box index, _languages,
 		// _backgroundColors and _languageStyles share one index.
 		languageKeys.Add(editor.Document.Language.Key);
-		docImageLanguages.Add(editor.Document.Language);
+		languages.Add(editor.Document.Language);
 		backgroundColors.Add(editor.Document.Language.BackColor);
 
 		// Add all child languages
@@ -71,13 +71,13 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 			if (!languageKeys.Contains(language.Key))
 			{
 				languageKeys.Add(language.Key);
-				docImageLanguages.Add(language);
+				languages.Add(language);
 				backgroundColors.Add(language.BackColor);
 			}
 		}
 
 		// Convert to right types
-		_languages = (ActiproSoftware.SyntaxEditor.SyntaxLanguage[])docImageLanguages.ToArray(typeof(ActiproSoftware.SyntaxEditor.SyntaxLanguage));
+		_languages = (ActiproSoftware.SyntaxEditor.SyntaxLanguage[])languages.ToArray(typeof(ActiproSoftware.SyntaxEditor.SyntaxLanguage));
 		_backgroundColors = (Color[])backgroundColors.ToArray(typeof(Color));
 
 		// Create an array for all styles of all available languages
@@ -150,8 +150,8 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 		this.languageComboBox = new System.Windows.Forms.ComboBox();
 		this.languageLabel = new System.Windows.Forms.Label();
 		this.underlineCheckBox = new System.Windows.Forms.CheckBox();
-		this.guideLabel = new System.Windows.Forms.Label();
-		this.designTimeExpressionPicker = new ColorPickerControl();
+		this.languageBackColorLabel = new System.Windows.Forms.Label();
+		this.languageBackColorPicker = new ColorPickerControl();
 		this.codeLabel = new System.Windows.Forms.Label();
 		this.codeColor = new ColorPickerControl();
 		this.SuspendLayout();
@@ -285,24 +285,24 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 		this.underlineCheckBox.Text = "Underline";
 		this.underlineCheckBox.CheckedChanged += new System.EventHandler(this.underlineCheckBox_CheckedChanged);
 		// 
-		// guideLabel
+		// languageBackColorLabel
 		// 
-		this.guideLabel.AutoSize = true;
-		this.guideLabel.Location = new System.Drawing.Point(220, 80);
-		this.guideLabel.Name = StringDecoder.Decode("ᓕᓊᓋᓎᓕᒚ");
-		this.guideLabel.Size = new System.Drawing.Size(120, 16);
-		this.guideLabel.TabIndex = 17;
-		this.guideLabel.Text = StringDecoder.Decode("ᒵᓊᓗᓐᓞᓊᓐᓎᒉᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒣ");
+		this.languageBackColorLabel.AutoSize = true;
+		this.languageBackColorLabel.Location = new System.Drawing.Point(220, 80);
+		this.languageBackColorLabel.Name = StringDecoder.Decode("ᓕᓊᓋᓎᓕᒚ");
+		this.languageBackColorLabel.Size = new System.Drawing.Size(120, 16);
+		this.languageBackColorLabel.TabIndex = 17;
+		this.languageBackColorLabel.Text = StringDecoder.Decode("ᒵᓊᓗᓐᓞᓊᓐᓎᒉᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒣ");
 		// 
-		// designTimeExpressionPicker
+		// languageBackColorPicker
 		// 
-		this.designTimeExpressionPicker.BackColor = System.Drawing.SystemColors.Window;
-		this.designTimeExpressionPicker.Color = System.Drawing.Color.IndianRed;
-		this.designTimeExpressionPicker.Location = new System.Drawing.Point(220, 96);
-		this.designTimeExpressionPicker.Name = StringDecoder.Decode("ᓕᓊᓗᓐᓞᓊᓐᓎᒫᓊᓌᓔᒬᓘᓕᓘᓛᒫᓞᓝᓝᓘᓗ");
-		this.designTimeExpressionPicker.Size = new System.Drawing.Size(112, 21);
-		this.designTimeExpressionPicker.TabIndex = 3;
-		this.designTimeExpressionPicker.ColorChanged += new System.EventHandler(this.designTimeExpressionPicker_ColorChanged);
+		this.languageBackColorPicker.BackColor = System.Drawing.SystemColors.Window;
+		this.languageBackColorPicker.Color = System.Drawing.Color.IndianRed;
+		this.languageBackColorPicker.Location = new System.Drawing.Point(220, 96);
+		this.languageBackColorPicker.Name = StringDecoder.Decode("ᓕᓊᓗᓐᓞᓊᓐᓎᒫᓊᓌᓔᒬᓘᓕᓘᓛᒫᓞᓝᓝᓘᓗ");
+		this.languageBackColorPicker.Size = new System.Drawing.Size(112, 21);
+		this.languageBackColorPicker.TabIndex = 3;
+		this.languageBackColorPicker.ColorChanged += new System.EventHandler(this.languageBackColorPicker_ColorChanged);
 		// 
 		// codeLabel
 		// 
@@ -330,8 +330,8 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 		this.ClientSize = new System.Drawing.Size(343, 340);
 		this.Controls.Add(this.codeLabel);
 		this.Controls.Add(this.codeColor);
-		this.Controls.Add(this.guideLabel);
-		this.Controls.Add(this.designTimeExpressionPicker);
+		this.Controls.Add(this.languageBackColorLabel);
+		this.Controls.Add(this.languageBackColorPicker);
 		this.Controls.Add(this.underlineCheckBox);
 		this.Controls.Add(this.languageLabel);
 		this.Controls.Add(this.styleLabel);
@@ -384,7 +384,7 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 
 		// Setting the picker fires its ColorChanged and writes the same value back into
 		// _backgroundColors, which does no harm.
-		this.designTimeExpressionPicker.Color = _backgroundColors[this.languageComboBox.SelectedIndex];
+		this.languageBackColorPicker.Color = _backgroundColors[this.languageComboBox.SelectedIndex];
 
 		// Select the first item in the list box
 		this.styleListBox.SelectedIndex = 0;
@@ -478,10 +478,10 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 		_isUpdatingControls = false;
 	}
 
-	private void designTimeExpressionPicker_ColorChanged(object sender, EventArgs e)
+	private void languageBackColorPicker_ColorChanged(object sender, EventArgs e)
 	{
 		// Only the background colour of the language selected in the combo box is changed.
-		this._backgroundColors[this.languageComboBox.SelectedIndex] = this.designTimeExpressionPicker.Color;
+		this._backgroundColors[this.languageComboBox.SelectedIndex] = this.languageBackColorPicker.Color;
 	}
 
 	private void backColorColorPicker_ColorChanged(object sender, EventArgs e)

@@ -197,7 +197,7 @@ namespace Studio.Tests
 					picker.GetType().GetProperty("Color").SetValue(picker, Color.FromArgb(18, 52, 86), null);
 					CheckBox bold = (CheckBox)MainWindow.GetField(styles, "boldCheckBox");
 					bold.Checked = !bold.Checked;
-					picker = MainWindow.GetField(styles, "designTimeExpressionPicker");
+					picker = MainWindow.GetField(styles, "languageBackColorPicker");
 					picker.GetType().GetProperty("Color").SetValue(picker, Color.Empty, null);
 					((Button)styles.AcceptButton).PerformClick();
 				});

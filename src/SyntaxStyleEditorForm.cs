@@ -473,7 +473,7 @@ internal class SyntaxStyleEditorForm : System.Windows.Forms.Form
 		// own background.
 		this.sampleTextPreview.BackColor = (_lastHighlightingStyle.BackColor == Color.Empty ? this._activeSyntaxEditor.BackColor : _lastHighlightingStyle.BackColor);
 		this.sampleTextPreview.ForeColor = _lastHighlightingStyle.ForeColor;
-		this.sampleTextPreview.Font = (Font)(this._activeSyntaxEditor.GetFont(_lastHighlightingStyle));
+		this.sampleTextPreview.Font = this._activeSyntaxEditor.GetFont(_lastHighlightingStyle);
 		this.sampleTextPreview.ResumePainting();
 		_isUpdatingControls = false;
 	}

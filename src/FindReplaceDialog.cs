@@ -11,7 +11,7 @@ using ActiproSoftware.WinUICore;
 /// </summary>
 class FindReplaceDialog : System.Windows.Forms.Form {
 	private MainForm mainForm;
-	IEditorHost editor;
+	IEditorHost editorHost;
 	private FindReplaceOptions findOptions;
 	private System.Windows.Forms.TextBox findTextBox;
 	private System.Windows.Forms.Button findNextButton;
@@ -41,14 +41,14 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 	/// The dialog needs an editor that already has a document and a selected view, because the
 	/// constructor reads both right away.
 	/// </summary>
-	public FindReplaceDialog(MainForm owner, IEditorHost editor, FindReplaceOptions options) {
+	public FindReplaceDialog(MainForm owner, IEditorHost editorHost, FindReplaceOptions options) {
 		//
 		// Required for Windows Form Designer support
 		//
 		InitializeComponent();
 
 		this.mainForm = owner;
-		this.editor = editor;
+		this.editorHost = editorHost;
 		this.findOptions = options;
 		this.Owner = owner;
 
@@ -86,10 +86,10 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// only when the active editor is not an IEditorHost.
 		get {
 			if (mainForm.GetActiveDocument() is IEditorHost) {
-				editor = (IEditorHost)mainForm.GetActiveDocument();
+				editorHost = (IEditorHost)mainForm.GetActiveDocument();
 			}
 
-			return editor.Editor;
+			return editorHost.Editor;
 		}
 	}
 
@@ -100,8 +100,8 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// Brings the searched editor's document to the front after a search. It looks up the index
 		// of the stored host, which the Editor property may have just replaced with the active
 		// editor.
-		if ((mainForm.GetDocumentManager().ActiveDocument != null) && (mainForm.GetDocumentManager().ActiveDocument.Child != editor)) {
-			int index = mainForm.IndexOfDocument(editor);
+		if ((mainForm.GetDocumentManager().ActiveDocument != null) && (mainForm.GetDocumentManager().ActiveDocument.Child != editorHost)) {
+			int index = mainForm.IndexOfDocument(editorHost);
 
 			mainForm.GetDocumentManager().Documents[index].Activate();
 		}

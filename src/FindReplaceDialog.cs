@@ -376,7 +376,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// Clears the status text set when the dialog opened and returns focus to the editor, so
 		// typing resumes there after the dialog closes.
 		mainForm.SetStatusText(@"");
-		((SyntaxEditor)this.Editor).Focus();
+		this.Editor.Focus();
 		base.OnClosed (e);
 	}
 

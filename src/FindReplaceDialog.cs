@@ -27,7 +27,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 	private System.Windows.Forms.Button cancelButton;
 	private System.Windows.Forms.Label replaceWithLabel;
 	private System.Windows.Forms.TextBox replaceTextBox;
-	private System.Windows.Forms.CheckBox findCheckBox;
+	private System.Windows.Forms.CheckBox markedTextOnlyCheckBox;
 	private System.Windows.Forms.CheckBox hiddenCheckBox;
 	private System.Windows.Forms.CheckBox selectionCheckBox;
 	private System.Windows.Forms.Button regexButton;
@@ -138,7 +138,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		this.cancelButton = new System.Windows.Forms.Button();
 		this.replaceWithLabel = new System.Windows.Forms.Label();
 		this.replaceTextBox = new System.Windows.Forms.TextBox();
-		this.findCheckBox = new System.Windows.Forms.CheckBox();
+		this.markedTextOnlyCheckBox = new System.Windows.Forms.CheckBox();
 		this.hiddenCheckBox = new System.Windows.Forms.CheckBox();
 		this.selectionCheckBox = new System.Windows.Forms.CheckBox();
 		this.regexButton = new System.Windows.Forms.Button();
@@ -278,16 +278,16 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		this.replaceTextBox.TabIndex = 3;
 		this.replaceTextBox.Text = "";
 		// 
-		// findCheckBox
+		// markedTextOnlyCheckBox
 		// 
-		this.findCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Bottom)));
-		this.findCheckBox.Checked = true;
-		this.findCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-		this.findCheckBox.Location = new System.Drawing.Point(203, 102);
-		this.findCheckBox.Name = "findCheckBox";
-		this.findCheckBox.Size = new System.Drawing.Size(156, 24);
-		this.findCheckBox.TabIndex = 9;
-		this.findCheckBox.Text = "Replace m&arked text only";
+		this.markedTextOnlyCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Bottom)));
+		this.markedTextOnlyCheckBox.Checked = true;
+		this.markedTextOnlyCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+		this.markedTextOnlyCheckBox.Location = new System.Drawing.Point(203, 102);
+		this.markedTextOnlyCheckBox.Name = "markedTextOnlyCheckBox";
+		this.markedTextOnlyCheckBox.Size = new System.Drawing.Size(156, 24);
+		this.markedTextOnlyCheckBox.TabIndex = 9;
+		this.markedTextOnlyCheckBox.Text = "Replace m&arked text only";
 		// 
 		// hiddenCheckBox
 		// 
@@ -340,7 +340,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		this.Controls.Add(this.regexButton);
 		this.Controls.Add(this.hiddenCheckBox);
 		this.Controls.Add(this.selectionCheckBox);
-		this.Controls.Add(this.findCheckBox);
+		this.Controls.Add(this.markedTextOnlyCheckBox);
 		this.Controls.Add(this.replaceWithLabel);
 		this.Controls.Add(this.findWhatLabel);
 		this.Controls.Add(this.replaceTextBox);
@@ -437,7 +437,7 @@ Correct the expression and try the Find What text search again.",
 
 			// Checked means matches get the default mark. Unchecked means they are marked with
 			// GrammarErrorIndicator instead.
-			if (findCheckBox.Checked) {
+			if (markedTextOnlyCheckBox.Checked) {
 				results = Editor.SelectedView.FindReplace.MarkAll(findOptions);
 			} else {
 				results = Editor.SelectedView.FindReplace.MarkAll(findOptions, typeof(GrammarErrorIndicator));

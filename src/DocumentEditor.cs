@@ -208,12 +208,12 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
 	Would you like to reload the file?", "File Changed" , MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
-				CheckFileState();
+				ReloadFile();
 		}
 		watcher.EnableRaisingEvents = true;
 	}
 
-	private void CheckFileState()
+	private void ReloadFile()
 	{
         try
         {

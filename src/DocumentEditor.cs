@@ -696,7 +696,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
                     }
             }
 
-            string errorText = string.Empty;
+            string toolTipText = string.Empty;
             Token token = e.Token;
             // Error tips take priority: every CompilerError tag on a span covering the token is
             // gathered one per line, and the trailing newline is trimmed. Quick info is used only
@@ -708,14 +708,14 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
                 {
                     CompilerError error = indicators[i].Tag as CompilerError;
                     if (error != null)
-                        errorText += error.ErrorText + "\n";
+                        toolTipText += error.ErrorText + "\n";
                 }
 
-                if (errorText.Length > 0)
-                    errorText = errorText.Substring(0, errorText.Length - 1);
+                if (toolTipText.Length > 0)
+                    toolTipText = toolTipText.Substring(0, toolTipText.Length - 1);
             }
 
-            if (errorText.Length == 0)
+            if (toolTipText.Length == 0)
             {
                 // Keyword-like tokens carry no semantic data until the namespace-aware parser
                 // assigns it on demand; this is done lazily, at the time of hover or trigger.
@@ -737,11 +737,11 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
                     parseData = token.SemanticParseData as IQuickInfoProvider;
 
                 if (parseData != null)
-                    errorText = parseData.GetQuickInfo();
+                    toolTipText = parseData.GetQuickInfo();
             }
 
-            if (errorText.Length > 0)
-                e.ToolTipText = errorText;
+            if (toolTipText.Length > 0)
+                e.ToolTipText = toolTipText;
 		}
 	}
 

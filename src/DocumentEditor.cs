@@ -867,7 +867,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 				case VBScript:
 				{
 					TextStream stream = editor.Document.GetTextStream(editor.SelectedView.Selection.FirstOffset);
-					bool unindented = false;
+					bool nonWhitespaceFound = false;
 
 					// The scan walks backward from the selection start, skipping whitespace. Only
 					// when the nearest non-whitespace token is an opening brace does the new line
@@ -883,14 +883,14 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 							case "OpenBrace":	// {
 								// Indent one more level
 								e.IndentAmount++;
-								unindented = true;
+								nonWhitespaceFound = true;
 								break;
 							default:
-								unindented = true;
+								nonWhitespaceFound = true;
 								break;
 						}
 
-						if (unindented)
+						if (nonWhitespaceFound)
 							break;
 					}
 					break;

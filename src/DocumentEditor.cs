@@ -906,8 +906,8 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		SyntaxEditor editor = sender as SyntaxEditor;
         if (editor != null)
         {
-			// Shift+9 is "(" on a US keyboard layout. Key codes 219 and 221 are the bracket keys
-			// there, with 219 opening and 221 closing, so the mapping depends on that layout.
+			// Shift+9 is "(" on a US keyboard layout. The OemOpenBrackets and OemCloseBrackets keys
+			// are the opening and closing bracket keys there, so the mapping depends on that layout.
 			if (e.Shift && e.KeyCode == Keys.D9)
 			{				
 				int offset = editor.SelectedView.Selection.EndOffset;
@@ -945,7 +945,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 			{
 				editor.IntelliPrompt.InfoTip.Hide();
 			}
-			if (!e.Shift && (int)e.KeyCode == 219)
+			if (!e.Shift && e.KeyCode == Keys.OemOpenBrackets)
 			{				
 				int offset = editor.SelectedView.Selection.EndOffset;
 				TokenStream stream = editor.Document.GetTokenStream(editor.Document.Tokens.IndexOf(offset - 1));
@@ -981,7 +981,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 						editor.IntelliPrompt.InfoTip.Show(offset - 10);	// Show it 10 characters before the caret
 				}				
 			}
-			if (!e.Shift && (int)e.KeyCode == 221)
+			if (!e.Shift && e.KeyCode == Keys.OemCloseBrackets)
 			{
 				editor.IntelliPrompt.InfoTip.Hide();
 			}

@@ -201,7 +201,7 @@ using CodeSmith.Studio;
 			_tabStrip.SelectedIndex = 0;
 			_editor.BringToFront();
 			_editor.Focus();
-			SetCurrentEditor(_editor);
+			SetCaretDescription(_editor);
 		}
 		
 		public void ShowOutputTab()
@@ -209,7 +209,7 @@ using CodeSmith.Studio;
 			_tabStrip.SelectedIndex = 1;
 			_outputEditor.BringToFront();
 			_outputEditor.Focus();
-			SetCurrentEditor(_outputEditor);
+			SetCaretDescription(_outputEditor);
 		}
 
 		public void ShowAssemblyTab()
@@ -235,7 +235,7 @@ using CodeSmith.Studio;
 			_tabStrip.SelectedIndex = 2;
 			_sourceCodeEditor.BringToFront();
 			_sourceCodeEditor.Focus();
-			SetCurrentEditor(_sourceCodeEditor);
+			SetCaretDescription(_sourceCodeEditor);
 		}
 
 		public void SaveOutputToFile(string filePath)
@@ -283,7 +283,7 @@ using CodeSmith.Studio;
 			_filePath = string.Empty;
 			_info = new SourceDocumentTracker(_editor.Document, _filePath);
 			_info.LanguageChanged += new EventHandler(_info_Changed);
-			SetCurrentEditor(_editor);
+			SetCaretDescription(_editor);
 		}
 		
 		/// <summary>
@@ -391,7 +391,7 @@ using CodeSmith.Studio;
 		/// <summary>
 		/// Passes the caret position of the editor to the main form.
 		/// </summary>
-		private void SetCurrentEditor(SyntaxEditor editor)
+		private void SetCaretDescription(SyntaxEditor editor)
 		{
 			if (MainForm != null && editor != null)
 				MainForm.SetProgress(editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
@@ -463,7 +463,7 @@ using CodeSmith.Studio;
                 // shown and the current text is kept.
                 _editor.Document.LoadFile(GetSourceDocument().FullPath, Encoding.UTF8);
 				RefreshTemplatePath();
-				SetCurrentEditor(_editor);
+				SetCaretDescription(_editor);
 			}
 			catch(Exception ex)
 			{
@@ -504,12 +504,12 @@ using CodeSmith.Studio;
 				// Calls are marshalled only once a handle exists, because Invoke needs one.
 				if (this.IsHandleCreated)
 				{
-                    this.Invoke(new SyntaxEditorHandler(SetCurrentEditor),new object[]{editor});
+                    this.Invoke(new SyntaxEditorHandler(SetCaretDescription),new object[]{editor});
 					this.Invoke(new ReadOnlyChangedHandler(MainForm.UpdateEditCommandState), new object[]{editor.Document.ReadOnly});
 				}
 				else
 				{
-					SetCurrentEditor(editor);
+					SetCaretDescription(editor);
 					MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 				}
 
@@ -549,7 +549,7 @@ using CodeSmith.Studio;
             SyntaxEditor editor = this.ActiveControl as SyntaxEditor;
 			if (editor != null)
 			{
-				SetCurrentEditor(editor);
+				SetCaretDescription(editor);
 			}
             if(editor != null)
             {
@@ -561,7 +561,7 @@ using CodeSmith.Studio;
 		{
             SyntaxEditor editor = this.ActiveControl as SyntaxEditor;
 			if (editor != null)
-				SetCurrentEditor(editor);
+				SetCaretDescription(editor);
 			if(editor != null)
 				MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 			if(editor != null)
@@ -598,7 +598,7 @@ using CodeSmith.Studio;
 			// languages when the template's declared languages change.
 			this._info = new SourceDocumentTracker(this._editor.Document, this._filePath);
 			this._info.LanguageChanged += new EventHandler(_info_Changed);
-			SetCurrentEditor(_editor);
+			SetCaretDescription(_editor);
 			CreateWatcher();
 		}
 

@@ -82,7 +82,7 @@ using CodeSmith.Studio;
 
 		public SourceDocumentTracker GetSourceDocument()
 		{
-			return _info;
+			return _sourceDocument;
 		}
 
 		public DWDocumentWindow GetDocumentWindow()
@@ -91,7 +91,7 @@ using CodeSmith.Studio;
 		}
 
 		private string _filePath = string.Empty;
-		private SourceDocumentTracker _info = null;
+		private SourceDocumentTracker _sourceDocument = null;
 		private CodeTemplateCompiler _compiler = null;
 		private TextWriter _outputWriter = null;
 		private Hashtable _props = null;
@@ -281,8 +281,8 @@ using CodeSmith.Studio;
 		public void InitializeDocument()
 		{
 			_filePath = string.Empty;
-			_info = new SourceDocumentTracker(_editor.Document, _filePath);
-			_info.LanguageChanged += new EventHandler(_info_Changed);
+			_sourceDocument = new SourceDocumentTracker(_editor.Document, _filePath);
+			_sourceDocument.LanguageChanged += new EventHandler(_sourceDocument_LanguageChanged);
 			SetCaretDescription(_editor);
 		}
 		
@@ -577,7 +577,7 @@ using CodeSmith.Studio;
 			MainForm.UpdateEditCommandState(true);
 		}
 		
-		private void _info_Changed(object sender, EventArgs e)
+		private void _sourceDocument_LanguageChanged(object sender, EventArgs e)
 		{
 			ParseTemplateStart(GetSourceDocument());
 		}
@@ -594,10 +594,10 @@ using CodeSmith.Studio;
 			// right language on first display.
 			ParseTemplateStart(info);
 			this._editor.Document.LoadFile(path, Encoding.UTF8);
-			// A new tracker is created for each loaded file. Its Changed event re-applies the
+			// A new tracker is created for each loaded file. Its LanguageChanged event re-applies the
 			// languages when the template's declared languages change.
-			this._info = new SourceDocumentTracker(this._editor.Document, this._filePath);
-			this._info.LanguageChanged += new EventHandler(_info_Changed);
+			this._sourceDocument = new SourceDocumentTracker(this._editor.Document, this._filePath);
+			this._sourceDocument.LanguageChanged += new EventHandler(_sourceDocument_LanguageChanged);
 			SetCaretDescription(_editor);
 			CreateWatcher();
 		}

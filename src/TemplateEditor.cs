@@ -96,7 +96,7 @@ using CodeSmith.Studio;
 		private TextWriter _outputWriter = null;
 		private Hashtable _props = null;
 		private MainForm _mainForm	= null;
-        private static ImageList _indicatorImageList	= ActiproSoftware	.	SyntaxEditor	.	SyntaxEditor	.	ReflectionImageList;
+        private static ImageList _reflectionImageList	= ActiproSoftware	.	SyntaxEditor	.	SyntaxEditor	.	ReflectionImageList;
         private bool _needsRefreshCompiledSourceCode = true;
         private bool _isCompiled = false;
 		private SyntaxEditor _editor;
@@ -1587,7 +1587,7 @@ using CodeSmith.Studio;
 					if(editor.Document.GetTokenText(token) == ".")
 					{
 						IntelliPromptMemberList memberList = _editor.IntelliPrompt.MemberList;
-						memberList.ImageList = _indicatorImageList;
+						memberList.ImageList = _reflectionImageList;
 						memberList.Clear();
 						// The image index is a position in the editor's reflection image list, and
 						// every entry uses the same icon.
@@ -1630,7 +1630,7 @@ using CodeSmith.Studio;
 					}
 
 					IntelliPromptMemberList memberList = _editor.IntelliPrompt.MemberList;
-					memberList.ImageList = _indicatorImageList;
+					memberList.ImageList = _reflectionImageList;
 					memberList.Clear();
 					if(curToken.SemanticParseData == null) 
 					{

@@ -255,9 +255,9 @@ using CodeSmith.Studio;
 			}
 		}
 
-		public void CompileWithLanguages(string referencePaths, string compilerNamespace, string typeName)
+		public void CompileWithLanguages(string assemblyPath, string compilerNamespace, string typeName)
 		{
-			CompileTemplate(referencePaths, compilerNamespace, typeName, false, true);
+			CompileTemplate(assemblyPath, compilerNamespace, typeName, false, true);
 		}
 
 		public string GetOutputText()
@@ -978,7 +978,7 @@ using CodeSmith.Studio;
 			}
 		}
 
-		public bool CompileTemplate(string referencePaths, string compilerNamespace, string typeName, bool includeDebugInformation, bool forceRecompile)
+		public bool CompileTemplate(string assemblyPath, string compilerNamespace, string typeName, bool includeDebugInformation, bool forceRecompile)
 		{
 			try
 			{
@@ -1002,7 +1002,7 @@ using CodeSmith.Studio;
                 if(CompilerOutputWriter != null)
                     _compiler.CompilerOutputWriter = CompilerOutputWriter;
 
-                _compiler.Compile(referencePaths, forceRecompile);
+                _compiler.Compile(assemblyPath, forceRecompile);
 
                 // On success the previous instance's property values are carried over to the new
                 // instance. If there is no previous instance, values saved from an earlier failed

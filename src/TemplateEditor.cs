@@ -255,7 +255,7 @@ using CodeSmith.Studio;
 			}
 		}
 
-		public void CompileWithLanguages(string assemblyPath, string compilerNamespace, string typeName)
+		public void CompileToAssembly(string assemblyPath, string compilerNamespace, string typeName)
 		{
 			CompileTemplate(assemblyPath, compilerNamespace, typeName, false, true);
 		}

@@ -684,7 +684,7 @@ namespace CodeSmith.Studio
 			DialogResult compileDialogResult = compileToAssemblyDialog.ShowDialog(this);
 			if (compileDialogResult == DialogResult.OK)
 			{
-				this.GetActiveTemplate().CompileWithLanguages(compileToAssemblyDialog.AssemblyNameTextBox.Text, compileToAssemblyDialog.NamespaceTextBox.Text, compileToAssemblyDialog.TypeNameTextBox.Text);
+				this.GetActiveTemplate().CompileToAssembly(compileToAssemblyDialog.AssemblyNameTextBox.Text, compileToAssemblyDialog.NamespaceTextBox.Text, compileToAssemblyDialog.TypeNameTextBox.Text);
 			}
 		}
 

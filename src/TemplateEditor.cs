@@ -842,8 +842,7 @@ using CodeSmith.Studio;
 				{
 					this.RefreshTemplatePath();
 
-					bool ret =  GetTemplate().CodeTemplateInfo.GetHashCode() != GetSourceDocument().GetHashCode();
-                    return ret;
+					return GetTemplate().CodeTemplateInfo.GetHashCode() != GetSourceDocument().GetHashCode();
 				}
 				return true;
 			}

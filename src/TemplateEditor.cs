@@ -990,7 +990,7 @@ using CodeSmith.Studio;
                 else
                     SetupForCompile();
 
-                _compiler = new CodeTemplateCompiler((ICodeTemplateInfo)GetSourceDocument());
+                _compiler = new CodeTemplateCompiler(GetSourceDocument());
 
                 _compiler.Debug = includeDebugInformation;
 

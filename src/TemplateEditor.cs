@@ -1545,8 +1545,6 @@ using CodeSmith.Studio;
                     && languageKey != StringDecoder.Decode("ᒹᒱᒹ"))
                     return;
 
-                bool force = false;
-
                 // This walks backwards past whitespace to the first real token. If that token is
                 // an opening brace, the indent grows by one level. The loop always stops after the
                 // first non-whitespace token.
@@ -1559,10 +1557,7 @@ using CodeSmith.Studio;
 
                     if(tokenKey == StringDecoder.Decode("ᒸᓙᓎᓗᒬᓞᓛᓕᓢᒫᓛᓊᓌᓎᒽᓘᓔᓎᓗ"))
                         e.IndentAmount += 1;
-                    force = true;
-
-                    if(force)
-                        return;
+                    return;
                 }
             }
         }

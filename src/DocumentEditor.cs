@@ -82,7 +82,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		editor.BracketHighlightingVisible = MainForm.CurrentConfiguration().BracketMatching;
 		editor.WordWrap = MainForm.CurrentConfiguration().WordWrap ? WordWrapType.Word : WordWrapType.None;
 		editor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
-		editor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
+		editor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
 		editor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
 		editor.Font = new Font(MainForm.CurrentConfiguration().EditorFontName, MainForm.CurrentConfiguration().EditorFontSize);
 		editor.MinimumDisplayLineHeight = editor.Font.Height;

@@ -152,9 +152,9 @@ using CodeSmith.Studio;
             _sourceCodeEditor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
 			_editor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
 
-			_outputEditor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
-            _sourceCodeEditor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
-			_editor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
+			_outputEditor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
+            _sourceCodeEditor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
+			_editor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
 
 			_outputEditor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
             _sourceCodeEditor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;

@@ -82,7 +82,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		editor.BracketHighlightingVisible = MainForm.CurrentConfiguration().BracketMatching;
 		editor.WordWrap = MainForm.CurrentConfiguration().WordWrap ? WordWrapType.Word : WordWrapType.None;
 		editor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
-		editor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
+		editor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
 		editor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
 		editor.Font = new Font(MainForm.CurrentConfiguration().EditorFontName, MainForm.CurrentConfiguration().EditorFontSize);
 		editor.MinimumDisplayLineHeight = editor.Font.Height;
@@ -208,12 +208,12 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 
 	Would you like to reload the file?", "File Changed" , MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
-				CheckFileState();
+				ReloadFile();
 		}
 		watcher.EnableRaisingEvents = true;
 	}
 
-	private void CheckFileState()
+	private void ReloadFile()
 	{
         try
         {
@@ -696,7 +696,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
                     }
             }
 
-            string errorText = string.Empty;
+            string toolTipText = string.Empty;
             Token token = e.Token;
             // Error tips take priority: every CompilerError tag on a span covering the token is
             // gathered one per line, and the trailing newline is trimmed. Quick info is used only
@@ -708,14 +708,14 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
                 {
                     CompilerError error = indicators[i].Tag as CompilerError;
                     if (error != null)
-                        errorText += error.ErrorText + "\n";
+                        toolTipText += error.ErrorText + "\n";
                 }
 
-                if (errorText.Length > 0)
-                    errorText = errorText.Substring(0, errorText.Length - 1);
+                if (toolTipText.Length > 0)
+                    toolTipText = toolTipText.Substring(0, toolTipText.Length - 1);
             }
 
-            if (errorText.Length == 0)
+            if (toolTipText.Length == 0)
             {
                 // Keyword-like tokens carry no semantic data until the namespace-aware parser
                 // assigns it on demand; this is done lazily, at the time of hover or trigger.
@@ -737,11 +737,11 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
                     parseData = token.SemanticParseData as IQuickInfoProvider;
 
                 if (parseData != null)
-                    errorText = parseData.GetQuickInfo();
+                    toolTipText = parseData.GetQuickInfo();
             }
 
-            if (errorText.Length > 0)
-                e.ToolTipText = errorText;
+            if (toolTipText.Length > 0)
+                e.ToolTipText = toolTipText;
 		}
 	}
 
@@ -867,7 +867,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 				case VBScript:
 				{
 					TextStream stream = editor.Document.GetTextStream(editor.SelectedView.Selection.FirstOffset);
-					bool unindented = false;
+					bool nonWhitespaceFound = false;
 
 					// The scan walks backward from the selection start, skipping whitespace. Only
 					// when the nearest non-whitespace token is an opening brace does the new line
@@ -883,14 +883,14 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 							case "OpenBrace":	// {
 								// Indent one more level
 								e.IndentAmount++;
-								unindented = true;
+								nonWhitespaceFound = true;
 								break;
 							default:
-								unindented = true;
+								nonWhitespaceFound = true;
 								break;
 						}
 
-						if (unindented)
+						if (nonWhitespaceFound)
 							break;
 					}
 					break;
@@ -906,8 +906,8 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 		SyntaxEditor editor = sender as SyntaxEditor;
         if (editor != null)
         {
-			// Shift+9 is "(" on a US keyboard layout. Key codes 219 and 221 are the bracket keys
-			// there, with 219 opening and 221 closing, so the mapping depends on that layout.
+			// Shift+9 is "(" on a US keyboard layout. The OemOpenBrackets and OemCloseBrackets keys
+			// are the opening and closing bracket keys there, so the mapping depends on that layout.
 			if (e.Shift && e.KeyCode == Keys.D9)
 			{				
 				int offset = editor.SelectedView.Selection.EndOffset;
@@ -945,7 +945,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 			{
 				editor.IntelliPrompt.InfoTip.Hide();
 			}
-			if (!e.Shift && (int)e.KeyCode == 219)
+			if (!e.Shift && e.KeyCode == Keys.OemOpenBrackets)
 			{				
 				int offset = editor.SelectedView.Selection.EndOffset;
 				TokenStream stream = editor.Document.GetTokenStream(editor.Document.Tokens.IndexOf(offset - 1));
@@ -981,7 +981,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 						editor.IntelliPrompt.InfoTip.Show(offset - 10);	// Show it 10 characters before the caret
 				}				
 			}
-			if (!e.Shift && (int)e.KeyCode == 221)
+			if (!e.Shift && e.KeyCode == Keys.OemCloseBrackets)
 			{
 				editor.IntelliPrompt.InfoTip.Hide();
 			}

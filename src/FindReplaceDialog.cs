@@ -11,7 +11,7 @@ using ActiproSoftware.WinUICore;
 /// </summary>
 class FindReplaceDialog : System.Windows.Forms.Form {
 	private MainForm mainForm;
-	IEditorHost editor;
+	IEditorHost editorHost;
 	private FindReplaceOptions findOptions;
 	private System.Windows.Forms.TextBox findTextBox;
 	private System.Windows.Forms.Button findNextButton;
@@ -27,7 +27,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 	private System.Windows.Forms.Button cancelButton;
 	private System.Windows.Forms.Label replaceWithLabel;
 	private System.Windows.Forms.TextBox replaceTextBox;
-	private System.Windows.Forms.CheckBox findCheckBox;
+	private System.Windows.Forms.CheckBox markedTextOnlyCheckBox;
 	private System.Windows.Forms.CheckBox hiddenCheckBox;
 	private System.Windows.Forms.CheckBox selectionCheckBox;
 	private System.Windows.Forms.Button regexButton;
@@ -41,14 +41,14 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 	/// The dialog needs an editor that already has a document and a selected view, because the
 	/// constructor reads both right away.
 	/// </summary>
-	public FindReplaceDialog(MainForm owner, IEditorHost editor, FindReplaceOptions options) {
+	public FindReplaceDialog(MainForm owner, IEditorHost editorHost, FindReplaceOptions options) {
 		//
 		// Required for Windows Form Designer support
 		//
 		InitializeComponent();
 
 		this.mainForm = owner;
-		this.editor = editor;
+		this.editorHost = editorHost;
 		this.findOptions = options;
 		this.Owner = owner;
 
@@ -86,10 +86,10 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// only when the active editor is not an IEditorHost.
 		get {
 			if (mainForm.GetActiveDocument() is IEditorHost) {
-				editor = (IEditorHost)mainForm.GetActiveDocument();
+				editorHost = (IEditorHost)mainForm.GetActiveDocument();
 			}
 
-			return editor.Editor;
+			return editorHost.Editor;
 		}
 	}
 
@@ -100,8 +100,8 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// Brings the searched editor's document to the front after a search. It looks up the index
 		// of the stored host, which the Editor property may have just replaced with the active
 		// editor.
-		if ((mainForm.GetDocumentManager().ActiveDocument != null) && (mainForm.GetDocumentManager().ActiveDocument.Child != editor)) {
-			int index = mainForm.IndexOfDocument(editor);
+		if ((mainForm.GetDocumentManager().ActiveDocument != null) && (mainForm.GetDocumentManager().ActiveDocument.Child != editorHost)) {
+			int index = mainForm.IndexOfDocument(editorHost);
 
 			mainForm.GetDocumentManager().Documents[index].Activate();
 		}
@@ -138,7 +138,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		this.cancelButton = new System.Windows.Forms.Button();
 		this.replaceWithLabel = new System.Windows.Forms.Label();
 		this.replaceTextBox = new System.Windows.Forms.TextBox();
-		this.findCheckBox = new System.Windows.Forms.CheckBox();
+		this.markedTextOnlyCheckBox = new System.Windows.Forms.CheckBox();
 		this.hiddenCheckBox = new System.Windows.Forms.CheckBox();
 		this.selectionCheckBox = new System.Windows.Forms.CheckBox();
 		this.regexButton = new System.Windows.Forms.Button();
@@ -278,16 +278,16 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		this.replaceTextBox.TabIndex = 3;
 		this.replaceTextBox.Text = "";
 		// 
-		// findCheckBox
+		// markedTextOnlyCheckBox
 		// 
-		this.findCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Bottom)));
-		this.findCheckBox.Checked = true;
-		this.findCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
-		this.findCheckBox.Location = new System.Drawing.Point(203, 102);
-		this.findCheckBox.Name = "findCheckBox";
-		this.findCheckBox.Size = new System.Drawing.Size(156, 24);
-		this.findCheckBox.TabIndex = 9;
-		this.findCheckBox.Text = "Replace m&arked text only";
+		this.markedTextOnlyCheckBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Bottom)));
+		this.markedTextOnlyCheckBox.Checked = true;
+		this.markedTextOnlyCheckBox.CheckState = System.Windows.Forms.CheckState.Checked;
+		this.markedTextOnlyCheckBox.Location = new System.Drawing.Point(203, 102);
+		this.markedTextOnlyCheckBox.Name = "markedTextOnlyCheckBox";
+		this.markedTextOnlyCheckBox.Size = new System.Drawing.Size(156, 24);
+		this.markedTextOnlyCheckBox.TabIndex = 9;
+		this.markedTextOnlyCheckBox.Text = "Replace m&arked text only";
 		// 
 		// hiddenCheckBox
 		// 
@@ -340,7 +340,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		this.Controls.Add(this.regexButton);
 		this.Controls.Add(this.hiddenCheckBox);
 		this.Controls.Add(this.selectionCheckBox);
-		this.Controls.Add(this.findCheckBox);
+		this.Controls.Add(this.markedTextOnlyCheckBox);
 		this.Controls.Add(this.replaceWithLabel);
 		this.Controls.Add(this.findWhatLabel);
 		this.Controls.Add(this.replaceTextBox);
@@ -376,7 +376,7 @@ class FindReplaceDialog : System.Windows.Forms.Form {
 		// Clears the status text set when the dialog opened and returns focus to the editor, so
 		// typing resumes there after the dialog closes.
 		mainForm.SetStatusText(@"");
-		((SyntaxEditor)this.Editor).Focus();
+		this.Editor.Focus();
 		base.OnClosed (e);
 	}
 
@@ -437,7 +437,7 @@ Correct the expression and try the Find What text search again.",
 
 			// Checked means matches get the default mark. Unchecked means they are marked with
 			// GrammarErrorIndicator instead.
-			if (findCheckBox.Checked) {
+			if (markedTextOnlyCheckBox.Checked) {
 				results = Editor.SelectedView.FindReplace.MarkAll(findOptions);
 			} else {
 				results = Editor.SelectedView.FindReplace.MarkAll(findOptions, typeof(GrammarErrorIndicator));

@@ -82,7 +82,7 @@ using CodeSmith.Studio;
 
 		public SourceDocumentTracker GetSourceDocument()
 		{
-			return _info;
+			return _sourceDocument;
 		}
 
 		public DWDocumentWindow GetDocumentWindow()
@@ -91,12 +91,12 @@ using CodeSmith.Studio;
 		}
 
 		private string _filePath = string.Empty;
-		private SourceDocumentTracker _info = null;
+		private SourceDocumentTracker _sourceDocument = null;
 		private CodeTemplateCompiler _compiler = null;
 		private TextWriter _outputWriter = null;
 		private Hashtable _props = null;
 		private MainForm _mainForm	= null;
-        private static ImageList _indicatorImageList	= ActiproSoftware	.	SyntaxEditor	.	SyntaxEditor	.	ReflectionImageList;
+        private static ImageList _reflectionImageList	= ActiproSoftware	.	SyntaxEditor	.	SyntaxEditor	.	ReflectionImageList;
         private bool _needsRefreshCompiledSourceCode = true;
         private bool _isCompiled = false;
 		private SyntaxEditor _editor;
@@ -152,9 +152,9 @@ using CodeSmith.Studio;
             _sourceCodeEditor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
 			_editor.ConvertTabsToSpaces = MainForm.CurrentConfiguration().ConvertTabsToSpaces;
 
-			_outputEditor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
-            _sourceCodeEditor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
-			_editor.Document.SpacesInTab = (int)MainForm.CurrentConfiguration().CharsInTab;
+			_outputEditor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
+            _sourceCodeEditor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
+			_editor.Document.SpacesInTab = MainForm.CurrentConfiguration().CharsInTab;
 
 			_outputEditor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
             _sourceCodeEditor.LineNumberMarginVisible = MainForm.CurrentConfiguration().ShowLineNumbers;
@@ -201,7 +201,7 @@ using CodeSmith.Studio;
 			_tabStrip.SelectedIndex = 0;
 			_editor.BringToFront();
 			_editor.Focus();
-			SetCurrentEditor(_editor);
+			SetCaretDescription(_editor);
 		}
 		
 		public void ShowOutputTab()
@@ -209,7 +209,7 @@ using CodeSmith.Studio;
 			_tabStrip.SelectedIndex = 1;
 			_outputEditor.BringToFront();
 			_outputEditor.Focus();
-			SetCurrentEditor(_outputEditor);
+			SetCaretDescription(_outputEditor);
 		}
 
 		public void ShowAssemblyTab()
@@ -235,7 +235,7 @@ using CodeSmith.Studio;
 			_tabStrip.SelectedIndex = 2;
 			_sourceCodeEditor.BringToFront();
 			_sourceCodeEditor.Focus();
-			SetCurrentEditor(_sourceCodeEditor);
+			SetCaretDescription(_sourceCodeEditor);
 		}
 
 		public void SaveOutputToFile(string filePath)
@@ -255,9 +255,9 @@ using CodeSmith.Studio;
 			}
 		}
 
-		public void CompileWithLanguages(string referencePaths, string compilerNamespace, string typeName)
+		public void CompileToAssembly(string assemblyPath, string compilerNamespace, string typeName)
 		{
-			CompileTemplate(referencePaths, compilerNamespace, typeName, false, true);
+			CompileTemplate(assemblyPath, compilerNamespace, typeName, false, true);
 		}
 
 		public string GetOutputText()
@@ -281,9 +281,9 @@ using CodeSmith.Studio;
 		public void InitializeDocument()
 		{
 			_filePath = string.Empty;
-			_info = new SourceDocumentTracker(_editor.Document, _filePath);
-			_info.LanguageChanged += new EventHandler(_info_Changed);
-			SetCurrentEditor(_editor);
+			_sourceDocument = new SourceDocumentTracker(_editor.Document, _filePath);
+			_sourceDocument.LanguageChanged += new EventHandler(_sourceDocument_LanguageChanged);
+			SetCaretDescription(_editor);
 		}
 		
 		/// <summary>
@@ -391,7 +391,7 @@ using CodeSmith.Studio;
 		/// <summary>
 		/// Passes the caret position of the editor to the main form.
 		/// </summary>
-		private void SetCurrentEditor(SyntaxEditor editor)
+		private void SetCaretDescription(SyntaxEditor editor)
 		{
 			if (MainForm != null && editor != null)
 				MainForm.SetProgress(editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
@@ -463,7 +463,7 @@ using CodeSmith.Studio;
                 // shown and the current text is kept.
                 _editor.Document.LoadFile(GetSourceDocument().FullPath, Encoding.UTF8);
 				RefreshTemplatePath();
-				SetCurrentEditor(_editor);
+				SetCaretDescription(_editor);
 			}
 			catch(Exception ex)
 			{
@@ -504,12 +504,12 @@ using CodeSmith.Studio;
 				// Calls are marshalled only once a handle exists, because Invoke needs one.
 				if (this.IsHandleCreated)
 				{
-                    this.Invoke(new SyntaxEditorHandler(SetCurrentEditor),new object[]{editor});
+                    this.Invoke(new SyntaxEditorHandler(SetCaretDescription),new object[]{editor});
 					this.Invoke(new ReadOnlyChangedHandler(MainForm.UpdateEditCommandState), new object[]{editor.Document.ReadOnly});
 				}
 				else
 				{
-					SetCurrentEditor(editor);
+					SetCaretDescription(editor);
 					MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 				}
 
@@ -549,7 +549,7 @@ using CodeSmith.Studio;
             SyntaxEditor editor = this.ActiveControl as SyntaxEditor;
 			if (editor != null)
 			{
-				SetCurrentEditor(editor);
+				SetCaretDescription(editor);
 			}
             if(editor != null)
             {
@@ -561,7 +561,7 @@ using CodeSmith.Studio;
 		{
             SyntaxEditor editor = this.ActiveControl as SyntaxEditor;
 			if (editor != null)
-				SetCurrentEditor(editor);
+				SetCaretDescription(editor);
 			if(editor != null)
 				MainForm.UpdateEditCommandState(editor.Document.ReadOnly);
 			if(editor != null)
@@ -577,7 +577,7 @@ using CodeSmith.Studio;
 			MainForm.UpdateEditCommandState(true);
 		}
 		
-		private void _info_Changed(object sender, EventArgs e)
+		private void _sourceDocument_LanguageChanged(object sender, EventArgs e)
 		{
 			ParseTemplateStart(GetSourceDocument());
 		}
@@ -594,11 +594,11 @@ using CodeSmith.Studio;
 			// right language on first display.
 			ParseTemplateStart(info);
 			this._editor.Document.LoadFile(path, Encoding.UTF8);
-			// A new tracker is created for each loaded file. Its Changed event re-applies the
+			// A new tracker is created for each loaded file. Its LanguageChanged event re-applies the
 			// languages when the template's declared languages change.
-			this._info = new SourceDocumentTracker(this._editor.Document, this._filePath);
-			this._info.LanguageChanged += new EventHandler(_info_Changed);
-			SetCurrentEditor(_editor);
+			this._sourceDocument = new SourceDocumentTracker(this._editor.Document, this._filePath);
+			this._sourceDocument.LanguageChanged += new EventHandler(_sourceDocument_LanguageChanged);
+			SetCaretDescription(_editor);
 			CreateWatcher();
 		}
 
@@ -842,8 +842,7 @@ using CodeSmith.Studio;
 				{
 					this.RefreshTemplatePath();
 
-					bool ret =  GetTemplate().CodeTemplateInfo.GetHashCode() != GetSourceDocument().GetHashCode();
-                    return ret;
+					return GetTemplate().CodeTemplateInfo.GetHashCode() != GetSourceDocument().GetHashCode();
 				}
 				return true;
 			}
@@ -978,7 +977,7 @@ using CodeSmith.Studio;
 			}
 		}
 
-		public bool CompileTemplate(string referencePaths, string compilerNamespace, string typeName, bool includeDebugInformation, bool forceRecompile)
+		public bool CompileTemplate(string assemblyPath, string compilerNamespace, string typeName, bool includeDebugInformation, bool forceRecompile)
 		{
 			try
 			{
@@ -991,7 +990,7 @@ using CodeSmith.Studio;
                 else
                     SetupForCompile();
 
-                _compiler = new CodeTemplateCompiler((ICodeTemplateInfo)GetSourceDocument());
+                _compiler = new CodeTemplateCompiler(GetSourceDocument());
 
                 _compiler.Debug = includeDebugInformation;
 
@@ -1002,7 +1001,7 @@ using CodeSmith.Studio;
                 if(CompilerOutputWriter != null)
                     _compiler.CompilerOutputWriter = CompilerOutputWriter;
 
-                _compiler.Compile(referencePaths, forceRecompile);
+                _compiler.Compile(assemblyPath, forceRecompile);
 
                 // On success the previous instance's property values are carried over to the new
                 // instance. If there is no previous instance, values saved from an earlier failed
@@ -1546,8 +1545,6 @@ using CodeSmith.Studio;
                     && languageKey != StringDecoder.Decode("ᒹᒱᒹ"))
                     return;
 
-                bool force = false;
-
                 // This walks backwards past whitespace to the first real token. If that token is
                 // an opening brace, the indent grows by one level. The loop always stops after the
                 // first non-whitespace token.
@@ -1560,10 +1557,7 @@ using CodeSmith.Studio;
 
                     if(tokenKey == StringDecoder.Decode("ᒸᓙᓎᓗᒬᓞᓛᓕᓢᒫᓛᓊᓌᓎᒽᓘᓔᓎᓗ"))
                         e.IndentAmount += 1;
-                    force = true;
-
-                    if(force)
-                        return;
+                    return;
                 }
             }
         }
@@ -1587,7 +1581,7 @@ using CodeSmith.Studio;
 					if(editor.Document.GetTokenText(token) == ".")
 					{
 						IntelliPromptMemberList memberList = _editor.IntelliPrompt.MemberList;
-						memberList.ImageList = _indicatorImageList;
+						memberList.ImageList = _reflectionImageList;
 						memberList.Clear();
 						// The image index is a position in the editor's reflection image list, and
 						// every entry uses the same icon.
@@ -1630,7 +1624,7 @@ using CodeSmith.Studio;
 					}
 
 					IntelliPromptMemberList memberList = _editor.IntelliPrompt.MemberList;
-					memberList.ImageList = _indicatorImageList;
+					memberList.ImageList = _reflectionImageList;
 					memberList.Clear();
 					if(curToken.SemanticParseData == null) 
 					{

@@ -20,7 +20,7 @@ using CodeSmith.Studio;
 	/// generated compiled code. Tab index 0, 1 and 2 always map to those views in that order, and
 	/// the compiled code tab exists only when the tab strip has three items.
 	/// </summary>
-	internal	 class	TemplateEditor	:	System.Windows.Forms.UserControl, IEditorHost, IClipboardOperations, ILineNavigator, ISavableDocument, IDocumentView, IPropertyObjectHolder, ICompiler, IPageNavigator
+	internal class TemplateEditor : System.Windows.Forms.UserControl, IEditorHost, IClipboardOperations, ILineNavigator, ISavableDocument, IDocumentView, IPropertyObjectHolder, ICompiler, IPageNavigator
 	{
         #region Constructors
 
@@ -96,7 +96,7 @@ using CodeSmith.Studio;
 		private TextWriter _outputWriter = null;
 		private Hashtable _props = null;
 		private MainForm _mainForm	= null;
-        private static ImageList _reflectionImageList	= ActiproSoftware	.	SyntaxEditor	.	SyntaxEditor	.	ReflectionImageList;
+        private static ImageList _reflectionImageList = ActiproSoftware.SyntaxEditor.SyntaxEditor.ReflectionImageList;
         private bool _needsRefreshCompiledSourceCode = true;
         private bool _isCompiled = false;
 		private SyntaxEditor _editor;
@@ -1028,9 +1028,9 @@ using CodeSmith.Studio;
                     // The semantic parser is told the new template type only when the type
                     // changes. The document is then re-parsed so IntelliPrompt reflects members of
                     // the new compiled class.
-                    if(parser != null && ((NamespaceAwareParser)parser).Context.TemplateType != _template.GetType())
+                    if(parser != null && parser.Context.TemplateType != _template.GetType())
                     {
-                        ((NamespaceAwareParser)parser).Context.TemplateType = _template.GetType();
+                        parser.Context.TemplateType = _template.GetType();
 
                         parser.InvalidateDocument(_editor.Document);
                         parser.AssignFullAsync(_editor.Document);
@@ -1283,7 +1283,7 @@ using CodeSmith.Studio;
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			System.Resources.ResourceManager resources	= new System.Resources.ResourceManager(typeof(	TemplateEditor	)	);
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(TemplateEditor));
 			ActiproSoftware.SyntaxEditor.Document _editorDocument = new ActiproSoftware.SyntaxEditor.Document();
 			ActiproSoftware.SyntaxEditor.Document _sourceCodeEditorDocument = new ActiproSoftware.SyntaxEditor.Document();
 			ActiproSoftware.SyntaxEditor.Document _outputEditorDocument = new ActiproSoftware.SyntaxEditor.Document();
@@ -1707,7 +1707,7 @@ using CodeSmith.Studio;
 				else if(!e.Shift && e.KeyCode == Keys.OemOpenBrackets) 
 				{
 					int curOffset =  editor.SelectedView.Selection.EndOffset;
-					TokenStream stream	=	_editor.Document.GetTokenStream(editor.Document.Tokens.IndexOf(curOffset - 1));
+					TokenStream stream = _editor.Document.GetTokenStream(editor.Document.Tokens.IndexOf(curOffset - 1));
 					Token curToken = stream.Peek();
 
 					if(curToken.IsWhitespace)

@@ -85,7 +85,7 @@ namespace Studio.Tests
 			try
 			{
 				MainWindow.Invoke(form, "ShowFolderWindow", null, EventArgs.Empty);
-				CodeTemplateExplorerControl explorer = (CodeTemplateExplorerControl)((DWToolWindow)MainWindow.GetField(form, "FolderWindow")).Child;
+				CodeTemplateExplorerControl explorer = (CodeTemplateExplorerControl)((DWToolWindow)MainWindow.GetField(form, "TemplateExplorerWindow")).Child;
 				TreeNode root = explorer.CodeTemplateExplorerTreeView.Nodes[0];
 				Assert.Equal(new[] { "Plain.cst", "Split.cs", "Split.cst" }, Texts(root));
 
@@ -123,7 +123,7 @@ namespace Studio.Tests
 			try
 			{
 				MainWindow.Invoke(form, "ShowTaskList", null, EventArgs.Empty);
-				Control panel = ((DWToolWindow)MainWindow.GetField(form, "ErrorListWindow")).Child;
+				Control panel = ((DWToolWindow)MainWindow.GetField(form, "DataSourceExplorerWindow")).Child;
 				TreeView tree = (TreeView)MainWindow.GetField(panel, "treeView");
 				ToolBar toolBar = (ToolBar)MainWindow.GetField(panel, "toolBar");
 				ToolBarButtonClickEventArgs editDataSources = new ToolBarButtonClickEventArgs((ToolBarButton)MainWindow.GetField(panel, "editDataSourcesButton"));
@@ -196,7 +196,7 @@ namespace Studio.Tests
 		[Fact]
 		public void ToolWindowsShowHideAutoHideResetAndLayoutComesBack()
 		{
-			string[] windows = { "FolderWindow", "PropertyGridWindow", "OutputToolWindow", "ErrorListWindow" };
+			string[] windows = { "TemplateExplorerWindow", "PropertyGridWindow", "OutputToolWindow", "DataSourceExplorerWindow" };
 			string[] shows = { "ShowFolderWindow", "ShowPropertyGridWindow", "ShowOutputWindow", "ShowTaskList" };
 			MainForm form = MainWindow.Create();
 			try
@@ -238,7 +238,7 @@ namespace Studio.Tests
 					node.ParentNode.RemoveChild(node);
 				layout.Save(UserFile("CodeSmith.Studio.Layout"));
 				form = MainWindow.Create();
-				string[] fields = { "explorerPanel2", "propertyGrid", "explorerPanel" };
+				string[] fields = { "templateExplorerPanel", "propertyGrid", "outputPanel" };
 				for (int i = 0; i < fields.Length; i++)
 				{
 					MainWindow.Invoke(form, shows[i], null, EventArgs.Empty);

@@ -25,7 +25,7 @@ namespace Studio.Tests
 				Assert.True(statusBar.Panels.Count >= 3);
 
 				// The data-source window is the one the default layout auto-hides.
-				string[] windows = { "FolderWindow", "PropertyGridWindow", "OutputToolWindow", "ErrorListWindow" };
+				string[] windows = { "TemplateExplorerWindow", "PropertyGridWindow", "OutputToolWindow", "DataSourceExplorerWindow" };
 				string[] panels = { "CodeTemplateExplorerPanel", "EnhancedPropertyGridControl", "ResultsPanel", "DataSourceExplorerPanel" };
 				for (int i = 0; i < windows.Length; i++)
 				{

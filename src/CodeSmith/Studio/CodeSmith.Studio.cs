@@ -26,13 +26,13 @@ namespace CodeSmith.Studio
         public const int WM_SYSKEYDOWN = 260;
 
         private DWToolWindow PropertyGridWindow;
-        private DWToolWindow FolderWindow;
-        private DWToolWindow ErrorListWindow;
+        private DWToolWindow TemplateExplorerWindow;
+        private DWToolWindow DataSourceExplorerWindow;
         private DWToolWindow OutputToolWindow;
-        private ResultsPanel explorerPanel;
+        private ResultsPanel outputPanel;
         private EnhancedPropertyGridControl propertyGrid;
-        private CodeTemplateExplorerPanel explorerPanel2;
-        private DataSourceExplorerPanel resultsPanel;
+        private CodeTemplateExplorerPanel templateExplorerPanel;
+        private DataSourceExplorerPanel dataSourceExplorerPanel;
         private StatusBarPanel StatusMessagePanel;
         private StatusBarPanel StatusInfoPanel;
         private StatusBarPanel StatusModePanel;
@@ -447,37 +447,37 @@ namespace CodeSmith.Studio
             // tool windows.
             dockManager.ClearLayout();
 
-            explorerPanel = new ResultsPanel(this);
-            explorerPanel2 = new CodeTemplateExplorerPanel(this);
-            resultsPanel = new DataSourceExplorerPanel();
+            outputPanel = new ResultsPanel(this);
+            templateExplorerPanel = new CodeTemplateExplorerPanel(this);
+            dataSourceExplorerPanel = new DataSourceExplorerPanel();
 
             // The keys and titles of the View menu's handlers, which ResolveDockChild and
             // CacheToolWindows look up when a saved layout is loaded.
-            FolderWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, explorerPanel2);
-            ErrorListWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 27, resultsPanel);
+            TemplateExplorerWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, templateExplorerPanel);
+            DataSourceExplorerWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 27, dataSourceExplorerPanel);
             PropertyGridWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"), StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜ"), 22, propertyGrid);
-            OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, explorerPanel);
+            OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, outputPanel);
 
-            // Must be docked before the next line, which docks Properties into FolderWindow's
+            // Must be docked before the next line, which docks Properties into TemplateExplorerWindow's
             // parent container.
-            FolderWindow.DockTo(dockManager, DockStyle.Right, new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.4)));
-            // 0.4 and 0.6 of the height together fill the right side, Navigator above Properties.
-            PropertyGridWindow.DockTo(FolderWindow.Parent, DockStyle.Bottom, new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.6)));
+            TemplateExplorerWindow.DockTo(dockManager, DockStyle.Right, new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.4)));
+            // 0.4 and 0.6 of the height together fill the right side, template explorer above Properties.
+            PropertyGridWindow.DockTo(TemplateExplorerWindow.Parent, DockStyle.Bottom, new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.6)));
 
             // Convert.ToInt32 rounds to the nearest even integer on a tie. A width of 1002 gives
             // 250.5, which becomes 250.
-            FolderWindow.AutoHideSize        = new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.4));
+            TemplateExplorerWindow.AutoHideSize        = new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.4));
             PropertyGridWindow.AutoHideSize        = new Size(Convert.ToInt32(this.Width * 0.25), Convert.ToInt32(this.Height * 0.6));
             // Docked to the workspace rather than the manager, so it sits below the document area
             // only.
             OutputToolWindow.DockTo(dockManager.Workspace, DockStyle.Bottom, new Size(this.Width, Convert.ToInt32(this.Height * 0.25)));
             OutputToolWindow.AutoHideSize    = new Size(this.Width, Convert.ToInt32(this.Height * 0.25));
 
-            ErrorListWindow.DockTo(dockManager, DockStyle.Left, new Size(Convert.ToInt32(this.Width * 0.25), this.Height));
+            DataSourceExplorerWindow.DockTo(dockManager, DockStyle.Left, new Size(Convert.ToInt32(this.Width * 0.25), this.Height));
             // Set after docking, so the window keeps its docked place and shows as an auto-hide
             // tab on the left.
-            ErrorListWindow.State = DWToolWindowState.AutoHide;
-            ErrorListWindow.AutoHideSize = new Size(Convert.ToInt32(this.Width * 0.25), this.Height);
+            DataSourceExplorerWindow.State = DWToolWindowState.AutoHide;
+            DataSourceExplorerWindow.AutoHideSize = new Size(Convert.ToInt32(this.Width * 0.25), this.Height);
         }		
         #endregion
 

@@ -509,7 +509,7 @@ namespace CodeSmith.Studio
 		}
 
 		/// <summary>
-		/// Event handler for the &quot;folder window&quot; menu item's click
+		/// Event handler for the &quot;template explorer window&quot; menu item's click
 		/// </summary>
 		/// <param name="sender">The sender object</param>
 		/// <param name="e">Event arguments</param>
@@ -517,11 +517,11 @@ namespace CodeSmith.Studio
 		{
 			// The tool window is created on first use around the main window's panel and kept in
 			// the field. Later calls only activate the existing window.
-			if(this.FolderWindow == null)
-				this.FolderWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, explorerPanel2);
+			if(this.TemplateExplorerWindow == null)
+				this.TemplateExplorerWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, templateExplorerPanel);
 
-			// Activate the folder window
-			this.FolderWindow.Activate();
+			// Activate the template explorer window
+			this.TemplateExplorerWindow.Activate();
 		}
 
 		/// <summary>
@@ -531,7 +531,7 @@ namespace CodeSmith.Studio
 		/// <param name="e">Event arguments</param>
 		private void ShowPropertyGridWindow(object sender, System.EventArgs e)
 		{
-			// Created lazily once, like the folder window. After activation the grid moves to its
+			// Created lazily once, like the template explorer window. After activation the grid moves to its
 			// first property.
 			if(this.PropertyGridWindow == null)
 				this.PropertyGridWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"), StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜ"), 22, propertyGrid);
@@ -550,7 +550,7 @@ namespace CodeSmith.Studio
 		{
 			// Output window, created lazily once and reused afterwards.
 			if(this.OutputToolWindow == null)
-				this.OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, explorerPanel);
+				this.OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, outputPanel);
 
 			// Activate the output window
 			this.OutputToolWindow.Activate();
@@ -916,7 +916,7 @@ namespace CodeSmith.Studio
             // While the folder panel has focus, this key refreshes the folder tree instead of
             // running.
             DWToolWindow window = dockManager.GetFocusedToolWindow();
-            // if the active window is the folder window then tell it to refresh
+            // if the active window is the template explorer window then tell it to refresh
             if (window != null && window.Child is CodeTemplateExplorerPanel)
             {
                 (window.Child as CodeTemplateExplorerPanel).RefreshFolders();
@@ -944,11 +944,11 @@ namespace CodeSmith.Studio
         private void ShowTaskList(object sender, EventArgs e)
         {
             // Created lazily on first use and then only reactivated.
-            if (this.ErrorListWindow == null)
-                this.ErrorListWindow = this.dockManager.CreateToolWindow(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 27, new DataSourceExplorerPanel());
+            if (this.DataSourceExplorerWindow == null)
+                this.DataSourceExplorerWindow = this.dockManager.CreateToolWindow(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 27, new DataSourceExplorerPanel());
 
             // Activate the window
-            this.ErrorListWindow.Activate();
+            this.DataSourceExplorerWindow.Activate();
         }
 
 		#region Accessors

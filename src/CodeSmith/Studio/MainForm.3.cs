@@ -494,16 +494,16 @@ namespace CodeSmith.Studio
                         // synchronous Run holds the UI thread.
                         Application.DoEvents();
 
-                        if (explorerPanel2 != null && GetActiveTemplate().GetTemplate() != null) {
+                        if (templateExplorerPanel != null && GetActiveTemplate().GetTemplate() != null) {
                             // Explorer refresh is switched off around Run and switched back on
                             // afterwards, under the same condition.
-                            explorerPanel2.RefreshEnabled = false;
+                            templateExplorerPanel.RefreshEnabled = false;
                         }
 
                         document.Run();
 
-                        if (explorerPanel2 != null && GetActiveTemplate().GetTemplate() != null) {
-                            explorerPanel2.RefreshEnabled = true;
+                        if (templateExplorerPanel != null && GetActiveTemplate().GetTemplate() != null) {
+                            templateExplorerPanel.RefreshEnabled = true;
                         }
 
                         IPropertyObjectHolder templateEditor = document as IPropertyObjectHolder;

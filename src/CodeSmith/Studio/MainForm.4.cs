@@ -204,7 +204,7 @@ namespace CodeSmith.Studio
 			string key = e.Key;
 			if(key == StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"))
 			{
-				e.Control = explorerPanel;
+				e.Control = outputPanel;
 			}
 			else if(key == StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"))
 			{
@@ -212,11 +212,11 @@ namespace CodeSmith.Studio
 			}
 			else if(key == StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"))
 			{
-				e.Control = explorerPanel2;
+				e.Control = templateExplorerPanel;
 			}
 			else if(key == StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"))
 			{
-				e.Control = resultsPanel;
+				e.Control = dataSourceExplorerPanel;
 			}
 			else
 			{
@@ -233,9 +233,9 @@ namespace CodeSmith.Studio
 		{
 			// Controls are created only when not already set, so instances assigned earlier are
 			// kept.
-			if(explorerPanel == null)
+			if(outputPanel == null)
 			{
-				explorerPanel = new ResultsPanel(this);
+				outputPanel = new ResultsPanel(this);
 			}
 
 			if(propertyGrid == null)
@@ -245,14 +245,14 @@ namespace CodeSmith.Studio
 
 			propertyGrid.SelectedObjectChanged += new CodeSmith.Gui.EnhancedPropertyGridControl.SelectedObjectChangedEventHandler(SyncPropertyObject);
 			
-			if(explorerPanel2 == null)
+			if(templateExplorerPanel == null)
 			{
-				explorerPanel2 = new CodeTemplateExplorerPanel(this);
+				templateExplorerPanel = new CodeTemplateExplorerPanel(this);
 			}
 			
-			if(resultsPanel == null)
+			if(dataSourceExplorerPanel == null)
 			{
-				resultsPanel = new DataSourceExplorerPanel();
+				dataSourceExplorerPanel = new DataSourceExplorerPanel();
 			}
 			
 			UpdateEditorCommandState();
@@ -325,11 +325,11 @@ namespace CodeSmith.Studio
 				// exception skips the lookups after it without reporting anything.
 				index = dockManager.ToolWindows.IndexOf(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"));
 				if (index >= 0)
-					this.FolderWindow = dockManager.ToolWindows[index];
+					this.TemplateExplorerWindow = dockManager.ToolWindows[index];
 
 				index = dockManager.ToolWindows.IndexOf(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"));
 				if (index >= 0)
-					this.ErrorListWindow = dockManager.ToolWindows[index];
+					this.DataSourceExplorerWindow = dockManager.ToolWindows[index];
 
 				index = dockManager.ToolWindows.IndexOf(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"));
 				if (index >= 0)

@@ -188,7 +188,7 @@ namespace Studio.Tests
 			SyntaxEditor editor = OpenTemplate("Markup");
 			int start = editor.Text.IndexOf("Hello");
 			editor.SelectedView.Selection.SelectRange(start, 5);
-			MenuItem insertMenu = ((MenuItem)MainWindow.GetField(form, "templateMenu"));
+			MenuItem insertMenu = ((MenuItem)MainWindow.GetField(form, "editSurroundWithMenuItem"));
 			Assert.Equal(11, insertMenu.MenuItems.Count);
 			foreach (MenuItem item in insertMenu.MenuItems)
 			{
@@ -252,7 +252,7 @@ namespace Studio.Tests
 			SyntaxEditor editor = Open("status.txt", "ab\n\tcd\n");
 			string ready = StatusText();
 			editor.Caret.Offset = 5;
-			object counts = MainWindow.GetField(form, "CompilerSite");
+			object counts = MainWindow.GetField(form, "countPanel");
 			Assert.Equal(new[] { 2, 6, 3 }, new[] { "FirstCount", "SecondCount", "ThirdCount" }.Select(name => (int)MainWindow.Property(counts, name)));
 
 			Menu("ShowFindReplaceWindow");
@@ -334,7 +334,7 @@ namespace Studio.Tests
 
 		private string StatusText()
 		{
-			return ((StatusBarPanel)MainWindow.GetField(form, "statusProgressPanel")).Text;
+			return ((StatusBarPanel)MainWindow.GetField(form, "statusTextPanel")).Text;
 		}
 
 		private static int[] Selected(SyntaxEditor editor)

@@ -20,7 +20,7 @@ namespace Studio.Tests
 				Assert.True(form.Visible);
 				Assert.Equal(6, form.Menu.MenuItems.Count);
 				Assert.Equal(27, ((ToolBar)MainWindow.GetField(form, "mainToolBar")).Buttons.Count);
-				StatusBar statusBar = (StatusBar)MainWindow.GetField(form, "documentTabs");
+				StatusBar statusBar = (StatusBar)MainWindow.GetField(form, "statusBar");
 				Assert.Same(form, statusBar.FindForm());
 				Assert.True(statusBar.Panels.Count >= 3);
 

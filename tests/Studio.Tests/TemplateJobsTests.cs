@@ -103,8 +103,8 @@ namespace Studio.Tests
 				MainWindow.Invoke(form, "RunOrRefreshFolders", null, EventArgs.Empty);
 				string output = (string)MainWindow.Invoke(template, "GetOutputText");
 				Assert.Contains("Hi World", output);
-				MenuItem copyOutput = (MenuItem)MainWindow.GetField(form, "debugMenu");
-				MenuItem saveOutput = (MenuItem)MainWindow.GetField(form, "debugStartMenuItem");
+				MenuItem copyOutput = (MenuItem)MainWindow.GetField(form, "toolsCopyOutputMenuItem");
+				MenuItem saveOutput = (MenuItem)MainWindow.GetField(form, "toolsSaveOutputMenuItem");
 				Assert.True(copyOutput.Enabled && saveOutput.Enabled);
 
 				MainWindow.Invoke(form, "CopyOutput2", null, EventArgs.Empty);
@@ -183,7 +183,7 @@ namespace Studio.Tests
 				PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(values);
 				properties["Name"].SetValue(values, "World");
 				MainWindow.Invoke(form, "UpdatePropertySetMenuVisibility", null, EventArgs.Empty);
-				Assert.True(((MenuItem)MainWindow.GetField(form, "pasteXmlMenuItem")).Visible);
+				Assert.True(((MenuItem)MainWindow.GetField(form, "copyPropertySetXmlMenuItem")).Visible);
 
 				MainWindow.Invoke(form, "CopyPropertySetXml", null, EventArgs.Empty);
 				Assert.Contains("<property name=\"Name\">World</property>", Clipboard.GetText());

@@ -1080,28 +1080,28 @@ namespace CodeSmith.Studio
         internal void SetProgress(int first, int second, int third)
         {
             // The three counts are passed through unchanged and in the same order.
-            CompilerSite.SetCounts(first, second, third); 
+            countPanel.SetCounts(first, second, third); 
         }
 
         /// <summary>
         /// Sets the status bar text
         /// </summary>
-        /// <param name="editor">Editor portion of the status text</param>
-        /// <param name="caretPosition">Caret position portion of status text</param>
-        /// <param name="capsLock">Caps Lock portion of status text</param>
-        /// <param name="numLock">Num Lock portion of status text</param>
-        internal void SetStatusText(string editor, string caretPosition, string capsLock, string numLock)
+        /// <param name="language">Language portion of the status text</param>
+        /// <param name="lexicalState">Lexical state portion of status text</param>
+        /// <param name="token">Token portion of status text</param>
+        /// <param name="nestingLevel">Nesting level portion of status text</param>
+        internal void SetStatusText(string language, string lexicalState, string token, string nestingLevel)
         {
             // Each panel is checked for null separately, so a status bar without some panels still
             // receives the remaining parts.
-            if (this.StatusMessagePanel != null)
-                this.StatusMessagePanel.Text = editor;
-            if (this.StatusInfoPanel != null)
-                this.StatusInfoPanel.Text = caretPosition;
-            if (this.StatusModePanel != null)
-                this.StatusModePanel.Text = capsLock;
-            if (this.StatusExtraPanel != null)
-                this.StatusExtraPanel.Text = numLock;
+            if (this.StatusLanguagePanel != null)
+                this.StatusLanguagePanel.Text = language;
+            if (this.StatusLexicalStatePanel != null)
+                this.StatusLexicalStatePanel.Text = lexicalState;
+            if (this.StatusTokenPanel != null)
+                this.StatusTokenPanel.Text = token;
+            if (this.StatusNestingLevelPanel != null)
+                this.StatusNestingLevelPanel.Text = nestingLevel;
         }
     }
 }

@@ -837,7 +837,7 @@ namespace CodeSmith.Studio
             
             // Both branches above give a TemplateEditor child, which the casts below depend on.
             documentWindow.Child.Tag = documentWindow;
-            ((TemplateEditor) documentWindow.Child).EditorContextMenu = editorContextMenu2;
+            ((TemplateEditor) documentWindow.Child).EditorContextMenu = editorContextMenu;
             ((TemplateEditor) documentWindow.Child).Editor.IncrementalSearch += IncrementalSearchChanged;
             ((TemplateEditor) documentWindow.Child).ApplyConfigurationSettings();
             documentWindow.Activate();
@@ -896,7 +896,7 @@ namespace CodeSmith.Studio
 
             
             documentWindow.Child.Tag = documentWindow;
-            ((DocumentEditor) documentWindow.Child).EditorContextMenu = editorContextMenu2;
+            ((DocumentEditor) documentWindow.Child).EditorContextMenu = editorContextMenu;
             ((DocumentEditor) documentWindow.Child).Editor.IncrementalSearch += IncrementalSearchChanged;
             ((DocumentEditor) documentWindow.Child).ApplyConfigurationSettings();
             documentWindow.Activate();

@@ -168,7 +168,7 @@ namespace CodeSmith.Studio
 			{
 				text = StringDecoder.Decode("ᒻᓎᓊᓍᓢ");
 			}
-			statusProgressPanel.Text = text;
+			statusTextPanel.Text = text;
 		}
 
 		internal void ReportProgress(int minimum, int maximum, int value)
@@ -259,7 +259,7 @@ namespace CodeSmith.Studio
 			UpdateDocumentCommandState();
 			UpdateEditCommandState(true);
 			
-			// Fixed widths: progress 100, CompilerSite 170.
+			// Fixed widths: progress 100, countPanel 170.
 			progressPanel = new ProgressStatusPanel();
 			progressPanel.BorderStyle = StatusBarPanelBorderStyle.None;
 			progressPanel.Style = StatusBarPanelStyle.OwnerDraw;
@@ -267,52 +267,52 @@ namespace CodeSmith.Studio
 			progressPanel.Width = 100;
 
 			// Add the progress bar status strip
-			documentTabs.Panels.Insert(1, progressPanel);
+			statusBar.Panels.Insert(1, progressPanel);
 
-			CompilerSite = new CountStatusPanel();
-			CompilerSite.BorderStyle = StatusBarPanelBorderStyle.None;
-			CompilerSite.Style = StatusBarPanelStyle.OwnerDraw;
-			CompilerSite.Text = "";
-			CompilerSite.Width = 170;
+			countPanel = new CountStatusPanel();
+			countPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+			countPanel.Style = StatusBarPanelStyle.OwnerDraw;
+			countPanel.Text = "";
+			countPanel.Width = 170;
 
-			documentTabs.Panels.Insert(2, CompilerSite);
+			statusBar.Panels.Insert(2, countPanel);
 			if (CurrentConfiguration().DisplaySemanticInformation)
 			{
-				StatusMessagePanel = new StatusBarPanel();
-				StatusMessagePanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusMessagePanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusMessagePanel.Text = "";
-				StatusMessagePanel.ToolTipText = StringDecoder.Decode("ᒵᓊᓗᓐᓞᓊᓐᓎ");
-				StatusMessagePanel.Width = 75;
+				StatusLanguagePanel = new StatusBarPanel();
+				StatusLanguagePanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusLanguagePanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusLanguagePanel.Text = "";
+				StatusLanguagePanel.ToolTipText = StringDecoder.Decode("ᒵᓊᓗᓐᓞᓊᓐᓎ");
+				StatusLanguagePanel.Width = 75;
 
-				StatusInfoPanel = new StatusBarPanel();
-				StatusInfoPanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusInfoPanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusInfoPanel.Text = "";
-				StatusInfoPanel.ToolTipText = StringDecoder.Decode("ᒼᓝᓊᓝᓎ");
-				StatusInfoPanel.Width = 200;
+				StatusLexicalStatePanel = new StatusBarPanel();
+				StatusLexicalStatePanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusLexicalStatePanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusLexicalStatePanel.Text = "";
+				StatusLexicalStatePanel.ToolTipText = StringDecoder.Decode("ᒼᓝᓊᓝᓎ");
+				StatusLexicalStatePanel.Width = 200;
 
-				StatusModePanel = new StatusBarPanel();
-				StatusModePanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusModePanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusModePanel.Text = "";
-				StatusModePanel.ToolTipText = StringDecoder.Decode("ᒽᓘᓔᓎᓗ");
-				StatusModePanel.Width = 250;
+				StatusTokenPanel = new StatusBarPanel();
+				StatusTokenPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusTokenPanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusTokenPanel.Text = "";
+				StatusTokenPanel.ToolTipText = StringDecoder.Decode("ᒽᓘᓔᓎᓗ");
+				StatusTokenPanel.Width = 250;
 
-				StatusExtraPanel = new StatusBarPanel();
-				StatusExtraPanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusExtraPanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusExtraPanel.Text = "";
-				StatusExtraPanel.ToolTipText = StringDecoder.Decode("ᒷᓎᓜᓝᓒᓗᓐᒉᒭᓎᓙᓝᓑ");
-				StatusExtraPanel.Width = 25;
+				StatusNestingLevelPanel = new StatusBarPanel();
+				StatusNestingLevelPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusNestingLevelPanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusNestingLevelPanel.Text = "";
+				StatusNestingLevelPanel.ToolTipText = StringDecoder.Decode("ᒷᓎᓜᓝᓒᓗᓐᒉᒭᓎᓙᓝᓑ");
+				StatusNestingLevelPanel.Width = 25;
 
 				// Panels are inserted at index 1 in reverse, so the bar ends up as: existing first
-				// panel, StatusMessagePanel, StatusInfoPanel, StatusModePanel, StatusExtraPanel,
-				// progressPanel, CompilerSite, then the rest.
-				documentTabs.Panels.Insert(1, StatusExtraPanel);
-				documentTabs.Panels.Insert(1, StatusModePanel);
-				documentTabs.Panels.Insert(1, StatusInfoPanel);
-				documentTabs.Panels.Insert(1, StatusMessagePanel);
+				// panel, StatusLanguagePanel, StatusLexicalStatePanel, StatusTokenPanel, StatusNestingLevelPanel,
+				// progressPanel, countPanel, then the rest.
+				statusBar.Panels.Insert(1, StatusNestingLevelPanel);
+				statusBar.Panels.Insert(1, StatusTokenPanel);
+				statusBar.Panels.Insert(1, StatusLexicalStatePanel);
+				statusBar.Panels.Insert(1, StatusLanguagePanel);
 			}
 		}
 
@@ -611,15 +611,15 @@ namespace CodeSmith.Studio
 			ActiproSoftware.DockableWindow.DWToolWindow tWindow = dockManager.GetFocusedToolWindow();
 			if(tWindow != null)
 			{
-				outputCopyMenuItem.Enabled = true;
-				hideToolWindowMenuItem.Enabled = true;
-				dockToolWindowMenuItem.Enabled = true;
+				windowAutoHideMenuItem.Enabled = true;
+				windowFloatingMenuItem.Enabled = true;
+				windowHideMenuItem.Enabled = true;
 			}
 			else
 			{
-				outputCopyMenuItem.Enabled = false;
-				hideToolWindowMenuItem.Enabled = false;
-				dockToolWindowMenuItem.Enabled = false;
+				windowAutoHideMenuItem.Enabled = false;
+				windowFloatingMenuItem.Enabled = false;
+				windowHideMenuItem.Enabled = false;
 			}
 			
 			IEditorHost editorHost = GetActiveDocument() as IEditorHost;
@@ -646,24 +646,24 @@ namespace CodeSmith.Studio
 
 			if(dockManager.ActiveDocument != null && dockManager.Documents.Count > 1)
 			{
-				nextDocumentMenuItem.Enabled = true;
-				previousDocumentMenuItem.Enabled = true;
+				windowTileVerticallyMenuItem.Enabled = true;
+				windowTileHorizontallyMenuItem.Enabled = true;
 			}
 			else
 			{
-				nextDocumentMenuItem.Enabled = false;
-				previousDocumentMenuItem.Enabled = false;
+				windowTileVerticallyMenuItem.Enabled = false;
+				windowTileHorizontallyMenuItem.Enabled = false;
 			}
 
 			templateExportMenuItem.Visible = dockManager.Documents.Count > 0;
-			UpdateRecentFileItem(1, recentFileMenuItem1);
-			UpdateRecentFileItem(2, recentFileMenuItem2);
-			UpdateRecentFileItem(3, recentFileItem);
-			UpdateRecentFileItem(4, pinnedTemplateItem);
-			UpdateRecentFileItem(5, pinnedFileItem);
-			UpdateRecentFileItem(6, lastOpenedItem);
-			UpdateRecentFileItem(7, lastSavedItem);
-			UpdateRecentFileItem(8, lastBuiltItem);
+			UpdateRecentFileItem(1, windowDocument1MenuItem);
+			UpdateRecentFileItem(2, windowDocument2MenuItem);
+			UpdateRecentFileItem(3, windowDocument3MenuItem);
+			UpdateRecentFileItem(4, windowDocument4MenuItem);
+			UpdateRecentFileItem(5, windowDocument5MenuItem);
+			UpdateRecentFileItem(6, windowDocument6MenuItem);
+			UpdateRecentFileItem(7, windowDocument7MenuItem);
+			UpdateRecentFileItem(8, windowDocument8MenuItem);
 		}
 
 		private void UpdateRecentFileItem(int count, RecentFileMenuItem2 menu)

@@ -111,15 +111,15 @@ namespace CodeSmith.Studio
             editCopyMenuItem.Enabled = hasCurrentEditor && selection;
             
             toolBarCutButton.Enabled = hasCurrentEditor && selection && !nullDocument;
-            editFindMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
+            editCutMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
             toolBarPasteButton.Enabled = hasCurrentEditor && pasteEnabled && !nullDocument;
             editPasteMenuItem.Enabled = hasCurrentEditor && pasteEnabled && !nullDocument;
-            projectMenu.Enabled = hasCurrentEditor && selection && !nullDocument;
-            helpAboutMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
-            toolBarRedoButton.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
-            editSelectAllMenuItem.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
-            toolBarFindButton.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
-            editMenu.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
+            editMakeLowercaseMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
+            editMakeUppercaseMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
+            toolBarUndoButton.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
+            editUndoMenuItem.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
+            toolBarRedoButton.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
+            editRedoMenuItem.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
         }
         
         /// <summary>
@@ -138,11 +138,11 @@ namespace CodeSmith.Studio
             }
             
             // With no documents open, every flag computed below is false.
-            toolBarLayoutButton.Enabled = modelWindowsExist;
-            windowMenu.Enabled = modelWindowsExist;
-            templateUnlockMenuItem.Enabled = (dockManager.Documents.Count > 0);
-            windowListMenuItem.Enabled = (dockManager.Documents.Count > 0);
-            windowPreviousMenuItem.Enabled = (dockManager.ActiveDocument != null);
+            toolBarSaveAllButton.Enabled = modelWindowsExist;
+            fileSaveAllMenuItem.Enabled = modelWindowsExist;
+            windowCloseAllMenuItem.Enabled = (dockManager.Documents.Count > 0);
+            fileCloseAllMenuItem.Enabled = (dockManager.Documents.Count > 0);
+            fileCloseMenuItem.Enabled = (dockManager.ActiveDocument != null);
             // The editor state is refreshed before the edit state. Both read GetActiveDocument
             // again rather than sharing a result.
             UpdateEditorCommandState();
@@ -163,60 +163,60 @@ namespace CodeSmith.Studio
             // set from currentEditor != null stay on as long as a code document is active.
             bool hasCurrentEditor = (currentEditor != null && currentEditor.IsDocumentFocused());
             
-            treeFilterMenuItem.Enabled = (currentEditor != null);
-            debugMenu.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
-            debugStartMenuItem.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
-            debugBreakMenuItem.Enabled = (GetActiveTemplate() != null);
-            viewWindowsMenuItem.Enabled = (compiler != null);
-            viewLayoutMenuItem.Enabled = (compiler != null);
-            toolBarRefreshButton.Enabled = (compiler != null);
-            toolBarFilterButton.Enabled = (compiler != null);
-            toolBarCloseButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
-            toolBarWindowButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolsHighlightingStyleEditorMenuItem.Enabled = (currentEditor != null);
+            toolsCopyOutputMenuItem.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolsSaveOutputMenuItem.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolsCompileToAssemblyMenuItem.Enabled = (GetActiveTemplate() != null);
+            toolsBuildMenuItem.Enabled = (compiler != null);
+            toolsRunMenuItem.Enabled = (compiler != null);
+            toolBarBuildButton.Enabled = (compiler != null);
+            toolBarRunButton.Enabled = (compiler != null);
+            toolBarCopyOutputButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolBarSaveOutputButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
             toolBarSaveButton.Enabled = (savableDocument != null);
-            fileRecentMenuItem.Enabled = (savableDocument != null);
-            scriptMenuItem38.Enabled = (savableDocument != null);
-            toolsOptionsMenuItem.Enabled = (currentEditor != null);
-            toolsCustomizeMenuItem.Enabled = (currentEditor != null);
+            fileSaveMenuItem.Enabled = (savableDocument != null);
+            fileSaveAsMenuItem.Enabled = (savableDocument != null);
+            fileSaveAsHtmlMenuItem.Enabled = (currentEditor != null);
+            fileSaveAsRtfMenuItem.Enabled = (currentEditor != null);
             
-            editCutMenuItem.Enabled = hasCurrentEditor;
-            toolBarRunButton.Enabled = hasCurrentEditor;
-            projectNewMenuItem.Enabled = hasCurrentEditor;
-            toolBarBuildButton.Enabled = hasCurrentEditor;
-            projectAddMenuItem.Enabled = hasCurrentEditor;
+            editDeleteMenuItem.Enabled = hasCurrentEditor;
+            toolBarIndentButton.Enabled = hasCurrentEditor;
+            editIndentMenuItem.Enabled = hasCurrentEditor;
+            toolBarOutdentButton.Enabled = hasCurrentEditor;
+            editOutdentMenuItem.Enabled = hasCurrentEditor;
             
-            toolBarToolboxButton.Enabled = (currentEditor != null);
-            editGoToMenuItem.Enabled = (currentEditor != null);
-            toolBarExplorerButton.Enabled = (currentEditor != null);
-            editUndoMenuItem.Enabled = (currentEditor != null);
-            toolBarHelpButton.Enabled = (currentEditor != null);
-            editReplaceMenuItem.Enabled = (currentEditor != null);
-            toolBarPropertiesButton.Enabled = (currentEditor != null);
-            editRedoMenuItem.Enabled = (currentEditor != null);
-            helpCheckUpdatesMenuItem.Enabled = (currentEditor != null);
-            helpIndexMenuItem.Enabled = (currentEditor != null);
-            helpTipOfTheDayMenuItem.Enabled = (currentEditor != null);
-            windowTileMenuItem.Enabled = hasCurrentEditor;
-            toolsPluginsMenuItem.Enabled = (currentEditor != null);
-            toolsTemplateMenuItem.Enabled = hasCurrentEditor;
+            toolBarPreviousBookmarkButton.Enabled = (currentEditor != null);
+            editPreviousBookmarkMenuItem.Enabled = (currentEditor != null);
+            toolBarNextBookmarkButton.Enabled = (currentEditor != null);
+            editNextBookmarkMenuItem.Enabled = (currentEditor != null);
+            toolBarToggleBookmarkButton.Enabled = (currentEditor != null);
+            editToggleBookmarkMenuItem.Enabled = (currentEditor != null);
+            toolBarClearBookmarksButton.Enabled = (currentEditor != null);
+            editClearBookmarksMenuItem.Enabled = (currentEditor != null);
+            filePrintMenuItem.Enabled = (currentEditor != null);
+            filePrintPreviewMenuItem.Enabled = (currentEditor != null);
+            filePageSetupMenuItem.Enabled = (currentEditor != null);
+            editSelectAllMenuItem.Enabled = hasCurrentEditor;
+            editFindMenuItem.Enabled = (currentEditor != null);
+            editGoToMenuItem.Enabled = hasCurrentEditor;
             ViewWhiteSpaceItem.Enabled = (currentEditor != null);
             WordWrapItem.Enabled = (currentEditor != null);
-            projectRemoveMenuItem.Enabled = (currentEditor != null);
+            editDeleteHorizontalWhitespaceMenuItem.Enabled = (currentEditor != null);
             IncrementalSearchItem.Enabled = hasCurrentEditor;
-            helpContentsMenuItem.Enabled = hasCurrentEditor;
+            ReverseIncrementalSearchItem.Enabled = hasCurrentEditor;
             
-            toolBarClearButton.Enabled = (GetActiveTemplate() != null);
-            templateNewMenuItem.Enabled = (GetActiveTemplate() != null);
-            treeSortMenuItem.Enabled = (GetActiveTemplate() != null);
-            templateSaveMenuItem.Enabled = (GetActiveTemplate() != null);
-            templateOpenMenuItem.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem23.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem24.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem25.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem26.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem27.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem33.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem34.Enabled = (GetActiveTemplate() != null);
+            toolBarSurroundButton.Enabled = (GetActiveTemplate() != null);
+            editSurroundFirstMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundFifthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundThirdMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundSecondMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundFourthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundSixthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundSeventhMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundEighthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundNinthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundTenthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundEleventhMenuItem.Enabled = (GetActiveTemplate() != null);
         }
         
         #region Document Closing handling
@@ -463,7 +463,7 @@ namespace CodeSmith.Studio
         private void UpdateRegisterMenuVisibility(object sender, EventArgs e)
         {
             // The registration item hides when registration is not allowed.
-            scriptMenuItem7.Visible = CodeSmith.Engine.CodeSmithLicense.IsRegistrationAllowed();
+            helpRegisterMenuItem.Visible = CodeSmith.Engine.CodeSmithLicense.IsRegistrationAllowed();
         }
         
         private void OnToggleOutliningExpansionClick(object sender, System.EventArgs e)
@@ -477,21 +477,21 @@ namespace CodeSmith.Studio
         }
         
         /// <summary>
-        /// The menu text holds the outlining state. Only scriptMenuItem10 is checked, and
-        /// scriptMenuItem17 is kept in step by always setting both captions together.
+        /// The menu text holds the outlining state. Only editAutomaticOutliningMenuItem is checked, and
+        /// contextAutomaticOutliningMenuItem is kept in step by always setting both captions together.
         /// </summary>
         private void OnToggleAutomaticOutliningClick(object sender, System.EventArgs e)
         {
-            if (scriptMenuItem10.Text == global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ"))
+            if (editAutomaticOutliningMenuItem.Text == global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ"))
             {
-                scriptMenuItem10.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-                scriptMenuItem17.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                editAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                contextAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
                 this.ExecuteAppAction(AppAction.OutliningStopOutlining);
             }
             else
             {
-                scriptMenuItem10.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-                scriptMenuItem17.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                editAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                contextAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
                 this.ExecuteAppAction(AppAction.OutliningStartAutomaticOutlining);
             }
         }

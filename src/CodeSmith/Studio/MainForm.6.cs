@@ -433,20 +433,20 @@ namespace CodeSmith.Studio
 				if((propertyGrid.PropertySetXMLSupportEnabled) && (propertyGrid.SelectedObject is CodeTemplate))
 				{
 					copyXmlMenuItem.Visible = true;
-					pasteXmlMenuItem.Visible = true;
-					saveXmlMenuItem.Visible = true;
+					copyPropertySetXmlMenuItem.Visible = true;
+					pastePropertySetXmlMenuItem.Visible = true;
 					scriptMenuItem42.Visible = true;
-					loadXmlMenuItem.Visible = true;
-					scriptMenuItem43.Visible = true;
+					savePropertySetXmlMenuItem.Visible = true;
+					loadPropertySetXmlMenuItem.Visible = true;
 				}
 				else
 				{
 					copyXmlMenuItem.Visible = false;
-					pasteXmlMenuItem.Visible = false;
-					saveXmlMenuItem.Visible = false;
+					copyPropertySetXmlMenuItem.Visible = false;
+					pastePropertySetXmlMenuItem.Visible = false;
 					scriptMenuItem42.Visible = false;
-					loadXmlMenuItem.Visible = false;
-					scriptMenuItem43.Visible = false;
+					savePropertySetXmlMenuItem.Visible = false;
+					loadPropertySetXmlMenuItem.Visible = false;
 				}
 			}
 		}

@@ -17,238 +17,238 @@ namespace CodeSmith.Studio
 		{
 			this.components = new Container();
 			ResourceManager resources = new ResourceManager(typeof(MainForm));
-			this.explorerContextMenu = new ContextMenu();
+			this.redoDropDownMenu = new ContextMenu();
 			this.RedoEntry1 = new MenuItem();
 			this.RedoEntry2 = new MenuItem();
 			this.RedoEntry3 = new MenuItem();
 			this.RedoEntry4 = new MenuItem();
 			this.RedoEntry5 = new MenuItem();
-			this.editorContextMenu = new ContextMenu();
+			this.undoDropDownMenu = new ContextMenu();
 			this.UndoEntry1 = new MenuItem();
 			this.UndoEntry2 = new MenuItem();
 			this.UndoEntry3 = new MenuItem();
 			this.UndoEntry4 = new MenuItem();
 			this.UndoEntry5 = new MenuItem();
+			this.editMenuItem2 = new MenuItem();
 			this.fileOpenMenuItem = new MenuItem();
+			this.fileMenuItem8 = new MenuItem();
+			this.fileMenu = new MenuItem();
+			this.fileNewMenuItem = new MenuItem();
+			this.newTemplateFromFileMenuItem = new MenuItem();
+			this.newSampleTemplateMenuItem = new MenuItem();
+			this.newQuickStartTemplateMenuItem = new MenuItem();
+			this.newBlankTemplateMenuItem = new MenuItem();
 			this.fileSaveMenuItem = new MenuItem();
 			this.fileSaveAsMenuItem = new MenuItem();
-			this.fileMenu = new MenuItem();
-			this.fileCloseMenuItem = new MenuItem();
-			this.explorerCopyMenuItem = new MenuItem();
-			this.explorerPasteMenuItem = new MenuItem();
-			this.explorerRefreshMenuItem = new MenuItem();
-			this.outputWrapMenuItem = new MenuItem();
-			this.fileRecentMenuItem = new MenuItem();
-			this.scriptMenuItem38 = new MenuItem();
-			this.windowMenu = new MenuItem();
+			this.fileSaveAllMenuItem = new MenuItem();
 			this.windowNextMenuItem = new MenuItem();
-			this.windowPreviousMenuItem = new MenuItem();
-			this.windowListMenuItem = new MenuItem();
+			this.fileCloseMenuItem = new MenuItem();
+			this.fileCloseAllMenuItem = new MenuItem();
 			this.RecentFilesMenu = new MenuItem();
-			this.explorerDeleteMenuItem = new MenuItem();
+			this.recentFilesPlaceholderMenuItem = new MenuItem();
 			this.explorerOpenMenuItem = new MenuItem();
-			this.toolsOptionsMenuItem = new MenuItem();
-			this.toolsCustomizeMenuItem = new MenuItem();
+			this.fileSaveAsHtmlMenuItem = new MenuItem();
+			this.fileSaveAsRtfMenuItem = new MenuItem();
 			this.toolsMacrosMenuItem = new MenuItem();
-			this.helpCheckUpdatesMenuItem = new MenuItem();
-			this.helpTipOfTheDayMenuItem = new MenuItem();
-			this.helpIndexMenuItem = new MenuItem();
+			this.filePrintMenuItem = new MenuItem();
+			this.filePageSetupMenuItem = new MenuItem();
+			this.filePrintPreviewMenuItem = new MenuItem();
 			this.helpSearchMenuItem = new MenuItem();
 			this.fileExitMenuItem = new MenuItem();
-			this.editMenu = new MenuItem();
-			this.editUndoMenuItem = new MenuItem();
+			this.editRedoMenuItem = new MenuItem();
+			this.editNextBookmarkMenuItem = new MenuItem();
 			this.toolImageList = new ImageList(this.components);
 			this.openDialog = new OpenFileDialog();
-			this.editRedoMenuItem = new MenuItem();
-			this.editCutMenuItem = new MenuItem();
+			this.editClearBookmarksMenuItem = new MenuItem();
+			this.editDeleteMenuItem = new MenuItem();
 			this.editCopyMenuItem = new MenuItem();
 			this.editPasteMenuItem = new MenuItem();
-			this.fileNewMenuItem = new MenuItem();
+			this.editMenu = new MenuItem();
+			this.editUndoMenuItem = new MenuItem();
+			this.editCutMenuItem = new MenuItem();
+			this.editMenuItem7 = new MenuItem();
 			this.editSelectAllMenuItem = new MenuItem();
-			this.editFindMenuItem = new MenuItem();
-			this.windowCloseAllMenuItem = new MenuItem();
-			this.windowTileMenuItem = new MenuItem();
 			this.projectBuildMenuItem = new MenuItem();
-			this.toolsPluginsMenuItem = new MenuItem();
-			this.toolsTemplateMenuItem = new MenuItem();
+			this.editFindMenuItem = new MenuItem();
+			this.editGoToMenuItem = new MenuItem();
 			this.debugStopMenuItem = new MenuItem();
-			this.debugCallStackMenuItem = new MenuItem();
-			this.helpAboutMenuItem = new MenuItem();
-			this.projectMenu = new MenuItem();
-			this.projectRemoveMenuItem = new MenuItem();
+			this.editAdvancedMenuItem = new MenuItem();
+			this.editMakeUppercaseMenuItem = new MenuItem();
+			this.editMakeLowercaseMenuItem = new MenuItem();
+			this.editDeleteHorizontalWhitespaceMenuItem = new MenuItem();
 			this.ViewWhiteSpaceItem = new MenuItem();
 			this.WordWrapItem = new MenuItem();
 			this.IncrementalSearchItem = new MenuItem();
-			this.helpContentsMenuItem = new MenuItem();
-			this.projectNewMenuItem = new MenuItem();
-			this.projectAddMenuItem = new MenuItem();
-			this.debugOptionsMenuItem = new MenuItem();
-			this.editReplaceMenuItem = new MenuItem();
-			this.editGoToMenuItem = new MenuItem();
-			this.scriptMenuItem8 = new MenuItem();
-			this.scriptMenuItem14 = new MenuItem();
-			this.scriptMenuItem9 = new MenuItem();
-			this.scriptMenuItem10 = new MenuItem();
-			this.scriptMenuItem28 = new MenuItem();
-			this.templateMenu = new MenuItem();
-			this.templateNewMenuItem = new MenuItem();
-			this.treeSortMenuItem = new MenuItem();
-			this.templateOpenMenuItem = new MenuItem();
-			this.templateSaveMenuItem = new MenuItem();
-			this.scriptMenuItem23 = new MenuItem();
-			this.scriptMenuItem24 = new MenuItem();
-			this.scriptMenuItem25 = new MenuItem();
-			this.scriptMenuItem26 = new MenuItem();
-			this.scriptMenuItem27 = new MenuItem();
-			this.scriptMenuItem33 = new MenuItem();
-			this.scriptMenuItem34 = new MenuItem();
-			this.editorContextMenu2 = new ContextMenu();
-			this.tabCloseMenuItem = new MenuItem();
-			this.tabCloseAllMenuItem = new MenuItem();
+			this.ReverseIncrementalSearchItem = new MenuItem();
+			this.editIndentMenuItem = new MenuItem();
+			this.editOutdentMenuItem = new MenuItem();
+			this.editBookmarksMenuItem = new MenuItem();
+			this.editToggleBookmarkMenuItem = new MenuItem();
+			this.editPreviousBookmarkMenuItem = new MenuItem();
+			this.editOutliningMenuItem = new MenuItem();
+			this.editToggleOutliningExpansionMenuItem = new MenuItem();
+			this.editToggleAllOutliningMenuItem = new MenuItem();
+			this.editAutomaticOutliningMenuItem = new MenuItem();
+			this.editCollapseOutliningRegionsMenuItem = new MenuItem();
+			this.editSurroundWithMenuItem = new MenuItem();
+			this.editSurroundFirstMenuItem = new MenuItem();
+			this.editSurroundFifthMenuItem = new MenuItem();
+			this.editSurroundSecondMenuItem = new MenuItem();
+			this.editSurroundThirdMenuItem = new MenuItem();
+			this.editSurroundFourthMenuItem = new MenuItem();
+			this.editSurroundSixthMenuItem = new MenuItem();
+			this.editSurroundSeventhMenuItem = new MenuItem();
+			this.editSurroundEighthMenuItem = new MenuItem();
+			this.editSurroundNinthMenuItem = new MenuItem();
+			this.editSurroundTenthMenuItem = new MenuItem();
+			this.editSurroundEleventhMenuItem = new MenuItem();
+			this.editorContextMenu = new ContextMenu();
+			this.contextUndoMenuItem = new MenuItem();
+			this.contextRedoMenuItem = new MenuItem();
 			this.scriptMenuItem11 = new MenuItem();
-			this.tabCloseOthersMenuItem = new MenuItem();
-			this.tabPinMenuItem = new MenuItem();
-			this.tabCopyPathMenuItem = new MenuItem();
+			this.contextCutMenuItem = new MenuItem();
+			this.contextCopyMenuItem = new MenuItem();
+			this.contextPasteMenuItem = new MenuItem();
 			this.scriptMenuItem12 = new MenuItem();
-			this.scriptMenuItem13 = new MenuItem();
-			this.scriptMenuItem15 = new MenuItem();
-			this.scriptMenuItem16 = new MenuItem();
-			this.scriptMenuItem17 = new MenuItem();
-			this.scriptMenuItem29 = new MenuItem();
+			this.contextOutliningMenuItem = new MenuItem();
+			this.contextToggleOutliningExpansionMenuItem = new MenuItem();
+			this.contextToggleAllOutliningMenuItem = new MenuItem();
+			this.contextAutomaticOutliningMenuItem = new MenuItem();
+			this.contextCollapseOutliningRegionsMenuItem = new MenuItem();
 			this.mainMenu = new MainMenu();
-			this.templateFavoriteMenuItem = new MenuItem();
-			this.debugClearBreakpointsMenuItem = new MenuItem();
-			this.debugWatchMenuItem = new MenuItem();
-			this.debugLocalsMenuItem = new MenuItem();
+			this.viewMenu = new MenuItem();
+			this.viewSourceTabMenuItem = new MenuItem();
+			this.viewOutputTabMenuItem = new MenuItem();
+			this.viewAssemblyTabMenuItem = new MenuItem();
 			this.templateRunMenuItem = new MenuItem();
-			this.windowNewMenuItem = new MenuItem();
-			this.windowCascadeMenuItem = new MenuItem();
-			this.helpTipMenuItem = new MenuItem();
-			this.helpSplashMenuItem = new MenuItem();
+			this.viewTemplateExplorerMenuItem = new MenuItem();
+			this.viewDataSourceExplorerMenuItem = new MenuItem();
+			this.viewPropertiesMenuItem = new MenuItem();
+			this.viewOutputMenuItem = new MenuItem();
 			this.debugAttachMenuItem = new MenuItem();
-			this.templateImportMenuItem = new MenuItem();
-			this.templateDeleteMenuItem = new MenuItem();
+			this.viewBrowserMenuItem = new MenuItem();
+			this.browserHelpIndexMenuItem = new MenuItem();
 			this.templateCopyMenuItem = new MenuItem();
-			this.templatePasteMenuItem = new MenuItem();
-			this.templateDuplicateMenuItem = new MenuItem();
+			this.browserBackMenuItem = new MenuItem();
+			this.browserForwardMenuItem = new MenuItem();
 			this.templateMoveUpMenuItem = new MenuItem();
-			this.templateMoveDownMenuItem = new MenuItem();
-			this.helpRegisterMenuItem = new MenuItem();
-			this.viewWindowsMenuItem = new MenuItem();
-			this.viewLayoutMenuItem = new MenuItem();
-			this.debugMenu = new MenuItem();
-			this.debugStartMenuItem = new MenuItem();
-			this.debugBreakMenuItem = new MenuItem();
+			this.browserHelpTopicThreeMenuItem = new MenuItem();
+			this.toolsMenu = new MenuItem();
+			this.toolsBuildMenuItem = new MenuItem();
+			this.toolsRunMenuItem = new MenuItem();
+			this.toolsCopyOutputMenuItem = new MenuItem();
+			this.toolsSaveOutputMenuItem = new MenuItem();
+			this.toolsCompileToAssemblyMenuItem = new MenuItem();
 			this.copyXmlMenuItem = new MenuItem();
-			this.pasteXmlMenuItem = new MenuItem();
-			this.saveXmlMenuItem = new MenuItem();
+			this.copyPropertySetXmlMenuItem = new MenuItem();
+			this.pastePropertySetXmlMenuItem = new MenuItem();
 			this.scriptMenuItem42 = new MenuItem();
-			this.loadXmlMenuItem = new MenuItem();
-			this.scriptMenuItem43 = new MenuItem();
+			this.savePropertySetXmlMenuItem = new MenuItem();
+			this.loadPropertySetXmlMenuItem = new MenuItem();
 			this.scriptMenuItem44 = new MenuItem();
-			this.treeFilterMenuItem = new MenuItem();
-			this.debugStepMenuItem = new MenuItem();
-			this.templateHistoryMenuItem = new MenuItem();
+			this.toolsHighlightingStyleEditorMenuItem = new MenuItem();
+			this.toolsOptionsMenuItem = new MenuItem();
+			this.windowMenu = new MenuItem();
 			this.editorSplitMenuItem = new MenuItem();
 			this.outputClearMenuItem = new MenuItem();
-			this.outputCopyMenuItem = new MenuItem();
-			this.dockToolWindowMenuItem = new MenuItem();
-			this.hideToolWindowMenuItem = new MenuItem();
+			this.windowAutoHideMenuItem = new MenuItem();
+			this.windowHideMenuItem = new MenuItem();
+			this.windowFloatingMenuItem = new MenuItem();
 			this.templateSortMenuItem = new MenuItem();
-			this.outputSaveMenuItem = new MenuItem();
-			this.nextDocumentMenuItem = new MenuItem();
-			this.previousDocumentMenuItem = new MenuItem();
-			this.templateUnlockMenuItem = new MenuItem();
+			this.windowDockAllMenuItem = new MenuItem();
+			this.windowTileVerticallyMenuItem = new MenuItem();
+			this.windowTileHorizontallyMenuItem = new MenuItem();
+			this.windowCloseAllMenuItem = new MenuItem();
 			this.templateExportMenuItem = new MenuItem();
-			this.recentFileMenuItem1 = new RecentFileMenuItem2();
-			this.recentFileMenuItem2 = new RecentFileMenuItem2();
-			this.recentFileItem = new RecentFileMenuItem2();
-			this.pinnedTemplateItem = new RecentFileMenuItem2();
-			this.pinnedFileItem = new RecentFileMenuItem2();
-			this.lastOpenedItem = new RecentFileMenuItem2();
-			this.lastSavedItem = new RecentFileMenuItem2();
-			this.lastBuiltItem = new RecentFileMenuItem2();
+			this.windowDocument1MenuItem = new RecentFileMenuItem2();
+			this.windowDocument2MenuItem = new RecentFileMenuItem2();
+			this.windowDocument3MenuItem = new RecentFileMenuItem2();
+			this.windowDocument4MenuItem = new RecentFileMenuItem2();
+			this.windowDocument5MenuItem = new RecentFileMenuItem2();
+			this.windowDocument6MenuItem = new RecentFileMenuItem2();
+			this.windowDocument7MenuItem = new RecentFileMenuItem2();
+			this.windowDocument8MenuItem = new RecentFileMenuItem2();
 			this.explorerNewMenuItem = new MenuItem();
-			this.projectRunMenuItem = new MenuItem();
-			this.scriptMenuItem5 = new MenuItem();
-			this.templateRenameMenuItem = new MenuItem();
+			this.helpMenu = new MenuItem();
+			this.helpDocumentMenuItem = new MenuItem();
+			this.helpFileMenuItem = new MenuItem();
 			this.scriptMenuItem6 = new MenuItem();
-			this.windowResetLayoutMenuItem = new MenuItem();
-			this.windowPinAllMenuItem = new MenuItem();
+			this.helpTopicOneMenuItem = new MenuItem();
+			this.helpTopicTwoMenuItem = new MenuItem();
 			this.templatePreviewMenuItem = new MenuItem();
-			this.templateCompileMenuItem = new MenuItem();
-			this.scriptMenuItem30 = new MenuItem();
+			this.helpWelcomeDocumentMenuItem = new MenuItem();
+			this.helpTipOfTheDayMenuItem = new MenuItem();
 			this.scriptMenuItem35 = new MenuItem();
-			this.scriptMenuItem36 = new MenuItem();
-			this.scriptMenuItem37 = new MenuItem();
+			this.helpBugReportMenuItem = new MenuItem();
+			this.helpExternalLinkMenuItem = new MenuItem();
 			this.windowSplitMenuItem = new MenuItem();
-			this.scriptMenuItem7 = new MenuItem();
-			this.projectSettingsMenuItem = new MenuItem();
+			this.helpRegisterMenuItem = new MenuItem();
+			this.helpAboutMenuItem = new MenuItem();
 			this.saveFileDialog = new SaveFileDialog();
 			this.mainToolBar = new ToolBar();
-			this.toolBarTipButton = new ToolBarButton();
+			this.toolBarSeparator1 = new ToolBarButton();
 			this.toolBarNewButton = new ToolBarButton();
-			this.treeContextMenu = new ContextMenu();
-			this.treeExpandMenuItem = new MenuItem();
-			this.treeCollapseMenuItem = new MenuItem();
-			this.treeShowHiddenMenuItem = new MenuItem();
+			this.newDropDownMenu = new ContextMenu();
+			this.newButtonTemplateFromFileMenuItem = new MenuItem();
+			this.newButtonSampleTemplateMenuItem = new MenuItem();
+			this.newButtonQuickStartTemplateMenuItem = new MenuItem();
 			this.toolBarOpenButton = new ToolBarButton();
 			this.toolBarSaveButton = new ToolBarButton();
-			this.toolBarLayoutButton = new ToolBarButton();
 			this.toolBarSaveAllButton = new ToolBarButton();
+			this.toolBarSeparator2 = new ToolBarButton();
 			this.toolBarCutButton = new ToolBarButton();
 			this.toolBarCopyButton = new ToolBarButton();
 			this.toolBarPasteButton = new ToolBarButton();
+			this.toolBarSeparator3 = new ToolBarButton();
 			this.toolBarUndoButton = new ToolBarButton();
 			this.toolBarRedoButton = new ToolBarButton();
-			this.toolBarFindButton = new ToolBarButton();
-			this.toolBarReplaceButton = new ToolBarButton();
+			this.toolBarSeparator4 = new ToolBarButton();
+			this.toolBarOutdentButton = new ToolBarButton();
+			this.toolBarIndentButton = new ToolBarButton();
+			this.toolBarSeparator5 = new ToolBarButton();
 			this.toolBarBuildButton = new ToolBarButton();
 			this.toolBarRunButton = new ToolBarButton();
-			this.toolBarStopButton = new ToolBarButton();
-			this.toolBarRefreshButton = new ToolBarButton();
-			this.toolBarFilterButton = new ToolBarButton();
-			this.toolBarCloseButton = new ToolBarButton();
-			this.toolBarWindowButton = new ToolBarButton();
-			this.toolBarSettingsButton = new ToolBarButton();
-			this.toolBarClearButton = new ToolBarButton();
-			this.outputContextMenu = new ContextMenu();
-			this.scriptMenuItem1 = new MenuItem();
-			this.scriptMenuItem2 = new MenuItem();
-			this.scriptMenuItem3 = new MenuItem();
-			this.scriptMenuItem4 = new MenuItem();
-			this.scriptMenuItem18 = new MenuItem();
-			this.scriptMenuItem19 = new MenuItem();
-			this.scriptMenuItem20 = new MenuItem();
-			this.scriptMenuItem31 = new MenuItem();
-			this.scriptMenuItem21 = new MenuItem();
-			this.scriptMenuItem22 = new MenuItem();
-			this.scriptMenuItem32 = new MenuItem();
-			this.toolBarScrollButton = new ToolBarButton();
-			this.toolBarHelpButton = new ToolBarButton();
-			this.toolBarExplorerButton = new ToolBarButton();
-			this.toolBarToolboxButton = new ToolBarButton();
-			this.toolBarPropertiesButton = new ToolBarButton();
+			this.toolBarCopyOutputButton = new ToolBarButton();
+			this.toolBarSaveOutputButton = new ToolBarButton();
+			this.toolBarSeparator6 = new ToolBarButton();
+			this.toolBarSurroundButton = new ToolBarButton();
+			this.surroundDropDownMenu = new ContextMenu();
+			this.surroundButtonFirstMenuItem = new MenuItem();
+			this.surroundButtonFifthMenuItem = new MenuItem();
+			this.surroundButtonSecondMenuItem = new MenuItem();
+			this.surroundButtonThirdMenuItem = new MenuItem();
+			this.surroundButtonFourthMenuItem = new MenuItem();
+			this.surroundButtonSixthMenuItem = new MenuItem();
+			this.surroundButtonSeventhMenuItem = new MenuItem();
+			this.surroundButtonTenthMenuItem = new MenuItem();
+			this.surroundButtonEighthMenuItem = new MenuItem();
+			this.surroundButtonNinthMenuItem = new MenuItem();
+			this.surroundButtonEleventhMenuItem = new MenuItem();
+			this.toolBarSeparator7 = new ToolBarButton();
+			this.toolBarToggleBookmarkButton = new ToolBarButton();
+			this.toolBarNextBookmarkButton = new ToolBarButton();
+			this.toolBarPreviousBookmarkButton = new ToolBarButton();
+			this.toolBarClearBookmarksButton = new ToolBarButton();
 			this.contentPanel = new Panel();
-			this.leftSidePanel = new Panel();
-			this.rightSidePanel = new Panel();
+			this.statusBarHostPanel = new Panel();
+			this.dockManagerPanel = new Panel();
 			this.dockManager = new DWManager();
-			this.documentTabs = new OwnerDrawStatusBar();
-			this.statusProgressPanel = new StatusBarPanel();
+			this.statusBar = new OwnerDrawStatusBar();
+			this.statusTextPanel = new StatusBarPanel();
 			this.menuImageList = new ImageList(this.components);
 			this.contentPanel.SuspendLayout();
-			this.leftSidePanel.SuspendLayout();
-			this.rightSidePanel.SuspendLayout();
-			((ISupportInitialize)(this.statusProgressPanel)).BeginInit();
+			this.statusBarHostPanel.SuspendLayout();
+			this.dockManagerPanel.SuspendLayout();
+			((ISupportInitialize)(this.statusTextPanel)).BeginInit();
 			this.SuspendLayout();
 
-			this.explorerContextMenu.MenuItems.AddRange(new MenuItem[] {
+			this.redoDropDownMenu.MenuItems.AddRange(new MenuItem[] {
 				this.RedoEntry1,
 				this.RedoEntry2,
 				this.RedoEntry3,
 				this.RedoEntry4,
 				this.RedoEntry5});
-			this.explorerContextMenu.Popup += new EventHandler(this.UpdateRedoMenu);
+			this.redoDropDownMenu.Popup += new EventHandler(this.UpdateRedoMenu);
 			this.RedoEntry1.Index = 0;
 			this.RedoEntry1.Text = StringDecoder.Decode("ᒻᓎᓍᓘᒚ");
 			this.RedoEntry1.Click += new EventHandler(this.RedoOnce);
@@ -265,13 +265,13 @@ namespace CodeSmith.Studio
 			this.RedoEntry5.Text = StringDecoder.Decode("ᒻᓎᓍᓘᒞ");
 			this.RedoEntry5.Click += new EventHandler(this.RedoFiveTimes);
 
-			this.editorContextMenu.MenuItems.AddRange(new MenuItem[] {
+			this.undoDropDownMenu.MenuItems.AddRange(new MenuItem[] {
 				this.UndoEntry1,
 				this.UndoEntry2,
 				this.UndoEntry3,
 				this.UndoEntry4,
 				this.UndoEntry5});
-			this.editorContextMenu.Popup += new EventHandler(this.UpdateUndoMenu);
+			this.undoDropDownMenu.Popup += new EventHandler(this.UpdateUndoMenu);
 			this.UndoEntry1.Index = 0;
 			this.UndoEntry1.Text = StringDecoder.Decode("ᒾᓗᓍᓘᒚ");
 			this.UndoEntry1.Click += new EventHandler(this.UndoOnce);
@@ -288,136 +288,136 @@ namespace CodeSmith.Studio
 			this.UndoEntry5.Text = StringDecoder.Decode("ᒾᓗᓍᓘᒞ");
 			this.UndoEntry5.Click += new EventHandler(this.UndoFiveTimes);
 
-			this.fileOpenMenuItem.Index = 2;
-			this.fileOpenMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.fileSaveMenuItem.Index = 1;
-			this.fileSaveMenuItem.Shortcut = Shortcut.CtrlO;
-			this.fileSaveMenuItem.Text = StringDecoder.Decode("ᒏᒸᓙᓎᓗᒗᒗᒗ");
-			this.fileSaveMenuItem.Click += new EventHandler(this.OpenFileCommand);
-			this.fileSaveAsMenuItem.Index = 8;
-			this.fileSaveAsMenuItem.Text = StringDecoder.Decode("ᒖ");
+			this.editMenuItem2.Index = 2;
+			this.editMenuItem2.Text = StringDecoder.Decode("ᒖ");
+			this.fileOpenMenuItem.Index = 1;
+			this.fileOpenMenuItem.Shortcut = Shortcut.CtrlO;
+			this.fileOpenMenuItem.Text = StringDecoder.Decode("ᒏᒸᓙᓎᓗᒗᒗᒗ");
+			this.fileOpenMenuItem.Click += new EventHandler(this.OpenFileCommand);
+			this.fileMenuItem8.Index = 8;
+			this.fileMenuItem8.Text = StringDecoder.Decode("ᒖ");
 
 			this.fileMenu.Index = 0;
 			this.fileMenu.MenuItems.AddRange(new MenuItem[] {
-				this.fileCloseMenuItem,
+				this.fileNewMenuItem,
+				this.fileOpenMenuItem,
 				this.fileSaveMenuItem,
-				this.fileRecentMenuItem,
-				this.scriptMenuItem38,
-				this.windowMenu,
-				this.windowNextMenuItem,
-				this.windowPreviousMenuItem,
-				this.windowListMenuItem,
 				this.fileSaveAsMenuItem,
+				this.fileSaveAllMenuItem,
+				this.windowNextMenuItem,
+				this.fileCloseMenuItem,
+				this.fileCloseAllMenuItem,
+				this.fileMenuItem8,
 				this.RecentFilesMenu,
 				this.explorerOpenMenuItem,
-				this.toolsOptionsMenuItem,
-				this.toolsCustomizeMenuItem,
+				this.fileSaveAsHtmlMenuItem,
+				this.fileSaveAsRtfMenuItem,
 				this.toolsMacrosMenuItem,
-				this.helpCheckUpdatesMenuItem,
-				this.helpTipOfTheDayMenuItem,
-				this.helpIndexMenuItem,
+				this.filePrintMenuItem,
+				this.filePageSetupMenuItem,
+				this.filePrintPreviewMenuItem,
 				this.helpSearchMenuItem,
 				this.fileExitMenuItem});
 			this.fileMenu.Text = StringDecoder.Decode("ᒏᒯᓒᓕᓎ");
 
-			this.fileCloseMenuItem.Index = 0;
-			this.fileCloseMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.explorerCopyMenuItem,
-				this.explorerPasteMenuItem,
-				this.explorerRefreshMenuItem,
-				this.outputWrapMenuItem});
-			this.fileCloseMenuItem.Text = StringDecoder.Decode("ᒏᒷᓎᓠ");
-			this.fileCloseMenuItem.Click += new EventHandler(this.NewFileCommand);
-			this.explorerCopyMenuItem.Index = 0;
-			this.explorerCopyMenuItem.Text = StringDecoder.Decode("ᒏᒬᒌᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
-			this.explorerCopyMenuItem.Click += new EventHandler(this.ShowHelpFile);
-			this.explorerPasteMenuItem.Index = 1;
-			this.explorerPasteMenuItem.Text = StringDecoder.Decode("ᒏᒿᒫᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
-			this.explorerPasteMenuItem.Click += new EventHandler(this.LoadSampleTemplate);
-			this.explorerRefreshMenuItem.Index = 2;
-			this.explorerRefreshMenuItem.Text = StringDecoder.Decode("ᒏᒳᒼᓌᓛᓒᓙᓝᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
-			this.explorerRefreshMenuItem.Click += new EventHandler(this.LoadQuickStartTemplate);
-			this.outputWrapMenuItem.Index = 3;
-			this.outputWrapMenuItem.Text = StringDecoder.Decode("ᒏᒫᓕᓊᓗᓔᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
-			this.outputWrapMenuItem.Click += new EventHandler(this.RefreshEditorState);
+			this.fileNewMenuItem.Index = 0;
+			this.fileNewMenuItem.MenuItems.AddRange(new MenuItem[] {
+				this.newTemplateFromFileMenuItem,
+				this.newSampleTemplateMenuItem,
+				this.newQuickStartTemplateMenuItem,
+				this.newBlankTemplateMenuItem});
+			this.fileNewMenuItem.Text = StringDecoder.Decode("ᒏᒷᓎᓠ");
+			this.fileNewMenuItem.Click += new EventHandler(this.NewFileCommand);
+			this.newTemplateFromFileMenuItem.Index = 0;
+			this.newTemplateFromFileMenuItem.Text = StringDecoder.Decode("ᒏᒬᒌᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
+			this.newTemplateFromFileMenuItem.Click += new EventHandler(this.ShowHelpFile);
+			this.newSampleTemplateMenuItem.Index = 1;
+			this.newSampleTemplateMenuItem.Text = StringDecoder.Decode("ᒏᒿᒫᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
+			this.newSampleTemplateMenuItem.Click += new EventHandler(this.LoadSampleTemplate);
+			this.newQuickStartTemplateMenuItem.Index = 2;
+			this.newQuickStartTemplateMenuItem.Text = StringDecoder.Decode("ᒏᒳᒼᓌᓛᓒᓙᓝᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
+			this.newQuickStartTemplateMenuItem.Click += new EventHandler(this.LoadQuickStartTemplate);
+			this.newBlankTemplateMenuItem.Index = 3;
+			this.newBlankTemplateMenuItem.Text = StringDecoder.Decode("ᒏᒫᓕᓊᓗᓔᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
+			this.newBlankTemplateMenuItem.Click += new EventHandler(this.RefreshEditorState);
 
-			this.fileRecentMenuItem.Index = 2;
-			this.fileRecentMenuItem.Shortcut = Shortcut.CtrlS;
-			this.fileRecentMenuItem.Text = StringDecoder.Decode("ᒏᒼᓊᓟᓎ");
-			this.fileRecentMenuItem.Click += new EventHandler(this.SaveFileCommand);
-			this.scriptMenuItem38.Index = 3;
-			this.scriptMenuItem38.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒏᒪᓜᒗᒗᒗ");
-			this.scriptMenuItem38.Click += new EventHandler(this.SaveFileAsCommand);
-			this.windowMenu.Index = 4;
-			this.windowMenu.Shortcut = Shortcut.CtrlShiftS;
-			this.windowMenu.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒪᒏᓕᓕ");
-			this.windowMenu.Click += new EventHandler(this.SaveAllFiles);
+			this.fileSaveMenuItem.Index = 2;
+			this.fileSaveMenuItem.Shortcut = Shortcut.CtrlS;
+			this.fileSaveMenuItem.Text = StringDecoder.Decode("ᒏᒼᓊᓟᓎ");
+			this.fileSaveMenuItem.Click += new EventHandler(this.SaveFileCommand);
+			this.fileSaveAsMenuItem.Index = 3;
+			this.fileSaveAsMenuItem.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒏᒪᓜᒗᒗᒗ");
+			this.fileSaveAsMenuItem.Click += new EventHandler(this.SaveFileAsCommand);
+			this.fileSaveAllMenuItem.Index = 4;
+			this.fileSaveAllMenuItem.Shortcut = Shortcut.CtrlShiftS;
+			this.fileSaveAllMenuItem.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒪᒏᓕᓕ");
+			this.fileSaveAllMenuItem.Click += new EventHandler(this.SaveAllFiles);
 			this.windowNextMenuItem.Index = 5;
 			this.windowNextMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.windowPreviousMenuItem.Index = 6;
-			this.windowPreviousMenuItem.Shortcut = Shortcut.CtrlF4;
-			this.windowPreviousMenuItem.Text = StringDecoder.Decode("ᒏᒬᓕᓘᓜᓎ");
-			this.windowPreviousMenuItem.Click += new EventHandler(this.CloseFileCommand);
-			this.windowListMenuItem.Index = 7;
-			this.windowListMenuItem.Text = StringDecoder.Decode("ᒬᓕᓘᓜᓎᒉᒪᓕᓕ");
-			this.windowListMenuItem.Click += new EventHandler(this.CloseAllFilesCommand);
+			this.fileCloseMenuItem.Index = 6;
+			this.fileCloseMenuItem.Shortcut = Shortcut.CtrlF4;
+			this.fileCloseMenuItem.Text = StringDecoder.Decode("ᒏᒬᓕᓘᓜᓎ");
+			this.fileCloseMenuItem.Click += new EventHandler(this.CloseFileCommand);
+			this.fileCloseAllMenuItem.Index = 7;
+			this.fileCloseAllMenuItem.Text = StringDecoder.Decode("ᒬᓕᓘᓜᓎᒉᒪᓕᓕ");
+			this.fileCloseAllMenuItem.Click += new EventHandler(this.CloseAllFilesCommand);
 
 			this.RecentFilesMenu.Index = 9;
 			this.RecentFilesMenu.MenuItems.AddRange(new MenuItem[] {
-				this.explorerDeleteMenuItem});
+				this.recentFilesPlaceholderMenuItem});
 			this.RecentFilesMenu.Text = StringDecoder.Decode("ᒻᓎᓌᓎᓗᓝᒉᒏᒯᓒᓕᓎᓜ");
 			this.RecentFilesMenu.Popup += new EventHandler(this.UpdateRecentFilesMenu);
-			this.explorerDeleteMenuItem.Index = 0;
-			this.explorerDeleteMenuItem.Text = StringDecoder.Decode("ᒏᒚᒉᒯᓒᓕᓎᒉᒚ");
-			this.explorerDeleteMenuItem.Visible = false;
+			this.recentFilesPlaceholderMenuItem.Index = 0;
+			this.recentFilesPlaceholderMenuItem.Text = StringDecoder.Decode("ᒏᒚᒉᒯᓒᓕᓎᒉᒚ");
+			this.recentFilesPlaceholderMenuItem.Visible = false;
 
 			this.explorerOpenMenuItem.Index = 10;
 			this.explorerOpenMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.toolsOptionsMenuItem.Index = 11;
-			this.toolsOptionsMenuItem.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᓊᓜᒉᒱᒽᒶᒵ");
-			this.toolsOptionsMenuItem.Click += new EventHandler(this.SaveAsHtmlCommand);
-			this.toolsCustomizeMenuItem.Index = 12;
-			this.toolsCustomizeMenuItem.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᓊᓜᒉᒻᒽᒯ");
-			this.toolsCustomizeMenuItem.Click += new EventHandler(this.SaveAsRtfCommand);
+			this.fileSaveAsHtmlMenuItem.Index = 11;
+			this.fileSaveAsHtmlMenuItem.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᓊᓜᒉᒱᒽᒶᒵ");
+			this.fileSaveAsHtmlMenuItem.Click += new EventHandler(this.SaveAsHtmlCommand);
+			this.fileSaveAsRtfMenuItem.Index = 12;
+			this.fileSaveAsRtfMenuItem.Text = StringDecoder.Decode("ᒼᓊᓟᓎᒉᓊᓜᒉᒻᒽᒯ");
+			this.fileSaveAsRtfMenuItem.Click += new EventHandler(this.SaveAsRtfCommand);
 			this.toolsMacrosMenuItem.Index = 13;
 			this.toolsMacrosMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.helpCheckUpdatesMenuItem.Index = 14;
-			this.helpCheckUpdatesMenuItem.Shortcut = Shortcut.CtrlP;
-			this.helpCheckUpdatesMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓒᓗᓝᒗᒗᒗ");
-			this.helpCheckUpdatesMenuItem.Click += new EventHandler(this.PrintFileCommand);
-			this.helpTipOfTheDayMenuItem.Index = 15;
-			this.helpTipOfTheDayMenuItem.Text = StringDecoder.Decode("ᒹᓊᓐᓎᒉᒼᓎᒏᓝᓞᓙᒗᒗᒗ");
-			this.helpTipOfTheDayMenuItem.Click += new EventHandler(this.PageSetupCommand);
-			this.helpIndexMenuItem.Index = 16;
-			this.helpIndexMenuItem.Text = StringDecoder.Decode("ᒹᓛᓒᓗᓝᒉᒹᓛᓎᓟᓒᓎᒏᓠᒗᒗᒗ");
-			this.helpIndexMenuItem.Click += new EventHandler(this.PrintPreviewCommand);
+			this.filePrintMenuItem.Index = 14;
+			this.filePrintMenuItem.Shortcut = Shortcut.CtrlP;
+			this.filePrintMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓒᓗᓝᒗᒗᒗ");
+			this.filePrintMenuItem.Click += new EventHandler(this.PrintFileCommand);
+			this.filePageSetupMenuItem.Index = 15;
+			this.filePageSetupMenuItem.Text = StringDecoder.Decode("ᒹᓊᓐᓎᒉᒼᓎᒏᓝᓞᓙᒗᒗᒗ");
+			this.filePageSetupMenuItem.Click += new EventHandler(this.PageSetupCommand);
+			this.filePrintPreviewMenuItem.Index = 16;
+			this.filePrintPreviewMenuItem.Text = StringDecoder.Decode("ᒹᓛᓒᓗᓝᒉᒹᓛᓎᓟᓒᓎᒏᓠᒗᒗᒗ");
+			this.filePrintPreviewMenuItem.Click += new EventHandler(this.PrintPreviewCommand);
 			this.helpSearchMenuItem.Index = 17;
 			this.helpSearchMenuItem.Text = StringDecoder.Decode("ᒖ");
 			this.fileExitMenuItem.Index = 18;
 			this.fileExitMenuItem.Text = StringDecoder.Decode("ᒮᒏᓡᓒᓝ");
 			this.fileExitMenuItem.Click += new EventHandler(this.ExitCommand);
 
-			this.editMenu.Index = 1;
-			this.editMenu.Shortcut = Shortcut.CtrlY;
-			this.editMenu.Text = StringDecoder.Decode("ᒏᒻᓎᓍᓘ");
-			this.editMenu.Click += new EventHandler(this.RedoShortcut);
-			this.editUndoMenuItem.Index = 1;
-			this.editUndoMenuItem.Shortcut = Shortcut.CtrlShiftN;
-			this.editUndoMenuItem.Text = StringDecoder.Decode("ᒏᒷᓎᓡᓝᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.editUndoMenuItem.Click += new EventHandler(this.NextBookmarkCommand);
+			this.editRedoMenuItem.Index = 1;
+			this.editRedoMenuItem.Shortcut = Shortcut.CtrlY;
+			this.editRedoMenuItem.Text = StringDecoder.Decode("ᒏᒻᓎᓍᓘ");
+			this.editRedoMenuItem.Click += new EventHandler(this.RedoShortcut);
+			this.editNextBookmarkMenuItem.Index = 1;
+			this.editNextBookmarkMenuItem.Shortcut = Shortcut.CtrlShiftN;
+			this.editNextBookmarkMenuItem.Text = StringDecoder.Decode("ᒏᒷᓎᓡᓝᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.editNextBookmarkMenuItem.Click += new EventHandler(this.NextBookmarkCommand);
 
 			this.toolImageList.ImageSize = new Size(16, 16);
 			this.toolImageList.ImageStream = ((ImageListStreamer)(resources.GetObject(StringDecoder.Decode("ᓒᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"))));
 			this.toolImageList.TransparentColor = Color.Transparent;
 
-			this.editRedoMenuItem.Index = 3;
-			this.editRedoMenuItem.Shortcut = Shortcut.CtrlShiftL;
-			this.editRedoMenuItem.Text = StringDecoder.Decode("ᒏᒬᓕᓎᓊᓛᒉᒫᓘᓘᓔᓖᓊᓛᓔᓜ");
-			this.editRedoMenuItem.Click += new EventHandler(this.ClearBookmarksCommand);
-			this.editCutMenuItem.Index = 6;
-			this.editCutMenuItem.Shortcut = Shortcut.Del;
-			this.editCutMenuItem.Text = StringDecoder.Decode("ᒏᒭᓎᓕᓎᓝᓎ");
-			this.editCutMenuItem.Click += new EventHandler(this.DeleteCommand);
+			this.editClearBookmarksMenuItem.Index = 3;
+			this.editClearBookmarksMenuItem.Shortcut = Shortcut.CtrlShiftL;
+			this.editClearBookmarksMenuItem.Text = StringDecoder.Decode("ᒏᒬᓕᓎᓊᓛᒉᒫᓘᓘᓔᓖᓊᓛᓔᓜ");
+			this.editClearBookmarksMenuItem.Click += new EventHandler(this.ClearBookmarksCommand);
+			this.editDeleteMenuItem.Index = 6;
+			this.editDeleteMenuItem.Shortcut = Shortcut.Del;
+			this.editDeleteMenuItem.Text = StringDecoder.Decode("ᒏᒭᓎᓕᓎᓝᓎ");
+			this.editDeleteMenuItem.Click += new EventHandler(this.DeleteCommand);
 			this.editCopyMenuItem.Index = 4;
 			this.editCopyMenuItem.Shortcut = Shortcut.CtrlC;
 			this.editCopyMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓙᓢ");
@@ -427,76 +427,76 @@ namespace CodeSmith.Studio
 			this.editPasteMenuItem.Text = StringDecoder.Decode("ᒏᒹᓊᓜᓝᓎ");
 			this.editPasteMenuItem.Click += new EventHandler(this.PasteShortcut);
 
-			this.fileNewMenuItem.Index = 1;
-			this.fileNewMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.editSelectAllMenuItem,
-				this.editMenu,
-				this.fileOpenMenuItem,
-				this.editFindMenuItem,
+			this.editMenu.Index = 1;
+			this.editMenu.MenuItems.AddRange(new MenuItem[] {
+				this.editUndoMenuItem,
+				this.editRedoMenuItem,
+				this.editMenuItem2,
+				this.editCutMenuItem,
 				this.editCopyMenuItem,
 				this.editPasteMenuItem,
-				this.editCutMenuItem,
-				this.windowCloseAllMenuItem,
-				this.windowTileMenuItem,
+				this.editDeleteMenuItem,
+				this.editMenuItem7,
+				this.editSelectAllMenuItem,
 				this.projectBuildMenuItem,
-				this.toolsPluginsMenuItem,
-				this.toolsTemplateMenuItem,
+				this.editFindMenuItem,
+				this.editGoToMenuItem,
 				this.debugStopMenuItem,
-				this.debugCallStackMenuItem,
-				this.debugOptionsMenuItem,
-				this.scriptMenuItem8,
-				this.templateMenu});
-			this.fileNewMenuItem.Text = StringDecoder.Decode("ᒏᒮᓍᓒᓝ");
-			this.editSelectAllMenuItem.Index = 0;
-			this.editSelectAllMenuItem.Shortcut = Shortcut.CtrlZ;
-			this.editSelectAllMenuItem.Text = StringDecoder.Decode("ᒏᒾᓗᓍᓘ");
-			this.editSelectAllMenuItem.Click += new EventHandler(this.UndoShortcut);
-			this.editFindMenuItem.Index = 3;
-			this.editFindMenuItem.Shortcut = Shortcut.CtrlX;
-			this.editFindMenuItem.Text = StringDecoder.Decode("ᒬᓞᒏᓝ");
-			this.editFindMenuItem.Click += new EventHandler(this.CutShortcut);
-			this.windowCloseAllMenuItem.Index = 7;
-			this.windowCloseAllMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.windowTileMenuItem.Index = 8;
-			this.windowTileMenuItem.Shortcut = Shortcut.CtrlA;
-			this.windowTileMenuItem.Text = StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒉᒏᒪᓕᓕ");
-			this.windowTileMenuItem.Click += new EventHandler(this.SelectAllCommand);
+				this.editAdvancedMenuItem,
+				this.editBookmarksMenuItem,
+				this.editOutliningMenuItem,
+				this.editSurroundWithMenuItem});
+			this.editMenu.Text = StringDecoder.Decode("ᒏᒮᓍᓒᓝ");
+			this.editUndoMenuItem.Index = 0;
+			this.editUndoMenuItem.Shortcut = Shortcut.CtrlZ;
+			this.editUndoMenuItem.Text = StringDecoder.Decode("ᒏᒾᓗᓍᓘ");
+			this.editUndoMenuItem.Click += new EventHandler(this.UndoShortcut);
+			this.editCutMenuItem.Index = 3;
+			this.editCutMenuItem.Shortcut = Shortcut.CtrlX;
+			this.editCutMenuItem.Text = StringDecoder.Decode("ᒬᓞᒏᓝ");
+			this.editCutMenuItem.Click += new EventHandler(this.CutShortcut);
+			this.editMenuItem7.Index = 7;
+			this.editMenuItem7.Text = StringDecoder.Decode("ᒖ");
+			this.editSelectAllMenuItem.Index = 8;
+			this.editSelectAllMenuItem.Shortcut = Shortcut.CtrlA;
+			this.editSelectAllMenuItem.Text = StringDecoder.Decode("ᒼᓎᓕᓎᓌᓝᒉᒏᒪᓕᓕ");
+			this.editSelectAllMenuItem.Click += new EventHandler(this.SelectAllCommand);
 			this.projectBuildMenuItem.Index = 9;
 			this.projectBuildMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.toolsPluginsMenuItem.Index = 10;
-			this.toolsPluginsMenuItem.Shortcut = Shortcut.CtrlF;
-			this.toolsPluginsMenuItem.Text = StringDecoder.Decode("ᒏᒯᓒᓗᓍᒘᒻᓎᓙᓕᓊᓌᓎᒗᒗᒗ");
-			this.toolsPluginsMenuItem.Click += new EventHandler(this.ShowFindReplaceWindow);
-			this.toolsTemplateMenuItem.Index = 11;
-			this.toolsTemplateMenuItem.Shortcut = Shortcut.CtrlG;
-			this.toolsTemplateMenuItem.Text = StringDecoder.Decode("ᒏᒰᓘᒉᒽᓘᒉᒵᓒᓗᓎᒗᒗᒗ");
-			this.toolsTemplateMenuItem.Click += new EventHandler(this.GoToLineCommand);
+			this.editFindMenuItem.Index = 10;
+			this.editFindMenuItem.Shortcut = Shortcut.CtrlF;
+			this.editFindMenuItem.Text = StringDecoder.Decode("ᒏᒯᓒᓗᓍᒘᒻᓎᓙᓕᓊᓌᓎᒗᒗᒗ");
+			this.editFindMenuItem.Click += new EventHandler(this.ShowFindReplaceWindow);
+			this.editGoToMenuItem.Index = 11;
+			this.editGoToMenuItem.Shortcut = Shortcut.CtrlG;
+			this.editGoToMenuItem.Text = StringDecoder.Decode("ᒏᒰᓘᒉᒽᓘᒉᒵᓒᓗᓎᒗᒗᒗ");
+			this.editGoToMenuItem.Click += new EventHandler(this.GoToLineCommand);
 			this.debugStopMenuItem.Index = 12;
 			this.debugStopMenuItem.Text = StringDecoder.Decode("ᒖ");
 
-			this.debugCallStackMenuItem.Index = 13;
-			this.debugCallStackMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.helpAboutMenuItem,
-				this.projectMenu,
-				this.projectRemoveMenuItem,
+			this.editAdvancedMenuItem.Index = 13;
+			this.editAdvancedMenuItem.MenuItems.AddRange(new MenuItem[] {
+				this.editMakeUppercaseMenuItem,
+				this.editMakeLowercaseMenuItem,
+				this.editDeleteHorizontalWhitespaceMenuItem,
 				this.ViewWhiteSpaceItem,
 				this.WordWrapItem,
 				this.IncrementalSearchItem,
-				this.helpContentsMenuItem,
-				this.projectNewMenuItem,
-				this.projectAddMenuItem});
-			this.debugCallStackMenuItem.Text = StringDecoder.Decode("ᒪᓍᒏᓟᓊᓗᓌᓎᓍ");
-			this.helpAboutMenuItem.Index = 0;
-			this.helpAboutMenuItem.Shortcut = Shortcut.CtrlShiftU;
-			this.helpAboutMenuItem.Text = StringDecoder.Decode("ᒶᓊᓔᓎᒉᒏᒾᓙᓙᓎᓛᓌᓊᓜᓎ");
-			this.helpAboutMenuItem.Click += new EventHandler(this.MakeUppercaseCommand);
-			this.projectMenu.Index = 1;
-			this.projectMenu.Shortcut = Shortcut.CtrlU;
-			this.projectMenu.Text = StringDecoder.Decode("ᒶᓊᓔᓎᒉᒏᒵᓘᓠᓎᓛᓌᓊᓜᓎ");
-			this.projectMenu.Click += new EventHandler(this.MakeLowercaseCommand);
-			this.projectRemoveMenuItem.Index = 2;
-			this.projectRemoveMenuItem.Text = StringDecoder.Decode("ᒭᓎᓕᓎᓝᓎᒉᒏᒱᓘᓛᓒᓣᓘᓗᓝᓊᓕᒉᓀᓑᓒᓝᓎᒉᒼᓙᓊᓌᓎ");
-			this.projectRemoveMenuItem.Click += new EventHandler(this.DeleteHorizontalWhitespaceCommand);
+				this.ReverseIncrementalSearchItem,
+				this.editIndentMenuItem,
+				this.editOutdentMenuItem});
+			this.editAdvancedMenuItem.Text = StringDecoder.Decode("ᒪᓍᒏᓟᓊᓗᓌᓎᓍ");
+			this.editMakeUppercaseMenuItem.Index = 0;
+			this.editMakeUppercaseMenuItem.Shortcut = Shortcut.CtrlShiftU;
+			this.editMakeUppercaseMenuItem.Text = StringDecoder.Decode("ᒶᓊᓔᓎᒉᒏᒾᓙᓙᓎᓛᓌᓊᓜᓎ");
+			this.editMakeUppercaseMenuItem.Click += new EventHandler(this.MakeUppercaseCommand);
+			this.editMakeLowercaseMenuItem.Index = 1;
+			this.editMakeLowercaseMenuItem.Shortcut = Shortcut.CtrlU;
+			this.editMakeLowercaseMenuItem.Text = StringDecoder.Decode("ᒶᓊᓔᓎᒉᒏᒵᓘᓠᓎᓛᓌᓊᓜᓎ");
+			this.editMakeLowercaseMenuItem.Click += new EventHandler(this.MakeLowercaseCommand);
+			this.editDeleteHorizontalWhitespaceMenuItem.Index = 2;
+			this.editDeleteHorizontalWhitespaceMenuItem.Text = StringDecoder.Decode("ᒭᓎᓕᓎᓝᓎᒉᒏᒱᓘᓛᓒᓣᓘᓗᓝᓊᓕᒉᓀᓑᓒᓝᓎᒉᒼᓙᓊᓌᓎ");
+			this.editDeleteHorizontalWhitespaceMenuItem.Click += new EventHandler(this.DeleteHorizontalWhitespaceCommand);
 			this.ViewWhiteSpaceItem.Index = 3;
 			this.ViewWhiteSpaceItem.Text = StringDecoder.Decode("ᒿᓒᓎᓠᒉᒏᓀᓑᓒᓝᓎᒉᒼᓙᓊᓌᓎ");
 			this.ViewWhiteSpaceItem.Click += new EventHandler(this.ToggleViewWhiteSpace);
@@ -507,475 +507,475 @@ namespace CodeSmith.Studio
 			this.IncrementalSearchItem.Shortcut = Shortcut.CtrlI;
 			this.IncrementalSearchItem.Text = StringDecoder.Decode("ᒏᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᒼᓎᓊᓛᓌᓑ");
 			this.IncrementalSearchItem.Click += new EventHandler(this.FindNextIncremental);
-			this.helpContentsMenuItem.Index = 6;
-			this.helpContentsMenuItem.Shortcut = Shortcut.CtrlShiftI;
-			this.helpContentsMenuItem.Text = StringDecoder.Decode("ᒏᒫᓊᓌᓔᓠᓊᓛᓍᒉᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᒼᓎᓊᓛᓌᓑ");
-			this.helpContentsMenuItem.Click += new EventHandler(this.FindPreviousIncremental);
-			this.projectNewMenuItem.Index = 7;
-			this.projectNewMenuItem.Text = StringDecoder.Decode("ᒲᓗᓌᓛᓎᓊᓜᓎᒉᒵᓒᓗᓎᒉᒲᓗᓍᓎᓗᓝ");
-			this.projectNewMenuItem.Click += new EventHandler(this.IndentCommand);
-			this.projectAddMenuItem.Index = 8;
-			this.projectAddMenuItem.Text = StringDecoder.Decode("ᒭᓎᓌᓛᓎᓊᓜᓎᒉᒵᓒᓗᓎᒉᒲᓗᓍᓎᓗᓝ");
-			this.projectAddMenuItem.Click += new EventHandler(this.OutdentCommand);
+			this.ReverseIncrementalSearchItem.Index = 6;
+			this.ReverseIncrementalSearchItem.Shortcut = Shortcut.CtrlShiftI;
+			this.ReverseIncrementalSearchItem.Text = StringDecoder.Decode("ᒏᒫᓊᓌᓔᓠᓊᓛᓍᒉᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᒼᓎᓊᓛᓌᓑ");
+			this.ReverseIncrementalSearchItem.Click += new EventHandler(this.FindPreviousIncremental);
+			this.editIndentMenuItem.Index = 7;
+			this.editIndentMenuItem.Text = StringDecoder.Decode("ᒲᓗᓌᓛᓎᓊᓜᓎᒉᒵᓒᓗᓎᒉᒲᓗᓍᓎᓗᓝ");
+			this.editIndentMenuItem.Click += new EventHandler(this.IndentCommand);
+			this.editOutdentMenuItem.Index = 8;
+			this.editOutdentMenuItem.Text = StringDecoder.Decode("ᒭᓎᓌᓛᓎᓊᓜᓎᒉᒵᓒᓗᓎᒉᒲᓗᓍᓎᓗᓝ");
+			this.editOutdentMenuItem.Click += new EventHandler(this.OutdentCommand);
 
-			this.debugOptionsMenuItem.Index = 14;
-			this.debugOptionsMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.editReplaceMenuItem,
-				this.editUndoMenuItem,
-				this.editGoToMenuItem,
-				this.editRedoMenuItem});
-			this.debugOptionsMenuItem.Text = StringDecoder.Decode("ᒫᓘᓘᒏᓔᓖᓊᓛᓔᓜ");
-			this.editReplaceMenuItem.Index = 0;
-			this.editReplaceMenuItem.Shortcut = Shortcut.CtrlShiftK;
-			this.editReplaceMenuItem.Text = StringDecoder.Decode("ᒏᒽᓘᓐᓐᓕᓎᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.editReplaceMenuItem.Click += new EventHandler(this.ToggleBookmarkCommand);
-			this.editGoToMenuItem.Index = 2;
-			this.editGoToMenuItem.Shortcut = Shortcut.CtrlShiftP;
-			this.editGoToMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓎᓟᓒᓘᓞᓜᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.editGoToMenuItem.Click += new EventHandler(this.PreviousBookmarkCommand);
+			this.editBookmarksMenuItem.Index = 14;
+			this.editBookmarksMenuItem.MenuItems.AddRange(new MenuItem[] {
+				this.editToggleBookmarkMenuItem,
+				this.editNextBookmarkMenuItem,
+				this.editPreviousBookmarkMenuItem,
+				this.editClearBookmarksMenuItem});
+			this.editBookmarksMenuItem.Text = StringDecoder.Decode("ᒫᓘᓘᒏᓔᓖᓊᓛᓔᓜ");
+			this.editToggleBookmarkMenuItem.Index = 0;
+			this.editToggleBookmarkMenuItem.Shortcut = Shortcut.CtrlShiftK;
+			this.editToggleBookmarkMenuItem.Text = StringDecoder.Decode("ᒏᒽᓘᓐᓐᓕᓎᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.editToggleBookmarkMenuItem.Click += new EventHandler(this.ToggleBookmarkCommand);
+			this.editPreviousBookmarkMenuItem.Index = 2;
+			this.editPreviousBookmarkMenuItem.Shortcut = Shortcut.CtrlShiftP;
+			this.editPreviousBookmarkMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓎᓟᓒᓘᓞᓜᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.editPreviousBookmarkMenuItem.Click += new EventHandler(this.PreviousBookmarkCommand);
 
-			this.scriptMenuItem8.Index = 15;
-			this.scriptMenuItem8.MenuItems.AddRange(new MenuItem[] {
-				this.scriptMenuItem14,
-				this.scriptMenuItem9,
-				this.scriptMenuItem10,
-				this.scriptMenuItem28});
-			this.scriptMenuItem8.Text = StringDecoder.Decode("ᒸᓞᓝᓕᓒᒏᓗᓒᓗᓐ");
-			this.scriptMenuItem14.Index = 0;
-			this.scriptMenuItem14.Shortcut = Shortcut.CtrlM;
-			this.scriptMenuItem14.Text = StringDecoder.Decode("ᒏᒽᓘᓐᓐᓕᓎᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
-			this.scriptMenuItem14.Click += new EventHandler(this.OnToggleOutliningExpansionClick);
-			this.scriptMenuItem9.Index = 1;
-			this.scriptMenuItem9.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒪᓕᒏᓕᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-			this.scriptMenuItem9.Click += new EventHandler(this.OnToggleAllOutliningClick);
-			this.scriptMenuItem10.Index = 2;
-			this.scriptMenuItem10.Text = StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-			this.scriptMenuItem10.Click += new EventHandler(this.OnToggleAutomaticOutliningClick);
-			this.scriptMenuItem28.Index = 3;
-			this.scriptMenuItem28.Shortcut = Shortcut.CtrlShiftM;
-			this.scriptMenuItem28.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒽᓎᓖᓙᓕᓊᓝᓎᒉᒏᒬᓘᓍᓎᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
-			this.scriptMenuItem28.Click += new EventHandler(this.CollapseOutliningRegions);
+			this.editOutliningMenuItem.Index = 15;
+			this.editOutliningMenuItem.MenuItems.AddRange(new MenuItem[] {
+				this.editToggleOutliningExpansionMenuItem,
+				this.editToggleAllOutliningMenuItem,
+				this.editAutomaticOutliningMenuItem,
+				this.editCollapseOutliningRegionsMenuItem});
+			this.editOutliningMenuItem.Text = StringDecoder.Decode("ᒸᓞᓝᓕᓒᒏᓗᓒᓗᓐ");
+			this.editToggleOutliningExpansionMenuItem.Index = 0;
+			this.editToggleOutliningExpansionMenuItem.Shortcut = Shortcut.CtrlM;
+			this.editToggleOutliningExpansionMenuItem.Text = StringDecoder.Decode("ᒏᒽᓘᓐᓐᓕᓎᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
+			this.editToggleOutliningExpansionMenuItem.Click += new EventHandler(this.OnToggleOutliningExpansionClick);
+			this.editToggleAllOutliningMenuItem.Index = 1;
+			this.editToggleAllOutliningMenuItem.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒪᓕᒏᓕᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+			this.editToggleAllOutliningMenuItem.Click += new EventHandler(this.OnToggleAllOutliningClick);
+			this.editAutomaticOutliningMenuItem.Index = 2;
+			this.editAutomaticOutliningMenuItem.Text = StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+			this.editAutomaticOutliningMenuItem.Click += new EventHandler(this.OnToggleAutomaticOutliningClick);
+			this.editCollapseOutliningRegionsMenuItem.Index = 3;
+			this.editCollapseOutliningRegionsMenuItem.Shortcut = Shortcut.CtrlShiftM;
+			this.editCollapseOutliningRegionsMenuItem.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒽᓎᓖᓙᓕᓊᓝᓎᒉᒏᒬᓘᓍᓎᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
+			this.editCollapseOutliningRegionsMenuItem.Click += new EventHandler(this.CollapseOutliningRegions);
 
-			this.templateMenu.Index = 16;
-			this.templateMenu.MenuItems.AddRange(new MenuItem[] {
-				this.templateNewMenuItem,
-				this.treeSortMenuItem,
-				this.templateOpenMenuItem,
-				this.templateSaveMenuItem,
-				this.scriptMenuItem23,
-				this.scriptMenuItem24,
-				this.scriptMenuItem25,
-				this.scriptMenuItem26,
-				this.scriptMenuItem27,
-				this.scriptMenuItem33,
-				this.scriptMenuItem34});
-			this.templateMenu.Text = StringDecoder.Decode("ᒏᒲᓗᓜᓎᓛᓝᒉᒬᓘᓗᓝᓎᓗᓝ");
-			this.templateNewMenuItem.Index = 0;
-			this.templateNewMenuItem.Shortcut = Shortcut.CtrlShiftC;
-			this.templateNewMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
-			this.templateNewMenuItem.Click += new EventHandler(this.InsertFirstSurroundingText);
-			this.treeSortMenuItem.Index = 1;
-			this.treeSortMenuItem.Shortcut = Shortcut.CtrlShiftV;
-			this.treeSortMenuItem.Text = StringDecoder.Decode("ᒲᓗᒏᓟᓎᓛᓝᓎᓍᒉᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
-			this.treeSortMenuItem.Click += new EventHandler(this.InsertFifthSurroundingText);
-			this.templateOpenMenuItem.Index = 2;
-			this.templateOpenMenuItem.Shortcut = Shortcut.CtrlShiftW;
-			this.templateOpenMenuItem.Text = StringDecoder.Decode("ᒏᓀᓛᓒᓝᓎᒉᒫᓕᓘᓌᓔ");
-			this.templateOpenMenuItem.Click += new EventHandler(this.InsertSecondSurroundingText);
-			this.templateSaveMenuItem.Index = 3;
-			this.templateSaveMenuItem.Shortcut = Shortcut.CtrlShiftQ;
-			this.templateSaveMenuItem.Text = StringDecoder.Decode("ᒏᒼᓌᓛᓒᓙᓝᒉᒫᓕᓘᓌᓔ");
-			this.templateSaveMenuItem.Click += new EventHandler(this.InsertThirdSurroundingText);
-			this.scriptMenuItem23.Index = 4;
-			this.scriptMenuItem23.Text = StringDecoder.Decode("ᒬᓘᒏᓖᓖᓎᓗᓝᒉᒫᓕᓘᓌᓔ");
-			this.scriptMenuItem23.Click += new EventHandler(this.InsertFourthSurroundingText);
-			this.scriptMenuItem24.Index = 5;
-			this.scriptMenuItem24.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒏᒽᓎᓖᓙᓕᓊᓝᓎᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem24.Click += new EventHandler(this.InsertSixthSurroundingText);
-			this.scriptMenuItem25.Index = 6;
-			this.scriptMenuItem25.Text = StringDecoder.Decode("ᒏᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem25.Click += new EventHandler(this.InsertSeventhSurroundingText);
-			this.scriptMenuItem26.Index = 7;
-			this.scriptMenuItem26.Text = StringDecoder.Decode("ᒏᒲᓖᓙᓘᓛᓝᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem26.Click += new EventHandler(this.InsertEighthSurroundingText);
-			this.scriptMenuItem27.Index = 8;
-			this.scriptMenuItem27.Text = StringDecoder.Decode("ᒏᒪᓜᓜᓎᓖᓋᓕᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem27.Click += new EventHandler(this.InsertNinthSurroundingText);
-			this.scriptMenuItem33.Index = 9;
-			this.scriptMenuItem33.Text = StringDecoder.Decode("ᓁᓖᓕᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem33.Click += new EventHandler(this.InsertTenthSurroundingText);
-			this.scriptMenuItem34.Index = 10;
-			this.scriptMenuItem34.Text = StringDecoder.Decode("ᒏᒻᓎᓐᓒᓜᓝᓎᓛᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem34.Click += new EventHandler(this.InsertEleventhSurroundingText);
+			this.editSurroundWithMenuItem.Index = 16;
+			this.editSurroundWithMenuItem.MenuItems.AddRange(new MenuItem[] {
+				this.editSurroundFirstMenuItem,
+				this.editSurroundFifthMenuItem,
+				this.editSurroundSecondMenuItem,
+				this.editSurroundThirdMenuItem,
+				this.editSurroundFourthMenuItem,
+				this.editSurroundSixthMenuItem,
+				this.editSurroundSeventhMenuItem,
+				this.editSurroundEighthMenuItem,
+				this.editSurroundNinthMenuItem,
+				this.editSurroundTenthMenuItem,
+				this.editSurroundEleventhMenuItem});
+			this.editSurroundWithMenuItem.Text = StringDecoder.Decode("ᒏᒲᓗᓜᓎᓛᓝᒉᒬᓘᓗᓝᓎᓗᓝ");
+			this.editSurroundFirstMenuItem.Index = 0;
+			this.editSurroundFirstMenuItem.Shortcut = Shortcut.CtrlShiftC;
+			this.editSurroundFirstMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
+			this.editSurroundFirstMenuItem.Click += new EventHandler(this.InsertFirstSurroundingText);
+			this.editSurroundFifthMenuItem.Index = 1;
+			this.editSurroundFifthMenuItem.Shortcut = Shortcut.CtrlShiftV;
+			this.editSurroundFifthMenuItem.Text = StringDecoder.Decode("ᒲᓗᒏᓟᓎᓛᓝᓎᓍᒉᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
+			this.editSurroundFifthMenuItem.Click += new EventHandler(this.InsertFifthSurroundingText);
+			this.editSurroundSecondMenuItem.Index = 2;
+			this.editSurroundSecondMenuItem.Shortcut = Shortcut.CtrlShiftW;
+			this.editSurroundSecondMenuItem.Text = StringDecoder.Decode("ᒏᓀᓛᓒᓝᓎᒉᒫᓕᓘᓌᓔ");
+			this.editSurroundSecondMenuItem.Click += new EventHandler(this.InsertSecondSurroundingText);
+			this.editSurroundThirdMenuItem.Index = 3;
+			this.editSurroundThirdMenuItem.Shortcut = Shortcut.CtrlShiftQ;
+			this.editSurroundThirdMenuItem.Text = StringDecoder.Decode("ᒏᒼᓌᓛᓒᓙᓝᒉᒫᓕᓘᓌᓔ");
+			this.editSurroundThirdMenuItem.Click += new EventHandler(this.InsertThirdSurroundingText);
+			this.editSurroundFourthMenuItem.Index = 4;
+			this.editSurroundFourthMenuItem.Text = StringDecoder.Decode("ᒬᓘᒏᓖᓖᓎᓗᓝᒉᒫᓕᓘᓌᓔ");
+			this.editSurroundFourthMenuItem.Click += new EventHandler(this.InsertFourthSurroundingText);
+			this.editSurroundSixthMenuItem.Index = 5;
+			this.editSurroundSixthMenuItem.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒏᒽᓎᓖᓙᓕᓊᓝᓎᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.editSurroundSixthMenuItem.Click += new EventHandler(this.InsertSixthSurroundingText);
+			this.editSurroundSeventhMenuItem.Index = 6;
+			this.editSurroundSeventhMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.editSurroundSeventhMenuItem.Click += new EventHandler(this.InsertSeventhSurroundingText);
+			this.editSurroundEighthMenuItem.Index = 7;
+			this.editSurroundEighthMenuItem.Text = StringDecoder.Decode("ᒏᒲᓖᓙᓘᓛᓝᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.editSurroundEighthMenuItem.Click += new EventHandler(this.InsertEighthSurroundingText);
+			this.editSurroundNinthMenuItem.Index = 8;
+			this.editSurroundNinthMenuItem.Text = StringDecoder.Decode("ᒏᒪᓜᓜᓎᓖᓋᓕᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.editSurroundNinthMenuItem.Click += new EventHandler(this.InsertNinthSurroundingText);
+			this.editSurroundTenthMenuItem.Index = 9;
+			this.editSurroundTenthMenuItem.Text = StringDecoder.Decode("ᓁᓖᓕᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.editSurroundTenthMenuItem.Click += new EventHandler(this.InsertTenthSurroundingText);
+			this.editSurroundEleventhMenuItem.Index = 10;
+			this.editSurroundEleventhMenuItem.Text = StringDecoder.Decode("ᒏᒻᓎᓐᓒᓜᓝᓎᓛᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.editSurroundEleventhMenuItem.Click += new EventHandler(this.InsertEleventhSurroundingText);
 
-			this.editorContextMenu2.MenuItems.AddRange(new MenuItem[] {
-				this.tabCloseMenuItem,
-				this.tabCloseAllMenuItem,
+			this.editorContextMenu.MenuItems.AddRange(new MenuItem[] {
+				this.contextUndoMenuItem,
+				this.contextRedoMenuItem,
 				this.scriptMenuItem11,
-				this.tabCloseOthersMenuItem,
-				this.tabPinMenuItem,
-				this.tabCopyPathMenuItem,
+				this.contextCutMenuItem,
+				this.contextCopyMenuItem,
+				this.contextPasteMenuItem,
 				this.scriptMenuItem12,
-				this.scriptMenuItem13});
-			this.tabCloseMenuItem.Index = 0;
-			this.tabCloseMenuItem.Text = StringDecoder.Decode("ᒾᓗᓍᓘ");
-			this.tabCloseMenuItem.Click += new EventHandler(this.UndoCommand);
-			this.tabCloseAllMenuItem.Index = 1;
-			this.tabCloseAllMenuItem.Text = StringDecoder.Decode("ᒻᓎᓍᓘ");
-			this.tabCloseAllMenuItem.Click += new EventHandler(this.RedoCommand);
+				this.contextOutliningMenuItem});
+			this.contextUndoMenuItem.Index = 0;
+			this.contextUndoMenuItem.Text = StringDecoder.Decode("ᒾᓗᓍᓘ");
+			this.contextUndoMenuItem.Click += new EventHandler(this.UndoCommand);
+			this.contextRedoMenuItem.Index = 1;
+			this.contextRedoMenuItem.Text = StringDecoder.Decode("ᒻᓎᓍᓘ");
+			this.contextRedoMenuItem.Click += new EventHandler(this.RedoCommand);
 			this.scriptMenuItem11.Index = 2;
 			this.scriptMenuItem11.Text = StringDecoder.Decode("ᒖ");
-			this.tabCloseOthersMenuItem.Index = 3;
-			this.tabCloseOthersMenuItem.Text = StringDecoder.Decode("ᒬᓞᓝ");
-			this.tabCloseOthersMenuItem.Click += new EventHandler(this.CutCommand);
-			this.tabPinMenuItem.Index = 4;
-			this.tabPinMenuItem.Text = StringDecoder.Decode("ᒬᓘᓙᓢ");
-			this.tabPinMenuItem.Click += new EventHandler(this.CopyCommand);
-			this.tabCopyPathMenuItem.Index = 5;
-			this.tabCopyPathMenuItem.Text = StringDecoder.Decode("ᒹᓊᓜᓝᓎ");
-			this.tabCopyPathMenuItem.Click += new EventHandler(this.PasteCommand);
+			this.contextCutMenuItem.Index = 3;
+			this.contextCutMenuItem.Text = StringDecoder.Decode("ᒬᓞᓝ");
+			this.contextCutMenuItem.Click += new EventHandler(this.CutCommand);
+			this.contextCopyMenuItem.Index = 4;
+			this.contextCopyMenuItem.Text = StringDecoder.Decode("ᒬᓘᓙᓢ");
+			this.contextCopyMenuItem.Click += new EventHandler(this.CopyCommand);
+			this.contextPasteMenuItem.Index = 5;
+			this.contextPasteMenuItem.Text = StringDecoder.Decode("ᒹᓊᓜᓝᓎ");
+			this.contextPasteMenuItem.Click += new EventHandler(this.PasteCommand);
 			this.scriptMenuItem12.Index = 6;
 			this.scriptMenuItem12.Text = StringDecoder.Decode("ᒖ");
-			this.scriptMenuItem13.Index = 7;
-			this.scriptMenuItem13.MenuItems.AddRange(new MenuItem[] {
-				this.scriptMenuItem15,
-				this.scriptMenuItem16,
-				this.scriptMenuItem17,
-				this.scriptMenuItem29});
-			this.scriptMenuItem13.Text = StringDecoder.Decode("ᒸᓞᓝᒏᓕᓒᓗᓒᓗᓐ");
-			this.scriptMenuItem15.Index = 0;
-			this.scriptMenuItem15.Text = StringDecoder.Decode("ᒏᒽᓘᓐᓐᓕᓎᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
-			this.scriptMenuItem15.Click += new EventHandler(this.OnToggleOutliningExpansionClick);
-			this.scriptMenuItem16.Index = 1;
-			this.scriptMenuItem16.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒪᓕᒏᓕᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-			this.scriptMenuItem16.Click += new EventHandler(this.OnToggleAllOutliningClick);
-			this.scriptMenuItem17.Index = 2;
-			this.scriptMenuItem17.Text = StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-			this.scriptMenuItem17.Click += new EventHandler(this.OnToggleAutomaticOutliningClick);
-			this.scriptMenuItem29.Index = 3;
-			this.scriptMenuItem29.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒽᓎᓖᓙᓕᓊᓝᓎᒉᒏᒬᓘᓍᓎᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
-			this.scriptMenuItem29.Click += new EventHandler(this.CollapseOutliningRegions);
+			this.contextOutliningMenuItem.Index = 7;
+			this.contextOutliningMenuItem.MenuItems.AddRange(new MenuItem[] {
+				this.contextToggleOutliningExpansionMenuItem,
+				this.contextToggleAllOutliningMenuItem,
+				this.contextAutomaticOutliningMenuItem,
+				this.contextCollapseOutliningRegionsMenuItem});
+			this.contextOutliningMenuItem.Text = StringDecoder.Decode("ᒸᓞᓝᒏᓕᓒᓗᓒᓗᓐ");
+			this.contextToggleOutliningExpansionMenuItem.Index = 0;
+			this.contextToggleOutliningExpansionMenuItem.Text = StringDecoder.Decode("ᒏᒽᓘᓐᓐᓕᓎᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
+			this.contextToggleOutliningExpansionMenuItem.Click += new EventHandler(this.OnToggleOutliningExpansionClick);
+			this.contextToggleAllOutliningMenuItem.Index = 1;
+			this.contextToggleAllOutliningMenuItem.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒪᓕᒏᓕᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+			this.contextToggleAllOutliningMenuItem.Click += new EventHandler(this.OnToggleAllOutliningClick);
+			this.contextAutomaticOutliningMenuItem.Index = 2;
+			this.contextAutomaticOutliningMenuItem.Text = StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+			this.contextAutomaticOutliningMenuItem.Click += new EventHandler(this.OnToggleAutomaticOutliningClick);
+			this.contextCollapseOutliningRegionsMenuItem.Index = 3;
+			this.contextCollapseOutliningRegionsMenuItem.Text = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒽᓎᓖᓙᓕᓊᓝᓎᒉᒏᒬᓘᓍᓎᒉᒮᓡᓙᓊᓗᓜᓒᓘᓗ");
+			this.contextCollapseOutliningRegionsMenuItem.Click += new EventHandler(this.CollapseOutliningRegions);
 
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] {
 				this.fileMenu,
-				this.fileNewMenuItem,
-				this.templateFavoriteMenuItem,
-				this.helpRegisterMenuItem,
-				this.templateHistoryMenuItem,
-				this.projectRunMenuItem});
+				this.editMenu,
+				this.viewMenu,
+				this.toolsMenu,
+				this.windowMenu,
+				this.helpMenu});
 
-			this.templateFavoriteMenuItem.Index = 2;
-			this.templateFavoriteMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.debugClearBreakpointsMenuItem,
-				this.debugWatchMenuItem,
-				this.debugLocalsMenuItem,
+			this.viewMenu.Index = 2;
+			this.viewMenu.MenuItems.AddRange(new MenuItem[] {
+				this.viewSourceTabMenuItem,
+				this.viewOutputTabMenuItem,
+				this.viewAssemblyTabMenuItem,
 				this.templateRunMenuItem,
-				this.windowNewMenuItem,
-				this.windowCascadeMenuItem,
-				this.helpTipMenuItem,
-				this.helpSplashMenuItem,
+				this.viewTemplateExplorerMenuItem,
+				this.viewDataSourceExplorerMenuItem,
+				this.viewPropertiesMenuItem,
+				this.viewOutputMenuItem,
 				this.debugAttachMenuItem,
-				this.templateImportMenuItem});
-			this.templateFavoriteMenuItem.Text = StringDecoder.Decode("ᒏᒿᓒᓎᓠ");
-			this.debugClearBreakpointsMenuItem.Index = 0;
-			this.debugClearBreakpointsMenuItem.Shortcut = Shortcut.F7;
-			this.debugClearBreakpointsMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎ");
-			this.debugClearBreakpointsMenuItem.Click += new EventHandler(this.RunPrimaryAction);
-			this.debugWatchMenuItem.Index = 1;
-			this.debugWatchMenuItem.Shortcut = Shortcut.F8;
-			this.debugWatchMenuItem.Text = StringDecoder.Decode("ᒏᒸᓞᓝᓙᓞᓝ");
-			this.debugWatchMenuItem.Click += new EventHandler(this.RunSecondaryAction);
-			this.debugLocalsMenuItem.Index = 2;
-			this.debugLocalsMenuItem.Text = StringDecoder.Decode("ᒬᓘᓖᓙᓒᓕᓎᓍᒉᒼᓘᒏᓞᓛᓌᓎ");
-			this.debugLocalsMenuItem.Click += new EventHandler(this.RunTertiaryAction);
+				this.viewBrowserMenuItem});
+			this.viewMenu.Text = StringDecoder.Decode("ᒏᒿᓒᓎᓠ");
+			this.viewSourceTabMenuItem.Index = 0;
+			this.viewSourceTabMenuItem.Shortcut = Shortcut.F7;
+			this.viewSourceTabMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎ");
+			this.viewSourceTabMenuItem.Click += new EventHandler(this.RunPrimaryAction);
+			this.viewOutputTabMenuItem.Index = 1;
+			this.viewOutputTabMenuItem.Shortcut = Shortcut.F8;
+			this.viewOutputTabMenuItem.Text = StringDecoder.Decode("ᒏᒸᓞᓝᓙᓞᓝ");
+			this.viewOutputTabMenuItem.Click += new EventHandler(this.RunSecondaryAction);
+			this.viewAssemblyTabMenuItem.Index = 2;
+			this.viewAssemblyTabMenuItem.Text = StringDecoder.Decode("ᒬᓘᓖᓙᓒᓕᓎᓍᒉᒼᓘᒏᓞᓛᓌᓎ");
+			this.viewAssemblyTabMenuItem.Click += new EventHandler(this.RunTertiaryAction);
 			this.templateRunMenuItem.Index = 3;
 			this.templateRunMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.windowNewMenuItem.Index = 4;
-			this.windowNewMenuItem.Shortcut = Shortcut.CtrlShiftX;
-			this.windowNewMenuItem.Text = StringDecoder.Decode("ᒏᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ");
-			this.windowNewMenuItem.Click += new EventHandler(this.ShowFolderWindow);
-			this.windowCascadeMenuItem.Index = 5;
-			this.windowCascadeMenuItem.Shortcut = Shortcut.CtrlShiftD;
-			this.windowCascadeMenuItem.Text = StringDecoder.Decode("ᒏᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ");
-			this.windowCascadeMenuItem.Click += new EventHandler(this.ShowTaskList);
-			this.helpTipMenuItem.Index = 6;
-			this.helpTipMenuItem.Shortcut = Shortcut.F4;
-			this.helpTipMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒉᓀᓒᓗᓍᓘᓠ");
-			this.helpTipMenuItem.Click += new EventHandler(this.ShowPropertyGridWindow);
-			this.helpSplashMenuItem.Index = 7;
-			this.helpSplashMenuItem.Shortcut = Shortcut.CtrlShiftO;
-			this.helpSplashMenuItem.Text = StringDecoder.Decode("ᒏᒸᓞᓝᓙᓞᓝᒉᓀᓒᓗᓍᓘᓠ");
-			this.helpSplashMenuItem.Click += new EventHandler(this.ShowOutputWindow);
+			this.viewTemplateExplorerMenuItem.Index = 4;
+			this.viewTemplateExplorerMenuItem.Shortcut = Shortcut.CtrlShiftX;
+			this.viewTemplateExplorerMenuItem.Text = StringDecoder.Decode("ᒏᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ");
+			this.viewTemplateExplorerMenuItem.Click += new EventHandler(this.ShowFolderWindow);
+			this.viewDataSourceExplorerMenuItem.Index = 5;
+			this.viewDataSourceExplorerMenuItem.Shortcut = Shortcut.CtrlShiftD;
+			this.viewDataSourceExplorerMenuItem.Text = StringDecoder.Decode("ᒏᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ");
+			this.viewDataSourceExplorerMenuItem.Click += new EventHandler(this.ShowTaskList);
+			this.viewPropertiesMenuItem.Index = 6;
+			this.viewPropertiesMenuItem.Shortcut = Shortcut.F4;
+			this.viewPropertiesMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜᒉᓀᓒᓗᓍᓘᓠ");
+			this.viewPropertiesMenuItem.Click += new EventHandler(this.ShowPropertyGridWindow);
+			this.viewOutputMenuItem.Index = 7;
+			this.viewOutputMenuItem.Shortcut = Shortcut.CtrlShiftO;
+			this.viewOutputMenuItem.Text = StringDecoder.Decode("ᒏᒸᓞᓝᓙᓞᓝᒉᓀᓒᓗᓍᓘᓠ");
+			this.viewOutputMenuItem.Click += new EventHandler(this.ShowOutputWindow);
 			this.debugAttachMenuItem.Index = 8;
 			this.debugAttachMenuItem.Text = StringDecoder.Decode("ᒖ");
 
-			this.templateImportMenuItem.Index = 9;
-			this.templateImportMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.templateDeleteMenuItem,
+			this.viewBrowserMenuItem.Index = 9;
+			this.viewBrowserMenuItem.MenuItems.AddRange(new MenuItem[] {
+				this.browserHelpIndexMenuItem,
 				this.templateCopyMenuItem,
-				this.templatePasteMenuItem,
-				this.templateDuplicateMenuItem,
+				this.browserBackMenuItem,
+				this.browserForwardMenuItem,
 				this.templateMoveUpMenuItem,
-				this.templateMoveDownMenuItem});
-			this.templateImportMenuItem.Text = StringDecoder.Decode("ᒏᓀᓎᓋᒉᒫᓛᓘᓠᓜᓎᓛ");
-			this.templateDeleteMenuItem.Index = 0;
-			this.templateDeleteMenuItem.Shortcut = Shortcut.CtrlShiftR;
-			this.templateDeleteMenuItem.Text = StringDecoder.Decode("ᒼᓑᓘᓠᒉᒏᒫᓛᓘᓠᓜᓎᓛ");
-			this.templateDeleteMenuItem.Click += new EventHandler(this.ShowHelpIndex);
+				this.browserHelpTopicThreeMenuItem});
+			this.viewBrowserMenuItem.Text = StringDecoder.Decode("ᒏᓀᓎᓋᒉᒫᓛᓘᓠᓜᓎᓛ");
+			this.browserHelpIndexMenuItem.Index = 0;
+			this.browserHelpIndexMenuItem.Shortcut = Shortcut.CtrlShiftR;
+			this.browserHelpIndexMenuItem.Text = StringDecoder.Decode("ᒼᓑᓘᓠᒉᒏᒫᓛᓘᓠᓜᓎᓛ");
+			this.browserHelpIndexMenuItem.Click += new EventHandler(this.ShowHelpIndex);
 			this.templateCopyMenuItem.Index = 1;
 			this.templateCopyMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.templatePasteMenuItem.Index = 2;
-			this.templatePasteMenuItem.Text = StringDecoder.Decode("ᒏᒫᓊᓌᓔ");
-			this.templatePasteMenuItem.Click += new EventHandler(this.RunTemplate);
-			this.templateDuplicateMenuItem.Index = 3;
-			this.templateDuplicateMenuItem.Text = StringDecoder.Decode("ᒏᒯᓘᓛᓠᓊᓛᓍ");
-			this.templateDuplicateMenuItem.Click += new EventHandler(this.StopTemplate);
+			this.browserBackMenuItem.Index = 2;
+			this.browserBackMenuItem.Text = StringDecoder.Decode("ᒏᒫᓊᓌᓔ");
+			this.browserBackMenuItem.Click += new EventHandler(this.RunTemplate);
+			this.browserForwardMenuItem.Index = 3;
+			this.browserForwardMenuItem.Text = StringDecoder.Decode("ᒏᒯᓘᓛᓠᓊᓛᓍ");
+			this.browserForwardMenuItem.Click += new EventHandler(this.StopTemplate);
 			this.templateMoveUpMenuItem.Index = 4;
 			this.templateMoveUpMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.templateMoveDownMenuItem.Index = 5;
-			this.templateMoveDownMenuItem.Text = StringDecoder.Decode("ᒏᒱᓘᓖᓎ");
-			this.templateMoveDownMenuItem.Click += new EventHandler(this.ShowHelpTopicThree);
+			this.browserHelpTopicThreeMenuItem.Index = 5;
+			this.browserHelpTopicThreeMenuItem.Text = StringDecoder.Decode("ᒏᒱᓘᓖᓎ");
+			this.browserHelpTopicThreeMenuItem.Click += new EventHandler(this.ShowHelpTopicThree);
 
-			this.helpRegisterMenuItem.Index = 3;
-			this.helpRegisterMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.viewWindowsMenuItem,
-				this.viewLayoutMenuItem,
-				this.debugMenu,
-				this.debugStartMenuItem,
-				this.debugBreakMenuItem,
+			this.toolsMenu.Index = 3;
+			this.toolsMenu.MenuItems.AddRange(new MenuItem[] {
+				this.toolsBuildMenuItem,
+				this.toolsRunMenuItem,
+				this.toolsCopyOutputMenuItem,
+				this.toolsSaveOutputMenuItem,
+				this.toolsCompileToAssemblyMenuItem,
 				this.copyXmlMenuItem,
-				this.pasteXmlMenuItem,
-				this.saveXmlMenuItem,
+				this.copyPropertySetXmlMenuItem,
+				this.pastePropertySetXmlMenuItem,
 				this.scriptMenuItem42,
-				this.loadXmlMenuItem,
-				this.scriptMenuItem43,
+				this.savePropertySetXmlMenuItem,
+				this.loadPropertySetXmlMenuItem,
 				this.scriptMenuItem44,
-				this.treeFilterMenuItem,
-				this.debugStepMenuItem});
-			this.helpRegisterMenuItem.Text = StringDecoder.Decode("ᒏᒽᓘᓘᓕᓜ");
-			this.helpRegisterMenuItem.Popup += new EventHandler(this.UpdatePropertySetMenuVisibility);
-			this.viewWindowsMenuItem.Index = 0;
-			this.viewWindowsMenuItem.Shortcut = Shortcut.CtrlShiftB;
-			this.viewWindowsMenuItem.Text = StringDecoder.Decode("ᒏᒫᓞᓒᓕᓍ");
-			this.viewWindowsMenuItem.Click += new EventHandler(this.BuildTemplate);
-			this.viewLayoutMenuItem.Index = 1;
-			this.viewLayoutMenuItem.Shortcut = Shortcut.F5;
-			this.viewLayoutMenuItem.Text = StringDecoder.Decode("ᒏᒻᓞᓗ");
-			this.viewLayoutMenuItem.Click += new EventHandler(this.RunOrRefreshFolders);
-			this.debugMenu.Index = 2;
-			this.debugMenu.Shortcut = Shortcut.F9;
-			this.debugMenu.Text = StringDecoder.Decode("ᒏᒬᓘᓙᓢᒉᒸᓞᓝᓙᓞᓝ");
-			this.debugMenu.Click += new EventHandler(this.CopyOutput2);
-			this.debugStartMenuItem.Index = 3;
-			this.debugStartMenuItem.Shortcut = Shortcut.F10;
-			this.debugStartMenuItem.Text = StringDecoder.Decode("ᒏᒼᓊᓟᓎᒉᒸᓞᓝᓙᓞᓝ");
-			this.debugStartMenuItem.Click += new EventHandler(this.SaveOutputCommand);
-			this.debugBreakMenuItem.Index = 4;
-			this.debugBreakMenuItem.Text = StringDecoder.Decode("ᒬᓘᓖᓙᓒᓕᓎᒉᒽᓘᒉᒏᒪᓜᓜᓎᓖᓋᓕᓢ");
-			this.debugBreakMenuItem.Click += new EventHandler(this.CompileToAssemblyCommand);
+				this.toolsHighlightingStyleEditorMenuItem,
+				this.toolsOptionsMenuItem});
+			this.toolsMenu.Text = StringDecoder.Decode("ᒏᒽᓘᓘᓕᓜ");
+			this.toolsMenu.Popup += new EventHandler(this.UpdatePropertySetMenuVisibility);
+			this.toolsBuildMenuItem.Index = 0;
+			this.toolsBuildMenuItem.Shortcut = Shortcut.CtrlShiftB;
+			this.toolsBuildMenuItem.Text = StringDecoder.Decode("ᒏᒫᓞᓒᓕᓍ");
+			this.toolsBuildMenuItem.Click += new EventHandler(this.BuildTemplate);
+			this.toolsRunMenuItem.Index = 1;
+			this.toolsRunMenuItem.Shortcut = Shortcut.F5;
+			this.toolsRunMenuItem.Text = StringDecoder.Decode("ᒏᒻᓞᓗ");
+			this.toolsRunMenuItem.Click += new EventHandler(this.RunOrRefreshFolders);
+			this.toolsCopyOutputMenuItem.Index = 2;
+			this.toolsCopyOutputMenuItem.Shortcut = Shortcut.F9;
+			this.toolsCopyOutputMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓙᓢᒉᒸᓞᓝᓙᓞᓝ");
+			this.toolsCopyOutputMenuItem.Click += new EventHandler(this.CopyOutput2);
+			this.toolsSaveOutputMenuItem.Index = 3;
+			this.toolsSaveOutputMenuItem.Shortcut = Shortcut.F10;
+			this.toolsSaveOutputMenuItem.Text = StringDecoder.Decode("ᒏᒼᓊᓟᓎᒉᒸᓞᓝᓙᓞᓝ");
+			this.toolsSaveOutputMenuItem.Click += new EventHandler(this.SaveOutputCommand);
+			this.toolsCompileToAssemblyMenuItem.Index = 4;
+			this.toolsCompileToAssemblyMenuItem.Text = StringDecoder.Decode("ᒬᓘᓖᓙᓒᓕᓎᒉᒽᓘᒉᒏᒪᓜᓜᓎᓖᓋᓕᓢ");
+			this.toolsCompileToAssemblyMenuItem.Click += new EventHandler(this.CompileToAssemblyCommand);
 			this.copyXmlMenuItem.Index = 5;
 			this.copyXmlMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.pasteXmlMenuItem.Index = 6;
-			this.pasteXmlMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓙᓢᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
-			this.pasteXmlMenuItem.Click += new EventHandler(this.CopyPropertySetXml);
-			this.saveXmlMenuItem.Index = 7;
-			this.saveXmlMenuItem.Text = StringDecoder.Decode("ᒏᒹᓊᓜᓝᓎᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
-			this.saveXmlMenuItem.Click += new EventHandler(this.PastePropertySetXml);
+			this.copyPropertySetXmlMenuItem.Index = 6;
+			this.copyPropertySetXmlMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓙᓢᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
+			this.copyPropertySetXmlMenuItem.Click += new EventHandler(this.CopyPropertySetXml);
+			this.pastePropertySetXmlMenuItem.Index = 7;
+			this.pastePropertySetXmlMenuItem.Text = StringDecoder.Decode("ᒏᒹᓊᓜᓝᓎᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
+			this.pastePropertySetXmlMenuItem.Click += new EventHandler(this.PastePropertySetXml);
 			this.scriptMenuItem42.Index = 8;
 			this.scriptMenuItem42.Text = StringDecoder.Decode("ᒖ");
-			this.loadXmlMenuItem.Index = 9;
-			this.loadXmlMenuItem.Text = StringDecoder.Decode("ᒏᒼᓊᓟᓎᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
-			this.loadXmlMenuItem.Click += new EventHandler(this.SavePropertySetXml);
-			this.scriptMenuItem43.Index = 10;
-			this.scriptMenuItem43.Text = StringDecoder.Decode("ᒏᒵᓘᓊᓍᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
-			this.scriptMenuItem43.Click += new EventHandler(this.LoadPropertySetXml);
+			this.savePropertySetXmlMenuItem.Index = 9;
+			this.savePropertySetXmlMenuItem.Text = StringDecoder.Decode("ᒏᒼᓊᓟᓎᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
+			this.savePropertySetXmlMenuItem.Click += new EventHandler(this.SavePropertySetXml);
+			this.loadPropertySetXmlMenuItem.Index = 10;
+			this.loadPropertySetXmlMenuItem.Text = StringDecoder.Decode("ᒏᒵᓘᓊᓍᒉᒹᓛᓘᓙᓎᓛᓝᓢᒉᒼᓎᓝᒉᓁᒶᒵ");
+			this.loadPropertySetXmlMenuItem.Click += new EventHandler(this.LoadPropertySetXml);
 			this.scriptMenuItem44.Index = 11;
 			this.scriptMenuItem44.Text = StringDecoder.Decode("ᒖ");
-			this.treeFilterMenuItem.Index = 12;
-			this.treeFilterMenuItem.Text = StringDecoder.Decode("ᒏᒱᓒᓐᓑᓕᓒᓐᓑᓝᓒᓗᓐᒉᒼᓝᓢᓕᓎᒉᒮᓍᓒᓝᓘᓛᒗᒗᒗ");
-			this.treeFilterMenuItem.Click += new EventHandler(this.ToolsHighlightingStyleEditorCommand);
-			this.debugStepMenuItem.Index = 13;
-			this.debugStepMenuItem.Text = StringDecoder.Decode("ᒏᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ");
-			this.debugStepMenuItem.Click += new EventHandler(this.ShowOptionsDialog);
+			this.toolsHighlightingStyleEditorMenuItem.Index = 12;
+			this.toolsHighlightingStyleEditorMenuItem.Text = StringDecoder.Decode("ᒏᒱᓒᓐᓑᓕᓒᓐᓑᓝᓒᓗᓐᒉᒼᓝᓢᓕᓎᒉᒮᓍᓒᓝᓘᓛᒗᒗᒗ");
+			this.toolsHighlightingStyleEditorMenuItem.Click += new EventHandler(this.ToolsHighlightingStyleEditorCommand);
+			this.toolsOptionsMenuItem.Index = 13;
+			this.toolsOptionsMenuItem.Text = StringDecoder.Decode("ᒏᒸᓙᓝᓒᓘᓗᓜᒗᒗᒗ");
+			this.toolsOptionsMenuItem.Click += new EventHandler(this.ShowOptionsDialog);
 
-			this.templateHistoryMenuItem.Index = 4;
-			this.templateHistoryMenuItem.MenuItems.AddRange(new MenuItem[] {
+			this.windowMenu.Index = 4;
+			this.windowMenu.MenuItems.AddRange(new MenuItem[] {
 				this.editorSplitMenuItem,
 				this.outputClearMenuItem,
-				this.outputCopyMenuItem,
-				this.dockToolWindowMenuItem,
-				this.hideToolWindowMenuItem,
+				this.windowAutoHideMenuItem,
+				this.windowHideMenuItem,
+				this.windowFloatingMenuItem,
 				this.templateSortMenuItem,
-				this.outputSaveMenuItem,
-				this.nextDocumentMenuItem,
-				this.previousDocumentMenuItem,
-				this.templateUnlockMenuItem,
+				this.windowDockAllMenuItem,
+				this.windowTileVerticallyMenuItem,
+				this.windowTileHorizontallyMenuItem,
+				this.windowCloseAllMenuItem,
 				this.templateExportMenuItem,
-				this.recentFileMenuItem1,
-				this.recentFileMenuItem2,
-				this.recentFileItem,
-				this.pinnedTemplateItem,
-				this.pinnedFileItem,
-				this.lastOpenedItem,
-				this.lastSavedItem,
-				this.lastBuiltItem,
+				this.windowDocument1MenuItem,
+				this.windowDocument2MenuItem,
+				this.windowDocument3MenuItem,
+				this.windowDocument4MenuItem,
+				this.windowDocument5MenuItem,
+				this.windowDocument6MenuItem,
+				this.windowDocument7MenuItem,
+				this.windowDocument8MenuItem,
 				this.explorerNewMenuItem});
-			this.templateHistoryMenuItem.Text = StringDecoder.Decode("ᒏᓀᓒᓗᓍᓘᓠ");
-			this.templateHistoryMenuItem.Popup += new EventHandler(this.UpdateMenuState);
+			this.windowMenu.Text = StringDecoder.Decode("ᒏᓀᓒᓗᓍᓘᓠ");
+			this.windowMenu.Popup += new EventHandler(this.UpdateMenuState);
 			this.editorSplitMenuItem.Index = 0;
 			this.editorSplitMenuItem.Text = StringDecoder.Decode("ᒼᒏᓙᓕᓒᓝᒉᓀᓒᓗᓍᓘᓠ");
 			this.editorSplitMenuItem.Click += new EventHandler(this.ToggleEditorSplit);
 			this.outputClearMenuItem.Index = 1;
 			this.outputClearMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.outputCopyMenuItem.Index = 2;
-			this.outputCopyMenuItem.Text = StringDecoder.Decode("ᒭᓘᓌᒏᓔᓊᓋᓕᓎ");
-			this.outputCopyMenuItem.Click += new EventHandler(this.ToggleAutoHide);
-			this.dockToolWindowMenuItem.Index = 3;
-			this.dockToolWindowMenuItem.Text = StringDecoder.Decode("ᒏᒱᓒᓍᓎ");
-			this.dockToolWindowMenuItem.Click += new EventHandler(this.HideFocusedToolWindow);
-			this.hideToolWindowMenuItem.Index = 4;
-			this.hideToolWindowMenuItem.Text = StringDecoder.Decode("ᒏᒯᓕᓘᓊᓝᓒᓗᓐ");
-			this.hideToolWindowMenuItem.Click += new EventHandler(this.ToggleFocusedWindowState);
+			this.windowAutoHideMenuItem.Index = 2;
+			this.windowAutoHideMenuItem.Text = StringDecoder.Decode("ᒭᓘᓌᒏᓔᓊᓋᓕᓎ");
+			this.windowAutoHideMenuItem.Click += new EventHandler(this.ToggleAutoHide);
+			this.windowHideMenuItem.Index = 3;
+			this.windowHideMenuItem.Text = StringDecoder.Decode("ᒏᒱᓒᓍᓎ");
+			this.windowHideMenuItem.Click += new EventHandler(this.HideFocusedToolWindow);
+			this.windowFloatingMenuItem.Index = 4;
+			this.windowFloatingMenuItem.Text = StringDecoder.Decode("ᒏᒯᓕᓘᓊᓝᓒᓗᓐ");
+			this.windowFloatingMenuItem.Click += new EventHandler(this.ToggleFocusedWindowState);
 			this.templateSortMenuItem.Index = 5;
 			this.templateSortMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.outputSaveMenuItem.Index = 6;
-			this.outputSaveMenuItem.Text = StringDecoder.Decode("ᒪᒏᓞᓝᓘᒉᒱᓒᓍᓎᒉᒪᓕᓕ");
-			this.outputSaveMenuItem.Click += new EventHandler(this.ResetToolWindowStates);
-			this.nextDocumentMenuItem.Index = 7;
-			this.nextDocumentMenuItem.Text = StringDecoder.Decode("ᒷᓎᓠᒉᒱᓘᓛᓒᒏᓣᓘᓗᓝᓊᓕᒉᒽᓊᓋᒉᒰᓛᓘᓞᓙ");
-			this.nextDocumentMenuItem.Click += new EventHandler(this.TileVertically);
-			this.previousDocumentMenuItem.Index = 8;
-			this.previousDocumentMenuItem.Text = StringDecoder.Decode("ᒷᓎᓠᒉᒏᒿᓎᓛᓝᓒᓌᓊᓕᒉᒽᓊᓋᒉᒰᓛᓘᓞᓙ");
-			this.previousDocumentMenuItem.Click += new EventHandler(this.TileHorizontally);
-			this.templateUnlockMenuItem.Index = 9;
-			this.templateUnlockMenuItem.Text = StringDecoder.Decode("ᒬᒏᓕᓘᓜᓎᒉᒪᓕᓕᒉᒭᓘᓌᓞᓖᓎᓗᓝᓜ");
-			this.templateUnlockMenuItem.Click += new EventHandler(this.CloseAllFilesCommand);
+			this.windowDockAllMenuItem.Index = 6;
+			this.windowDockAllMenuItem.Text = StringDecoder.Decode("ᒪᒏᓞᓝᓘᒉᒱᓒᓍᓎᒉᒪᓕᓕ");
+			this.windowDockAllMenuItem.Click += new EventHandler(this.ResetToolWindowStates);
+			this.windowTileVerticallyMenuItem.Index = 7;
+			this.windowTileVerticallyMenuItem.Text = StringDecoder.Decode("ᒷᓎᓠᒉᒱᓘᓛᓒᒏᓣᓘᓗᓝᓊᓕᒉᒽᓊᓋᒉᒰᓛᓘᓞᓙ");
+			this.windowTileVerticallyMenuItem.Click += new EventHandler(this.TileVertically);
+			this.windowTileHorizontallyMenuItem.Index = 8;
+			this.windowTileHorizontallyMenuItem.Text = StringDecoder.Decode("ᒷᓎᓠᒉᒏᒿᓎᓛᓝᓒᓌᓊᓕᒉᒽᓊᓋᒉᒰᓛᓘᓞᓙ");
+			this.windowTileHorizontallyMenuItem.Click += new EventHandler(this.TileHorizontally);
+			this.windowCloseAllMenuItem.Index = 9;
+			this.windowCloseAllMenuItem.Text = StringDecoder.Decode("ᒬᒏᓕᓘᓜᓎᒉᒪᓕᓕᒉᒭᓘᓌᓞᓖᓎᓗᓝᓜ");
+			this.windowCloseAllMenuItem.Click += new EventHandler(this.CloseAllFilesCommand);
 			this.templateExportMenuItem.Index = 10;
 			this.templateExportMenuItem.Text = StringDecoder.Decode("ᒖ");
 			this.templateExportMenuItem.Visible = false;
-			this.recentFileMenuItem1.Index = 11;
-			this.recentFileMenuItem1.Text = StringDecoder.Decode("ᒏᒚᒉᓀᓒᓗᓍᓘᓠᒉᒚ");
-			this.recentFileMenuItem1.Visible = false;
-			this.recentFileMenuItem1.Click += new EventHandler(this.ActivateToolWindow);
-			this.recentFileMenuItem2.Index = 12;
-			this.recentFileMenuItem2.Text = StringDecoder.Decode("ᒏᒛᒉᓀᓒᓗᓍᓘᓠᒉᒛ");
-			this.recentFileMenuItem2.Visible = false;
-			this.recentFileMenuItem2.Click += new EventHandler(this.ActivateToolWindow);
-			this.recentFileItem.Index = 13;
-			this.recentFileItem.Text = StringDecoder.Decode("ᒏᒜᒉᓀᓒᓗᓍᓘᓠᒉᒜ");
-			this.recentFileItem.Visible = false;
-			this.recentFileItem.Click += new EventHandler(this.ActivateToolWindow);
-			this.pinnedTemplateItem.Index = 14;
-			this.pinnedTemplateItem.Text = StringDecoder.Decode("ᒏᒝᒉᓀᓒᓗᓍᓘᓠᒉᒝ");
-			this.pinnedTemplateItem.Visible = false;
-			this.pinnedTemplateItem.Click += new EventHandler(this.ActivateToolWindow);
-			this.pinnedFileItem.Index = 15;
-			this.pinnedFileItem.Text = StringDecoder.Decode("ᒏᒞᒉᓀᓒᓗᓍᓘᓠᒉᒞ");
-			this.pinnedFileItem.Visible = false;
-			this.pinnedFileItem.Click += new EventHandler(this.ActivateToolWindow);
-			this.lastOpenedItem.Index = 16;
-			this.lastOpenedItem.Text = StringDecoder.Decode("ᒏᒟᒉᓀᓒᓗᓍᓘᓠᒉᒟ");
-			this.lastOpenedItem.Visible = false;
-			this.lastOpenedItem.Click += new EventHandler(this.ActivateToolWindow);
-			this.lastSavedItem.Index = 17;
-			this.lastSavedItem.Text = StringDecoder.Decode("ᒏᒠᒉᓀᓒᓗᓍᓘᓠᒉᒠ");
-			this.lastSavedItem.Visible = false;
-			this.lastSavedItem.Click += new EventHandler(this.ActivateToolWindow);
-			this.lastBuiltItem.Index = 18;
-			this.lastBuiltItem.Text = StringDecoder.Decode("ᒏᒡᒉᓀᓒᓗᓍᓘᓠᒉᒡ");
-			this.lastBuiltItem.Visible = false;
-			this.lastBuiltItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument1MenuItem.Index = 11;
+			this.windowDocument1MenuItem.Text = StringDecoder.Decode("ᒏᒚᒉᓀᓒᓗᓍᓘᓠᒉᒚ");
+			this.windowDocument1MenuItem.Visible = false;
+			this.windowDocument1MenuItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument2MenuItem.Index = 12;
+			this.windowDocument2MenuItem.Text = StringDecoder.Decode("ᒏᒛᒉᓀᓒᓗᓍᓘᓠᒉᒛ");
+			this.windowDocument2MenuItem.Visible = false;
+			this.windowDocument2MenuItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument3MenuItem.Index = 13;
+			this.windowDocument3MenuItem.Text = StringDecoder.Decode("ᒏᒜᒉᓀᓒᓗᓍᓘᓠᒉᒜ");
+			this.windowDocument3MenuItem.Visible = false;
+			this.windowDocument3MenuItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument4MenuItem.Index = 14;
+			this.windowDocument4MenuItem.Text = StringDecoder.Decode("ᒏᒝᒉᓀᓒᓗᓍᓘᓠᒉᒝ");
+			this.windowDocument4MenuItem.Visible = false;
+			this.windowDocument4MenuItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument5MenuItem.Index = 15;
+			this.windowDocument5MenuItem.Text = StringDecoder.Decode("ᒏᒞᒉᓀᓒᓗᓍᓘᓠᒉᒞ");
+			this.windowDocument5MenuItem.Visible = false;
+			this.windowDocument5MenuItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument6MenuItem.Index = 16;
+			this.windowDocument6MenuItem.Text = StringDecoder.Decode("ᒏᒟᒉᓀᓒᓗᓍᓘᓠᒉᒟ");
+			this.windowDocument6MenuItem.Visible = false;
+			this.windowDocument6MenuItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument7MenuItem.Index = 17;
+			this.windowDocument7MenuItem.Text = StringDecoder.Decode("ᒏᒠᒉᓀᓒᓗᓍᓘᓠᒉᒠ");
+			this.windowDocument7MenuItem.Visible = false;
+			this.windowDocument7MenuItem.Click += new EventHandler(this.ActivateToolWindow);
+			this.windowDocument8MenuItem.Index = 18;
+			this.windowDocument8MenuItem.Text = StringDecoder.Decode("ᒏᒡᒉᓀᓒᓗᓍᓘᓠᒉᒡ");
+			this.windowDocument8MenuItem.Visible = false;
+			this.windowDocument8MenuItem.Click += new EventHandler(this.ActivateToolWindow);
 			this.explorerNewMenuItem.Index = 19;
 			this.explorerNewMenuItem.Text = StringDecoder.Decode("ᒏᓀᓒᓗᓍᓘᓠᓜᒗᒗᒗ");
 			this.explorerNewMenuItem.Visible = false;
 
-			this.projectRunMenuItem.Index = 5;
-			this.projectRunMenuItem.MenuItems.AddRange(new MenuItem[] {
-				this.scriptMenuItem5,
-				this.templateRenameMenuItem,
+			this.helpMenu.Index = 5;
+			this.helpMenu.MenuItems.AddRange(new MenuItem[] {
+				this.helpDocumentMenuItem,
+				this.helpFileMenuItem,
 				this.scriptMenuItem6,
-				this.windowResetLayoutMenuItem,
-				this.windowPinAllMenuItem,
+				this.helpTopicOneMenuItem,
+				this.helpTopicTwoMenuItem,
 				this.templatePreviewMenuItem,
-				this.templateCompileMenuItem,
-				this.scriptMenuItem30,
+				this.helpWelcomeDocumentMenuItem,
+				this.helpTipOfTheDayMenuItem,
 				this.scriptMenuItem35,
-				this.scriptMenuItem36,
-				this.scriptMenuItem37,
+				this.helpBugReportMenuItem,
+				this.helpExternalLinkMenuItem,
 				this.windowSplitMenuItem,
-				this.scriptMenuItem7,
-				this.projectSettingsMenuItem});
-			this.projectRunMenuItem.Text = StringDecoder.Decode("ᒏᒱᓎᓕᓙ");
-			this.projectRunMenuItem.Popup += new EventHandler(this.UpdateRegisterMenuVisibility);
-			this.scriptMenuItem5.Index = 0;
-			this.scriptMenuItem5.Shortcut = Shortcut.F1;
-			this.scriptMenuItem5.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒱᓎᓕᓙ");
-			this.scriptMenuItem5.Click += new EventHandler(this.OpenHelpDocument);
-			this.templateRenameMenuItem.Index = 1;
-			this.templateRenameMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒪᒹᒲᒉᒻᓎᓏᓎᓛᓎᓗᓌᓎ");
-			this.templateRenameMenuItem.Click += new EventHandler(this.OpenHelpFile);
+				this.helpRegisterMenuItem,
+				this.helpAboutMenuItem});
+			this.helpMenu.Text = StringDecoder.Decode("ᒏᒱᓎᓕᓙ");
+			this.helpMenu.Popup += new EventHandler(this.UpdateRegisterMenuVisibility);
+			this.helpDocumentMenuItem.Index = 0;
+			this.helpDocumentMenuItem.Shortcut = Shortcut.F1;
+			this.helpDocumentMenuItem.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒱᓎᓕᓙ");
+			this.helpDocumentMenuItem.Click += new EventHandler(this.OpenHelpDocument);
+			this.helpFileMenuItem.Index = 1;
+			this.helpFileMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒪᒹᒲᒉᒻᓎᓏᓎᓛᓎᓗᓌᓎ");
+			this.helpFileMenuItem.Click += new EventHandler(this.OpenHelpFile);
 			this.scriptMenuItem6.Index = 2;
 			this.scriptMenuItem6.Text = StringDecoder.Decode("ᒖ");
-			this.windowResetLayoutMenuItem.Index = 3;
-			this.windowResetLayoutMenuItem.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒏᓀᓎᓋᓜᓒᓝᓎ");
-			this.windowResetLayoutMenuItem.Click += new EventHandler(this.ShowHelpTopicOne);
-			this.windowPinAllMenuItem.Index = 4;
-			this.windowPinAllMenuItem.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒹᓎᓎᓛᒉᒼᓞᓙᓙᓘᓛᓝᒉᒏᒯᓘᓛᓞᓖ");
-			this.windowPinAllMenuItem.Click += new EventHandler(this.ShowHelpTopicTwo);
+			this.helpTopicOneMenuItem.Index = 3;
+			this.helpTopicOneMenuItem.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒏᓀᓎᓋᓜᓒᓝᓎ");
+			this.helpTopicOneMenuItem.Click += new EventHandler(this.ShowHelpTopicOne);
+			this.helpTopicTwoMenuItem.Index = 4;
+			this.helpTopicTwoMenuItem.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒹᓎᓎᓛᒉᒼᓞᓙᓙᓘᓛᓝᒉᒏᒯᓘᓛᓞᓖ");
+			this.helpTopicTwoMenuItem.Click += new EventHandler(this.ShowHelpTopicTwo);
 			this.templatePreviewMenuItem.Index = 5;
 			this.templatePreviewMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.templateCompileMenuItem.Index = 6;
-			this.templateCompileMenuItem.Text = StringDecoder.Decode("ᒼᓑᒏᓘᓠᒉᒼᓝᓊᓛᓝᒉᒹᓊᓐᓎ");
-			this.templateCompileMenuItem.Click += new EventHandler(this.RefreshAll);
-			this.scriptMenuItem30.Index = 7;
-			this.scriptMenuItem30.Text = StringDecoder.Decode("ᒏᒽᓒᓙᒉᓘᓏᒉᓝᓑᓎᒉᒭᓊᓢᒗᒗᒗ");
-			this.scriptMenuItem30.Click += new EventHandler(this.ShowTipOfTheDay);
+			this.helpWelcomeDocumentMenuItem.Index = 6;
+			this.helpWelcomeDocumentMenuItem.Text = StringDecoder.Decode("ᒼᓑᒏᓘᓠᒉᒼᓝᓊᓛᓝᒉᒹᓊᓐᓎ");
+			this.helpWelcomeDocumentMenuItem.Click += new EventHandler(this.RefreshAll);
+			this.helpTipOfTheDayMenuItem.Index = 7;
+			this.helpTipOfTheDayMenuItem.Text = StringDecoder.Decode("ᒏᒽᓒᓙᒉᓘᓏᒉᓝᓑᓎᒉᒭᓊᓢᒗᒗᒗ");
+			this.helpTipOfTheDayMenuItem.Click += new EventHandler(this.ShowTipOfTheDay);
 			this.scriptMenuItem35.Index = 8;
 			this.scriptMenuItem35.Text = StringDecoder.Decode("ᒖ");
-			this.scriptMenuItem36.Index = 9;
-			this.scriptMenuItem36.Text = StringDecoder.Decode("ᒼᓞᓋᓖᓒᓝᒉᒏᒫᓞᓐᒉᒻᓎᓙᓘᓛᓝᒗᒗᒗ");
-			this.scriptMenuItem36.Click += new EventHandler(this.ShowBugReportForm);
-			this.scriptMenuItem37.Index = 10;
-			this.scriptMenuItem37.Text = StringDecoder.Decode("ᒼᓞᓋᓖᓒᓝᒉᒏᒯᓎᓊᓝᓞᓛᓎᒉᒻᓎᓚᓞᓎᓜᓝᒗᒗᒗ");
-			this.scriptMenuItem37.Click += new EventHandler(this.OpenExternalLink);
+			this.helpBugReportMenuItem.Index = 9;
+			this.helpBugReportMenuItem.Text = StringDecoder.Decode("ᒼᓞᓋᓖᓒᓝᒉᒏᒫᓞᓐᒉᒻᓎᓙᓘᓛᓝᒗᒗᒗ");
+			this.helpBugReportMenuItem.Click += new EventHandler(this.ShowBugReportForm);
+			this.helpExternalLinkMenuItem.Index = 10;
+			this.helpExternalLinkMenuItem.Text = StringDecoder.Decode("ᒼᓞᓋᓖᓒᓝᒉᒏᒯᓎᓊᓝᓞᓛᓎᒉᒻᓎᓚᓞᓎᓜᓝᒗᒗᒗ");
+			this.helpExternalLinkMenuItem.Click += new EventHandler(this.OpenExternalLink);
 			this.windowSplitMenuItem.Index = 11;
 			this.windowSplitMenuItem.Text = StringDecoder.Decode("ᒖ");
-			this.scriptMenuItem7.Index = 12;
-			this.scriptMenuItem7.Text = StringDecoder.Decode("ᒏᒻᓎᓐᓒᓜᓝᓎᓛᒗᒗᒗ");
-			this.scriptMenuItem7.Click += new EventHandler(this.OnRegisterClick);
-			this.projectSettingsMenuItem.Index = 13;
-			this.projectSettingsMenuItem.Text = StringDecoder.Decode("ᒏᒪᓋᓘᓞᓝᒉᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒼᓝᓞᓍᓒᓘᒗᒗᒗ");
-			this.projectSettingsMenuItem.Click += new EventHandler(this.ShowAboutDialog);
+			this.helpRegisterMenuItem.Index = 12;
+			this.helpRegisterMenuItem.Text = StringDecoder.Decode("ᒏᒻᓎᓐᓒᓜᓝᓎᓛᒗᒗᒗ");
+			this.helpRegisterMenuItem.Click += new EventHandler(this.OnRegisterClick);
+			this.helpAboutMenuItem.Index = 13;
+			this.helpAboutMenuItem.Text = StringDecoder.Decode("ᒏᒪᓋᓘᓞᓝᒉᒬᓘᓍᓎᒼᓖᓒᓝᓑᒉᒼᓝᓞᓍᓒᓘᒗᒗᒗ");
+			this.helpAboutMenuItem.Click += new EventHandler(this.ShowAboutDialog);
 
 			this.mainToolBar.Appearance = ToolBarAppearance.Flat;
 			this.mainToolBar.Buttons.AddRange(new ToolBarButton[] {
-				this.toolBarTipButton,
+				this.toolBarSeparator1,
 				this.toolBarNewButton,
 				this.toolBarOpenButton,
 				this.toolBarSaveButton,
-				this.toolBarLayoutButton,
 				this.toolBarSaveAllButton,
+				this.toolBarSeparator2,
 				this.toolBarCutButton,
 				this.toolBarCopyButton,
 				this.toolBarPasteButton,
+				this.toolBarSeparator3,
 				this.toolBarUndoButton,
 				this.toolBarRedoButton,
-				this.toolBarFindButton,
-				this.toolBarReplaceButton,
+				this.toolBarSeparator4,
+				this.toolBarOutdentButton,
+				this.toolBarIndentButton,
+				this.toolBarSeparator5,
 				this.toolBarBuildButton,
 				this.toolBarRunButton,
-				this.toolBarStopButton,
-				this.toolBarRefreshButton,
-				this.toolBarFilterButton,
-				this.toolBarCloseButton,
-				this.toolBarWindowButton,
-				this.toolBarSettingsButton,
-				this.toolBarClearButton,
-				this.toolBarScrollButton,
-				this.toolBarHelpButton,
-				this.toolBarExplorerButton,
-				this.toolBarToolboxButton,
-				this.toolBarPropertiesButton});
+				this.toolBarCopyOutputButton,
+				this.toolBarSaveOutputButton,
+				this.toolBarSeparator6,
+				this.toolBarSurroundButton,
+				this.toolBarSeparator7,
+				this.toolBarToggleBookmarkButton,
+				this.toolBarNextBookmarkButton,
+				this.toolBarPreviousBookmarkButton,
+				this.toolBarClearBookmarksButton});
 			this.mainToolBar.ButtonSize = new Size(23, 22);
 			this.mainToolBar.DropDownArrows = true;
 			this.mainToolBar.ImageList = this.toolImageList;
@@ -986,26 +986,26 @@ namespace CodeSmith.Studio
 			this.mainToolBar.TabIndex = 9;
 			this.mainToolBar.ButtonClick += new ToolBarButtonClickEventHandler(this.ToolBarButtonClick);
 
-			this.toolBarTipButton.Style = ToolBarButtonStyle.Separator;
-			this.toolBarNewButton.DropDownMenu = this.treeContextMenu;
+			this.toolBarSeparator1.Style = ToolBarButtonStyle.Separator;
+			this.toolBarNewButton.DropDownMenu = this.newDropDownMenu;
 			this.toolBarNewButton.ImageIndex = 0;
 			this.toolBarNewButton.Style = ToolBarButtonStyle.DropDownButton;
 			this.toolBarNewButton.Tag = StringDecoder.Decode("ᒯᓒᓕᓎᒷᓎᓠ");
 			this.toolBarNewButton.ToolTipText = StringDecoder.Decode("ᒷᓎᓠᒉᒭᓘᓌᓞᓖᓎᓗᓝ");
 
-			this.treeContextMenu.MenuItems.AddRange(new MenuItem[] {
-				this.treeExpandMenuItem,
-				this.treeCollapseMenuItem,
-				this.treeShowHiddenMenuItem});
-			this.treeExpandMenuItem.Index = 0;
-			this.treeExpandMenuItem.Text = StringDecoder.Decode("ᒏᒬᒌᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
-			this.treeExpandMenuItem.Click += new EventHandler(this.ShowHelpFile);
-			this.treeCollapseMenuItem.Index = 1;
-			this.treeCollapseMenuItem.Text = StringDecoder.Decode("ᒏᒿᒫᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
-			this.treeCollapseMenuItem.Click += new EventHandler(this.LoadSampleTemplate);
-			this.treeShowHiddenMenuItem.Index = 2;
-			this.treeShowHiddenMenuItem.Text = StringDecoder.Decode("ᒏᒳᒼᓌᓛᓒᓙᓝᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
-			this.treeShowHiddenMenuItem.Click += new EventHandler(this.LoadQuickStartTemplate);
+			this.newDropDownMenu.MenuItems.AddRange(new MenuItem[] {
+				this.newButtonTemplateFromFileMenuItem,
+				this.newButtonSampleTemplateMenuItem,
+				this.newButtonQuickStartTemplateMenuItem});
+			this.newButtonTemplateFromFileMenuItem.Index = 0;
+			this.newButtonTemplateFromFileMenuItem.Text = StringDecoder.Decode("ᒏᒬᒌᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
+			this.newButtonTemplateFromFileMenuItem.Click += new EventHandler(this.ShowHelpFile);
+			this.newButtonSampleTemplateMenuItem.Index = 1;
+			this.newButtonSampleTemplateMenuItem.Text = StringDecoder.Decode("ᒏᒿᒫᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
+			this.newButtonSampleTemplateMenuItem.Click += new EventHandler(this.LoadSampleTemplate);
+			this.newButtonQuickStartTemplateMenuItem.Index = 2;
+			this.newButtonQuickStartTemplateMenuItem.Text = StringDecoder.Decode("ᒏᒳᒼᓌᓛᓒᓙᓝᒉᒽᓎᓖᓙᓕᓊᓝᓎ");
+			this.newButtonQuickStartTemplateMenuItem.Click += new EventHandler(this.LoadQuickStartTemplate);
 
 			this.toolBarOpenButton.ImageIndex = 1;
 			this.toolBarOpenButton.Tag = StringDecoder.Decode("ᒯᓒᓕᓎᒸᓙᓎᓗ");
@@ -1013,10 +1013,10 @@ namespace CodeSmith.Studio
 			this.toolBarSaveButton.ImageIndex = 2;
 			this.toolBarSaveButton.Tag = StringDecoder.Decode("ᒯᓒᓕᓎᒼᓊᓟᓎ");
 			this.toolBarSaveButton.ToolTipText = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒭᓘᓌᓞᓖᓎᓗᓝ");
-			this.toolBarLayoutButton.ImageIndex = 26;
-			this.toolBarLayoutButton.Tag = StringDecoder.Decode("ᒯᓒᓕᓎᒼᓊᓟᓎᒪᓕᓕ");
-			this.toolBarLayoutButton.ToolTipText = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒪᓕᓕᒉᒭᓘᓌᓞᓖᓎᓗᓝᓜ");
-			this.toolBarSaveAllButton.Style = ToolBarButtonStyle.Separator;
+			this.toolBarSaveAllButton.ImageIndex = 26;
+			this.toolBarSaveAllButton.Tag = StringDecoder.Decode("ᒯᓒᓕᓎᒼᓊᓟᓎᒪᓕᓕ");
+			this.toolBarSaveAllButton.ToolTipText = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒪᓕᓕᒉᒭᓘᓌᓞᓖᓎᓗᓝᓜ");
+			this.toolBarSeparator2.Style = ToolBarButtonStyle.Separator;
 			this.toolBarCutButton.ImageIndex = 5;
 			this.toolBarCutButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒬᓞᓝ");
 			this.toolBarCutButton.ToolTipText = StringDecoder.Decode("ᒬᓞᓝ");
@@ -1026,105 +1026,105 @@ namespace CodeSmith.Studio
 			this.toolBarPasteButton.ImageIndex = 7;
 			this.toolBarPasteButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒹᓊᓜᓝᓎ");
 			this.toolBarPasteButton.ToolTipText = StringDecoder.Decode("ᒹᓊᓜᓝᓎ");
-			this.toolBarUndoButton.Style = ToolBarButtonStyle.Separator;
-			this.toolBarRedoButton.DropDownMenu = this.editorContextMenu;
-			this.toolBarRedoButton.ImageIndex = 9;
+			this.toolBarSeparator3.Style = ToolBarButtonStyle.Separator;
+			this.toolBarUndoButton.DropDownMenu = this.undoDropDownMenu;
+			this.toolBarUndoButton.ImageIndex = 9;
+			this.toolBarUndoButton.Style = ToolBarButtonStyle.DropDownButton;
+			this.toolBarUndoButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒾᓗᓍᓘ");
+			this.toolBarUndoButton.ToolTipText = StringDecoder.Decode("ᒾᓗᓍᓘ");
+			this.toolBarRedoButton.DropDownMenu = this.redoDropDownMenu;
+			this.toolBarRedoButton.ImageIndex = 10;
 			this.toolBarRedoButton.Style = ToolBarButtonStyle.DropDownButton;
-			this.toolBarRedoButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒾᓗᓍᓘ");
-			this.toolBarRedoButton.ToolTipText = StringDecoder.Decode("ᒾᓗᓍᓘ");
-			this.toolBarFindButton.DropDownMenu = this.explorerContextMenu;
-			this.toolBarFindButton.ImageIndex = 10;
-			this.toolBarFindButton.Style = ToolBarButtonStyle.DropDownButton;
-			this.toolBarFindButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒻᓎᓍᓘ");
-			this.toolBarFindButton.ToolTipText = StringDecoder.Decode("ᒻᓎᓍᓘ");
-			this.toolBarReplaceButton.Style = ToolBarButtonStyle.Separator;
-			this.toolBarBuildButton.ImageIndex = 11;
-			this.toolBarBuildButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒸᓞᓝᓍᓎᓗᓝ");
-			this.toolBarBuildButton.ToolTipText = StringDecoder.Decode("ᒭᓎᓌᓛᓎᓊᓜᓎᒉᒲᓗᓍᓎᓗᓝ");
-			this.toolBarRunButton.ImageIndex = 12;
-			this.toolBarRunButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒲᓗᓍᓎᓗᓝ");
-			this.toolBarRunButton.ToolTipText = StringDecoder.Decode("ᒲᓗᓌᓛᓎᓊᓜᓎᒉᒲᓗᓍᓎᓗᓝ");
-			this.toolBarStopButton.Style = ToolBarButtonStyle.Separator;
-			this.toolBarRefreshButton.ImageIndex = 24;
-			this.toolBarRefreshButton.Tag = StringDecoder.Decode("ᒫᓞᓒᓕᓍ");
-			this.toolBarRefreshButton.ToolTipText = StringDecoder.Decode("ᒫᓞᓒᓕᓍ");
-			this.toolBarFilterButton.ImageIndex = 25;
-			this.toolBarFilterButton.Tag = StringDecoder.Decode("ᒻᓞᓗ");
-			this.toolBarFilterButton.ToolTipText = StringDecoder.Decode("ᒻᓞᓗ");
-			this.toolBarCloseButton.ImageIndex = 6;
-			this.toolBarCloseButton.Tag = StringDecoder.Decode("ᒬᓘᓙᓢᒸᓞᓝᓙᓞᓝ");
-			this.toolBarCloseButton.ToolTipText = StringDecoder.Decode("ᒬᓘᓙᓢᒉᒸᓞᓝᓙᓞᓝ");
-			this.toolBarWindowButton.ImageIndex = 28;
-			this.toolBarWindowButton.Tag = StringDecoder.Decode("ᒼᓊᓟᓎᒸᓞᓝᓙᓞᓝ");
-			this.toolBarWindowButton.ToolTipText = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒸᓞᓝᓙᓞᓝ");
-			this.toolBarSettingsButton.Style = ToolBarButtonStyle.Separator;
-			this.toolBarClearButton.DropDownMenu = this.outputContextMenu;
-			this.toolBarClearButton.ImageIndex = 23;
-			this.toolBarClearButton.Style = ToolBarButtonStyle.DropDownButton;
-			this.toolBarClearButton.Tag = StringDecoder.Decode("ᒲᓗᓜᓎᓛᓝᒬᓘᓗᓝᓎᓗᓝ");
-			this.toolBarClearButton.ToolTipText = StringDecoder.Decode("ᒲᓗᓜᓎᓛᓝᒉᒬᓘᓗᓝᓎᓗᓝ");
+			this.toolBarRedoButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒻᓎᓍᓘ");
+			this.toolBarRedoButton.ToolTipText = StringDecoder.Decode("ᒻᓎᓍᓘ");
+			this.toolBarSeparator4.Style = ToolBarButtonStyle.Separator;
+			this.toolBarOutdentButton.ImageIndex = 11;
+			this.toolBarOutdentButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒸᓞᓝᓍᓎᓗᓝ");
+			this.toolBarOutdentButton.ToolTipText = StringDecoder.Decode("ᒭᓎᓌᓛᓎᓊᓜᓎᒉᒲᓗᓍᓎᓗᓝ");
+			this.toolBarIndentButton.ImageIndex = 12;
+			this.toolBarIndentButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒲᓗᓍᓎᓗᓝ");
+			this.toolBarIndentButton.ToolTipText = StringDecoder.Decode("ᒲᓗᓌᓛᓎᓊᓜᓎᒉᒲᓗᓍᓎᓗᓝ");
+			this.toolBarSeparator5.Style = ToolBarButtonStyle.Separator;
+			this.toolBarBuildButton.ImageIndex = 24;
+			this.toolBarBuildButton.Tag = StringDecoder.Decode("ᒫᓞᓒᓕᓍ");
+			this.toolBarBuildButton.ToolTipText = StringDecoder.Decode("ᒫᓞᓒᓕᓍ");
+			this.toolBarRunButton.ImageIndex = 25;
+			this.toolBarRunButton.Tag = StringDecoder.Decode("ᒻᓞᓗ");
+			this.toolBarRunButton.ToolTipText = StringDecoder.Decode("ᒻᓞᓗ");
+			this.toolBarCopyOutputButton.ImageIndex = 6;
+			this.toolBarCopyOutputButton.Tag = StringDecoder.Decode("ᒬᓘᓙᓢᒸᓞᓝᓙᓞᓝ");
+			this.toolBarCopyOutputButton.ToolTipText = StringDecoder.Decode("ᒬᓘᓙᓢᒉᒸᓞᓝᓙᓞᓝ");
+			this.toolBarSaveOutputButton.ImageIndex = 28;
+			this.toolBarSaveOutputButton.Tag = StringDecoder.Decode("ᒼᓊᓟᓎᒸᓞᓝᓙᓞᓝ");
+			this.toolBarSaveOutputButton.ToolTipText = StringDecoder.Decode("ᒼᓊᓟᓎᒉᒸᓞᓝᓙᓞᓝ");
+			this.toolBarSeparator6.Style = ToolBarButtonStyle.Separator;
+			this.toolBarSurroundButton.DropDownMenu = this.surroundDropDownMenu;
+			this.toolBarSurroundButton.ImageIndex = 23;
+			this.toolBarSurroundButton.Style = ToolBarButtonStyle.DropDownButton;
+			this.toolBarSurroundButton.Tag = StringDecoder.Decode("ᒲᓗᓜᓎᓛᓝᒬᓘᓗᓝᓎᓗᓝ");
+			this.toolBarSurroundButton.ToolTipText = StringDecoder.Decode("ᒲᓗᓜᓎᓛᓝᒉᒬᓘᓗᓝᓎᓗᓝ");
 
-			this.outputContextMenu.MenuItems.AddRange(new MenuItem[] {
-				this.scriptMenuItem1,
-				this.scriptMenuItem2,
-				this.scriptMenuItem3,
-				this.scriptMenuItem4,
-				this.scriptMenuItem18,
-				this.scriptMenuItem19,
-				this.scriptMenuItem20,
-				this.scriptMenuItem31,
-				this.scriptMenuItem21,
-				this.scriptMenuItem22,
-				this.scriptMenuItem32});
-			this.scriptMenuItem1.Index = 0;
-			this.scriptMenuItem1.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
-			this.scriptMenuItem1.Click += new EventHandler(this.InsertFirstSurroundingText);
-			this.scriptMenuItem2.Index = 1;
-			this.scriptMenuItem2.Text = StringDecoder.Decode("ᒲᓗᒏᓟᓎᓛᓝᓎᓍᒉᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
-			this.scriptMenuItem2.Click += new EventHandler(this.InsertFifthSurroundingText);
-			this.scriptMenuItem3.Index = 2;
-			this.scriptMenuItem3.Text = StringDecoder.Decode("ᒏᓀᓛᓒᓝᓎᒉᒫᓕᓘᓌᓔ");
-			this.scriptMenuItem3.Click += new EventHandler(this.InsertSecondSurroundingText);
-			this.scriptMenuItem4.Index = 3;
-			this.scriptMenuItem4.Text = StringDecoder.Decode("ᒏᒼᓌᓛᓒᓙᓝᒉᒫᓕᓘᓌᓔ");
-			this.scriptMenuItem4.Click += new EventHandler(this.InsertThirdSurroundingText);
-			this.scriptMenuItem18.Index = 4;
-			this.scriptMenuItem18.Text = StringDecoder.Decode("ᒬᓘᒏᓖᓖᓎᓗᓝᒉᒫᓕᓘᓌᓔ");
-			this.scriptMenuItem18.Click += new EventHandler(this.InsertFourthSurroundingText);
-			this.scriptMenuItem19.Index = 5;
-			this.scriptMenuItem19.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒏᒽᓎᓖᓙᓕᓊᓝᓎᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem19.Click += new EventHandler(this.InsertSixthSurroundingText);
-			this.scriptMenuItem20.Index = 6;
-			this.scriptMenuItem20.Text = StringDecoder.Decode("ᒏᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem20.Click += new EventHandler(this.InsertSeventhSurroundingText);
-			this.scriptMenuItem31.Index = 7;
-			this.scriptMenuItem31.Text = StringDecoder.Decode("ᒏᓁᓖᓕᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem31.Click += new EventHandler(this.InsertTenthSurroundingText);
-			this.scriptMenuItem21.Index = 8;
-			this.scriptMenuItem21.Text = StringDecoder.Decode("ᒏᒲᓖᓙᓘᓛᓝᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem21.Click += new EventHandler(this.InsertEighthSurroundingText);
-			this.scriptMenuItem22.Index = 9;
-			this.scriptMenuItem22.Text = StringDecoder.Decode("ᒏᒪᓜᓜᓎᓖᓋᓕᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem22.Click += new EventHandler(this.InsertNinthSurroundingText);
-			this.scriptMenuItem32.Index = 10;
-			this.scriptMenuItem32.Text = StringDecoder.Decode("ᒏᒻᓎᓐᓒᓜᓝᓎᓛᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
-			this.scriptMenuItem32.Click += new EventHandler(this.InsertEleventhSurroundingText);
+			this.surroundDropDownMenu.MenuItems.AddRange(new MenuItem[] {
+				this.surroundButtonFirstMenuItem,
+				this.surroundButtonFifthMenuItem,
+				this.surroundButtonSecondMenuItem,
+				this.surroundButtonThirdMenuItem,
+				this.surroundButtonFourthMenuItem,
+				this.surroundButtonSixthMenuItem,
+				this.surroundButtonSeventhMenuItem,
+				this.surroundButtonTenthMenuItem,
+				this.surroundButtonEighthMenuItem,
+				this.surroundButtonNinthMenuItem,
+				this.surroundButtonEleventhMenuItem});
+			this.surroundButtonFirstMenuItem.Index = 0;
+			this.surroundButtonFirstMenuItem.Text = StringDecoder.Decode("ᒏᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
+			this.surroundButtonFirstMenuItem.Click += new EventHandler(this.InsertFirstSurroundingText);
+			this.surroundButtonFifthMenuItem.Index = 1;
+			this.surroundButtonFifthMenuItem.Text = StringDecoder.Decode("ᒲᓗᒏᓟᓎᓛᓝᓎᓍᒉᒬᓘᓍᓎᒉᒫᓕᓘᓌᓔ");
+			this.surroundButtonFifthMenuItem.Click += new EventHandler(this.InsertFifthSurroundingText);
+			this.surroundButtonSecondMenuItem.Index = 2;
+			this.surroundButtonSecondMenuItem.Text = StringDecoder.Decode("ᒏᓀᓛᓒᓝᓎᒉᒫᓕᓘᓌᓔ");
+			this.surroundButtonSecondMenuItem.Click += new EventHandler(this.InsertSecondSurroundingText);
+			this.surroundButtonThirdMenuItem.Index = 3;
+			this.surroundButtonThirdMenuItem.Text = StringDecoder.Decode("ᒏᒼᓌᓛᓒᓙᓝᒉᒫᓕᓘᓌᓔ");
+			this.surroundButtonThirdMenuItem.Click += new EventHandler(this.InsertThirdSurroundingText);
+			this.surroundButtonFourthMenuItem.Index = 4;
+			this.surroundButtonFourthMenuItem.Text = StringDecoder.Decode("ᒬᓘᒏᓖᓖᓎᓗᓝᒉᒫᓕᓘᓌᓔ");
+			this.surroundButtonFourthMenuItem.Click += new EventHandler(this.InsertFourthSurroundingText);
+			this.surroundButtonSixthMenuItem.Index = 5;
+			this.surroundButtonSixthMenuItem.Text = StringDecoder.Decode("ᒬᓘᓍᓎᒏᒽᓎᓖᓙᓕᓊᓝᓎᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.surroundButtonSixthMenuItem.Click += new EventHandler(this.InsertSixthSurroundingText);
+			this.surroundButtonSeventhMenuItem.Index = 6;
+			this.surroundButtonSeventhMenuItem.Text = StringDecoder.Decode("ᒏᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.surroundButtonSeventhMenuItem.Click += new EventHandler(this.InsertSeventhSurroundingText);
+			this.surroundButtonTenthMenuItem.Index = 7;
+			this.surroundButtonTenthMenuItem.Text = StringDecoder.Decode("ᒏᓁᓖᓕᒹᓛᓘᓙᓎᓛᓝᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.surroundButtonTenthMenuItem.Click += new EventHandler(this.InsertTenthSurroundingText);
+			this.surroundButtonEighthMenuItem.Index = 8;
+			this.surroundButtonEighthMenuItem.Text = StringDecoder.Decode("ᒏᒲᓖᓙᓘᓛᓝᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.surroundButtonEighthMenuItem.Click += new EventHandler(this.InsertEighthSurroundingText);
+			this.surroundButtonNinthMenuItem.Index = 9;
+			this.surroundButtonNinthMenuItem.Text = StringDecoder.Decode("ᒏᒪᓜᓜᓎᓖᓋᓕᓢᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.surroundButtonNinthMenuItem.Click += new EventHandler(this.InsertNinthSurroundingText);
+			this.surroundButtonEleventhMenuItem.Index = 10;
+			this.surroundButtonEleventhMenuItem.Text = StringDecoder.Decode("ᒏᒻᓎᓐᓒᓜᓝᓎᓛᒉᒭᓒᓛᓎᓌᓝᓒᓟᓎ");
+			this.surroundButtonEleventhMenuItem.Click += new EventHandler(this.InsertEleventhSurroundingText);
 
-			this.toolBarScrollButton.Style = ToolBarButtonStyle.Separator;
-			this.toolBarHelpButton.ImageIndex = 15;
-			this.toolBarHelpButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒽᓘᓐᓐᓕᓎᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.toolBarHelpButton.ToolTipText = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.toolBarExplorerButton.ImageIndex = 16;
-			this.toolBarExplorerButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒷᓎᓡᓝᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.toolBarExplorerButton.ToolTipText = StringDecoder.Decode("ᒷᓎᓡᓝᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.toolBarToolboxButton.ImageIndex = 17;
-			this.toolBarToolboxButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒹᓛᓎᓟᓒᓘᓞᓜᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.toolBarToolboxButton.ToolTipText = StringDecoder.Decode("ᒹᓛᓎᓟᓒᓘᓞᓜᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
-			this.toolBarPropertiesButton.ImageIndex = 18;
-			this.toolBarPropertiesButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒬᓕᓎᓊᓛᒫᓘᓘᓔᓖᓊᓛᓔᓜ");
-			this.toolBarPropertiesButton.ToolTipText = StringDecoder.Decode("ᒬᓕᓎᓊᓛᒉᒫᓘᓘᓔᓖᓊᓛᓔᓜ");
+			this.toolBarSeparator7.Style = ToolBarButtonStyle.Separator;
+			this.toolBarToggleBookmarkButton.ImageIndex = 15;
+			this.toolBarToggleBookmarkButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒽᓘᓐᓐᓕᓎᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.toolBarToggleBookmarkButton.ToolTipText = StringDecoder.Decode("ᒽᓘᓐᓐᓕᓎᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.toolBarNextBookmarkButton.ImageIndex = 16;
+			this.toolBarNextBookmarkButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒷᓎᓡᓝᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.toolBarNextBookmarkButton.ToolTipText = StringDecoder.Decode("ᒷᓎᓡᓝᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.toolBarPreviousBookmarkButton.ImageIndex = 17;
+			this.toolBarPreviousBookmarkButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒹᓛᓎᓟᓒᓘᓞᓜᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.toolBarPreviousBookmarkButton.ToolTipText = StringDecoder.Decode("ᒹᓛᓎᓟᓒᓘᓞᓜᒉᒫᓘᓘᓔᓖᓊᓛᓔ");
+			this.toolBarClearBookmarksButton.ImageIndex = 18;
+			this.toolBarClearBookmarksButton.Tag = StringDecoder.Decode("ᒮᓍᓒᓝᒬᓕᓎᓊᓛᒫᓘᓘᓔᓖᓊᓛᓔᓜ");
+			this.toolBarClearBookmarksButton.ToolTipText = StringDecoder.Decode("ᒬᓕᓎᓊᓛᒉᒫᓘᓘᓔᓖᓊᓛᓔᓜ");
 
-			this.contentPanel.Controls.Add(this.leftSidePanel);
+			this.contentPanel.Controls.Add(this.statusBarHostPanel);
 			this.contentPanel.Controls.Add(this.mainToolBar);
 			this.contentPanel.Dock = DockStyle.Fill;
 			this.contentPanel.Location = new Point(0, 0);
@@ -1132,20 +1132,20 @@ namespace CodeSmith.Studio
 			this.contentPanel.Size = new Size(944, 641);
 			this.contentPanel.TabIndex = 13;
 
-			this.leftSidePanel.Controls.Add(this.rightSidePanel);
-			this.leftSidePanel.Controls.Add(this.documentTabs);
-			this.leftSidePanel.Dock = DockStyle.Fill;
-			this.leftSidePanel.Location = new Point(0, 28);
-			this.leftSidePanel.Name = StringDecoder.Decode("ᓌᓘᓗᓝᓛᓘᓕᒬᓘᓗᓝᓊᓒᓗᓎᓛᒹᓊᓗᓎᓕ");
-			this.leftSidePanel.Size = new Size(944, 613);
-			this.leftSidePanel.TabIndex = 8;
+			this.statusBarHostPanel.Controls.Add(this.dockManagerPanel);
+			this.statusBarHostPanel.Controls.Add(this.statusBar);
+			this.statusBarHostPanel.Dock = DockStyle.Fill;
+			this.statusBarHostPanel.Location = new Point(0, 28);
+			this.statusBarHostPanel.Name = StringDecoder.Decode("ᓌᓘᓗᓝᓛᓘᓕᒬᓘᓗᓝᓊᓒᓗᓎᓛᒹᓊᓗᓎᓕ");
+			this.statusBarHostPanel.Size = new Size(944, 613);
+			this.statusBarHostPanel.TabIndex = 8;
 
-			this.rightSidePanel.Controls.Add(this.dockManager);
-			this.rightSidePanel.Dock = DockStyle.Fill;
-			this.rightSidePanel.Location = new Point(0, 0);
-			this.rightSidePanel.Name = StringDecoder.Decode("ᓙᓊᓗᓎᓕᒛ");
-			this.rightSidePanel.Size = new Size(944, 592);
-			this.rightSidePanel.TabIndex = 5;
+			this.dockManagerPanel.Controls.Add(this.dockManager);
+			this.dockManagerPanel.Dock = DockStyle.Fill;
+			this.dockManagerPanel.Location = new Point(0, 0);
+			this.dockManagerPanel.Name = StringDecoder.Decode("ᓙᓊᓗᓎᓕᒛ");
+			this.dockManagerPanel.Size = new Size(944, 592);
+			this.dockManagerPanel.TabIndex = 5;
 
 			this.dockManager.Dock = DockStyle.Fill;
 			this.dockManager.ImageList = this.toolImageList;
@@ -1162,20 +1162,20 @@ namespace CodeSmith.Studio
 			this.dockManager.GetToolWindowChild += new DWGetChildEventHandler(this.ResolveDockChild);
 			this.dockManager.GetToolTipText += new DWGetToolTipTextEventHandler(this.HandleToolTipText);
 
-			this.documentTabs.Location = new Point(0, 592);
-			this.documentTabs.Name = StringDecoder.Decode("ᓜᓝᓊᓝᓞᓜᒫᓊᓛ");
-			this.documentTabs.Panels.AddRange(new StatusBarPanel[] {
-				this.statusProgressPanel});
-			this.documentTabs.ShowPanels = true;
-			this.documentTabs.Size = new Size(944, 21);
-			this.documentTabs.SizingGrip = false;
-			this.documentTabs.TabIndex = 3;
+			this.statusBar.Location = new Point(0, 592);
+			this.statusBar.Name = StringDecoder.Decode("ᓜᓝᓊᓝᓞᓜᒫᓊᓛ");
+			this.statusBar.Panels.AddRange(new StatusBarPanel[] {
+				this.statusTextPanel});
+			this.statusBar.ShowPanels = true;
+			this.statusBar.Size = new Size(944, 21);
+			this.statusBar.SizingGrip = false;
+			this.statusBar.TabIndex = 3;
 
-			this.statusProgressPanel.AutoSize = StatusBarPanelAutoSize.Spring;
-			this.statusProgressPanel.BorderStyle = StatusBarPanelBorderStyle.None;
-			this.statusProgressPanel.Style = StatusBarPanelStyle.OwnerDraw;
-			this.statusProgressPanel.Text = StringDecoder.Decode("ᒻᓎᓊᓍᓢ");
-			this.statusProgressPanel.Width = 944;
+			this.statusTextPanel.AutoSize = StatusBarPanelAutoSize.Spring;
+			this.statusTextPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+			this.statusTextPanel.Style = StatusBarPanelStyle.OwnerDraw;
+			this.statusTextPanel.Text = StringDecoder.Decode("ᒻᓎᓊᓍᓢ");
+			this.statusTextPanel.Width = 944;
 
 			this.menuImageList.ImageSize = new Size(16, 16);
 			this.menuImageList.ImageStream = ((ImageListStreamer)(resources.GetObject(StringDecoder.Decode("ᓒᓖᓊᓐᓎᒵᓒᓜᓝᒚᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"))));
@@ -1193,9 +1193,9 @@ namespace CodeSmith.Studio
 			this.Load += new EventHandler(this.OnRefreshRequested);
 			this.Layout += new LayoutEventHandler(this.OnFirstLayout);
 			this.contentPanel.ResumeLayout(false);
-			this.leftSidePanel.ResumeLayout(false);
-			this.rightSidePanel.ResumeLayout(false);
-			((ISupportInitialize)(this.statusProgressPanel)).EndInit();
+			this.statusBarHostPanel.ResumeLayout(false);
+			this.dockManagerPanel.ResumeLayout(false);
+			((ISupportInitialize)(this.statusTextPanel)).EndInit();
 			this.ResumeLayout(false);
 		}
 	}

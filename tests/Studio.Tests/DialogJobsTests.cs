@@ -41,9 +41,9 @@ namespace Studio.Tests
 				TypeAddress(pane, second);
 				MainWindow.WaitFor(() => window.Text == "Second");
 
-				MainWindow.Invoke(form, "RunTemplate", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "BrowserGoBack", null, EventArgs.Empty);
 				MainWindow.WaitFor(() => window.Text == "First");
-				MainWindow.Invoke(form, "StopTemplate", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "BrowserGoForward", null, EventArgs.Empty);
 				MainWindow.WaitFor(() => window.Text == "Second");
 				Assert.Equal("file://" + second, MainWindow.Invoke(pane, "GetLocationUrl"));
 

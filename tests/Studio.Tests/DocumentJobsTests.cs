@@ -55,7 +55,7 @@ namespace Studio.Tests
 		[Fact]
 		public void NewTemplateOpensAnUntitledTemplateAndSampleEntriesFindNoFile()
 		{
-			Handler("RefreshEditorState");
+			Handler("NewBlankTemplate");
 			Control first = Active();
 			Assert.Equal("TemplateEditor", first.GetType().Name);
 			Assert.Equal(string.Empty, MainWindow.Property(first, "FilePath"));

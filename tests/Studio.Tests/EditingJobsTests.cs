@@ -209,7 +209,7 @@ namespace Studio.Tests
 			// A typed letter must not count as holding Ctrl, which would stop the record of use.
 			Press(Keys.Q);
 			MenuItem windowMenu = form.Menu.MenuItems[4];
-			Invoke(form, "UpdateMenuState", windowMenu, EventArgs.Empty);
+			Invoke(form, "UpdateWindowMenu", windowMenu, EventArgs.Empty);
 			MenuItem[] list = windowMenu.MenuItems.Cast<MenuItem>().Where(item => item.GetType().Name == "RecentFileMenuItem2" && item.Visible).ToArray();
 			Assert.Equal(6, list.Length);
 			Assert.True(list[5].Checked);
@@ -252,7 +252,7 @@ namespace Studio.Tests
 			SyntaxEditor editor = Open("status.txt", "ab\n\tcd\n");
 			string ready = StatusText();
 			editor.Caret.Offset = 5;
-			object counts = MainWindow.GetField(form, "countPanel");
+			object counts = MainWindow.GetField(form, "caretPositionPanel");
 			Assert.Equal(new[] { 2, 6, 3 }, new[] { "FirstCount", "SecondCount", "ThirdCount" }.Select(name => (int)MainWindow.Property(counts, name)));
 
 			Menu("ShowFindReplaceWindow");

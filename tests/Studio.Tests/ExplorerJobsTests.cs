@@ -84,7 +84,7 @@ namespace Studio.Tests
 			MainForm form = MainWindow.Create();
 			try
 			{
-				MainWindow.Invoke(form, "ShowFolderWindow", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowTemplateExplorerWindow", null, EventArgs.Empty);
 				CodeTemplateExplorerControl explorer = (CodeTemplateExplorerControl)((DWToolWindow)MainWindow.GetField(form, "TemplateExplorerWindow")).Child;
 				TreeNode root = explorer.CodeTemplateExplorerTreeView.Nodes[0];
 				Assert.Equal(new[] { "Plain.cst", "Split.cs", "Split.cst" }, Texts(root));
@@ -122,7 +122,7 @@ namespace Studio.Tests
 			MainForm form = MainWindow.Create();
 			try
 			{
-				MainWindow.Invoke(form, "ShowTaskList", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowDataSourceExplorerWindow", null, EventArgs.Empty);
 				Control panel = ((DWToolWindow)MainWindow.GetField(form, "DataSourceExplorerWindow")).Child;
 				TreeView tree = (TreeView)MainWindow.GetField(panel, "treeView");
 				ToolBar toolBar = (ToolBar)MainWindow.GetField(panel, "toolBar");
@@ -197,7 +197,7 @@ namespace Studio.Tests
 		public void ToolWindowsShowHideAutoHideResetAndLayoutComesBack()
 		{
 			string[] windows = { "TemplateExplorerWindow", "PropertyGridWindow", "OutputToolWindow", "DataSourceExplorerWindow" };
-			string[] shows = { "ShowFolderWindow", "ShowPropertyGridWindow", "ShowOutputWindow", "ShowTaskList" };
+			string[] shows = { "ShowTemplateExplorerWindow", "ShowPropertyGridWindow", "ShowOutputWindow", "ShowDataSourceExplorerWindow" };
 			MainForm form = MainWindow.Create();
 			try
 			{

@@ -107,7 +107,7 @@ namespace Studio.Tests
 				MenuItem saveOutput = (MenuItem)MainWindow.GetField(form, "toolsSaveOutputMenuItem");
 				Assert.True(copyOutput.Enabled && saveOutput.Enabled);
 
-				MainWindow.Invoke(form, "CopyOutput2", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "CopyOutputCommand", null, EventArgs.Empty);
 				Assert.Equal(output, Clipboard.GetText());
 
 				string folder = Path.GetDirectoryName((string)MainWindow.Property(template, "FilePath"));
@@ -118,12 +118,12 @@ namespace Studio.Tests
 				Assert.Equal(output, File.ReadAllText(Path.Combine(folder, suggested)));
 
 				object tabs = MainWindow.GetField(template, "_tabStrip");
-				MainWindow.Invoke(form, "RunTertiaryAction", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowTemplateAssemblyTab", null, EventArgs.Empty);
 				Assert.Equal(2, MainWindow.Property(tabs, "SelectedIndex"));
 				Assert.Contains("class Hello", ((SyntaxEditor)MainWindow.GetField(template, "_sourceCodeEditor")).Text);
-				MainWindow.Invoke(form, "RunPrimaryAction", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowTemplateSourceTab", null, EventArgs.Empty);
 				Assert.Equal(0, MainWindow.Property(tabs, "SelectedIndex"));
-				MainWindow.Invoke(form, "RunSecondaryAction", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowTemplateOutputTab", null, EventArgs.Empty);
 				Assert.Equal(1, MainWindow.Property(tabs, "SelectedIndex"));
 
 				// Ctrl+PgDn and Ctrl+PgUp reach the key filter; the Ctrl state rides in the key, as no key is really held.

@@ -38,7 +38,7 @@ namespace CodeSmith.Studio
         private StatusBarPanel StatusTokenPanel;
         private StatusBarPanel StatusNestingLevelPanel;
         private ProgressStatusPanel progressPanel;
-        private CountStatusPanel countPanel;
+        private CountStatusPanel caretPositionPanel;
         private IContainer components;
         private ImageList toolImageList;
         private OpenFileDialog openDialog;

@@ -513,7 +513,7 @@ namespace CodeSmith.Studio
 		/// </summary>
 		/// <param name="sender">The sender object</param>
 		/// <param name="e">Event arguments</param>
-		private void ShowFolderWindow(object sender, System.EventArgs e)
+		private void ShowTemplateExplorerWindow(object sender, System.EventArgs e)
 		{
 			// The tool window is created on first use around the main window's panel and kept in
 			// the field. Later calls only activate the existing window.
@@ -561,7 +561,7 @@ namespace CodeSmith.Studio
 		/// </summary>
 		/// <param name="sender">Sender object</param>
 		/// <param name="e">Event arguments</param>
-		private void ActivateToolWindow(object sender, EventArgs e)
+		private void ActivateDocumentWindow(object sender, EventArgs e)
 		{
 			// Cast the sender object
 			RecentFileMenuItem2 menuItem = sender as RecentFileMenuItem2;
@@ -688,7 +688,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private void RunPrimaryAction(object sender, EventArgs e)
+		private void ShowTemplateSourceTab(object sender, EventArgs e)
 		{
 			if (this.GetActiveTemplate() == null)
 				return;
@@ -696,7 +696,7 @@ namespace CodeSmith.Studio
 			this.GetActiveTemplate().ShowSourceTab();
 		}
 
-		private void RunSecondaryAction(object sender, EventArgs e)
+		private void ShowTemplateOutputTab(object sender, EventArgs e)
 		{
 			if (this.GetActiveTemplate() == null)
 				return;
@@ -704,7 +704,7 @@ namespace CodeSmith.Studio
 			this.GetActiveTemplate().ShowOutputTab();
 		}
 
-		private void RunTertiaryAction(object sender, EventArgs e)
+		private void ShowTemplateAssemblyTab(object sender, EventArgs e)
 		{
 			if (this.GetActiveTemplate() == null)
 				return;
@@ -799,7 +799,7 @@ namespace CodeSmith.Studio
             this.OpenFileDocument(StringDecoder.Decode("ᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓌᓘᓍᓎᓜᓖᓒᓝᓑᓝᓘᓘᓕᓜᒗᓌᓘᓖᒘ"));
         }
 
-        private void RefreshAll(object sender, EventArgs e)
+        private void ShowWelcomeDocument(object sender, EventArgs e)
         {
             this.RefreshWelcomeDocument();
         }
@@ -811,7 +811,7 @@ namespace CodeSmith.Studio
                 window.Hide();
         }
 
-        private void ToggleFocusedWindowState(object sender, EventArgs e)
+        private void ToggleFocusedWindowFloating(object sender, EventArgs e)
         {
             DWToolWindow window = dockManager.GetFocusedToolWindow();
             if (window != null)
@@ -839,14 +839,14 @@ namespace CodeSmith.Studio
             }
         }
 
-        private void RunTemplate(object sender, EventArgs e)
+        private void BrowserGoBack(object sender, EventArgs e)
         {
             BrowserPane pane = this.GetActiveDocument() as BrowserPane;
             if (pane != null)
                 pane.GoBack();
         }
 
-        private void StopTemplate(object sender, EventArgs e)
+        private void BrowserGoForward(object sender, EventArgs e)
         {
             BrowserPane pane = this.GetActiveDocument() as BrowserPane;
             if (pane != null)
@@ -931,7 +931,7 @@ namespace CodeSmith.Studio
             ExecuteAppAction(AppAction.Build);
         }
 
-        private void CopyOutput2(object sender, EventArgs e)
+        private void CopyOutputCommand(object sender, EventArgs e)
         {
             ExecuteAppAction(AppAction.CopyOutput);
         }
@@ -941,7 +941,7 @@ namespace CodeSmith.Studio
             ExecuteAppAction(AppAction.FileSaveAll);
         }
 
-        private void ShowTaskList(object sender, EventArgs e)
+        private void ShowDataSourceExplorerWindow(object sender, EventArgs e)
         {
             // Created lazily on first use and then only reactivated.
             if (this.DataSourceExplorerWindow == null)
@@ -1080,7 +1080,7 @@ namespace CodeSmith.Studio
         internal void SetProgress(int first, int second, int third)
         {
             // The three counts are passed through unchanged and in the same order.
-            countPanel.SetCounts(first, second, third); 
+            caretPositionPanel.SetCounts(first, second, third); 
         }
 
         /// <summary>

@@ -182,7 +182,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private void OnRefreshRequested(object sender, System.EventArgs e)
+		private void HandleFormLoad(object sender, System.EventArgs e)
 		{
 			LoadLayoutOrDefault();
 		}
@@ -259,7 +259,7 @@ namespace CodeSmith.Studio
 			UpdateDocumentCommandState();
 			UpdateEditCommandState(true);
 			
-			// Fixed widths: progress 100, countPanel 170.
+			// Fixed widths: progress 100, caretPositionPanel 170.
 			progressPanel = new ProgressStatusPanel();
 			progressPanel.BorderStyle = StatusBarPanelBorderStyle.None;
 			progressPanel.Style = StatusBarPanelStyle.OwnerDraw;
@@ -269,13 +269,13 @@ namespace CodeSmith.Studio
 			// Add the progress bar status strip
 			statusBar.Panels.Insert(1, progressPanel);
 
-			countPanel = new CountStatusPanel();
-			countPanel.BorderStyle = StatusBarPanelBorderStyle.None;
-			countPanel.Style = StatusBarPanelStyle.OwnerDraw;
-			countPanel.Text = "";
-			countPanel.Width = 170;
+			caretPositionPanel = new CountStatusPanel();
+			caretPositionPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+			caretPositionPanel.Style = StatusBarPanelStyle.OwnerDraw;
+			caretPositionPanel.Text = "";
+			caretPositionPanel.Width = 170;
 
-			statusBar.Panels.Insert(2, countPanel);
+			statusBar.Panels.Insert(2, caretPositionPanel);
 			if (CurrentConfiguration().DisplaySemanticInformation)
 			{
 				StatusLanguagePanel = new StatusBarPanel();
@@ -308,7 +308,7 @@ namespace CodeSmith.Studio
 
 				// Panels are inserted at index 1 in reverse, so the bar ends up as: existing first
 				// panel, StatusLanguagePanel, StatusLexicalStatePanel, StatusTokenPanel, StatusNestingLevelPanel,
-				// progressPanel, countPanel, then the rest.
+				// progressPanel, caretPositionPanel, then the rest.
 				statusBar.Panels.Insert(1, StatusNestingLevelPanel);
 				statusBar.Panels.Insert(1, StatusTokenPanel);
 				statusBar.Panels.Insert(1, StatusLexicalStatePanel);
@@ -606,7 +606,7 @@ namespace CodeSmith.Studio
 			sw.Close();
 		}
 
-		private void UpdateMenuState(object sender, System.EventArgs e)
+		private void UpdateWindowMenu(object sender, System.EventArgs e)
 		{
 			ActiproSoftware.DockableWindow.DWToolWindow tWindow = dockManager.GetFocusedToolWindow();
 			if(tWindow != null)
@@ -656,17 +656,17 @@ namespace CodeSmith.Studio
 			}
 
 			templateExportMenuItem.Visible = dockManager.Documents.Count > 0;
-			UpdateRecentFileItem(1, windowDocument1MenuItem);
-			UpdateRecentFileItem(2, windowDocument2MenuItem);
-			UpdateRecentFileItem(3, windowDocument3MenuItem);
-			UpdateRecentFileItem(4, windowDocument4MenuItem);
-			UpdateRecentFileItem(5, windowDocument5MenuItem);
-			UpdateRecentFileItem(6, windowDocument6MenuItem);
-			UpdateRecentFileItem(7, windowDocument7MenuItem);
-			UpdateRecentFileItem(8, windowDocument8MenuItem);
+			UpdateWindowDocumentItem(1, windowDocument1MenuItem);
+			UpdateWindowDocumentItem(2, windowDocument2MenuItem);
+			UpdateWindowDocumentItem(3, windowDocument3MenuItem);
+			UpdateWindowDocumentItem(4, windowDocument4MenuItem);
+			UpdateWindowDocumentItem(5, windowDocument5MenuItem);
+			UpdateWindowDocumentItem(6, windowDocument6MenuItem);
+			UpdateWindowDocumentItem(7, windowDocument7MenuItem);
+			UpdateWindowDocumentItem(8, windowDocument8MenuItem);
 		}
 
-		private void UpdateRecentFileItem(int count, RecentFileMenuItem2 menu)
+		private void UpdateWindowDocumentItem(int count, RecentFileMenuItem2 menu)
 		{
 			// count is the 1-based position in Documents. Slots past the document count are
 			// hidden, and the active document's slot is checked.
@@ -685,7 +685,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private void ShowHelpFile(object sender, System.EventArgs e)
+		private void NewTemplateFromFile(object sender, System.EventArgs e)
 		{
 			this.OpenTemplateDocument(null);
 			string installPath = string.Empty;

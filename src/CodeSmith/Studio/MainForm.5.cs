@@ -375,7 +375,7 @@ namespace CodeSmith.Studio
         }
         #endregion
         
-        private void RefreshEditorState(object sender, System.EventArgs e)
+        private void NewBlankTemplate(object sender, System.EventArgs e)
         {
             OpenTemplateDocument(null);
         }

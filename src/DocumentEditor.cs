@@ -154,7 +154,7 @@ internal class DocumentEditor : System.Windows.Forms.UserControl, IEditorHost, I
 	{
 		if (MainForm !=null && editor != null)
 		{
-			MainForm.SetProgress( editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
+			MainForm.SetCaretPosition( editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
 		}
 	}
 

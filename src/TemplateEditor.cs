@@ -394,7 +394,7 @@ using CodeSmith.Studio;
 		private void SetCurrentEditor(SyntaxEditor editor)
 		{
 			if (MainForm != null && editor != null)
-				MainForm.SetProgress(editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
+				MainForm.SetCaretPosition(editor.Caret.DisplayPosition.Line, editor.Caret.DisplayCharacterColumn, editor.Caret.DisplayPosition.Character);
 		}
 
 		

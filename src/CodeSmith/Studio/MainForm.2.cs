@@ -1029,7 +1029,7 @@ namespace CodeSmith.Studio
 		/// <summary>
 		/// Shows the output window's second view, which receives the Debug trace.
 		/// </summary>
-		internal void CompilerTrace()
+		internal void ShowOutputDocumentsTab()
 		{
 			ShowOutputWindow(this, EventArgs.Empty);
 			ResultsPanel output = this.OutputToolWindow.Child as ResultsPanel;
@@ -1077,7 +1077,7 @@ namespace CodeSmith.Studio
         /// <param name="first">First count</param>
         /// <param name="second">Second count</param>
         /// <param name="third">Third count</param>
-        internal void SetProgress(int first, int second, int third)
+        internal void SetCaretPosition(int first, int second, int third)
         {
             // The three counts are passed through unchanged and in the same order.
             caretPositionPanel.SetCounts(first, second, third); 

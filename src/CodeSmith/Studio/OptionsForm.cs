@@ -716,7 +716,7 @@ namespace CodeSmith.Studio
 
 		private void viewTraceButton_Click(object sender, System.EventArgs e)
 		{
-			this.GetMainForm().CompilerTrace();
+			this.GetMainForm().ShowOutputDocumentsTab();
 		}
 
 		/// <summary>

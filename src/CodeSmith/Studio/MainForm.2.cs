@@ -1072,15 +1072,15 @@ namespace CodeSmith.Studio
         }
 
         /// <summary>
-        /// Updates the counts shown in the status bar
+        /// Updates the caret position shown in the status bar
         /// </summary>
-        /// <param name="first">First count</param>
-        /// <param name="second">Second count</param>
-        /// <param name="third">Third count</param>
-        internal void SetCaretPosition(int first, int second, int third)
+        /// <param name="line">Caret line</param>
+        /// <param name="column">Caret column</param>
+        /// <param name="character">Caret character</param>
+        internal void SetCaretPosition(int line, int column, int character)
         {
-            // The three counts are passed through unchanged and in the same order.
-            caretPositionPanel.SetCounts(first, second, third); 
+            // The three values are passed through unchanged and in the same order.
+            caretPositionPanel.SetCounts(line, column, character); 
         }
 
         /// <summary>

@@ -12,42 +12,6 @@ namespace CodeSmith.Studio
     public partial class MainForm : System.Windows.Forms.Form, IMessageFilter
     {
         /// <summary>
-        /// Compared against e.MenuType in BuildDockContextMenu, so each value has to equal the
-        /// docking library's own menu type value.
-        /// </summary>
-        private const DWMenuType ToolWindowTabMenu = (DWMenuType)1;
-        private const DWMenuType TabGroupMenu = (DWMenuType)2;
-        private const DWMenuType DocumentWindowAreaMenu = (DWMenuType)3;
-        private const DWMenuType DocumentTabGroupMenu = (DWMenuType)4;
-        private const DWMenuType AutoHideWindowMenu = (DWMenuType)7;
-
-        /// <summary>
-        /// Each item type is a single distinct bit because e.ItemTypes can combine several of them
-        /// and IsMenuItemTypeSpecified tests one at a time. The same value goes into the menu
-        /// item's Tag and comes back through OnDockMenuItemClick as ContextMenuResult.
-        /// </summary>
-        private const DWMenuItemTypes NewItem = (DWMenuItemTypes)1;
-        private const DWMenuItemTypes NewFolderItem = (DWMenuItemTypes)2;
-        private const DWMenuItemTypes NewTabItem = (DWMenuItemTypes)4;
-        private const DWMenuItemTypes NewTabGroupItem = (DWMenuItemTypes)8;
-        private const DWMenuItemTypes NewVerticalTabGroupItem = (DWMenuItemTypes)16;
-        private const DWMenuItemTypes NewTabOnTabItem = (DWMenuItemTypes)32;
-        private const DWMenuItemTypes NewVerticalTabGroupOnDropTargetItem = (DWMenuItemTypes)64;
-        private const DWMenuItemTypes PreviousTabItem = (DWMenuItemTypes)256;
-        private const DWMenuItemTypes NextTabItem = (DWMenuItemTypes)512;
-        private const DWMenuItemTypes CloseAllOtherTabsItem = (DWMenuItemTypes)1024;
-        private const DWMenuItemTypes CloseAllTabsItem = (DWMenuItemTypes)2048;
-        private const DWMenuItemTypes FloatingPreviousTabItem = (DWMenuItemTypes)65536;
-        private const DWMenuItemTypes FloatingNextTabItem = (DWMenuItemTypes)131072;
-        private const DWMenuItemTypes FloatingCloseAllOtherTabsItem = (DWMenuItemTypes)262144;
-        private const DWMenuItemTypes FloatingCloseAllTabsItem = (DWMenuItemTypes)524288;
-
-        /// <summary>
-        /// Applied to every tool window by ResetToolWindowStates.
-        /// </summary>
-        private const DWToolWindowState DockedToolWindowState = (DWToolWindowState)3;
-
-        /// <summary>
         /// Opens a new document first so that GetActiveTemplate returns it. The path next to the
         /// executable is checked first, and the second path is used without an existence check.
         /// </summary>
@@ -244,7 +208,7 @@ namespace CodeSmith.Studio
         private void ResetToolWindowStates(object sender, System.EventArgs e)
         {
             for (int i = 0; i < this.dockManager.ToolWindows.Count; i++)
-                this.dockManager.ToolWindows[i].State = DockedToolWindowState;
+                this.dockManager.ToolWindows[i].State = DWToolWindowState.Docked;
         }
         #endregion
         
@@ -258,7 +222,7 @@ namespace CodeSmith.Studio
         {
             //Display our own dynamically generated context menu
             OwnerDrawContextMenu menu = new OwnerDrawContextMenu(toolImageList);
-            if (e.MenuType == DocumentWindowAreaMenu)
+            if (e.MenuType == DWMenuType.DocumentWindowAreaMenu)
             {
                 // Save is offered only for ISavableDocument windows, and its caption carries the
                 // window's Text.
@@ -268,66 +232,66 @@ namespace CodeSmith.Studio
             }
             // Each creation item is added only if the library asked for it in e.ItemTypes. The
             // flag is kept in the Tag so that a click can report it back.
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewFolderItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewFolderItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewFolderItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewFolderItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewFolderItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewFolderItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewTabItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewTabItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewTabItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewTabItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewTabItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewTabItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewTabGroupItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewTabGroupItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewTabGroupItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewTabGroupItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewTabGroupItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewTabGroupItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewVerticalTabGroupItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewVerticalTabGroupItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewVerticalTabGroupItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewVerticalTabGroupItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewVerticalTabGroupItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewVerticalTabGroupItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewTabOnTabItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewTabOnTabItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewTabOnTabItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewTabOnTabItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewTabOnTabItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewTabOnTabItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewVerticalTabGroupOnDropTargetItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewVerticalTabGroupOnDropTargetItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewVerticalTabGroupOnDropTargetItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewVerticalTabGroupOnDropTargetItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewVerticalTabGroupOnDropTargetItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewVerticalTabGroupOnDropTargetItem));
             
             switch (e.MenuType)
             {
-                case ToolWindowTabMenu:
-                case TabGroupMenu:
-                case DocumentWindowAreaMenu:
-                case DocumentTabGroupMenu:
+                case DWMenuType.ToolWindowTabMenu:
+                case DWMenuType.TabGroupMenu:
+                case DWMenuType.DocumentWindowAreaMenu:
+                case DWMenuType.DocumentTabGroupMenu:
                     // Skipped when e.ItemTypes is empty or nothing has been added yet, so the menu
                     // never begins with this item.
-                    if (e.ItemTypes != 0 && menu.MenuItems.Count > 0)
+                    if (e.ItemTypes != DWMenuItemTypes.None && menu.MenuItems.Count > 0)
                         menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒖ")));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, PreviousTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(PreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, PreviousTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.PreviousTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.PreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.PreviousTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NextTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, NextTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NextTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NextTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, CloseAllOtherTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(CloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, CloseAllOtherTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.CloseAllOtherTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.CloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.CloseAllOtherTabsItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, CloseAllTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(CloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, CloseAllTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.CloseAllTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.CloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.CloseAllTabsItem));
                     
                     // The floating variants use the same image indexes as the docked ones: 29 for
                     // previous and 30 for next.
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingPreviousTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingPreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingPreviousTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingPreviousTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingPreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingPreviousTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingNextTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingNextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingNextTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingNextTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingNextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingNextTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingCloseAllOtherTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingCloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingCloseAllOtherTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingCloseAllOtherTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingCloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingCloseAllOtherTabsItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingCloseAllTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingCloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingCloseAllTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingCloseAllTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingCloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingCloseAllTabsItem));
                     
                     break;
-                case AutoHideWindowMenu:
+                case DWMenuType.AutoHideWindowMenu:
                     // For this menu type the context is assumed to be a DWAutoHideGroup, and the
                     // cast throws if it is not. Only the entry at SelectedIndex gets the true
                     // flag.
@@ -343,8 +307,8 @@ namespace CodeSmith.Studio
             
             switch (e.MenuType)
             {
-                case TabGroupMenu:
-                case DocumentTabGroupMenu:
+                case DWMenuType.TabGroupMenu:
+                case DWMenuType.DocumentTabGroupMenu:
                     menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒖ")));
                     menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒬᒏᓊᓗᓌᓎᓕ")));
                     break;

@@ -37,7 +37,7 @@ namespace Studio.Tests
 			SetField(form, "activeDocumentControl", null);
 			SetField(form, "isInitialized", false);
 			SetField(form, "configuration", null);
-			SetField(form, "pendingFiles", new ArrayList());
+			SetField(form, "recentDocumentKeys", new ArrayList());
 			// As the constructor that opens a file sets it: no tip of the day, whose timer would
 			// otherwise open a modal dialog in a later test.
 			SetField(form, "_showTipOfTheDay", false);

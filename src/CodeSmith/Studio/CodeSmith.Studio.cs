@@ -342,7 +342,7 @@ namespace CodeSmith.Studio
 
         #region Configuration, Load, Save
         private Configuration configuration = null;
-        private ArrayList pendingFiles = new ArrayList();
+        private ArrayList recentDocumentKeys = new ArrayList();
         private bool _showTipOfTheDay = true;
 
         /// <summary>

@@ -54,29 +54,29 @@ namespace CodeSmith.Studio
 		}
 
 		/// <summary>
-		/// Moves the key to the front of pendingFiles, so index 0 is the most recent and each key
+		/// Moves the key to the front of recentDocumentKeys, so index 0 is the most recent and each key
 		/// appears at most once, compared without regard to case.
 		/// </summary>
-		internal void AddRecentFile(string file)
+		internal void AddRecentDocument(string file)
 		{
-			int index = FindRecentFileIndex(file);
+			int index = FindRecentDocumentIndex(file);
 			if(index >= 0)
 			{
-				pendingFiles.RemoveAt(index);
-				pendingFiles.Insert(0, file);
+				recentDocumentKeys.RemoveAt(index);
+				recentDocumentKeys.Insert(0, file);
 			}
 			else
 			{
-				pendingFiles.Insert(0, file);
+				recentDocumentKeys.Insert(0, file);
 			}
 		}
 
-		private int FindRecentFileIndex(string file)
+		private int FindRecentDocumentIndex(string file)
 		{
-			for(int i = 0; i < pendingFiles.Count; i++)
+			for(int i = 0; i < recentDocumentKeys.Count; i++)
 			{
 				// Case-insensitive, so keys differing only in case count as the same entry.
-				if(String.Compare((string)pendingFiles[i], file, true) == 0)
+				if(String.Compare((string)recentDocumentKeys[i], file, true) == 0)
 				{
 					return i;
 				}
@@ -393,12 +393,12 @@ namespace CodeSmith.Studio
 		{
 			this.isClosing = true;
 			
-			int index = FindRecentFileIndex(this.dockManager.ActiveDocument.Key);
+			int index = FindRecentDocumentIndex(this.dockManager.ActiveDocument.Key);
 			// Stepping back from the first entry wraps to the last. A key missing from the list
 			// gives -1, which becomes -2 here, so nothing is activated.
 			if(index == 0)
 			{
-				index = pendingFiles.Count - 1;
+				index = recentDocumentKeys.Count - 1;
 			}
 			else
 			{
@@ -407,7 +407,7 @@ namespace CodeSmith.Studio
 			
 			if(index >= 0)
 			{
-				int windowIndex = this.FindDocumentIndex2((string)pendingFiles[index]);
+				int windowIndex = this.FindDocumentWindowIndex((string)recentDocumentKeys[index]);
 				// Recent entries with no open document window are left alone.
 				if(windowIndex >= 0)
 				{
@@ -421,10 +421,10 @@ namespace CodeSmith.Studio
 		{
 			this.isClosing = true;
 			
-			int index = FindRecentFileIndex(this.dockManager.ActiveDocument.Key);
+			int index = FindRecentDocumentIndex(this.dockManager.ActiveDocument.Key);
 			// Stepping past the last entry wraps to 0. A key missing from the list gives -1, which
 			// becomes 0, so the most recent entry is activated.
-			if(index >= pendingFiles.Count - 1)
+			if(index >= recentDocumentKeys.Count - 1)
 			{
 				index = 0;
 			}
@@ -435,7 +435,7 @@ namespace CodeSmith.Studio
 			
 			if(index >= 0)
 			{
-				int windowIndex = this.FindDocumentIndex2((string)pendingFiles[index]);
+				int windowIndex = this.FindDocumentWindowIndex((string)recentDocumentKeys[index]);
 				if(windowIndex >= 0)
 				{
 					this.dockManager.Documents[windowIndex].Activate();
@@ -444,7 +444,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private int FindDocumentIndex2(string name)
+		private int FindDocumentWindowIndex(string name)
 		{
 			for(int i = 0; i < this.dockManager.Documents.Count; i++)
 			{
@@ -485,7 +485,7 @@ namespace CodeSmith.Studio
 			// stepping through tabs with Ctrl held walks a stable order.
 			if(!ctrlPressed && dockManager.ActiveDocument != null) 
 			{
-				AddRecentFile(dockManager.ActiveDocument.Key);
+				AddRecentDocument(dockManager.ActiveDocument.Key);
 			}
 		}
 

@@ -186,15 +186,15 @@ namespace CodeSmith.Studio
         #region Document Closing handling
         /// <summary>
         /// Runs after the window is removed, so the command state is recomputed without it. The
-        /// window Key is matched in pendingFiles, and a negative index means there is no entry to
+        /// window Key is matched in recentDocumentKeys, and a negative index means there is no entry to
         /// remove.
         /// </summary>
         void OnDocumentWindowClosed(object sender, DWDocumentWindowEventArgs e)
         {
             UpdateDocumentCommandState();
-            int index = FindRecentFileIndex(e.DocumentWindow.Key);
+            int index = FindRecentDocumentIndex(e.DocumentWindow.Key);
             if(index >= 0)
-                pendingFiles.RemoveAt(index);
+                recentDocumentKeys.RemoveAt(index);
             
             // A full blocking collection on the UI thread runs after every document close.
             System.GC.Collect();

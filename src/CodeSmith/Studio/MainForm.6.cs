@@ -218,7 +218,7 @@ namespace CodeSmith.Studio
 					// The recent file is recorded before isClosing is reset. Reversing the order
 					// would drop it.
 					if(isClosing)
-						AddRecentFile(dockManager.ActiveDocument.Key);
+						AddRecentDocument(dockManager.ActiveDocument.Key);
 
 					isClosing = false;
 					retval = true;

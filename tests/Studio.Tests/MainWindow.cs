@@ -32,7 +32,7 @@ namespace Studio.Tests
 
 			// The values of MainForm's field initialisers.
 			SetField(form, "ctrlPressed", false);
-			SetField(form, "isClosing", false);
+			SetField(form, "isSwitchingDocuments", false);
 			SetField(form, "FindOptions", new FindReplaceOptions());
 			SetField(form, "activeDocumentControl", null);
 			SetField(form, "isInitialized", false);

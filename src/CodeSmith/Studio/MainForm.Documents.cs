@@ -391,7 +391,7 @@ namespace CodeSmith.Studio
 
 		internal void ActivatePreviousDocument()
 		{
-			this.isClosing = true;
+			this.isSwitchingDocuments = true;
 			
 			int index = FindRecentDocumentIndex(this.dockManager.ActiveDocument.Key);
 			// Stepping back from the first entry wraps to the last. A key missing from the list
@@ -419,7 +419,7 @@ namespace CodeSmith.Studio
 
 		internal void ActivateNextDocument()
 		{
-			this.isClosing = true;
+			this.isSwitchingDocuments = true;
 			
 			int index = FindRecentDocumentIndex(this.dockManager.ActiveDocument.Key);
 			// Stepping past the last entry wraps to 0. A key missing from the list gives -1, which

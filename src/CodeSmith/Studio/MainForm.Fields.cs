@@ -262,7 +262,7 @@ namespace CodeSmith.Studio
         private System.Windows.Forms.Timer tipOfTheDayTimer;
 
         private bool ctrlPressed = false;
-        private bool isClosing = false;
+        private bool isSwitchingDocuments = false;
         private FindReplaceOptions FindOptions = new FindReplaceOptions();
         private Control activeDocumentControl = null;
         private bool isInitialized = false;

@@ -209,18 +209,18 @@ namespace CodeSmith.Studio
 			{
 				Keys keyPress = (Keys)msg.WParam | Control.ModifierKeys;
 
-				// With no active document this branch is skipped, and ctrlPressed and isClosing
+				// With no active document this branch is skipped, and ctrlPressed and isSwitchingDocuments
 				// stay set until a later Ctrl release.
 				if((keyPress == Keys.ControlKey) && (dockManager.ActiveDocument != null))
 				{
 					ctrlPressed = false;
 
-					// The recent file is recorded before isClosing is reset. Reversing the order
+					// The recent document is recorded before isSwitchingDocuments is reset. Reversing the order
 					// would drop it.
-					if(isClosing)
+					if(isSwitchingDocuments)
 						AddRecentDocument(dockManager.ActiveDocument.Key);
 
-					isClosing = false;
+					isSwitchingDocuments = false;
 					retval = true;
 				}
 			}

@@ -188,7 +188,7 @@ namespace Studio.Tests
 			SyntaxEditor editor = OpenTemplate("Markup");
 			int start = editor.Text.IndexOf("Hello");
 			editor.SelectedView.Selection.SelectRange(start, 5);
-			MenuItem insertMenu = ((MenuItem)MainWindow.GetField(form, "templateMenu"));
+			MenuItem insertMenu = ((MenuItem)MainWindow.GetField(form, "editSurroundWithMenuItem"));
 			Assert.Equal(11, insertMenu.MenuItems.Count);
 			foreach (MenuItem item in insertMenu.MenuItems)
 			{
@@ -209,7 +209,7 @@ namespace Studio.Tests
 			// A typed letter must not count as holding Ctrl, which would stop the record of use.
 			Press(Keys.Q);
 			MenuItem windowMenu = form.Menu.MenuItems[4];
-			Invoke(form, "UpdateMenuState", windowMenu, EventArgs.Empty);
+			Invoke(form, "UpdateWindowMenu", windowMenu, EventArgs.Empty);
 			MenuItem[] list = windowMenu.MenuItems.Cast<MenuItem>().Where(item => item.GetType().Name == "DocumentWindowMenuItem" && item.Visible).ToArray();
 			Assert.Equal(6, list.Length);
 			Assert.True(list[5].Checked);
@@ -252,7 +252,7 @@ namespace Studio.Tests
 			SyntaxEditor editor = Open("status.txt", "ab\n\tcd\n");
 			string ready = StatusText();
 			editor.Caret.Offset = 5;
-			object counts = MainWindow.GetField(form, "CompilerSite");
+			object counts = MainWindow.GetField(form, "caretPositionPanel");
 			Assert.Equal(new[] { 2, 6, 3 }, new[] { "FirstCount", "SecondCount", "ThirdCount" }.Select(name => (int)MainWindow.Property(counts, name)));
 
 			Menu("ShowFindReplaceWindow");
@@ -334,7 +334,7 @@ namespace Studio.Tests
 
 		private string StatusText()
 		{
-			return ((StatusBarPanel)MainWindow.GetField(form, "statusProgressPanel")).Text;
+			return ((StatusBarPanel)MainWindow.GetField(form, "statusTextPanel")).Text;
 		}
 
 		private static int[] Selected(SyntaxEditor editor)

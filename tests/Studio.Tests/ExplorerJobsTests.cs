@@ -84,8 +84,8 @@ namespace Studio.Tests
 			MainForm form = MainWindow.Create();
 			try
 			{
-				MainWindow.Invoke(form, "ShowFolderWindow", null, EventArgs.Empty);
-				CodeTemplateExplorerControl explorer = (CodeTemplateExplorerControl)((DWToolWindow)MainWindow.GetField(form, "FolderWindow")).Child;
+				MainWindow.Invoke(form, "ShowTemplateExplorerWindow", null, EventArgs.Empty);
+				CodeTemplateExplorerControl explorer = (CodeTemplateExplorerControl)((DWToolWindow)MainWindow.GetField(form, "TemplateExplorerWindow")).Child;
 				TreeNode root = explorer.CodeTemplateExplorerTreeView.Nodes[0];
 				Assert.Equal(new[] { "Plain.cst", "Split.cs", "Split.cst" }, Texts(root));
 
@@ -122,8 +122,8 @@ namespace Studio.Tests
 			MainForm form = MainWindow.Create();
 			try
 			{
-				MainWindow.Invoke(form, "ShowTaskList", null, EventArgs.Empty);
-				Control panel = ((DWToolWindow)MainWindow.GetField(form, "ErrorListWindow")).Child;
+				MainWindow.Invoke(form, "ShowDataSourceExplorerWindow", null, EventArgs.Empty);
+				Control panel = ((DWToolWindow)MainWindow.GetField(form, "DataSourceExplorerWindow")).Child;
 				TreeView tree = (TreeView)MainWindow.GetField(panel, "treeView");
 				ToolBar toolBar = (ToolBar)MainWindow.GetField(panel, "toolBar");
 				ToolBarButtonClickEventArgs editDataSources = new ToolBarButtonClickEventArgs((ToolBarButton)MainWindow.GetField(panel, "editDataSourcesButton"));
@@ -196,8 +196,8 @@ namespace Studio.Tests
 		[Fact]
 		public void ToolWindowsShowHideAutoHideResetAndLayoutComesBack()
 		{
-			string[] windows = { "FolderWindow", "PropertyGridWindow", "OutputToolWindow", "ErrorListWindow" };
-			string[] shows = { "ShowFolderWindow", "ShowPropertyGridWindow", "ShowOutputWindow", "ShowTaskList" };
+			string[] windows = { "TemplateExplorerWindow", "PropertyGridWindow", "OutputToolWindow", "DataSourceExplorerWindow" };
+			string[] shows = { "ShowTemplateExplorerWindow", "ShowPropertyGridWindow", "ShowOutputWindow", "ShowDataSourceExplorerWindow" };
 			MainForm form = MainWindow.Create();
 			try
 			{
@@ -238,7 +238,7 @@ namespace Studio.Tests
 					node.ParentNode.RemoveChild(node);
 				layout.Save(UserFile("CodeSmith.Studio.Layout"));
 				form = MainWindow.Create();
-				string[] fields = { "explorerPanel2", "propertyGrid", "explorerPanel" };
+				string[] fields = { "templateExplorerPanel", "propertyGrid", "outputPanel" };
 				for (int i = 0; i < fields.Length; i++)
 				{
 					MainWindow.Invoke(form, shows[i], null, EventArgs.Empty);

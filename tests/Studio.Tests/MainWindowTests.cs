@@ -20,12 +20,12 @@ namespace Studio.Tests
 				Assert.True(form.Visible);
 				Assert.Equal(6, form.Menu.MenuItems.Count);
 				Assert.Equal(27, ((ToolBar)MainWindow.GetField(form, "mainToolBar")).Buttons.Count);
-				StatusBar statusBar = (StatusBar)MainWindow.GetField(form, "documentTabs");
+				StatusBar statusBar = (StatusBar)MainWindow.GetField(form, "statusBar");
 				Assert.Same(form, statusBar.FindForm());
 				Assert.True(statusBar.Panels.Count >= 3);
 
 				// The data-source window is the one the default layout auto-hides.
-				string[] windows = { "FolderWindow", "PropertyGridWindow", "OutputToolWindow", "ErrorListWindow" };
+				string[] windows = { "TemplateExplorerWindow", "PropertyGridWindow", "OutputToolWindow", "DataSourceExplorerWindow" };
 				string[] panels = { "CodeTemplateExplorerPanel", "EnhancedPropertyGridControl", "ResultsPanel", "DataSourceExplorerPanel" };
 				for (int i = 0; i < windows.Length; i++)
 				{

@@ -103,11 +103,11 @@ namespace Studio.Tests
 				MainWindow.Invoke(form, "RunOrRefreshFolders", null, EventArgs.Empty);
 				string output = (string)MainWindow.Invoke(template, "GetOutputText");
 				Assert.Contains("Hi World", output);
-				MenuItem copyOutput = (MenuItem)MainWindow.GetField(form, "debugMenu");
-				MenuItem saveOutput = (MenuItem)MainWindow.GetField(form, "debugStartMenuItem");
+				MenuItem copyOutput = (MenuItem)MainWindow.GetField(form, "toolsCopyOutputMenuItem");
+				MenuItem saveOutput = (MenuItem)MainWindow.GetField(form, "toolsSaveOutputMenuItem");
 				Assert.True(copyOutput.Enabled && saveOutput.Enabled);
 
-				MainWindow.Invoke(form, "CopyOutput2", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "CopyOutputCommand", null, EventArgs.Empty);
 				Assert.Equal(output, Clipboard.GetText());
 
 				string folder = Path.GetDirectoryName((string)MainWindow.Property(template, "FilePath"));
@@ -118,12 +118,12 @@ namespace Studio.Tests
 				Assert.Equal(output, File.ReadAllText(Path.Combine(folder, suggested)));
 
 				object tabs = MainWindow.GetField(template, "_tabStrip");
-				MainWindow.Invoke(form, "RunTertiaryAction", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowTemplateAssemblyTab", null, EventArgs.Empty);
 				Assert.Equal(2, MainWindow.Property(tabs, "SelectedIndex"));
 				Assert.Contains("class Hello", ((SyntaxEditor)MainWindow.GetField(template, "_sourceCodeEditor")).Text);
-				MainWindow.Invoke(form, "RunPrimaryAction", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowTemplateSourceTab", null, EventArgs.Empty);
 				Assert.Equal(0, MainWindow.Property(tabs, "SelectedIndex"));
-				MainWindow.Invoke(form, "RunSecondaryAction", null, EventArgs.Empty);
+				MainWindow.Invoke(form, "ShowTemplateOutputTab", null, EventArgs.Empty);
 				Assert.Equal(1, MainWindow.Property(tabs, "SelectedIndex"));
 
 				// Ctrl+PgDn and Ctrl+PgUp reach the key filter; the Ctrl state rides in the key, as no key is really held.
@@ -183,7 +183,7 @@ namespace Studio.Tests
 				PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(values);
 				properties["Name"].SetValue(values, "World");
 				MainWindow.Invoke(form, "UpdatePropertySetMenuVisibility", null, EventArgs.Empty);
-				Assert.True(((MenuItem)MainWindow.GetField(form, "pasteXmlMenuItem")).Visible);
+				Assert.True(((MenuItem)MainWindow.GetField(form, "copyPropertySetXmlMenuItem")).Visible);
 
 				MainWindow.Invoke(form, "CopyPropertySetXml", null, EventArgs.Empty);
 				Assert.Contains("<property name=\"Name\">World</property>", Clipboard.GetText());

@@ -494,16 +494,16 @@ namespace CodeSmith.Studio
                         // synchronous Run holds the UI thread.
                         Application.DoEvents();
 
-                        if (explorerPanel2 != null && GetActiveTemplate().GetTemplate() != null) {
+                        if (templateExplorerPanel != null && GetActiveTemplate().GetTemplate() != null) {
                             // Explorer refresh is switched off around Run and switched back on
                             // afterwards, under the same condition.
-                            explorerPanel2.RefreshEnabled = false;
+                            templateExplorerPanel.RefreshEnabled = false;
                         }
 
                         document.Run();
 
-                        if (explorerPanel2 != null && GetActiveTemplate().GetTemplate() != null) {
-                            explorerPanel2.RefreshEnabled = true;
+                        if (templateExplorerPanel != null && GetActiveTemplate().GetTemplate() != null) {
+                            templateExplorerPanel.RefreshEnabled = true;
                         }
 
                         IPropertyObjectHolder templateEditor = document as IPropertyObjectHolder;
@@ -837,7 +837,7 @@ namespace CodeSmith.Studio
             
             // Both branches above give a TemplateEditor child, which the casts below depend on.
             documentWindow.Child.Tag = documentWindow;
-            ((TemplateEditor) documentWindow.Child).EditorContextMenu = editorContextMenu2;
+            ((TemplateEditor) documentWindow.Child).EditorContextMenu = editorContextMenu;
             ((TemplateEditor) documentWindow.Child).Editor.IncrementalSearch += IncrementalSearchChanged;
             ((TemplateEditor) documentWindow.Child).ApplyConfigurationSettings();
             documentWindow.Activate();
@@ -896,7 +896,7 @@ namespace CodeSmith.Studio
 
             
             documentWindow.Child.Tag = documentWindow;
-            ((DocumentEditor) documentWindow.Child).EditorContextMenu = editorContextMenu2;
+            ((DocumentEditor) documentWindow.Child).EditorContextMenu = editorContextMenu;
             ((DocumentEditor) documentWindow.Child).Editor.IncrementalSearch += IncrementalSearchChanged;
             ((DocumentEditor) documentWindow.Child).ApplyConfigurationSettings();
             documentWindow.Activate();

@@ -209,18 +209,18 @@ namespace CodeSmith.Studio
 			{
 				Keys keyPress = (Keys)msg.WParam | Control.ModifierKeys;
 
-				// With no active document this branch is skipped, and ctrlPressed and isClosing
+				// With no active document this branch is skipped, and ctrlPressed and isSwitchingDocuments
 				// stay set until a later Ctrl release.
 				if((keyPress == Keys.ControlKey) && (dockManager.ActiveDocument != null))
 				{
 					ctrlPressed = false;
 
-					// The recent file is recorded before isClosing is reset. Reversing the order
+					// The recent document is recorded before isSwitchingDocuments is reset. Reversing the order
 					// would drop it.
-					if(isClosing)
-						AddRecentFile(dockManager.ActiveDocument.Key);
+					if(isSwitchingDocuments)
+						AddRecentDocument(dockManager.ActiveDocument.Key);
 
-					isClosing = false;
+					isSwitchingDocuments = false;
 					retval = true;
 				}
 			}
@@ -433,20 +433,20 @@ namespace CodeSmith.Studio
 				if((propertyGrid.PropertySetXMLSupportEnabled) && (propertyGrid.SelectedObject is CodeTemplate))
 				{
 					copyXmlMenuItem.Visible = true;
-					pasteXmlMenuItem.Visible = true;
-					saveXmlMenuItem.Visible = true;
+					copyPropertySetXmlMenuItem.Visible = true;
+					pastePropertySetXmlMenuItem.Visible = true;
 					scriptMenuItem42.Visible = true;
-					loadXmlMenuItem.Visible = true;
-					scriptMenuItem43.Visible = true;
+					savePropertySetXmlMenuItem.Visible = true;
+					loadPropertySetXmlMenuItem.Visible = true;
 				}
 				else
 				{
 					copyXmlMenuItem.Visible = false;
-					pasteXmlMenuItem.Visible = false;
-					saveXmlMenuItem.Visible = false;
+					copyPropertySetXmlMenuItem.Visible = false;
+					pastePropertySetXmlMenuItem.Visible = false;
 					scriptMenuItem42.Visible = false;
-					loadXmlMenuItem.Visible = false;
-					scriptMenuItem43.Visible = false;
+					savePropertySetXmlMenuItem.Visible = false;
+					loadPropertySetXmlMenuItem.Visible = false;
 				}
 			}
 		}

@@ -54,29 +54,29 @@ namespace CodeSmith.Studio
 		}
 
 		/// <summary>
-		/// Moves the key to the front of pendingFiles, so index 0 is the most recent and each key
+		/// Moves the key to the front of recentDocumentKeys, so index 0 is the most recent and each key
 		/// appears at most once, compared without regard to case.
 		/// </summary>
-		internal void AddRecentFile(string file)
+		internal void AddRecentDocument(string file)
 		{
-			int index = FindRecentFileIndex(file);
+			int index = FindRecentDocumentIndex(file);
 			if(index >= 0)
 			{
-				pendingFiles.RemoveAt(index);
-				pendingFiles.Insert(0, file);
+				recentDocumentKeys.RemoveAt(index);
+				recentDocumentKeys.Insert(0, file);
 			}
 			else
 			{
-				pendingFiles.Insert(0, file);
+				recentDocumentKeys.Insert(0, file);
 			}
 		}
 
-		private int FindRecentFileIndex(string file)
+		private int FindRecentDocumentIndex(string file)
 		{
-			for(int i = 0; i < pendingFiles.Count; i++)
+			for(int i = 0; i < recentDocumentKeys.Count; i++)
 			{
 				// Case-insensitive, so keys differing only in case count as the same entry.
-				if(String.Compare((string)pendingFiles[i], file, true) == 0)
+				if(String.Compare((string)recentDocumentKeys[i], file, true) == 0)
 				{
 					return i;
 				}
@@ -168,7 +168,7 @@ namespace CodeSmith.Studio
 			{
 				text = StringDecoder.Decode("ᒻᓎᓊᓍᓢ");
 			}
-			statusProgressPanel.Text = text;
+			statusTextPanel.Text = text;
 		}
 
 		internal void ReportProgress(int minimum, int maximum, int value)
@@ -182,7 +182,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private void OnRefreshRequested(object sender, System.EventArgs e)
+		private void HandleFormLoad(object sender, System.EventArgs e)
 		{
 			LoadLayoutOrDefault();
 		}
@@ -204,7 +204,7 @@ namespace CodeSmith.Studio
 			string key = e.Key;
 			if(key == StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"))
 			{
-				e.Control = explorerPanel;
+				e.Control = outputPanel;
 			}
 			else if(key == StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"))
 			{
@@ -212,11 +212,11 @@ namespace CodeSmith.Studio
 			}
 			else if(key == StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"))
 			{
-				e.Control = explorerPanel2;
+				e.Control = templateExplorerPanel;
 			}
 			else if(key == StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"))
 			{
-				e.Control = resultsPanel;
+				e.Control = dataSourceExplorerPanel;
 			}
 			else
 			{
@@ -233,9 +233,9 @@ namespace CodeSmith.Studio
 		{
 			// Controls are created only when not already set, so instances assigned earlier are
 			// kept.
-			if(explorerPanel == null)
+			if(outputPanel == null)
 			{
-				explorerPanel = new ResultsPanel(this);
+				outputPanel = new ResultsPanel(this);
 			}
 
 			if(propertyGrid == null)
@@ -245,21 +245,21 @@ namespace CodeSmith.Studio
 
 			propertyGrid.SelectedObjectChanged += new CodeSmith.Gui.EnhancedPropertyGridControl.SelectedObjectChangedEventHandler(SyncPropertyObject);
 			
-			if(explorerPanel2 == null)
+			if(templateExplorerPanel == null)
 			{
-				explorerPanel2 = new CodeTemplateExplorerPanel(this);
+				templateExplorerPanel = new CodeTemplateExplorerPanel(this);
 			}
 			
-			if(resultsPanel == null)
+			if(dataSourceExplorerPanel == null)
 			{
-				resultsPanel = new DataSourceExplorerPanel();
+				dataSourceExplorerPanel = new DataSourceExplorerPanel();
 			}
 			
 			UpdateEditorCommandState();
 			UpdateDocumentCommandState();
 			UpdateEditCommandState(true);
 			
-			// Fixed widths: progress 100, CompilerSite 170.
+			// Fixed widths: progress 100, caretPositionPanel 170.
 			progressPanel = new ProgressStatusPanel();
 			progressPanel.BorderStyle = StatusBarPanelBorderStyle.None;
 			progressPanel.Style = StatusBarPanelStyle.OwnerDraw;
@@ -267,52 +267,52 @@ namespace CodeSmith.Studio
 			progressPanel.Width = 100;
 
 			// Add the progress bar status strip
-			documentTabs.Panels.Insert(1, progressPanel);
+			statusBar.Panels.Insert(1, progressPanel);
 
-			CompilerSite = new CountStatusPanel();
-			CompilerSite.BorderStyle = StatusBarPanelBorderStyle.None;
-			CompilerSite.Style = StatusBarPanelStyle.OwnerDraw;
-			CompilerSite.Text = "";
-			CompilerSite.Width = 170;
+			caretPositionPanel = new CountStatusPanel();
+			caretPositionPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+			caretPositionPanel.Style = StatusBarPanelStyle.OwnerDraw;
+			caretPositionPanel.Text = "";
+			caretPositionPanel.Width = 170;
 
-			documentTabs.Panels.Insert(2, CompilerSite);
+			statusBar.Panels.Insert(2, caretPositionPanel);
 			if (CurrentConfiguration().DisplaySemanticInformation)
 			{
-				StatusMessagePanel = new StatusBarPanel();
-				StatusMessagePanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusMessagePanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusMessagePanel.Text = "";
-				StatusMessagePanel.ToolTipText = StringDecoder.Decode("ᒵᓊᓗᓐᓞᓊᓐᓎ");
-				StatusMessagePanel.Width = 75;
+				StatusLanguagePanel = new StatusBarPanel();
+				StatusLanguagePanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusLanguagePanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusLanguagePanel.Text = "";
+				StatusLanguagePanel.ToolTipText = StringDecoder.Decode("ᒵᓊᓗᓐᓞᓊᓐᓎ");
+				StatusLanguagePanel.Width = 75;
 
-				StatusInfoPanel = new StatusBarPanel();
-				StatusInfoPanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusInfoPanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusInfoPanel.Text = "";
-				StatusInfoPanel.ToolTipText = StringDecoder.Decode("ᒼᓝᓊᓝᓎ");
-				StatusInfoPanel.Width = 200;
+				StatusLexicalStatePanel = new StatusBarPanel();
+				StatusLexicalStatePanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusLexicalStatePanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusLexicalStatePanel.Text = "";
+				StatusLexicalStatePanel.ToolTipText = StringDecoder.Decode("ᒼᓝᓊᓝᓎ");
+				StatusLexicalStatePanel.Width = 200;
 
-				StatusModePanel = new StatusBarPanel();
-				StatusModePanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusModePanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusModePanel.Text = "";
-				StatusModePanel.ToolTipText = StringDecoder.Decode("ᒽᓘᓔᓎᓗ");
-				StatusModePanel.Width = 250;
+				StatusTokenPanel = new StatusBarPanel();
+				StatusTokenPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusTokenPanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusTokenPanel.Text = "";
+				StatusTokenPanel.ToolTipText = StringDecoder.Decode("ᒽᓘᓔᓎᓗ");
+				StatusTokenPanel.Width = 250;
 
-				StatusExtraPanel = new StatusBarPanel();
-				StatusExtraPanel.BorderStyle = StatusBarPanelBorderStyle.None;
-				StatusExtraPanel.Style = StatusBarPanelStyle.OwnerDraw;
-				StatusExtraPanel.Text = "";
-				StatusExtraPanel.ToolTipText = StringDecoder.Decode("ᒷᓎᓜᓝᓒᓗᓐᒉᒭᓎᓙᓝᓑ");
-				StatusExtraPanel.Width = 25;
+				StatusNestingLevelPanel = new StatusBarPanel();
+				StatusNestingLevelPanel.BorderStyle = StatusBarPanelBorderStyle.None;
+				StatusNestingLevelPanel.Style = StatusBarPanelStyle.OwnerDraw;
+				StatusNestingLevelPanel.Text = "";
+				StatusNestingLevelPanel.ToolTipText = StringDecoder.Decode("ᒷᓎᓜᓝᓒᓗᓐᒉᒭᓎᓙᓝᓑ");
+				StatusNestingLevelPanel.Width = 25;
 
 				// Panels are inserted at index 1 in reverse, so the bar ends up as: existing first
-				// panel, StatusMessagePanel, StatusInfoPanel, StatusModePanel, StatusExtraPanel,
-				// progressPanel, CompilerSite, then the rest.
-				documentTabs.Panels.Insert(1, StatusExtraPanel);
-				documentTabs.Panels.Insert(1, StatusModePanel);
-				documentTabs.Panels.Insert(1, StatusInfoPanel);
-				documentTabs.Panels.Insert(1, StatusMessagePanel);
+				// panel, StatusLanguagePanel, StatusLexicalStatePanel, StatusTokenPanel, StatusNestingLevelPanel,
+				// progressPanel, caretPositionPanel, then the rest.
+				statusBar.Panels.Insert(1, StatusNestingLevelPanel);
+				statusBar.Panels.Insert(1, StatusTokenPanel);
+				statusBar.Panels.Insert(1, StatusLexicalStatePanel);
+				statusBar.Panels.Insert(1, StatusLanguagePanel);
 			}
 		}
 
@@ -325,11 +325,11 @@ namespace CodeSmith.Studio
 				// exception skips the lookups after it without reporting anything.
 				index = dockManager.ToolWindows.IndexOf(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"));
 				if (index >= 0)
-					this.FolderWindow = dockManager.ToolWindows[index];
+					this.TemplateExplorerWindow = dockManager.ToolWindows[index];
 
 				index = dockManager.ToolWindows.IndexOf(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"));
 				if (index >= 0)
-					this.ErrorListWindow = dockManager.ToolWindows[index];
+					this.DataSourceExplorerWindow = dockManager.ToolWindows[index];
 
 				index = dockManager.ToolWindows.IndexOf(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"));
 				if (index >= 0)
@@ -391,14 +391,14 @@ namespace CodeSmith.Studio
 
 		internal void ActivatePreviousDocument()
 		{
-			this.isClosing = true;
+			this.isSwitchingDocuments = true;
 			
-			int index = FindRecentFileIndex(this.dockManager.ActiveDocument.Key);
+			int index = FindRecentDocumentIndex(this.dockManager.ActiveDocument.Key);
 			// Stepping back from the first entry wraps to the last. A key missing from the list
 			// gives -1, which becomes -2 here, so nothing is activated.
 			if(index == 0)
 			{
-				index = pendingFiles.Count - 1;
+				index = recentDocumentKeys.Count - 1;
 			}
 			else
 			{
@@ -407,7 +407,7 @@ namespace CodeSmith.Studio
 			
 			if(index >= 0)
 			{
-				int windowIndex = this.FindDocumentIndex2((string)pendingFiles[index]);
+				int windowIndex = this.FindDocumentWindowIndex((string)recentDocumentKeys[index]);
 				// Recent entries with no open document window are left alone.
 				if(windowIndex >= 0)
 				{
@@ -419,12 +419,12 @@ namespace CodeSmith.Studio
 
 		internal void ActivateNextDocument()
 		{
-			this.isClosing = true;
+			this.isSwitchingDocuments = true;
 			
-			int index = FindRecentFileIndex(this.dockManager.ActiveDocument.Key);
+			int index = FindRecentDocumentIndex(this.dockManager.ActiveDocument.Key);
 			// Stepping past the last entry wraps to 0. A key missing from the list gives -1, which
 			// becomes 0, so the most recent entry is activated.
-			if(index >= pendingFiles.Count - 1)
+			if(index >= recentDocumentKeys.Count - 1)
 			{
 				index = 0;
 			}
@@ -435,7 +435,7 @@ namespace CodeSmith.Studio
 			
 			if(index >= 0)
 			{
-				int windowIndex = this.FindDocumentIndex2((string)pendingFiles[index]);
+				int windowIndex = this.FindDocumentWindowIndex((string)recentDocumentKeys[index]);
 				if(windowIndex >= 0)
 				{
 					this.dockManager.Documents[windowIndex].Activate();
@@ -444,7 +444,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private int FindDocumentIndex2(string name)
+		private int FindDocumentWindowIndex(string name)
 		{
 			for(int i = 0; i < this.dockManager.Documents.Count; i++)
 			{
@@ -485,7 +485,7 @@ namespace CodeSmith.Studio
 			// stepping through tabs with Ctrl held walks a stable order.
 			if(!ctrlPressed && dockManager.ActiveDocument != null) 
 			{
-				AddRecentFile(dockManager.ActiveDocument.Key);
+				AddRecentDocument(dockManager.ActiveDocument.Key);
 			}
 		}
 
@@ -606,20 +606,20 @@ namespace CodeSmith.Studio
 			sw.Close();
 		}
 
-		private void UpdateMenuState(object sender, System.EventArgs e)
+		private void UpdateWindowMenu(object sender, System.EventArgs e)
 		{
 			ActiproSoftware.DockableWindow.DWToolWindow tWindow = dockManager.GetFocusedToolWindow();
 			if(tWindow != null)
 			{
-				outputCopyMenuItem.Enabled = true;
-				hideToolWindowMenuItem.Enabled = true;
-				dockToolWindowMenuItem.Enabled = true;
+				windowAutoHideMenuItem.Enabled = true;
+				windowFloatingMenuItem.Enabled = true;
+				windowHideMenuItem.Enabled = true;
 			}
 			else
 			{
-				outputCopyMenuItem.Enabled = false;
-				hideToolWindowMenuItem.Enabled = false;
-				dockToolWindowMenuItem.Enabled = false;
+				windowAutoHideMenuItem.Enabled = false;
+				windowFloatingMenuItem.Enabled = false;
+				windowHideMenuItem.Enabled = false;
 			}
 			
 			IEditorHost editorHost = GetActiveDocument() as IEditorHost;
@@ -646,27 +646,27 @@ namespace CodeSmith.Studio
 
 			if(dockManager.ActiveDocument != null && dockManager.Documents.Count > 1)
 			{
-				nextDocumentMenuItem.Enabled = true;
-				previousDocumentMenuItem.Enabled = true;
+				windowTileVerticallyMenuItem.Enabled = true;
+				windowTileHorizontallyMenuItem.Enabled = true;
 			}
 			else
 			{
-				nextDocumentMenuItem.Enabled = false;
-				previousDocumentMenuItem.Enabled = false;
+				windowTileVerticallyMenuItem.Enabled = false;
+				windowTileHorizontallyMenuItem.Enabled = false;
 			}
 
 			templateExportMenuItem.Visible = dockManager.Documents.Count > 0;
-			UpdateRecentFileItem(1, recentFileMenuItem1);
-			UpdateRecentFileItem(2, recentFileMenuItem2);
-			UpdateRecentFileItem(3, recentFileItem);
-			UpdateRecentFileItem(4, pinnedTemplateItem);
-			UpdateRecentFileItem(5, pinnedFileItem);
-			UpdateRecentFileItem(6, lastOpenedItem);
-			UpdateRecentFileItem(7, lastSavedItem);
-			UpdateRecentFileItem(8, lastBuiltItem);
+			UpdateWindowDocumentItem(1, windowDocument1MenuItem);
+			UpdateWindowDocumentItem(2, windowDocument2MenuItem);
+			UpdateWindowDocumentItem(3, windowDocument3MenuItem);
+			UpdateWindowDocumentItem(4, windowDocument4MenuItem);
+			UpdateWindowDocumentItem(5, windowDocument5MenuItem);
+			UpdateWindowDocumentItem(6, windowDocument6MenuItem);
+			UpdateWindowDocumentItem(7, windowDocument7MenuItem);
+			UpdateWindowDocumentItem(8, windowDocument8MenuItem);
 		}
 
-		private void UpdateRecentFileItem(int count, DocumentWindowMenuItem menu)
+		private void UpdateWindowDocumentItem(int count, DocumentWindowMenuItem menu)
 		{
 			// count is the 1-based position in Documents. Slots past the document count are
 			// hidden, and the active document's slot is checked.
@@ -685,7 +685,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private void ShowHelpFile(object sender, System.EventArgs e)
+		private void NewTemplateFromFile(object sender, System.EventArgs e)
 		{
 			this.OpenTemplateDocument(null);
 			string installPath = string.Empty;

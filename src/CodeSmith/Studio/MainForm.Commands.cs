@@ -509,19 +509,19 @@ namespace CodeSmith.Studio
 		}
 
 		/// <summary>
-		/// Event handler for the &quot;folder window&quot; menu item's click
+		/// Event handler for the &quot;template explorer window&quot; menu item's click
 		/// </summary>
 		/// <param name="sender">The sender object</param>
 		/// <param name="e">Event arguments</param>
-		private void ShowFolderWindow(object sender, System.EventArgs e)
+		private void ShowTemplateExplorerWindow(object sender, System.EventArgs e)
 		{
 			// The tool window is created on first use around the main window's panel and kept in
 			// the field. Later calls only activate the existing window.
-			if(this.FolderWindow == null)
-				this.FolderWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, explorerPanel2);
+			if(this.TemplateExplorerWindow == null)
+				this.TemplateExplorerWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒬᓘᓍᓎᒼᓖᓒᓝᓑᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒽᓎᓖᓙᓕᓊᓝᓎᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 20, templateExplorerPanel);
 
-			// Activate the folder window
-			this.FolderWindow.Activate();
+			// Activate the template explorer window
+			this.TemplateExplorerWindow.Activate();
 		}
 
 		/// <summary>
@@ -531,7 +531,7 @@ namespace CodeSmith.Studio
 		/// <param name="e">Event arguments</param>
 		private void ShowPropertyGridWindow(object sender, System.EventArgs e)
 		{
-			// Created lazily once, like the folder window. After activation the grid moves to its
+			// Created lazily once, like the template explorer window. After activation the grid moves to its
 			// first property.
 			if(this.PropertyGridWindow == null)
 				this.PropertyGridWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓢᒰᓛᓒᓍ"), StringDecoder.Decode("ᒹᓛᓘᓙᓎᓛᓝᓒᓎᓜ"), 22, propertyGrid);
@@ -550,7 +550,7 @@ namespace CodeSmith.Studio
 		{
 			// Output window, created lazily once and reused afterwards.
 			if(this.OutputToolWindow == null)
-				this.OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, explorerPanel);
+				this.OutputToolWindow = dockManager.CreateToolWindow(StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝᓀᓒᓗᓍᓘᓠ"), StringDecoder.Decode("ᒸᓞᓝᓙᓞᓝ"), 21, outputPanel);
 
 			// Activate the output window
 			this.OutputToolWindow.Activate();
@@ -561,7 +561,7 @@ namespace CodeSmith.Studio
 		/// </summary>
 		/// <param name="sender">Sender object</param>
 		/// <param name="e">Event arguments</param>
-		private void ActivateToolWindow(object sender, EventArgs e)
+		private void ActivateDocumentWindow(object sender, EventArgs e)
 		{
 			// Cast the sender object
 			DocumentWindowMenuItem menuItem = sender as DocumentWindowMenuItem;
@@ -688,7 +688,7 @@ namespace CodeSmith.Studio
 			}
 		}
 
-		private void RunPrimaryAction(object sender, EventArgs e)
+		private void ShowTemplateSourceTab(object sender, EventArgs e)
 		{
 			if (this.GetActiveTemplate() == null)
 				return;
@@ -696,7 +696,7 @@ namespace CodeSmith.Studio
 			this.GetActiveTemplate().ShowSourceTab();
 		}
 
-		private void RunSecondaryAction(object sender, EventArgs e)
+		private void ShowTemplateOutputTab(object sender, EventArgs e)
 		{
 			if (this.GetActiveTemplate() == null)
 				return;
@@ -704,7 +704,7 @@ namespace CodeSmith.Studio
 			this.GetActiveTemplate().ShowOutputTab();
 		}
 
-		private void RunTertiaryAction(object sender, EventArgs e)
+		private void ShowTemplateAssemblyTab(object sender, EventArgs e)
 		{
 			if (this.GetActiveTemplate() == null)
 				return;
@@ -799,7 +799,7 @@ namespace CodeSmith.Studio
             this.OpenFileDocument(StringDecoder.Decode("ᓑᓝᓝᓙᒣᒘᒘᓠᓠᓠᒗᓌᓘᓍᓎᓜᓖᓒᓝᓑᓝᓘᓘᓕᓜᒗᓌᓘᓖᒘ"));
         }
 
-        private void RefreshAll(object sender, EventArgs e)
+        private void ShowWelcomeDocument(object sender, EventArgs e)
         {
             this.RefreshWelcomeDocument();
         }
@@ -811,7 +811,7 @@ namespace CodeSmith.Studio
                 window.Hide();
         }
 
-        private void ToggleFocusedWindowState(object sender, EventArgs e)
+        private void ToggleFocusedWindowFloating(object sender, EventArgs e)
         {
             DWToolWindow window = dockManager.GetFocusedToolWindow();
             if (window != null)
@@ -839,14 +839,14 @@ namespace CodeSmith.Studio
             }
         }
 
-        private void RunTemplate(object sender, EventArgs e)
+        private void BrowserGoBack(object sender, EventArgs e)
         {
             BrowserPane pane = this.GetActiveDocument() as BrowserPane;
             if (pane != null)
                 pane.GoBack();
         }
 
-        private void StopTemplate(object sender, EventArgs e)
+        private void BrowserGoForward(object sender, EventArgs e)
         {
             BrowserPane pane = this.GetActiveDocument() as BrowserPane;
             if (pane != null)
@@ -916,7 +916,7 @@ namespace CodeSmith.Studio
             // While the folder panel has focus, this key refreshes the folder tree instead of
             // running.
             DWToolWindow window = dockManager.GetFocusedToolWindow();
-            // if the active window is the folder window then tell it to refresh
+            // if the active window is the template explorer window then tell it to refresh
             if (window != null && window.Child is CodeTemplateExplorerPanel)
             {
                 (window.Child as CodeTemplateExplorerPanel).RefreshFolders();
@@ -931,7 +931,7 @@ namespace CodeSmith.Studio
             ExecuteAppAction(AppAction.Build);
         }
 
-        private void CopyOutput2(object sender, EventArgs e)
+        private void CopyOutputCommand(object sender, EventArgs e)
         {
             ExecuteAppAction(AppAction.CopyOutput);
         }
@@ -941,14 +941,14 @@ namespace CodeSmith.Studio
             ExecuteAppAction(AppAction.FileSaveAll);
         }
 
-        private void ShowTaskList(object sender, EventArgs e)
+        private void ShowDataSourceExplorerWindow(object sender, EventArgs e)
         {
             // Created lazily on first use and then only reactivated.
-            if (this.ErrorListWindow == null)
-                this.ErrorListWindow = this.dockManager.CreateToolWindow(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 27, new DataSourceExplorerPanel());
+            if (this.DataSourceExplorerWindow == null)
+                this.DataSourceExplorerWindow = this.dockManager.CreateToolWindow(StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒮᓡᓙᓕᓘᓛᓎᓛ"), StringDecoder.Decode("ᒼᓌᓑᓎᓖᓊᒉᒮᓡᓙᓕᓘᓛᓎᓛ"), 27, new DataSourceExplorerPanel());
 
             // Activate the window
-            this.ErrorListWindow.Activate();
+            this.DataSourceExplorerWindow.Activate();
         }
 
 		#region Accessors
@@ -1029,7 +1029,7 @@ namespace CodeSmith.Studio
 		/// <summary>
 		/// Shows the output window's second view, which receives the Debug trace.
 		/// </summary>
-		internal void CompilerTrace()
+		internal void ShowOutputDebugTab()
 		{
 			ShowOutputWindow(this, EventArgs.Empty);
 			ResultsPanel output = this.OutputToolWindow.Child as ResultsPanel;
@@ -1072,36 +1072,36 @@ namespace CodeSmith.Studio
         }
 
         /// <summary>
-        /// Updates the counts shown in the status bar
+        /// Updates the caret position shown in the status bar
         /// </summary>
-        /// <param name="first">First count</param>
-        /// <param name="second">Second count</param>
-        /// <param name="third">Third count</param>
-        internal void SetProgress(int first, int second, int third)
+        /// <param name="line">Caret line</param>
+        /// <param name="column">Caret column</param>
+        /// <param name="character">Caret character</param>
+        internal void SetCaretPosition(int line, int column, int character)
         {
-            // The three counts are passed through unchanged and in the same order.
-            CompilerSite.SetCounts(first, second, third); 
+            // The three values are passed through unchanged and in the same order.
+            caretPositionPanel.SetCounts(line, column, character); 
         }
 
         /// <summary>
         /// Sets the status bar text
         /// </summary>
-        /// <param name="editor">Editor portion of the status text</param>
-        /// <param name="caretPosition">Caret position portion of status text</param>
-        /// <param name="capsLock">Caps Lock portion of status text</param>
-        /// <param name="numLock">Num Lock portion of status text</param>
-        internal void SetStatusText(string editor, string caretPosition, string capsLock, string numLock)
+        /// <param name="language">Language portion of the status text</param>
+        /// <param name="lexicalState">Lexical state portion of status text</param>
+        /// <param name="token">Token portion of status text</param>
+        /// <param name="nestingLevel">Nesting level portion of status text</param>
+        internal void SetStatusText(string language, string lexicalState, string token, string nestingLevel)
         {
             // Each panel is checked for null separately, so a status bar without some panels still
             // receives the remaining parts.
-            if (this.StatusMessagePanel != null)
-                this.StatusMessagePanel.Text = editor;
-            if (this.StatusInfoPanel != null)
-                this.StatusInfoPanel.Text = caretPosition;
-            if (this.StatusModePanel != null)
-                this.StatusModePanel.Text = capsLock;
-            if (this.StatusExtraPanel != null)
-                this.StatusExtraPanel.Text = numLock;
+            if (this.StatusLanguagePanel != null)
+                this.StatusLanguagePanel.Text = language;
+            if (this.StatusLexicalStatePanel != null)
+                this.StatusLexicalStatePanel.Text = lexicalState;
+            if (this.StatusTokenPanel != null)
+                this.StatusTokenPanel.Text = token;
+            if (this.StatusNestingLevelPanel != null)
+                this.StatusNestingLevelPanel.Text = nestingLevel;
         }
     }
 }

@@ -12,42 +12,6 @@ namespace CodeSmith.Studio
     public partial class MainForm : System.Windows.Forms.Form, IMessageFilter
     {
         /// <summary>
-        /// Compared against e.MenuType in BuildDockContextMenu, so each value has to equal the
-        /// docking library's own menu type value.
-        /// </summary>
-        private const DWMenuType ToolWindowTabMenu = (DWMenuType)1;
-        private const DWMenuType TabGroupMenu = (DWMenuType)2;
-        private const DWMenuType DocumentWindowAreaMenu = (DWMenuType)3;
-        private const DWMenuType DocumentTabGroupMenu = (DWMenuType)4;
-        private const DWMenuType AutoHideWindowMenu = (DWMenuType)7;
-
-        /// <summary>
-        /// Each item type is a single distinct bit because e.ItemTypes can combine several of them
-        /// and IsMenuItemTypeSpecified tests one at a time. The same value goes into the menu
-        /// item's Tag and comes back through OnDockMenuItemClick as ContextMenuResult.
-        /// </summary>
-        private const DWMenuItemTypes NewItem = (DWMenuItemTypes)1;
-        private const DWMenuItemTypes NewFolderItem = (DWMenuItemTypes)2;
-        private const DWMenuItemTypes NewTabItem = (DWMenuItemTypes)4;
-        private const DWMenuItemTypes NewTabGroupItem = (DWMenuItemTypes)8;
-        private const DWMenuItemTypes NewVerticalTabGroupItem = (DWMenuItemTypes)16;
-        private const DWMenuItemTypes NewTabOnTabItem = (DWMenuItemTypes)32;
-        private const DWMenuItemTypes NewVerticalTabGroupOnDropTargetItem = (DWMenuItemTypes)64;
-        private const DWMenuItemTypes PreviousTabItem = (DWMenuItemTypes)256;
-        private const DWMenuItemTypes NextTabItem = (DWMenuItemTypes)512;
-        private const DWMenuItemTypes CloseAllOtherTabsItem = (DWMenuItemTypes)1024;
-        private const DWMenuItemTypes CloseAllTabsItem = (DWMenuItemTypes)2048;
-        private const DWMenuItemTypes FloatingPreviousTabItem = (DWMenuItemTypes)65536;
-        private const DWMenuItemTypes FloatingNextTabItem = (DWMenuItemTypes)131072;
-        private const DWMenuItemTypes FloatingCloseAllOtherTabsItem = (DWMenuItemTypes)262144;
-        private const DWMenuItemTypes FloatingCloseAllTabsItem = (DWMenuItemTypes)524288;
-
-        /// <summary>
-        /// Applied to every tool window by ResetToolWindowStates.
-        /// </summary>
-        private const DWToolWindowState DockedToolWindowState = (DWToolWindowState)3;
-
-        /// <summary>
         /// Opens a new document first so that GetActiveTemplate returns it. The path next to the
         /// executable is checked first, and the second path is used without an existence check.
         /// </summary>
@@ -111,15 +75,15 @@ namespace CodeSmith.Studio
             editCopyMenuItem.Enabled = hasCurrentEditor && selection;
             
             toolBarCutButton.Enabled = hasCurrentEditor && selection && !nullDocument;
-            editFindMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
+            editCutMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
             toolBarPasteButton.Enabled = hasCurrentEditor && pasteEnabled && !nullDocument;
             editPasteMenuItem.Enabled = hasCurrentEditor && pasteEnabled && !nullDocument;
-            projectMenu.Enabled = hasCurrentEditor && selection && !nullDocument;
-            helpAboutMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
-            toolBarRedoButton.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
-            editSelectAllMenuItem.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
-            toolBarFindButton.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
-            editMenu.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
+            editMakeLowercaseMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
+            editMakeUppercaseMenuItem.Enabled = hasCurrentEditor && selection && !nullDocument;
+            toolBarUndoButton.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
+            editUndoMenuItem.Enabled = hasCurrentEditor && undoEnabled && !nullDocument;
+            toolBarRedoButton.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
+            editRedoMenuItem.Enabled = hasCurrentEditor && redoEnabled && !nullDocument;
         }
         
         /// <summary>
@@ -138,11 +102,11 @@ namespace CodeSmith.Studio
             }
             
             // With no documents open, every flag computed below is false.
-            toolBarLayoutButton.Enabled = modelWindowsExist;
-            windowMenu.Enabled = modelWindowsExist;
-            templateUnlockMenuItem.Enabled = (dockManager.Documents.Count > 0);
-            windowListMenuItem.Enabled = (dockManager.Documents.Count > 0);
-            windowPreviousMenuItem.Enabled = (dockManager.ActiveDocument != null);
+            toolBarSaveAllButton.Enabled = modelWindowsExist;
+            fileSaveAllMenuItem.Enabled = modelWindowsExist;
+            windowCloseAllMenuItem.Enabled = (dockManager.Documents.Count > 0);
+            fileCloseAllMenuItem.Enabled = (dockManager.Documents.Count > 0);
+            fileCloseMenuItem.Enabled = (dockManager.ActiveDocument != null);
             // The editor state is refreshed before the edit state. Both read GetActiveDocument
             // again rather than sharing a result.
             UpdateEditorCommandState();
@@ -163,74 +127,74 @@ namespace CodeSmith.Studio
             // set from currentEditor != null stay on as long as a code document is active.
             bool hasCurrentEditor = (currentEditor != null && currentEditor.IsDocumentFocused());
             
-            treeFilterMenuItem.Enabled = (currentEditor != null);
-            debugMenu.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
-            debugStartMenuItem.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
-            debugBreakMenuItem.Enabled = (GetActiveTemplate() != null);
-            viewWindowsMenuItem.Enabled = (compiler != null);
-            viewLayoutMenuItem.Enabled = (compiler != null);
-            toolBarRefreshButton.Enabled = (compiler != null);
-            toolBarFilterButton.Enabled = (compiler != null);
-            toolBarCloseButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
-            toolBarWindowButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolsHighlightingStyleEditorMenuItem.Enabled = (currentEditor != null);
+            toolsCopyOutputMenuItem.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolsSaveOutputMenuItem.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolsCompileToAssemblyMenuItem.Enabled = (GetActiveTemplate() != null);
+            toolsBuildMenuItem.Enabled = (compiler != null);
+            toolsRunMenuItem.Enabled = (compiler != null);
+            toolBarBuildButton.Enabled = (compiler != null);
+            toolBarRunButton.Enabled = (compiler != null);
+            toolBarCopyOutputButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
+            toolBarSaveOutputButton.Enabled = (GetActiveTemplate() != null && GetActiveTemplate().IsCompiled());
             toolBarSaveButton.Enabled = (savableDocument != null);
-            fileRecentMenuItem.Enabled = (savableDocument != null);
-            scriptMenuItem38.Enabled = (savableDocument != null);
-            toolsOptionsMenuItem.Enabled = (currentEditor != null);
-            toolsCustomizeMenuItem.Enabled = (currentEditor != null);
+            fileSaveMenuItem.Enabled = (savableDocument != null);
+            fileSaveAsMenuItem.Enabled = (savableDocument != null);
+            fileSaveAsHtmlMenuItem.Enabled = (currentEditor != null);
+            fileSaveAsRtfMenuItem.Enabled = (currentEditor != null);
             
-            editCutMenuItem.Enabled = hasCurrentEditor;
-            toolBarRunButton.Enabled = hasCurrentEditor;
-            projectNewMenuItem.Enabled = hasCurrentEditor;
-            toolBarBuildButton.Enabled = hasCurrentEditor;
-            projectAddMenuItem.Enabled = hasCurrentEditor;
+            editDeleteMenuItem.Enabled = hasCurrentEditor;
+            toolBarIndentButton.Enabled = hasCurrentEditor;
+            editIndentMenuItem.Enabled = hasCurrentEditor;
+            toolBarOutdentButton.Enabled = hasCurrentEditor;
+            editOutdentMenuItem.Enabled = hasCurrentEditor;
             
-            toolBarToolboxButton.Enabled = (currentEditor != null);
-            editGoToMenuItem.Enabled = (currentEditor != null);
-            toolBarExplorerButton.Enabled = (currentEditor != null);
-            editUndoMenuItem.Enabled = (currentEditor != null);
-            toolBarHelpButton.Enabled = (currentEditor != null);
-            editReplaceMenuItem.Enabled = (currentEditor != null);
-            toolBarPropertiesButton.Enabled = (currentEditor != null);
-            editRedoMenuItem.Enabled = (currentEditor != null);
-            helpCheckUpdatesMenuItem.Enabled = (currentEditor != null);
-            helpIndexMenuItem.Enabled = (currentEditor != null);
-            helpTipOfTheDayMenuItem.Enabled = (currentEditor != null);
-            windowTileMenuItem.Enabled = hasCurrentEditor;
-            toolsPluginsMenuItem.Enabled = (currentEditor != null);
-            toolsTemplateMenuItem.Enabled = hasCurrentEditor;
+            toolBarPreviousBookmarkButton.Enabled = (currentEditor != null);
+            editPreviousBookmarkMenuItem.Enabled = (currentEditor != null);
+            toolBarNextBookmarkButton.Enabled = (currentEditor != null);
+            editNextBookmarkMenuItem.Enabled = (currentEditor != null);
+            toolBarToggleBookmarkButton.Enabled = (currentEditor != null);
+            editToggleBookmarkMenuItem.Enabled = (currentEditor != null);
+            toolBarClearBookmarksButton.Enabled = (currentEditor != null);
+            editClearBookmarksMenuItem.Enabled = (currentEditor != null);
+            filePrintMenuItem.Enabled = (currentEditor != null);
+            filePrintPreviewMenuItem.Enabled = (currentEditor != null);
+            filePageSetupMenuItem.Enabled = (currentEditor != null);
+            editSelectAllMenuItem.Enabled = hasCurrentEditor;
+            editFindMenuItem.Enabled = (currentEditor != null);
+            editGoToMenuItem.Enabled = hasCurrentEditor;
             ViewWhiteSpaceItem.Enabled = (currentEditor != null);
             WordWrapItem.Enabled = (currentEditor != null);
-            projectRemoveMenuItem.Enabled = (currentEditor != null);
+            editDeleteHorizontalWhitespaceMenuItem.Enabled = (currentEditor != null);
             IncrementalSearchItem.Enabled = hasCurrentEditor;
-            helpContentsMenuItem.Enabled = hasCurrentEditor;
+            ReverseIncrementalSearchItem.Enabled = hasCurrentEditor;
             
-            toolBarClearButton.Enabled = (GetActiveTemplate() != null);
-            templateNewMenuItem.Enabled = (GetActiveTemplate() != null);
-            treeSortMenuItem.Enabled = (GetActiveTemplate() != null);
-            templateSaveMenuItem.Enabled = (GetActiveTemplate() != null);
-            templateOpenMenuItem.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem23.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem24.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem25.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem26.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem27.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem33.Enabled = (GetActiveTemplate() != null);
-            scriptMenuItem34.Enabled = (GetActiveTemplate() != null);
+            toolBarSurroundButton.Enabled = (GetActiveTemplate() != null);
+            editSurroundFirstMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundFifthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundThirdMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundSecondMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundFourthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundSixthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundSeventhMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundEighthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundNinthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundTenthMenuItem.Enabled = (GetActiveTemplate() != null);
+            editSurroundEleventhMenuItem.Enabled = (GetActiveTemplate() != null);
         }
         
         #region Document Closing handling
         /// <summary>
         /// Runs after the window is removed, so the command state is recomputed without it. The
-        /// window Key is matched in pendingFiles, and a negative index means there is no entry to
+        /// window Key is matched in recentDocumentKeys, and a negative index means there is no entry to
         /// remove.
         /// </summary>
         void OnDocumentWindowClosed(object sender, DWDocumentWindowEventArgs e)
         {
             UpdateDocumentCommandState();
-            int index = FindRecentFileIndex(e.DocumentWindow.Key);
+            int index = FindRecentDocumentIndex(e.DocumentWindow.Key);
             if(index >= 0)
-                pendingFiles.RemoveAt(index);
+                recentDocumentKeys.RemoveAt(index);
             
             // A full blocking collection on the UI thread runs after every document close.
             System.GC.Collect();
@@ -244,7 +208,7 @@ namespace CodeSmith.Studio
         private void ResetToolWindowStates(object sender, System.EventArgs e)
         {
             for (int i = 0; i < this.dockManager.ToolWindows.Count; i++)
-                this.dockManager.ToolWindows[i].State = DockedToolWindowState;
+                this.dockManager.ToolWindows[i].State = DWToolWindowState.Docked;
         }
         #endregion
         
@@ -258,7 +222,7 @@ namespace CodeSmith.Studio
         {
             //Display our own dynamically generated context menu
             OwnerDrawContextMenu menu = new OwnerDrawContextMenu(toolImageList);
-            if (e.MenuType == DocumentWindowAreaMenu)
+            if (e.MenuType == DWMenuType.DocumentWindowAreaMenu)
             {
                 // Save is offered only for ISavableDocument windows, and its caption carries the
                 // window's Text.
@@ -268,66 +232,66 @@ namespace CodeSmith.Studio
             }
             // Each creation item is added only if the library asked for it in e.ItemTypes. The
             // flag is kept in the Tag so that a click can report it back.
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewFolderItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewFolderItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewFolderItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewFolderItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewFolderItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewFolderItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewTabItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewTabItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewTabItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewTabItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewTabItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewTabItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewTabGroupItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewTabGroupItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewTabGroupItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewTabGroupItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewTabGroupItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewTabGroupItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewVerticalTabGroupItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewVerticalTabGroupItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewVerticalTabGroupItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewVerticalTabGroupItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewVerticalTabGroupItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewVerticalTabGroupItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewTabOnTabItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewTabOnTabItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewTabOnTabItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewTabOnTabItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewTabOnTabItem), false, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewTabOnTabItem));
             
-            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NewVerticalTabGroupOnDropTargetItem))
-                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NewVerticalTabGroupOnDropTargetItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, NewVerticalTabGroupOnDropTargetItem));
+            if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NewVerticalTabGroupOnDropTargetItem))
+                menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NewVerticalTabGroupOnDropTargetItem), true, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NewVerticalTabGroupOnDropTargetItem));
             
             switch (e.MenuType)
             {
-                case ToolWindowTabMenu:
-                case TabGroupMenu:
-                case DocumentWindowAreaMenu:
-                case DocumentTabGroupMenu:
+                case DWMenuType.ToolWindowTabMenu:
+                case DWMenuType.TabGroupMenu:
+                case DWMenuType.DocumentWindowAreaMenu:
+                case DWMenuType.DocumentTabGroupMenu:
                     // Skipped when e.ItemTypes is empty or nothing has been added yet, so the menu
                     // never begins with this item.
-                    if (e.ItemTypes != 0 && menu.MenuItems.Count > 0)
+                    if (e.ItemTypes != DWMenuItemTypes.None && menu.MenuItems.Count > 0)
                         menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒖ")));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, PreviousTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(PreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, PreviousTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.PreviousTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.PreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.PreviousTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, NextTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(NextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, NextTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.NextTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.NextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.NextTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, CloseAllOtherTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(CloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, CloseAllOtherTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.CloseAllOtherTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.CloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.CloseAllOtherTabsItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, CloseAllTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(CloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, CloseAllTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.CloseAllTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.CloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.CloseAllTabsItem));
                     
                     // The floating variants use the same image indexes as the docked ones: 29 for
                     // previous and 30 for next.
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingPreviousTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingPreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingPreviousTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingPreviousTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingPreviousTabItem), 29, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingPreviousTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingNextTabItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingNextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingNextTabItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingNextTabItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingNextTabItem), 30, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingNextTabItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingCloseAllOtherTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingCloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingCloseAllOtherTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingCloseAllOtherTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingCloseAllOtherTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingCloseAllOtherTabsItem));
                     
-                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, FloatingCloseAllTabsItem))
-                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(FloatingCloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, FloatingCloseAllTabsItem));
+                    if (dockManager.IsMenuItemTypeSpecified(e.ItemTypes, DWMenuItemTypes.FloatingCloseAllTabsItem))
+                        menu.MenuItems.Add(new OwnerDrawMenuItem(dockManager.GetDefaultMenuItemCaption(DWMenuItemTypes.FloatingCloseAllTabsItem), -1, new EventHandler(OnDockMenuItemClick), Shortcut.None, DWMenuItemTypes.FloatingCloseAllTabsItem));
                     
                     break;
-                case AutoHideWindowMenu:
+                case DWMenuType.AutoHideWindowMenu:
                     // For this menu type the context is assumed to be a DWAutoHideGroup, and the
                     // cast throws if it is not. Only the entry at SelectedIndex gets the true
                     // flag.
@@ -343,8 +307,8 @@ namespace CodeSmith.Studio
             
             switch (e.MenuType)
             {
-                case TabGroupMenu:
-                case DocumentTabGroupMenu:
+                case DWMenuType.TabGroupMenu:
+                case DWMenuType.DocumentTabGroupMenu:
                     menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒖ")));
                     menu.MenuItems.Add(new OwnerDrawMenuItem(global::StringDecoder.Decode("ᒬᒏᓊᓗᓌᓎᓕ")));
                     break;
@@ -375,7 +339,7 @@ namespace CodeSmith.Studio
         }
         #endregion
         
-        private void RefreshEditorState(object sender, System.EventArgs e)
+        private void NewBlankTemplate(object sender, System.EventArgs e)
         {
             OpenTemplateDocument(null);
         }
@@ -463,7 +427,7 @@ namespace CodeSmith.Studio
         private void UpdateRegisterMenuVisibility(object sender, EventArgs e)
         {
             // The registration item hides when registration is not allowed.
-            scriptMenuItem7.Visible = CodeSmith.Engine.CodeSmithLicense.IsRegistrationAllowed();
+            helpRegisterMenuItem.Visible = CodeSmith.Engine.CodeSmithLicense.IsRegistrationAllowed();
         }
         
         private void OnToggleOutliningExpansionClick(object sender, System.EventArgs e)
@@ -477,21 +441,21 @@ namespace CodeSmith.Studio
         }
         
         /// <summary>
-        /// The menu text holds the outlining state. Only scriptMenuItem10 is checked, and
-        /// scriptMenuItem17 is kept in step by always setting both captions together.
+        /// The menu text holds the outlining state. Only editAutomaticOutliningMenuItem is checked, and
+        /// contextAutomaticOutliningMenuItem is kept in step by always setting both captions together.
         /// </summary>
         private void OnToggleAutomaticOutliningClick(object sender, System.EventArgs e)
         {
-            if (scriptMenuItem10.Text == global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ"))
+            if (editAutomaticOutliningMenuItem.Text == global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ"))
             {
-                scriptMenuItem10.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-                scriptMenuItem17.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                editAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                contextAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓊᓛᓝᒉᒪᒏᓞᓝᓘᓖᓊᓝᓒᓌᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
                 this.ExecuteAppAction(AppAction.OutliningStopOutlining);
             }
             else
             {
-                scriptMenuItem10.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
-                scriptMenuItem17.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                editAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
+                contextAutomaticOutliningMenuItem.Text = global::StringDecoder.Decode("ᒼᓝᓘᒏᓙᒉᒸᓞᓝᓕᓒᓗᓒᓗᓐ");
                 this.ExecuteAppAction(AppAction.OutliningStartAutomaticOutlining);
             }
         }

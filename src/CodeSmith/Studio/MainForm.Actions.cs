@@ -674,7 +674,7 @@ namespace CodeSmith.Studio
                 if (OutputToolWindow != null) {
                     ResultsPanel control = OutputToolWindow.Child as ResultsPanel;
                     if (control != null) {
-                        // A build clears all outputs. A run clears only the documents output.
+                        // A build clears all outputs. A run clears only the debug output.
                         control.ClearOutputs();
                         control.ShowBuildTab();
                         control.ActiveEditor = (ILineNavigator)GetActiveTemplate();

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
@@ -92,19 +93,20 @@ namespace CodeSmith.Studio
 
 			// Clamp the saved bounds into the working area of the screen the form is on, so a
 			// window saved on a missing or larger monitor still opens visible.
-			if (Top < Screen.GetWorkingArea(Form).Top)
-				Top = Screen.GetWorkingArea(Form).Top;
+			Rectangle area = Screen.GetWorkingArea(Form);
+			if (Top < area.Top)
+				Top = area.Top;
 
-			if (Left < Screen.GetWorkingArea(Form).Left)
-				Left = Screen.GetWorkingArea(Form).Left;
+			if (Left < area.Left)
+				Left = area.Left;
 
 			// If the window is wider than the working area, Left falls back to the area's left
 			// edge rather than going off it.
-			if (Left > (Screen.GetWorkingArea(Form).Right - Width))
-				Left = ((Screen.GetWorkingArea(Form).Right - Width) < Screen.GetWorkingArea(Form).Left) ? Screen.GetWorkingArea(Form).Left : Screen.GetWorkingArea(Form).Right - Width;
+			if (Left > (area.Right - Width))
+				Left = Math.Max(area.Left, area.Right - Width);
 
-			if (Top > (Screen.GetWorkingArea(Form).Bottom - Height))
-				Top = ((Screen.GetWorkingArea(Form).Bottom - Height) < Screen.GetWorkingArea(Form).Top) ? Screen.GetWorkingArea(Form).Top : Screen.GetWorkingArea(Form).Bottom - Height;
+			if (Top > (area.Bottom - Height))
+				Top = Math.Max(area.Top, area.Bottom - Height);
 			
 			// Top and Left are set before Height and Width, and WindowState last, so a maximized
 			// state takes over the normal bounds just applied.
